@@ -88,7 +88,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "session" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int SessionFieldNumber = 1;
     /// <summary>
@@ -106,7 +105,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "sales_count" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int SalesCountFieldNumber = 2;
     private long salesCount_;
@@ -120,7 +118,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "return_count" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int ReturnCountFieldNumber = 3;
     private long returnCount_;
@@ -134,7 +131,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "gross_sales" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int GrossSalesFieldNumber = 4;
     /// <summary>
@@ -152,7 +148,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "returns_total" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int ReturnsTotalFieldNumber = 5;
     private string returnsTotal_ = "";
@@ -166,7 +161,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "net_total" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int NetTotalFieldNumber = 6;
     private string netTotal_ = "";
@@ -180,7 +174,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "cash_total" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int CashTotalFieldNumber = 7;
     private string cashTotal_ = "";
@@ -194,7 +187,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "card_total" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int CardTotalFieldNumber = 8;
     private string cardTotal_ = "";
@@ -208,7 +200,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "wire_total" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int WireTotalFieldNumber = 9;
     private string wireTotal_ = "";
@@ -222,7 +213,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "expected_cash" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int ExpectedCashFieldNumber = 10;
     private string expectedCash_ = "";
@@ -236,7 +226,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "movements" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int MovementsFieldNumber = 11;
     /// <summary>
@@ -257,7 +246,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "report" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int ReportFieldNumber = 12;
     /// <summary>
@@ -275,7 +263,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "stamped" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int StampedFieldNumber = 13;
     /// <summary>
@@ -293,7 +280,6 @@ namespace ZalvoTro.Sozlesme.V1 {
     }
 
     /// <summary>Field number for the "has_pdf" field.</summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", "34.1")]
     public const int HasPdfFieldNumber = 14;
     private bool hasPdf_;

@@ -42,7 +42,7 @@ public static class SayimServisi
             typeof(IBufferMessage).GetTypeInfo().IsAssignableFrom(typeof(T));
     }
 
-    private static Marshaller<T> Olustur<T>(MessageParser<T> parser) where T : IMessage<T>
+    private static Marshaller<T> Olustur<T>(MessageParser<T> parser) where T : class, IMessage<T>
         => Marshallers.Create<T>(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, parser));
 
     private static readonly Marshaller<StockCountListRequest> __Marshaller_ticari_v1_StockCountListRequest = Olustur(StockCountListRequest.Parser);
