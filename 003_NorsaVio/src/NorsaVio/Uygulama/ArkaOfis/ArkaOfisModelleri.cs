@@ -55,7 +55,7 @@ public sealed record VardiyaOzeti(
 
         long id = oturum.Id;
         string uid = oturum.Uid;
-        bool acik = oturum.Status == ZalvoTro.Sozlesme.V1.ProductRecordStatus.ProductRecordOpen;
+        bool acik = oturum.Status == ZalvoTro.Sozlesme.V1.PosSessionStatus.Open;
         DateTime? acilis = Tarih(oturum.OpenedAt);
         // Only a closing time the message actually carries is parsed; an open shift keeps null.
         DateTime? kapanis = oturum.HasClosedAt ? Tarih(oturum.ClosedAt) : null;
