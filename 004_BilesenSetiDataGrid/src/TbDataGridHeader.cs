@@ -117,7 +117,7 @@ public sealed class TbDataGridHeader : PaintedStrip
     protected override double StripHeight => RowHeight * (BandDepth + 1);
 
     /// <summary>Başlık hücreleri bant satırlarının altındaki son satırda durur.</summary>
-    protected override (double Top, double Height) CellVertical(double total)
+    protected override (double Y, double Height) CellVertical(double total)
     {
         // Splits the height into equal rows and gives the cells only the last one: a total of 90
         // with 2 band levels gives rows of 30, so cells get top 60 and height 30.

@@ -371,7 +371,7 @@ namespace BilesenSeti.DataGrid
         /// `NumberParsing.Canonical` form, everything else verbatim.
         /// </summary>
         private static string Canonicalize(GridColumn column, string? text) =>
-            column.Kind is ColumnKind.Number or ColumnKind.Currency or ColumnKind.Percentage
+            column.Kind is ColumnKind.Number or ColumnKind.Money or ColumnKind.Rate
                 ? NumberParsing.Canonical(text)
                 : text ?? string.Empty;
 

@@ -802,7 +802,7 @@ public static class PivotEngine
         for (var k = 0; k < valueCount; k++)
         {
             var mode = result.DataFields[k].Display;
-            if (mode == PivotValueDisplay.Normal)
+            if (mode == PivotValueDisplay.Value)
             {
                 continue;
             }

@@ -55,7 +55,7 @@ public sealed class PivotField
             // case.
             case PivotValueDisplay.PercentOfRow:
             case PivotValueDisplay.PercentOfColumn:
-            case PivotValueDisplay.PercentOfGrandTotal:
+            case PivotValueDisplay.PercentOfTotal:
             case PivotValueDisplay.PercentDifferenceFromPrevious:
                 return v.ToString("N1", Locale) + "%";
         }
