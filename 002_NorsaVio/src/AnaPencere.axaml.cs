@@ -629,7 +629,7 @@ namespace NorsaVio
                 new TbCommand("ayar.hizliTus", "Cmd.Ayar.HizliTus", _ => HizliTusAyariAsync(), _ => Yonetici)
                     { IconKey = "ViewGridOutline" },
                 // Dizaynlar: kasa fişi, iade fişi ve askı fişi tasarımları.
-                new TbCommand("ayar.fisDizayn", "Cmd.Ayar.FisDizayn", _ => Ac(new FisTasarimDialog(_kabuk!, FisTuru.Kasa)))
+                new TbCommand("ayar.fisDizayn", "Cmd.Ayar.FisDizayn", _ => Ac(new FisTasarimDialog(_kabuk!, FisTuru.Satis)))
                     { IconKey = "ReceiptOutline" },
                 new TbCommand("ayar.iadeFisiDizayn", "Cmd.Ayar.IadeFisiDizayn", _ => Ac(new FisTasarimDialog(_kabuk!, FisTuru.Iade)))
                     { IconKey = "ReceiptOutline" },
@@ -667,7 +667,7 @@ namespace NorsaVio
                 id,
                 Loc.Get("Cekmece.Oge." + id),
                 tur is AktarimTuru.Musteri ? "AccountMultipleOutline"
-                    : tur is AktarimTuru.YeniUrun or AktarimTuru.GuncelleUrun ? "PackageVariantClosed"
+                    : tur is AktarimTuru.YeniUrun or AktarimTuru.UrunGuncelleme ? "PackageVariantClosed"
                     : "Barcode",
                 new TbCommand("aktar." + id, "Cmd.Ayar.DosyadanAktar", _ => AktarAc(tur), _ => Yonetici));
             // Every Ayr call indexes the registry, so each referenced command id must already be
@@ -691,7 +691,7 @@ namespace NorsaVio
                         [
                             Aktar("aktarMusteri", AktarimTuru.Musteri),
                             Aktar("aktarUrun", AktarimTuru.YeniUrun),
-                            Aktar("aktarUrunGuncelle", AktarimTuru.GuncelleUrun),
+                            Aktar("aktarUrunGuncelle", AktarimTuru.UrunGuncelleme),
                             Aktar("aktarUrunKodu", AktarimTuru.UrunKodu),
                             Aktar("aktarBarkod", AktarimTuru.Barkod),
                             Aktar("aktarUreticiKodu", AktarimTuru.UreticiKodu),
@@ -871,7 +871,7 @@ namespace NorsaVio
             }
             _sonDenetim = d;
             // The bar shows the published version only for YeniSurum; any other state clears it.
-            Bant.YeniSurum = d.Durum == GuncellemeDurumu.YeniSurum ? d.Yayindaki?.Surum : null;
+            Bant.YeniSurum = d.Durum == GuncellemeDurumu.GuncelleVar ? d.Yayindaki?.Surum : null;
         }
 
         /// <summary>

@@ -229,7 +229,7 @@ public sealed class EkstreDialog : ArkaOfisDialog
         await CalistirAsync(async () => _izgara.ItemsSource = await _kaynak(baslangic, bitis));
         // The selection may change after the reload, so the delete button state is worked out
         // again.
-        _sil.IsEnabled = Secili?.SilmeTuru is HareketSilmeTuru.Fis or HareketSilmeTuru.Tahsilat;
+        _sil.IsEnabled = Secili?.SilmeTuru is HareketSilmeTuru.Dekont or HareketSilmeTuru.Odeme;
     }
 
     /// <summary>
@@ -240,7 +240,7 @@ public sealed class EkstreDialog : ArkaOfisDialog
     /// <summary>
     /// The delete button is enabled only for voucher (Fis) and collection (Tahsilat) rows.
     /// </summary>
-    private void Izgara_SecimDegisti(object? sender, System.EventArgs e) => _sil.IsEnabled = Secili?.SilmeTuru is HareketSilmeTuru.Fis or HareketSilmeTuru.Tahsilat;
+    private void Izgara_SecimDegisti(object? sender, System.EventArgs e) => _sil.IsEnabled = Secili?.SilmeTuru is HareketSilmeTuru.Dekont or HareketSilmeTuru.Odeme;
 
     private void Pencere_Acildi(object? sender, System.EventArgs e)
     {

@@ -777,8 +777,8 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
             Key.D => NorsaVio.Uygulama.Etiket.EtiketTusu.Cogalt,
             Key.Back or Key.Delete => NorsaVio.Uygulama.Etiket.EtiketTusu.Sil,
             Key.Escape => NorsaVio.Uygulama.Etiket.EtiketTusu.Vazgec,
-            Key.Left => NorsaVio.Uygulama.Etiket.EtiketTusu.Sol,
-            Key.Right => NorsaVio.Uygulama.Etiket.EtiketTusu.Sag,
+            Key.Left => NorsaVio.Uygulama.Etiket.EtiketTusu.Sola,
+            Key.Right => NorsaVio.Uygulama.Etiket.EtiketTusu.Saga,
             Key.Up => NorsaVio.Uygulama.Etiket.EtiketTusu.Yukari,
             Key.Down => NorsaVio.Uygulama.Etiket.EtiketTusu.Asagi,
             _ => NorsaVio.Uygulama.Etiket.EtiketTusu.Yok

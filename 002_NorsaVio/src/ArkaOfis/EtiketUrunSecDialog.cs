@@ -166,7 +166,7 @@ public sealed class EtiketUrunSecDialog : TbDialogWindow
             GridColumnFactory.For<UrunOzeti>("barkod", Loc.Get("Etiket.Sutun.Barkod"),
                 u => u.Barkod.Trim().Length > 0 ? u.Barkod.Trim() : "—", ColumnKind.Text, 150),
             GridColumnFactory.For<UrunOzeti>("fiyat", Loc.Get("Etiket.Sutun.Fiyat"),
-                u => u.FiyatDurumu == KasaFiyatDurumu.Tanimli && u.Fiyat is decimal fiyat
+                u => u.FiyatDurumu == KasaFiyatDurumu.Satilir && u.Fiyat is decimal fiyat
                     ? EtiketYerlesimi.Para(fiyat) + " ₺"
                     : "—",
                 ColumnKind.Text, 110)

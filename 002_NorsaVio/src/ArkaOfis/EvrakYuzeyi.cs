@@ -212,7 +212,7 @@ public sealed class EvrakBantYuzeyi : EvrakYuzeyi
         // with the selected id.
         if (TutamacBul(p) is { } t && M.SeciliId is { } sid)
         {
-            M.SurukleBasla(_bant, sid, EtiketSurukleme.Yeniden, t);
+            M.SurukleBasla(_bant, sid, EtiketSurukleme.Boyutla, t);
             return;
         }
         // Pressing a field starts a move drag on it; pressing empty paper only selects the band.

@@ -99,7 +99,7 @@ public sealed class FiyatListesiCalismaDialog : ArkaOfisDialog
                 s => s.KartFiyati, ColumnKind.Money, width: 120, widthMode: ColumnWidthMode.Pixels,
                 format: _ => new CellFormat { Tone = CellTone.Secondary }),
             GridColumnFactory.For<FiyatSatiri>("durum", Loc.Get("FiyatCalisma.Sutun.Durum"), s => s.DurumGorunumu, width: 140, widthMode: ColumnWidthMode.Pixels,
-                format: s => new CellFormat { Tone = s.Hesaplanamadi ? CellTone.Warning : s.Durum switch { FiyatSatirDurumu.Formulle => CellTone.Info, FiyatSatirDurumu.Ozel => CellTone.Accent, _ => CellTone.Secondary }, IsBold = s.Durum != FiyatSatirDurumu.Miras }),
+                format: s => new CellFormat { Tone = s.Hesaplanamadi ? CellTone.Warning : s.Durum switch { FiyatSatirDurumu.Formul => CellTone.Info, FiyatSatirDurumu.Ozel => CellTone.Accent, _ => CellTone.Secondary }, IsBold = s.Durum != FiyatSatirDurumu.Miras }),
             GridColumnFactory.For<FiyatSatiri>("formul", Loc.Get("FiyatCalisma.Sutun.Formul"),
                 s => s.Hesaplanamadi ? Loc.Format("FiyatCalisma.FormulHatasi", s.Formul, s.FormulHatasi) : s.Formul,
                 width: 120, widthMode: ColumnWidthMode.Pixels,

@@ -83,7 +83,7 @@ public sealed class PosEvrakiDialog : ListePenceresi
         };
         // The range is written before the Degisti handler is attached, so writing it here cannot
         // start a load through that handler.
-        var aralik = TarihAraliklari.OnAyar(TarihOnAyari.SonBelge, DateOnly.FromDateTime(DateTime.Today));
+        var aralik = TarihAraliklari.OnAyar(TarihOnAyari.Son7Gun, DateOnly.FromDateTime(DateTime.Today));
         _aralik.Yaz(aralik.Baslangic, aralik.Bitis);
         // The load is started and not awaited; the discarded task keeps the event handler
         // synchronous.

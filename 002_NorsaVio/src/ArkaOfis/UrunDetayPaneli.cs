@@ -573,7 +573,7 @@ public sealed class UrunDetayPaneli : DockPanel
         var listele = KasaDugmesi("Magnify", "UrunListe.Listele", () => HareketleriYukleAsync(), mavi: true);
         // The range starts as the whole-year preset for today's date; HareketleriYukleAsync has
         // its own fallbacks if the box is later cleared.
-        TarihAraligi yil = TarihAraliklari.OnAyar(TarihOnAyari.ButunYil, DateOnly.FromDateTime(DateTime.Today));
+        TarihAraligi yil = TarihAraliklari.OnAyar(TarihOnAyari.BuYil, DateOnly.FromDateTime(DateTime.Today));
         _aralik.Yaz(yil.Baslangic, yil.Bitis);
         izgara.SecimEylemleri.Children.AddRange([_aralik, listele]);
         return izgara;

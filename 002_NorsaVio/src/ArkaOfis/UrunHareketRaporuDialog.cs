@@ -75,7 +75,7 @@ public sealed class UrunHareketRaporuDialog : ListePenceresi
         // default.
         _izgara.Resources["Tb.FontSize.M"] = 15.0;
         // The starting range is the monthly preset computed from today's date.
-        var ilk = TarihAraliklari.OnAyar(TarihOnAyari.Aylik, DateOnly.FromDateTime(DateTime.Today));
+        var ilk = TarihAraliklari.OnAyar(TarihOnAyari.BuAy, DateOnly.FromDateTime(DateTime.Today));
         _aralik.Yaz(ilk.Baslangic, ilk.Bitis);
         // A new range starts again from page 0; the returned task is discarded, as in the other
         // non-awaited handlers.

@@ -106,7 +106,7 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
         var bugun = DateOnly.FromDateTime(DateTime.Today);
         // The initial range is written before the Degisti handler is attached on the next lines,
         // so seeding it cannot start a load.
-        TarihAraligi aralik = TarihAraliklari.OnAyar(TarihOnAyari.AyninBasi, bugun);
+        TarihAraligi aralik = TarihAraliklari.OnAyar(TarihOnAyari.BuAy, bugun);
         _aralik.Yaz(aralik.Baslangic, aralik.Bitis);
         // Every range change starts a new load without awaiting it.
         _aralik.Degisti += () => _ = YukleAsync();

@@ -381,7 +381,7 @@ public sealed class YerelAyarlar
     /// </summary>
     [GridProperty(DisplayNameKey = "Ayar.CalismaModu", Category = "Kasa", Order = 1,
         DescriptionKey = "Ayar.CalismaModu.Aciklama")]
-    public CalismaModu CalismaModu { get; set; } = CalismaModu.CevrimIci;
+    public CalismaModu CalismaModu { get; set; } = CalismaModu.Cevrimici;
 
     [GridProperty(DisplayNameKey = "Ayar.Gorunum", Category = "Appearance", Order = 2)]
     public Mod Gorunum { get; set; } = Mod.Sistem;

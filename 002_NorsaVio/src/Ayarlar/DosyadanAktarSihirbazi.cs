@@ -929,7 +929,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         _kuruluyor = false;
         _karsilastirmaIpucu.Text = Loc.Get(KartAktarimi.GuncellemeMi(tur) ? "Aktar.KarsilastirmaIpucu.Guncelle" : "Aktar.KarsilastirmaIpucu.Aktar");
         _adimAktar.Description = Loc.Get(KartAktarimi.GuncellemeMi(tur) ? "Aktar.Adim.Guncelle.Aciklama" : "Aktar.Adim.Aktar.Aciklama");
-        _urunAlanlari.IsVisible = tur == AktarimTuru.Urun;
+        _urunAlanlari.IsVisible = tur == AktarimTuru.YeniUrun;
         // Both letter maps are reloaded for the new type, because they are stored under keys that
         // include the type name.
         _harfler[AktarimKipi.HarfDosya] = BellekOku(HarfBellekAnahtari(AktarimKipi.HarfDosya));
@@ -1428,7 +1428,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         if (AlanIndeksi(ZorunluAnahtar) < 0)
             return KartAktarimi.GuncellemeMi(tur)
                 ? Loc.Get("Aktar.KarsilastirmaKolonuGuncelle")
-                : Loc.Format("Aktar.ZorunluKolon", tur == AktarimTuru.Urun ? "Ürün Adı" : "Ünvan");
+                : Loc.Format("Aktar.ZorunluKolon", tur == AktarimTuru.YeniUrun ? "Ürün Adı" : "Ünvan");
         if (AlanIndeksi(KartAktarimi.KarsilastirmaAnahtari(EslesmeAlani)) < 0)
             return Loc.Format("Aktar.KarsilastirmaEslenmedi", KartAktarimi.KarsilastirmaEtiketi(tur, EslesmeAlani));
         var eksikler = KartAktarimi.Alanlar(tur)
@@ -1593,7 +1593,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         var kuyruk = new List<KuyrukSatiri>(satirlar.Count);
 
         UrunTanimCozucu? cozucu;
-        if (tur == AktarimTuru.Urun)
+        if (tur == AktarimTuru.YeniUrun)
         {
             // Kategori sütunu eşlenmişse tanımlar bir kez okunur, eksik kategoriler oluşturulur
             cozucu = eslestirme.ContainsKey("kategori") ? new UrunTanimCozucu(

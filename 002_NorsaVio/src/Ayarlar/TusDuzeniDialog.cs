@@ -71,15 +71,15 @@ public sealed class TusDuzeniDialog : OzellikDialog<TusDuzeniNesnesi>
     /// <summary>Konum seçenekleri; resim için ek olarak yalnız resme özgü iki konum eklenir.</summary>
     private static IReadOnlyList<ValueChoice> Secenekler(bool resim)
     {
-        // These nine positions are common to all parts; for the picture, ArkaPlan and Filigran are
+        // These nine positions are common to all parts; for the picture, Cerceveli and Esnek are
         // added, giving eleven.
         var konumlar = new List<TusKonumu>
         {
             TusKonumu.Ust, TusKonumu.Alt, TusKonumu.Sol, TusKonumu.Sag, TusKonumu.Orta,
-            TusKonumu.UstSol, TusKonumu.UstSag, TusKonumu.AltSol, TusKonumu.AltSag
+            TusKonumu.SolUst, TusKonumu.SagUst, TusKonumu.SolAlt, TusKonumu.SagAlt
         };
         if (resim)
-            konumlar.AddRange([TusKonumu.ArkaPlan, TusKonumu.Filigran]);
+            konumlar.AddRange([TusKonumu.Cerceveli, TusKonumu.Esnek]);
         // Each choice stores the Kod text that the string properties hold, and shows a label
         // looked up as "TusDuzeni.Konum." plus that code.
         return konumlar

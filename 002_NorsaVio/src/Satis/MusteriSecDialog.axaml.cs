@@ -50,8 +50,8 @@ public partial class MusteriSecDialog : TbDialogWindow
                 kind: BilesenSeti.DataGrid.Columns.ColumnKind.Currency, width: 140,
                 format: m => CariBakiyesi.Yon(Bakiye(m)) switch
                 {
-                    BakiyeYonu.Alacak => new() { Tone = BilesenSeti.DataGrid.Columns.CellTone.Success },
-                    BakiyeYonu.Borc => new() { Tone = BilesenSeti.DataGrid.Columns.CellTone.Danger },
+                    BakiyeYonu.Alacakli => new() { Tone = BilesenSeti.DataGrid.Columns.CellTone.Success },
+                    BakiyeYonu.Borclu => new() { Tone = BilesenSeti.DataGrid.Columns.CellTone.Danger },
                     _ => null
                 })
         ];

@@ -230,14 +230,14 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         {
             // This type is recognised and deliberately ignored. The special types are handled and
             // return before any product lookup.
-            case BarkodTipi.FisIciHarfli: return;
+            case BarkodTipi.YokSay: return;
             case BarkodTipi.MusteriKodu:
                 MusteriCagir(sonuc.Arama); return;
-            case BarkodTipi.Askiya:
+            case BarkodTipi.AskidanCagir:
                 _ = AskidanCagirAsync(sonuc.No); return;
-            case BarkodTipi.AskiEkle:
+            case BarkodTipi.AskiyaEkle:
                 _ = AskiyaEkleAsync(sonuc.No); return;
-            case BarkodTipi.FisIci:
+            case BarkodTipi.FisCagir:
                 _ = FisBulAsync(sonuc.No); return;
         }
         var u = UrunBul(sonuc);

@@ -49,7 +49,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var sonuc = Degisim.Yonu(net) switch
         {
             DegisimYonu.MusteridenTahsil => Loc.Format("Degisim.FarkTahsil", Para(net)),
-            DegisimYonu.MusteriyeIade => Loc.Format("Degisim.FarkIade", Para(-net)),
+            DegisimYonu.MusteriyeOdeme => Loc.Format("Degisim.FarkIade", Para(-net)),
             _ => Loc.Get("Degisim.Denk"),
         };
         DegisimText.Text = giris + " · " + sonuc;

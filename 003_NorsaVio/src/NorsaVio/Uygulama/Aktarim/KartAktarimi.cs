@@ -65,11 +65,11 @@ public static partial class KartAktarimi
     /// <summary>Bir türün eşlenebilir alanları (sırasıyla eşleme tablosu; Zorunlu × işaretli).</summary>
     public static IReadOnlyList<AktarimAlani> Alanlar(AktarimTuru tur) => tur switch
     {
-        AktarimTuru.UrunGuncelle => UrunGuncelleAlanlari,
+        AktarimTuru.UrunGuncelleme => UrunGuncelleAlanlari,
         AktarimTuru.UrunKodu => UrunKoduAlanlari,
         AktarimTuru.Barkod => BarkodAlanlari,
         AktarimTuru.UreticiKodu => UreticiKoduAlanlari,
-        AktarimTuru.Urun => UrunAlanlari,
+        AktarimTuru.YeniUrun => UrunAlanlari,
         AktarimTuru.Pazaryeri => PazaryeriAlanlari,
         AktarimTuru.Personel => PersonelAlanlari,
         _ => CariAlanlari,
@@ -83,8 +83,8 @@ public static partial class KartAktarimi
         AktarimTuru.Personel => "personel",
         AktarimTuru.Bayi => "bayi",
         AktarimTuru.Pazaryeri => "pazaryeri",
-        AktarimTuru.Urun => "urun",
-        AktarimTuru.UrunGuncelle => "urunGuncelle",
+        AktarimTuru.YeniUrun => "urun",
+        AktarimTuru.UrunGuncelleme => "urunGuncelle",
         AktarimTuru.UrunKodu => "urunKodu",
         AktarimTuru.Barkod => "barkod",
         _ => "ureticiKodu",
@@ -227,7 +227,7 @@ public static partial class KartAktarimi
     /// <summary>Seçilebilir aktarım türleri; grup üyesinde ürün açma ve kod/barkod değiştirme yoktur.</summary>
     public static IReadOnlyList<AktarimTuru> Turler(bool grupUyesi, Func<string, bool>? servisAcik = null)
         => Enum.GetValues<AktarimTuru>()
-            .Where(t => !grupUyesi || t is not (AktarimTuru.Urun or AktarimTuru.UrunKodu or AktarimTuru.Barkod))
+            .Where(t => !grupUyesi || t is not (AktarimTuru.YeniUrun or AktarimTuru.UrunKodu or AktarimTuru.Barkod))
             .Where(t => servisAcik is null || servisAcik(Servisi(t)))
             .ToList();
 
@@ -250,13 +250,13 @@ public static partial class KartAktarimi
     /// these four get a match column from EslesmeSutunu.
     /// </summary>
     public static bool GuncellemeMi(AktarimTuru tur)
-        => tur is AktarimTuru.UrunGuncelle or AktarimTuru.UrunKodu or AktarimTuru.Barkod or AktarimTuru.UreticiKodu;
+        => tur is AktarimTuru.UrunGuncelleme or AktarimTuru.UrunKodu or AktarimTuru.Barkod or AktarimTuru.UreticiKodu;
 
     /// <summary>
     /// For product types, header suggestions prefer ad over unvan, the match options become
     /// barcode, code or manufacturer code, and labels say "Ürün Kodu".
     /// </summary>
-    public static bool UrunMu(AktarimTuru tur) => tur == AktarimTuru.Urun || GuncellemeMi(tur);
+    public static bool UrunMu(AktarimTuru tur) => tur == AktarimTuru.YeniUrun || GuncellemeMi(tur);
 
     /// <summary>Karşılaştırma alanı seçenekleri (alan, metin anahtarı).</summary>
     public static IReadOnlyList<(string Alan, string Etiket)> EslesmeSecenekleri(AktarimTuru tur)
@@ -277,7 +277,7 @@ public static partial class KartAktarimi
     {
         AktarimTuru.UrunKodu or AktarimTuru.Barkod => "code",
         AktarimTuru.UreticiKodu => "mfr_code",
-        AktarimTuru.Urun or AktarimTuru.UrunGuncelle => "barcode",
+        AktarimTuru.YeniUrun or AktarimTuru.UrunGuncelleme => "barcode",
         _ => "code",
     };
 
@@ -781,7 +781,7 @@ public static partial class KartAktarimi
         // but not UrunGirdisi below, so a price error found there replaces this message.
         if (d(KarsilastirmaAnahtari(eslesmeAlani)).Length == 0)
         {
-            mesaj = KarsilastirmaEtiketi(AktarimTuru.Urun, eslesmeAlani) + " boş — toplu aktarımda zorunlu";
+            mesaj = KarsilastirmaEtiketi(AktarimTuru.YeniUrun, eslesmeAlani) + " boş — toplu aktarımda zorunlu";
             durum = "hata";
         }
         var kategoriId = varsayilanKategoriId;
@@ -805,7 +805,7 @@ public static partial class KartAktarimi
         if (hata.Length > 0) { mesaj = hata; durum = "hata"; }
         return new KuyrukSatiri
         {
-            Tip = TipAdi(AktarimTuru.Urun),
+            Tip = TipAdi(AktarimTuru.YeniUrun),
             SatirNo = satirNo,
             Ad = ad,
             Karsilastirma = eslesmeAlani,

@@ -64,7 +64,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
                     istek.Rows.AddRange(girdiler.Select(MarketplaceCardImportRow.Parser.ParseFrom));
                     return await _pazaryeri.TopluEkleAsync(istek, deadline: Sure(120), cancellationToken: ct);
                 }
-            case AktarimTuru.Urun:
+            case AktarimTuru.YeniUrun:
                 {
                     ProductImportRequest istek = new() { Options = secenek };
                     istek.Rows.AddRange(girdiler.Select(ProductImportRow.Parser.ParseFrom));

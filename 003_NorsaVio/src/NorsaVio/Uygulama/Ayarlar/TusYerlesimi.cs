@@ -134,7 +134,7 @@ public sealed record TusYerlesimi(
         // The picture counts only when it is both enabled in the layout and actually available; Ad
         // counts on Goster alone.
         bool resim = Resim.Goster && resimVar;
-        if (resim && Resim.Konum is TusKonumu.Zemin or TusKonumu.Kapla)
+        if (resim && Resim.Konum is TusKonumu.Cerceveli or TusKonumu.Esnek)
         {
             return false;
         }
@@ -184,8 +184,8 @@ public static class TusYerlesimiJson
         [TusKonumu.SolAlt] = "sol-alt",
         [TusKonumu.Alt] = "alt",
         [TusKonumu.SagAlt] = "sag-alt",
-        [TusKonumu.Kapla] = "kapla",
-        [TusKonumu.Zemin] = "zemin",
+        [TusKonumu.Esnek] = "kapla",
+        [TusKonumu.Cerceveli] = "zemin",
     };
 
     /// <summary>Addan konuma ters tablo.</summary>
@@ -264,8 +264,8 @@ public static class TusYerlesimiJson
         // A missing key or a non-object value keeps the whole default for that item.
         if (ham is not JsonObject o) return varsayilan;
         TusKonumu konum = KonumCoz(o, varsayilan.Konum, resimMi, dikeyAdi);
-        // Example: a text item saved with "kapla" becomes Orta, while the picture keeps Kapla.
-        if (!resimMi && konum is TusKonumu.Zemin or TusKonumu.Kapla) konum = TusKonumu.Orta;
+        // Example: a text item saved with "kapla" becomes Orta, while the picture keeps Esnek.
+        if (!resimMi && konum is TusKonumu.Cerceveli or TusKonumu.Esnek) konum = TusKonumu.Orta;
         // Goster needs a real JSON boolean, and any other value keeps the default; Bosluk is
         // clamped to 0..24 and Sira to 1..9.
         return new OgeYerlesimi(
@@ -296,11 +296,11 @@ public static class TusYerlesimiJson
         {
             // For a text item the older "zemin" gives null, so KonumCoz keeps the default position
             // instead of centring the item.
-            return resimMi ? TusKonumu.Zemin : null;
+            return resimMi ? TusKonumu.Cerceveli : null;
         }
         if (hiza == "kapla" && resimMi)
         {
-            return TusKonumu.Kapla;
+            return TusKonumu.Esnek;
         }
         // An older "kapla" on a text item is taken as centre here, as is any unknown hiza.
         string yatay = hiza is "sol" or "sag" ? hiza : "orta";

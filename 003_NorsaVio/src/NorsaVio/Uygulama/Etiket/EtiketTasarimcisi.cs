@@ -321,10 +321,10 @@ public sealed class EtiketTasarimcisi
     {
         // History shortcuts work without a selection and report handled even when there was
         // nothing to undo or redo.
-        if (ctrl && tus == EtiketTusu.Z) { GeriAl(); return true; }
-        if (ctrl && tus == EtiketTusu.Y) { Yinele(); return true; }
+        if (ctrl && tus == EtiketTusu.GeriAl) { GeriAl(); return true; }
+        if (ctrl && tus == EtiketTusu.Yinele) { Yinele(); return true; }
         if (_seciliId is not { } id) return false;
-        if (ctrl && tus == EtiketTusu.D) { ElemanKopyala(id); return true; }
+        if (ctrl && tus == EtiketTusu.Cogalt) { ElemanKopyala(id); return true; }
         // Any other Ctrl combination is left to the caller.
         if (ctrl) return false;
         var adim = shift ? 2.0 : 0.5;
@@ -333,9 +333,9 @@ public sealed class EtiketTasarimcisi
             // Delete and Esc report handled whatever ElemanSil returns; arrows return It's result,
             // which is false for an uneditable element.
             case EtiketTusu.Sil: ElemanSil(id); return true;
-            case EtiketTusu.Esc: SeciliId = null; return true;
-            case EtiketTusu.Sol: return It(-adim, 0);
-            case EtiketTusu.Sag: return It(adim, 0);
+            case EtiketTusu.Vazgec: SeciliId = null; return true;
+            case EtiketTusu.Sola: return It(-adim, 0);
+            case EtiketTusu.Saga: return It(adim, 0);
             // Y grows downward, so Up uses a negative step.
             case EtiketTusu.Yukari: return It(0, -adim);
             case EtiketTusu.Asagi: return It(0, adim);

@@ -1,5 +1,5 @@
 /*
- * Provides two label print targets, and both start by writing the PDF through
+ * Declares the label print target and provides two of them, and both start by writing the PDF through
  * EtiketPdfDosyasi.Yaz. SistemGoruntuleyici hands the file to the platform's default opener and
  * returns at once. CupsEtiketYazicisi runs lp for a named printer, waits for it to finish and
  * turns a nonzero exit code into an exception. Process launching is an injected delegate that
@@ -10,6 +10,15 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 
 namespace NorsaVio.Uygulama.Etiket;
+
+/// <summary>Bir etiket basımını yazıcıya ya da görüntüleyiciye gönderir.</summary>
+public interface IEtiketYazicisi
+{
+    /// <summary>Kullanıcıya gösterilen hedef adı.</summary>
+    string Ad { get; }
+
+    Task YazdirAsync(EtiketBasimi basim, CancellationToken iptal = default);
+}
 
 /// <summary>
 /// Etiket PDF'ini üretip sistemin varsayılan görüntüleyicisiyle açar;

@@ -288,7 +288,7 @@ public sealed class EvrakTasarimcisi
     /// Elemanı sürüklemeye başlar. <b>Eleman düzenlenemiyorsa false</b>.
     /// Başlangıç tasarımı saklanır; geri alma adımı ilk gerçek değişimde <see cref="SurukleHareket"/>'te girilir.
     /// </summary>
-    public bool SurukleBasla(string bant, string id, EtiketSurukleme kip, string? tutamac = "")
+    public bool SurukleBasla(string bant, string id, EtiketSurukleme kip = EtiketSurukleme.Tasi, string? tutamac = "")
     {
         var e = Eleman(bant, id);
         if (e == null || !Duzenlenebilir(e)) return false;
@@ -362,15 +362,15 @@ public sealed class EvrakTasarimcisi
     public bool Tus(EtiketTusu tus, bool ctrl, bool shift)
     {
         // Undo and redo report the key as handled even when there was nothing to undo or redo.
-        if (ctrl && tus == EtiketTusu.Z) { GeriAl(); return true; }
-        if (ctrl && tus == EtiketTusu.Y) { Yinele(); return true; }
+        if (ctrl && tus == EtiketTusu.GeriAl) { GeriAl(); return true; }
+        if (ctrl && tus == EtiketTusu.Yinele) { Yinele(); return true; }
 
         // Other keys are handled only with an element selected outside the table region; otherwise
         // false lets the key go elsewhere.
         if (SeciliId is not { } id || SeciliBant is not { } bant || bant == Tablo)
             return false;
 
-        if (ctrl && tus == EtiketTusu.D)
+        if (ctrl && tus == EtiketTusu.Cogalt)
         {
             ElemanKopyala(bant, id);
             return true;
@@ -384,9 +384,9 @@ public sealed class EvrakTasarimcisi
             // Delete and Escape report the key as handled whatever the result; arrow keys return
             // It's result.
             case EtiketTusu.Sil: ElemanSil(bant, id); return true;
-            case EtiketTusu.Esc: SecimiBirak(); return true;
-            case EtiketTusu.Sol: return It(-adim, 0);
-            case EtiketTusu.Sag: return It(adim, 0);
+            case EtiketTusu.Vazgec: SecimiBirak(); return true;
+            case EtiketTusu.Sola: return It(-adim, 0);
+            case EtiketTusu.Saga: return It(adim, 0);
             case EtiketTusu.Yukari: return It(0, -adim);
             case EtiketTusu.Asagi: return It(0, adim);
             default: return false;

@@ -146,7 +146,7 @@ public sealed class ProgramGuncelleme
                     $"HTTP {(int)yanit.StatusCode}");
             }
             var bilgi = Coz(await yanit.Content.ReadAsStringAsync(iptal).ConfigureAwait(false));
-            var durum = DahaYeni(bilgi.Surum, Kurulu) ? GuncellemeDurumu.Yeni : GuncellemeDurumu.Guncel;
+            var durum = DahaYeni(bilgi.Surum, Kurulu) ? GuncellemeDurumu.GuncelleVar : GuncellemeDurumu.Guncel;
             return new GuncellemeDenetimi(durum, Kurulu, bilgi, null);
         }
         catch (Exception oz) when (oz is HttpRequestException or TaskCanceledException or GuncellemeHatasi)

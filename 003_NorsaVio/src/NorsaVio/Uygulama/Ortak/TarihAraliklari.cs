@@ -43,6 +43,7 @@ public static class TarihAraliklari
             TarihOnAyari.BuAy => new(AyBasi(bugun), AyEkle(bugun, 1).AddDays(-1)),
             TarihOnAyari.GecenAy => new(AyEkle(bugun, -1), AyBasi(bugun).AddDays(-1)),
             TarihOnAyari.BuYil => new(new DateOnly(bugun.Year, 1, 1), new DateOnly(bugun.Year, 12, 31)),
+            TarihOnAyari.SonSekizAy => new(bugun.AddMonths(-8), bugun),
             _ => throw new ArgumentOutOfRangeException(nameof(anahtar)),
         };
     }

@@ -39,7 +39,7 @@ public static class BarkodCozumleyici
         if (g?.Gtin is { } gt)
             return new BarkodSonucu(BarkodTipi.Normal, gt, false, g.Adet is > 0 ? g.Adet.Value : 1, "", g);
         // 2) Ekspres önekli komutlar.
-        if (Onek(k.MusteriCagir)) return new BarkodSonucu(BarkodTipi.Musteri, metin[k.MusteriCagir.Karakter.Length..]);
+        if (Onek(k.MusteriCagir)) return new BarkodSonucu(BarkodTipi.MusteriKodu, metin[k.MusteriCagir.Karakter.Length..]);
         if (Onek(k.UrunKoduCagir)) return new BarkodSonucu(BarkodTipi.UrunKodu, metin[k.UrunKoduCagir.Karakter.Length..], true);
         // For parked-sale, park and receipt commands the search text stays empty and the trimmed
         // remainder goes into No.

@@ -13,13 +13,13 @@ public static class CariBakiyesi
     public const decimal Esik = 0.005m;
 
     /// <summary>
-    /// For example, 0.004 gives Kapali, 0.005 gives Borc and -12 gives Alacak. Metin negates credit
+    /// For example, 0.004 gives Kapali, 0.005 gives Borclu and -12 gives Alacakli. Metin negates credit
     /// balances so the amount shows as positive, and it prints zero for any closed balance.
     /// </summary>
     public static BakiyeYonu Yon(decimal bakiye)
         => Math.Abs(bakiye) < Esik ? BakiyeYonu.Kapali
-         : bakiye > 0 ? BakiyeYonu.Borc
-         : BakiyeYonu.Alacak;
+         : bakiye > 0 ? BakiyeYonu.Borclu
+         : BakiyeYonu.Alacakli;
 
     /// <summary>
     /// Satır metni: borçta "{tl} {borç}", alacakta "{tl} {alacak}", kapalıyken sıfır TL.
@@ -27,8 +27,8 @@ public static class CariBakiyesi
     public static string Metin(decimal bakiye, string borc, string alacak)
         => Yon(bakiye) switch
         {
-            BakiyeYonu.Borc => ParaGosterimi.TlBicim(bakiye) + " " + borc,
-            BakiyeYonu.Alacak => ParaGosterimi.TlBicim(-bakiye) + " " + alacak,
+            BakiyeYonu.Borclu => ParaGosterimi.TlBicim(bakiye) + " " + borc,
+            BakiyeYonu.Alacakli => ParaGosterimi.TlBicim(-bakiye) + " " + alacak,
             _ => ParaGosterimi.TlBicim(0m),
         };
 }

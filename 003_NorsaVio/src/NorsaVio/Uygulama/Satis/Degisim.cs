@@ -27,14 +27,14 @@ public static class Degisim
         return SepetHesap.Yuvarla(SepetHesap.Toplam(satis) - SepetHesap.Toplam(iade));
     }
 
-    /// <summary>Net farkın yönü: 0,004'ten büyükse Tahsilat, -0,004'ten küçükse Odeme,
+    /// <summary>Net farkın yönü: 0,004'ten büyükse MusteridenTahsil, -0,004'ten küçükse MusteriyeOdeme,
     /// aradaki değerler Denk.</summary>
     public static DegisimYonu Yonu(decimal net)
     {
         // Values within 0.004 of zero, such as 0.003 or -0.002, fall through to Denk, while 0.005
-        // is already Tahsilat.
-        if (net > 0.004m) return DegisimYonu.Tahsilat;
-        if (net < -0.004m) return DegisimYonu.Odeme;
+        // is already MusteridenTahsil.
+        if (net > 0.004m) return DegisimYonu.MusteridenTahsil;
+        if (net < -0.004m) return DegisimYonu.MusteriyeOdeme;
         return DegisimYonu.Denk;
     }
 

@@ -62,7 +62,7 @@ public sealed record FiyatDemeti(
             // Only the chosen tier's price is checked. If it is zero or less, no lower tier is
             // tried.
             if (secili is not null && secili.Fiyat > 0m)
-                return (DemetFiyatDurumu.Var, secili, null!);
+                return (DemetFiyatDurumu.Bulundu, secili, null!);
         }
         // If a product appears more than once in Eksikler, only the first entry is reported.
         var e = Eksikler.FirstOrDefault(x => x.UrunId == urunId);

@@ -153,7 +153,7 @@ public static class SatisFaturasi
             girdi.PosVoids.Add(new PosVoidInput
             {
                 ProductName = i.Ad,
-                Kind = i.Tur == PosIptalTuru.Kalem ? "removed" : "reduced",
+                Kind = i.Tur == PosIptalTuru.Silindi ? "removed" : "reduced",
                 Quantity = (double)i.Miktar,
                 Amount = SepetHesap.Yuvarla(i.Tutar).ToString("0.00", CultureInfo.InvariantCulture),
                 OccurredAt = i.An.ToString("O", CultureInfo.InvariantCulture),

@@ -216,9 +216,9 @@ public sealed partial class SatisSepeti : ObservableObject
     public SepetKalemi UrunEkle(UrunOzeti u, decimal miktar = 1m, string? lotNo = null, string? skt = null)
     {
         ArgumentNullException.ThrowIfNull(u);
-        // A product without an Ok price status or without a price cannot be added; the name and
+        // A product without a Satilir price status or without a price cannot be added; the name and
         // status go into the message.
-        if (u.FiyatDurumu != FiyatDurumu.Ok || u.Fiyat is not { } fiyat)
+        if (u.FiyatDurumu != KasaFiyatDurumu.Satilir || u.Fiyat is not { } fiyat)
             throw new InvalidOperationException($"'{u.Ad}' satılamaz: kasa fiyatı {u.FiyatDurumu}.");
         DegisiklikDenetle();
         return KalemEkle(new SepetSatiri

@@ -247,7 +247,7 @@ public sealed class SepetFiyatlayici
         // Only a Tam status yields a price. Any other status returns the bundle's missing-price
         // reason and message.
         var (durum, segment, eksik) = demet.Fiyat(urunId, miktar);
-        if (durum != DemetFiyatDurumu.Tam)
+        if (durum != DemetFiyatDurumu.Bulundu)
             return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.DemetteYok, eksik?.Neden ?? "", eksik?.Mesaj ?? ""), revizyon);
         return (new SatirFiyati(segment!.Fiyat, segment.Kaynak), FiyatUygulamaSonucu.Tamam(1, 0), revizyon);
     }
@@ -273,7 +273,7 @@ public sealed class SepetFiyatlayici
                 var (durum, segment, eksik) = demet.Fiyat(k.UrunId, k.Miktar);
                 // The first line the bundle cannot fully price aborts the whole offer, and the
                 // result carries that item's name.
-                if (durum != DemetFiyatDurumu.Tam)
+                if (durum != DemetFiyatDurumu.Bulundu)
                     return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.DemetteYok, eksik?.Neden ?? "", eksik?.Mesaj ?? "", k.Ad));
                 satirlar.Add(new FiyatTeklifSatiri(k.Kimlik, k.UrunId, segment!.Fiyat, segment.Kaynak, "", ""));
             }
@@ -282,7 +282,7 @@ public sealed class SepetFiyatlayici
                 // Demet yoksa ürünün anlık birim fiyatı kullanılır; fiyatı
                 // tanımsız ürün sessiz sıfır üretmez, teklif hatayla durur.
                 var anlik = AnlikUrun?.Invoke(k.UrunId);
-                if (anlik is not { FiyatDurumu: BedelDurumu.Tanimli, Fiyat: { } fiyat })
+                if (anlik is not { FiyatDurumu: KasaFiyatDurumu.Satilir, Fiyat: { } fiyat })
                     return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.SatirCozulemedi, "PRICE_UNRESOLVED", "", k.Ad));
                 satirlar.Add(new FiyatTeklifSatiri(k.Kimlik, k.UrunId, fiyat, "", "", ""));
             }

@@ -46,7 +46,7 @@ public static class SepetKampanyasi
     /// </summary>
     public static bool Aday(SepetSatiri s) =>
         s.Miktar > 0 && s.Fiyat > 0
-        && (s.IndirimTip == IndirimTipi.Yok || s.IndirimKaynak == IndirimKaynak.Kampanya);
+        && (s.IndirimTip == IndirimTip.Yok || s.IndirimKaynak == IndirimKaynak.Kampanya);
 
     public static string Imza(Sepet c, long cariId)
     {
@@ -55,7 +55,7 @@ public static class SepetKampanyasi
         // basket-sourced. Invariant culture keeps the decimal separator the same on every machine.
         var gövde = string.Join('|', c.Satirlar.Select(s =>
             $"{s.Kimlik}:{s.Miktar.ToString(CultureInfo.InvariantCulture)}:{s.Fiyat.ToString(CultureInfo.InvariantCulture)}:"
-            + (s.IndirimKaynak != IndirimKaynak.Sepet || s.IndirimTip == IndirimTipi.Yok
+            + (s.IndirimKaynak != IndirimKaynak.Sepet || s.IndirimTip == IndirimTip.Yok
                 ? ""
                 : $"{(int)s.IndirimTip}/{s.IndirimDeger.ToString(CultureInfo.InvariantCulture)}")));
         return gövde + "#" + c.KuponKod + "#" + c.Iade + "#" + cariId.ToString(CultureInfo.InvariantCulture);

@@ -157,7 +157,7 @@ public static class WebSepetJson
                 // clientUid becomes an empty string.
                 posIptalleri.Add(new PosIptali(
                     Metin(x, "ad") ?? "",
-                    Metin(x, "tur") == "silindi" ? PosIptalTuru.Silindi : PosIptalTuru.AzaltildiOdemeBitti,
+                    Metin(x, "tur") == "silindi" ? PosIptalTuru.Silindi : PosIptalTuru.Azaltildi,
                     Sayi(x, "miktar"), Sayi(x, "tutar"),
                     DateTimeOffset.TryParse(Metin(x, "an"), CultureInfo.InvariantCulture,
                         DateTimeStyles.RoundtripKind, out var an) ? an : DateTimeOffset.MinValue,
