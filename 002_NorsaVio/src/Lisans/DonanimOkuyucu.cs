@@ -11,23 +11,6 @@ using System.Runtime.Versioning;
 namespace NorsaVio.Lisans;
 
 /// <summary>
-/// Makineyi tanıyan donanım bilgileri: sistem diski, anakart, makine kimliği ve bilgisayar adı.
-/// </summary>
-public sealed record DonanimBilgisi(
-    string DiskSeri,
-    string DiskModeli,
-    string AnakartUretici,
-    string AnakartSeri,
-    string MakineKimligi,
-    string BilgisayarAdi);
-
-/// <summary>Donanım parmak izini okur; okunamayan alan boş metin döner.</summary>
-public interface IDonanimOkuyucu
-{
-    DonanimBilgisi Oku();
-}
-
-/// <summary>
 /// Windows'ta WMI ile gerçek okuma; diğer sistemlerde değerler ortam değişkenlerinden alınır.
 /// Tüm okumalar sarılı — sorgu patlarsa o alan boş döner, metot fırlatmaz.
 /// </summary>
@@ -45,12 +28,12 @@ public sealed class WmiDonanimOkuyucu : IDonanimOkuyucu
             return OkuWindows();
         }
         return new DonanimBilgisi(
-            DiskSeri: Env("POSWS_DISK_SERIAL"),
-            DiskModeli: Env("POSWS_DISK_MODEL"),
-            AnakartUretici: Env("POSWS_BOARD_MANUFACTURER"),
-            AnakartSeri: Env("POSWS_BOARD_SERIAL"),
-            MakineKimligi: Env("POSWS_SMBIOS_UUID"),
-            BilgisayarAdi: Environment.MachineName);
+            DiskSerial: Env("POSWS_DISK_SERIAL"),
+            DiskModel: Env("POSWS_DISK_MODEL"),
+            BaseboardManufacturer: Env("POSWS_BOARD_MANUFACTURER"),
+            BaseboardSerial: Env("POSWS_BOARD_SERIAL"),
+            SmbiosUuid: Env("POSWS_SMBIOS_UUID"),
+            Hostname: Environment.MachineName);
     }
 
     [SupportedOSPlatform("windows")]
@@ -64,12 +47,12 @@ public sealed class WmiDonanimOkuyucu : IDonanimOkuyucu
         // copy is discarded.
         var (kisitli, _) = Dene(() => Tek("SELECT UUID FROM Win32_ComputerSystemProduct", "UUID", "UUID"), ("", ""));
         return new DonanimBilgisi(
-            DiskSeri: diskSeri.Trim(),
-            DiskModeli: diskModeli.Trim(),
-            AnakartUretici: anaUretici.Trim(),
-            AnakartSeri: anaSeri.Trim(),
-            MakineKimligi: kisitli.Trim(),
-            BilgisayarAdi: Environment.MachineName);
+            DiskSerial: diskSeri.Trim(),
+            DiskModel: diskModeli.Trim(),
+            BaseboardManufacturer: anaUretici.Trim(),
+            BaseboardSerial: anaSeri.Trim(),
+            SmbiosUuid: kisitli.Trim(),
+            Hostname: Environment.MachineName);
     }
 
     /// <summary>Sistem diskinin seri ve modeli; LogicalDisk -> Partition -> Disk zinciriyle bulunur.</summary>

@@ -1,7 +1,5 @@
 /*
- * Defines the licence statuses, the configuration and result records that activation returns, and
- * the Turkish text shown for each status. LisansSonucu carries the status, the server's raw error
- * code, a message and, only after a successful activation, the configuration. Aciklama maps each
+ * Defines the licence statuses and the Turkish text shown for each status. Aciklama maps each
  * status to fixed text, and Bilinmiyor or any unlisted value gets the generic text.
  */
 using System.Net.Http.Headers;
@@ -29,18 +27,6 @@ public enum LisansDurum
     Erisilemiyor,
     Bilinmiyor,
 }
-
-/// <summary>
-/// Merkezin aktivasyon yanıtında döndürdüğü yapılandırma alanları.
-/// </summary>
-public sealed record MerkezYapilandirma(
-    bool SyncDisabled,
-    string NetworkPolicy,
-    long MaxSkewSeconds,
-    int MaxOfflineDays
-);
-
-public sealed record LisansSonucu(LisansDurum Durum, string Kod, string Hata, MerkezYapilandirma? Cfg);
 
 /// <summary>Durum→Türkçe açıklama.</summary>
 public static class LisansMetin
