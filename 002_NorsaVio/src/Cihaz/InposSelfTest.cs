@@ -160,7 +160,7 @@ internal static class InposSelfTest
 
     /// <summary>
     /// Gerçek satış yolu: başlat → kalem → toplam → ödeme → sonlandır.
-    /// --belge Fis|Fatura|FaturaIrsaliye|Irsaliye|Iade (varsayılan Fis)
+    /// --belge Fis|Faturali|Avans|CariHesap|Iade (varsayılan Fis)
     /// --odeme Nakit|KrediKarti|YemekKarti (varsayılan Nakit)
     /// --saglayici TicketRestaurant|MultiNet|Edenred|Setcard
     /// --musteri-no, --musteri-no-tipi Tckn|Vkn, --fatura-tipi Kagit|E-Arsiv|E-Fatura|E-Fatura/E-Irsaliye|E-Irsaliye
@@ -195,7 +195,7 @@ internal static class InposSelfTest
 
         FaturaBilgisi? fatura = null;
         // Invoice data is built only for invoice and waybill types; Fis and Iade finish with null.
-        if (belge is BelgeTipi.Fatura or BelgeTipi.FaturaIrsaliye or BelgeTipi.Irsaliye)
+        if (belge is BelgeTipi.Faturali or BelgeTipi.CariHesap)
         {
             // Both results are ignored, so unrecognised text leaves default(FaturaTipi) or
             // default(MusteriNoTipi).

@@ -54,12 +54,12 @@ namespace NorsaVio.Cihaz
             _iade = iade;
             _fatura = fatura == null ? null : new FaturaBilgisi(
                 fatura.EFatura ? FaturaTipi.EFatura : FaturaTipi.EArsiv,
-                fatura.VknIle ? MusteriNoTipi.Vkn : MusteriNoTipi.TcKimlik,
+                fatura.VknIle ? MusteriNoTipi.Vkn : MusteriNoTipi.Tckn,
                 fatura.MusteriNo, fatura.FaturaNo);
             // A refund takes precedence: with iade true and invoice details given, the document is
             // IadeFisi, but _fatura is still kept and passed on at close.
-            var belge = iade ? BelgeTipi.IadeFisi
-                     : fatura != null ? BelgeTipi.EArsFatBilgiFisi : BelgeTipi.Fis;
+            var belge = iade ? BelgeTipi.Iade
+                     : fatura != null ? BelgeTipi.Faturali : BelgeTipi.Fis;
             return Cevir("satış başlat", _cihaz.SatisBaslat(belge));
         }
 
@@ -77,7 +77,7 @@ namespace NorsaVio.Cihaz
             // İadede ödeme eklenmez.
             if (_iade)
                 return OkcSonuc.Basari;
-            return Cevir("ödeme", _cihaz.OdemeEkle(kart ? OdemeTipi.NakitKart : OdemeTipi.Nakit,
+            return Cevir("ödeme", _cihaz.OdemeEkle(kart ? OdemeTipi.KrediKarti : OdemeTipi.Nakit,
                 Kurus(tutar), null));
         }
 
@@ -86,7 +86,7 @@ namespace NorsaVio.Cihaz
             // The iade argument only picks the log label here; the stored _iade is not consulted.
             var sonuc = Cevir(iade ? "iade fişi" : _fatura != null ? "fatura bilgi fişi" : "fiş",
                 _cihaz.SatisSonlandir(new SatisSonu(
-                    kart ? OdemeTipi.NakitKart : OdemeTipi.Nakit, _fatura)));
+                    kart ? OdemeTipi.KrediKarti : OdemeTipi.Nakit, _fatura)));
             // Reset happens even when closing failed, so the next sale starts without leftover
             // refund or invoice state.
             _iade = false;

@@ -557,9 +557,9 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
 
             // While the terminal is handling a card or meal card, or the sale waits for the
             // transaction to complete, the wait goes on and the card step counts as started.
-            var kartIsleminde = ecr is InposNative.InposEcrState.InposEcrCardPayment
-                or InposNative.InposEcrState.InposEcrMealCardPayment
-                or InposNative.InposEcrState.InposEcrPaymentInProgress;
+            var kartIsleminde = ecr is InposNative.InposEcrState.InposEcrPaymentApplicationActive
+                or InposNative.InposEcrState.InposEcrMealcardApplicationSelection
+                or InposNative.InposEcrState.InposEcrInsertedCardCheck;
             if (kartIsleminde || sale == InposNative.InposEcrSaleState.InposSaleWaitingForTransactionCompleted)
             {
                 basladi = true;
@@ -785,8 +785,8 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
             _ => InposNative.InvoiceType.Invoice,
         };
         data.noType = f.MusteriNoTipi == MusteriNoTipi.Vkn
-            ? InposNative.CustomerNoType.Vkn
-            : InposNative.CustomerNoType.Tckn;
+            ? InposNative.CustomerNoType.TaxNo
+            : InposNative.CustomerNoType.Id;
         // MusteriNo is not null here, because FaturaDogrula only passes 10 or 11 digits. An
         // 11-digit number plus its terminator fits the 12-byte field.
         data.customerNo = FixedUtf8(f.MusteriNo.Trim(), 12);

@@ -370,7 +370,7 @@ public sealed class TokenX30Device : IOkcDevice, IDisposable, IOkcFisNotu, IOkcK
                 Quantity = (int)decimal.Round(k.Miktar * 1000m, MidpointRounding.AwayFromZero),
                 SectionNo = bolum,
                 TaxPercent = kdvOran,
-                Unit = k.Birim == KalemBirimi.Adet ? "Adet" : k.Birim.ToString(),
+                Unit = k.Birim == Birim.Adet ? "Adet" : k.Birim.ToString(),
                 Type = 0,
             });
             return OkcResult.Basari();
