@@ -3,8 +3,8 @@
  * services is made. The constructor builds one generated gRPC client per service over a single
  * shared call invoker. Each public method builds a request message, sends it with a fresh UTC
  * deadline from Sure, and either maps the response into app types or returns it as is. Every call
- * runs inside Cagir, which turns a wrapped server failure into a TicariHatasi carrying the gRPC
- * status code, so callers can branch on codes such as NotFound. Apart from the clients and the
+ * runs inside Cagir, which turns a server failure, awaited directly or wrapped, into a TicariHatasi
+ * carrying the gRPC status code, so callers can branch on codes such as NotFound. Apart from the clients and the
  * settable approval hook, the methods share no state, so they may be called in any order.
  */
 using System.Globalization;
@@ -99,8 +99,10 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
     public Func<ApprovalRequiredDetail, Task<bool>>? OnayKancasi { get; set; }
 
     /// <summary>
-    /// Tüm çağrılar bu sarıcıdan geçer: kanalın <c>AggregateException</c> paketlemesini açar, böylece
-    /// çağıranlar gRPC durum kodlarına (ör. NotFound "barkod bulunamadı") göre ayrım yapabilir.
+    /// Tüm çağrılar bu sarıcıdan geçer: sunucu hatasını (doğrudan ya da kanalın <c>AggregateException</c>
+    /// paketinde) <see cref="TicariHatasi"/>'na çevirir, böylece çağıranlar gRPC durum kodlarına
+    /// (ör. NotFound "barkod bulunamadı") göre ayrım yapabilir. Sunucu onay isterse
+    /// <see cref="OnayKancasi"/> sorulur; onay verilirse çağrı yinelenir.
     /// </summary>
     private async Task<T> Cagir<T>(Func<Task<T>> cagri)
     {
@@ -111,6 +113,15 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
             // ConfigureAwait(false) lets the continuation resume on any thread, so results may
             // complete off the UI thread.
             return await cagri().ConfigureAwait(false);
+        }
+        catch (RpcException ex)
+        {
+            // An approval request goes to the hook; once the approval is given the same call is
+            // made again, and a refusal reaches the caller as the server's error.
+            if (OnayGereksinimi.Coz(ex) is { } detay && OnayKancasi is { } kanca
+                && await kanca(detay).ConfigureAwait(false))
+                return await Cagir(cagri).ConfigureAwait(false);
+            throw TicariHatasi.Cevir(ex);
         }
         catch (AggregateException ex) when (KanalYardimcisi.SunucuHatasiMi(ex))
         {

@@ -95,7 +95,7 @@ internal sealed class CssStil
     /// <summary>
     /// Only these display kinds count as block-level. Satir, the default, does not.
     /// </summary>
-    public bool BlokDuzeyiMi => Gorunum is Gorunum.Blok or Gorunum.Izgara or Gorunum.Yan or Gorunum.SagYan or Gorunum.Asagi or Gorunum.Uste;
+    public bool BlokDuzeyiMi => Gorunum is Gorunum.Blok or Gorunum.Izgara or Gorunum.Flex or Gorunum.ListeOgesi or Gorunum.Tablo;
 
     /// <summary>
     /// Margins, padding, borders, background, sizes, display and flex values are not copied, so

@@ -26,7 +26,7 @@ internal enum Gorunum
     SatirBlok,
     /// <summary>flex</summary>
     Flex,
-    /// <summary>grid (blok gibi yerleşir)</summary>
+    /// <summary>grid (blok içeriği gibi yerleşir)</summary>
     Izgara,
     /// <summary>list-item</summary>
     ListeOgesi,
@@ -38,14 +38,6 @@ internal enum Gorunum
     TabloSatiri,
     /// <summary>table-cell</summary>
     TabloHucresi,
-    /// <summary>float: left (blok gibi yerleşir)</summary>
-    Yan,
-    /// <summary>float: right (blok gibi yerleşir)</summary>
-    SagYan,
-    /// <summary>table-caption, caption-side: bottom</summary>
-    Asagi,
-    /// <summary>table-caption</summary>
-    Uste,
 }
 
 /// <summary>Kenar çizgisinin biçemi; <see cref="Yok"/> kenar yer kaplamaz.</summary>

@@ -990,9 +990,9 @@ internal sealed class HtmlYerlesimi
         // Plans are cached per table node for this instance's lifetime.
         if (_tablolar.TryGetValue(tablo, out TabloDuzeni d)) return d;
 
-        var baslik = new List<(HtmlDugum, HtmlDugum)>();
-        var govde = new List<(HtmlDugum, HtmlDugum)>();
-        var alt = new List<(HtmlDugum, HtmlDugum)>();
+        var baslik = new List<(HtmlDugum Satir, HtmlDugum Grup)>();
+        var govde = new List<(HtmlDugum Satir, HtmlDugum Grup)>();
+        var alt = new List<(HtmlDugum Satir, HtmlDugum Grup)>();
         // Header-group rows come first and footer-group rows last, whatever the source order.
         // Direct rows and other groups form the body in source order.
         foreach (HtmlDugum c in tablo.Cocuklar.Where(c => !c.MetinMi && c.Stil.Gorunum != Gorunum.Yok))

@@ -2,7 +2,6 @@
  * Prepares the values to store for a label template: the trimmed, required name, the default flag,
  * and the design as serialized by Yaz.
  */
-using NorsaVio.Istemci.Modeller;
 
 namespace NorsaVio.Uygulama.Etiket;
 

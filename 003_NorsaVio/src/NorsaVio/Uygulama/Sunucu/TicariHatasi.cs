@@ -3,7 +3,8 @@
  * original exception as the inner exception. The classification properties sort codes into session
  * loss, missing permission, input errors and retryable failures. Field violations are read lazily
  * from the inner exception's grpc-status-details-bin trailer, which carries an encoded
- * google.rpc.Status, and the first FieldViolationDetail found there is returned.
+ * google.rpc.Status, and the first FieldViolationDetail found there is returned. MesajCoz gives the
+ * text to show for any other failure.
  */
 using System;
 using System.Collections.Generic;
@@ -112,6 +113,17 @@ public sealed class TicariHatasi : Exception
             mesaj = VarsayilanMesaj(e.Status.StatusCode);
         // Passing e as the inner exception is what lets AlanIhlalleri reach the trailers later.
         return new TicariHatasi(e.Status.StatusCode, mesaj, e);
+    }
+
+    /// <summary>
+    /// Hatanın kullanıcıya gösterilecek iletisi: paketliyse ilk iç hatanınki; boşsa varsayılan ileti.
+    /// </summary>
+    public static string MesajCoz(Exception e)
+    {
+        ArgumentNullException.ThrowIfNull(e);
+        var ic = e is AggregateException a ? a.Flatten().InnerExceptions.FirstOrDefault() ?? e : e;
+        if (ic is RpcException r) return Cevir(r).Message;
+        return string.IsNullOrWhiteSpace(ic.Message) ? VarsayilanMesaj(StatusCode.Internal) : ic.Message;
     }
 
     /// <summary>
