@@ -81,7 +81,7 @@ public sealed class DenetimKayitlariDialog : ListePenceresi
         [
             GridColumnFactory.For<DenetimSatiri>("tarih", Loc.Get("Ekstre.Tarih"), s => s.Zaman.ToString("dd.MM.yyyy", RaporBicimi.Tr), width: 100),
             GridColumnFactory.For<DenetimSatiri>("saat", Loc.Get("Denetim.Saat"), s => s.Zaman.ToString("HH:mm:ss", CultureInfo.InvariantCulture), width: 95),
-            GridColumnFactory.For<DenetimSatiri>("islem", Loc.Get("Denetim.Islem"), s => s.IslemAdi, width: 125, format: s => IslemTonu(s.Islem)),
+            GridColumnFactory.For<DenetimSatiri>("islem", Loc.Get("Denetim.Islem"), s => s.IslemAdi, width: 125, conditional: s => IslemTonu(s.Islem)),
             GridColumnFactory.For<DenetimSatiri>("varlik", Loc.Get("Denetim.KayitTuru"), s => s.VarlikAdi, width: 150),
             GridColumnFactory.For<DenetimSatiri>("kayit", Loc.Get("Denetim.Kayit"), s => s.Ozet, width: 180),
             GridColumnFactory.For<DenetimSatiri>("kullanici", Loc.Get("Denetim.Kullanici"), s => s.KullaniciAdi, width: 110),
@@ -268,7 +268,7 @@ public sealed class DenetimKayitlariDialog : ListePenceresi
     /// <summary>İşlem sütununun tonu: Ekleme (1), Düzeltme (2), Silme (3).</summary>
     private static CellFormat? IslemTonu(int islem) => islem switch
     {
-        1 => new CellFormat { Tone = CellTone.Ok, IsBold = true },
+        1 => new CellFormat { Tone = CellTone.Success, IsBold = true },
         2 => new CellFormat { Tone = CellTone.Info, IsBold = true },
         3 => new CellFormat { Tone = CellTone.Danger, IsBold = true },
         _ => null

@@ -138,37 +138,24 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         // change.
         _izgara = new TbDataGrid
         {
-            Notifier = this.GridNotifier(),
-            AllowFilter = true,
-            AllowSearch = true,
-            AllowColumnReorder = true,
-            AllowColumnResize = true,
-            AllowColumnManage = true,
+            ShowFilterRow = true,
+            ShowSearchPanel = true,
             ItemsSource = _satirlar,
             // Birden çok ürün toplu silinebilsin diye çoklu seçim.
-            SelectionMode = SelectionMode.Extended,
-            ColumnDefinitions =
-            {
-                new GridColumn { ColumnName = "UrunKodu", Header = Loc.Get("Sut.Etiket.UrunKodu"),
-                    DisplayColumn = new DisplayColumn { ValueMemberPath = "UrunKodu" }, Width = 110, MinWidth = 80 },
-                new GridColumn { ColumnName = "UrunAdi", Header = Loc.Get("Sut.Etiket.UrunAdi"),
-                    DisplayColumn = new DisplayColumn { ValueMemberPath = "UrunAdi" }, Width = 340 },
-                new GridColumn { ColumnName = "Barkod", Header = Loc.Get("Sut.Etiket.Barkod"),
-                    DisplayColumn = new DisplayColumn { ValueMemberPath = "Barkod",
-                        FormatCell = (s, _) => ((EtiketSatiri)s).Barkod.Length > 0 ? ((EtiketSatiri)s).Barkod : "—" },
-                    Width = 150, MinWidth = 100 },
+            SelectionMode = GridSelectionMode.Multiple,
+            Columns =
+            [
+                GridColumnFactory.For<EtiketSatiri>("UrunKodu", Loc.Get("Sut.Etiket.UrunKodu"), s => s.UrunKodu, width: 110),
+                GridColumnFactory.For<EtiketSatiri>("UrunAdi", Loc.Get("Sut.Etiket.UrunAdi"), s => s.UrunAdi, width: 340),
+                GridColumnFactory.For<EtiketSatiri>("Barkod", Loc.Get("Sut.Etiket.Barkod"),
+                    s => s.Barkod.Length > 0 ? s.Barkod : "—", width: 150),
                 // Fiyat, etikete basıldığı biçimde gösterilir.
-                new GridColumn { ColumnName = "SatisFiyati", Header = Loc.Get("Sut.Etiket.SatisFiyati"),
-                    DisplayColumn = new DisplayColumn { ValueMemberPath = "SatisFiyati",
-                        FormatCell = (s, _) => ((EtiketSatiri)s).SatisFiyati > 0 ? EtiketYerlesimi.Para(((EtiketSatiri)s).SatisFiyati) + " ₺" : "—" },
-                    Width = 110, MinWidth = 90 },
+                GridColumnFactory.For<EtiketSatiri>("SatisFiyati", Loc.Get("Sut.Etiket.SatisFiyati"),
+                    s => s.SatisFiyati > 0 ? EtiketYerlesimi.Para(s.SatisFiyati) + " ₺" : "—", width: 110),
                 // Adet hücrede düzenlenir; onaylanınca sunucuya gönderilir.
-                new GridColumn { ColumnName = "Adet",
-                    Header = Loc.Get("Sut.Etiket.Adet"),
-                    DisplayColumn = new DisplayColumn { ValueMemberPath = "Adet",
-                        FormatCell = (s, _) => ((EtiketSatiri)s).Adet },
-                    Width = 70, MinWidth = 60, AllowCellEdit = true, ParseValue = (s, m) => AdetYaz((EtiketSatiri)s, m) },
-            },
+                GridColumnFactory.For<EtiketSatiri>("Adet", Loc.Get("Sut.Etiket.Adet"),
+                    s => s.Adet, ColumnKind.Number, 70, decimals: 0, setter: AdetYaz),
+            ],
         };
 
         // The selected count and the enabled state of "remove selected" depend only on the grid
@@ -755,7 +742,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
     }
 
     /// <summary>
-    /// ParseValue handler for the count cell. It reads an integer in invariant culture, so "abc"
+    /// Setter of the count cell. It reads an integer in invariant culture, so "abc"
     /// returns false and Adet stays unchanged. "0" and "-4" are both stored as 1.
     /// </summary>
     private static bool AdetYaz(EtiketSatiri s, string metin)

@@ -55,7 +55,7 @@ public sealed class FiyatListeleriDialog : ArkaOfisDialog
         {
             IsReadOnly = true,
             ShowFooter = false,
-            Density = GridDensity.High,
+            Density = GridDensity.Compact,
             AutoWidth = true
         };
         _bosMetin = new TextBlock
@@ -93,11 +93,11 @@ public sealed class FiyatListeleriDialog : ArkaOfisDialog
             GridColumnFactory.For<FiyatListesiTanimi>(
                 "ad", Loc.Get("FiyatListeleri.Sutun.Ad"), l => l.Ad,
                 ColumnKind.Text, 260,
-                cell: _ => new CellFormat { IsBold = true }),
+                conditional: _ => new CellFormat { IsBold = true }),
             GridColumnFactory.For<FiyatListesiTanimi>(
                 "donem", Loc.Get("FiyatListeleri.Sutun.Donem"),
                 l => l.DonemEtiketi, ColumnKind.Text, 200,
-                cell: l => l.Baslangic.Length == 0 && l.Bitis.Length == 0
+                conditional: l => l.Baslangic.Length == 0 && l.Bitis.Length == 0
                     ? new CellFormat { Tone = CellTone.Muted } : null),
             GridColumnFactory.For<FiyatListesiTanimi>(
                 "formul", Loc.Get("FiyatListeleri.Sutun.Formul"),
@@ -110,14 +110,14 @@ public sealed class FiyatListeleriDialog : ArkaOfisDialog
             GridColumnFactory.For<FiyatListesiTanimi>(
                 "durum", Loc.Get("FiyatListeleri.Sutun.Durum"), l => l.DurumMetni,
                 ColumnKind.Text, 90,
-                cell: l => new CellFormat { Tone = l.Durum ? CellTone.Success : CellTone.Muted }),
+                conditional: l => new CellFormat { Tone = l.Durum ? CellTone.Success : CellTone.Muted }),
             GridColumnFactory.For<FiyatListesiTanimi>(
                 "norsaVio", Loc.Get("FiyatListeleri.Sutun.NorsaVio"), l => l.NorsaViotaGoster
                     ? Loc.Format("FiyatListeleri.NorsaVioSira",
                         l.NorsaVioSirasi.ToString(System.Globalization.CultureInfo.InvariantCulture))
                     : "",
                 ColumnKind.Text, 110,
-                cell: l => l.NorsaViotaGoster ? new CellFormat { Tone = CellTone.Primary, IsBold = true } : null)
+                conditional: l => l.NorsaViotaGoster ? new CellFormat { Tone = CellTone.Primary, IsBold = true } : null)
         };
         _izgara.RowActivated += (_, r) =>
         {

@@ -33,7 +33,7 @@ public sealed class FiyatListesiCalismaDialog : ArkaOfisDialog
     private readonly TbSearchBox _arama = new() { PlaceholderText = Loc.Get("FiyatCalisma.AraIpucu"), MinWidth = 260 };
     private readonly SecimSeridi _kdv;
     private readonly SecimSeridi _durum;
-    private readonly TbDataGrid _izgara = new() { IsReadOnly = true, ShowFooter = false, Density = GridDensity.Normal, SelectionMode = GridSelectionMode.Extended };
+    private readonly TbDataGrid _izgara = new() { IsReadOnly = true, ShowFooter = false, Density = GridDensity.Normal, SelectionMode = GridSelectionMode.Multiple };
     /// <summary>
     /// Overlays the grid in the same Panel; IsHitTestVisible is false, so clicks still reach the
     /// grid underneath.
@@ -93,23 +93,23 @@ public sealed class FiyatListesiCalismaDialog : ArkaOfisDialog
         // produced, which is why the VAT strip's change handler re-runs Goster.
         _izgara.Columns =
         [
-            GridColumnFactory.For<FiyatSatiri>("kod", Loc.Get("FiyatCalisma.Sutun.Kod"), s => s.Kod, width: 130, widthMode: ColumnWidthMode.Pixels),
-            GridColumnFactory.For<FiyatSatiri>("ad", Loc.Get("FiyatCalisma.Sutun.UrunAdi"), s => s.Ad, width: 300, widthMode: ColumnWidthMode.Pixels),
+            GridColumnFactory.For<FiyatSatiri>("kod", Loc.Get("FiyatCalisma.Sutun.Kod"), s => s.Kod, width: 130),
+            GridColumnFactory.For<FiyatSatiri>("ad", Loc.Get("FiyatCalisma.Sutun.UrunAdi"), s => s.Ad, width: 300),
             GridColumnFactory.For<FiyatSatiri>("kartFiyati", Loc.Get("FiyatCalisma.Sutun.KartFiyati"),
-                s => s.KartFiyati, ColumnKind.Money, width: 120, widthMode: ColumnWidthMode.Pixels,
-                format: _ => new CellFormat { Tone = CellTone.Secondary }),
-            GridColumnFactory.For<FiyatSatiri>("durum", Loc.Get("FiyatCalisma.Sutun.Durum"), s => s.DurumGorunumu, width: 140, widthMode: ColumnWidthMode.Pixels,
-                format: s => new CellFormat { Tone = s.Hesaplanamadi ? CellTone.Warning : s.Durum switch { FiyatSatirDurumu.Formulle => CellTone.Info, FiyatSatirDurumu.Ozel => CellTone.Accent, _ => CellTone.Secondary }, IsBold = s.Durum != FiyatSatirDurumu.Miras }),
+                s => s.KartFiyati, ColumnKind.Money, width: 120,
+                conditional: _ => new CellFormat { Tone = CellTone.Muted }),
+            GridColumnFactory.For<FiyatSatiri>("durum", Loc.Get("FiyatCalisma.Sutun.Durum"), s => s.DurumGorunumu, width: 140,
+                conditional: s => new CellFormat { Tone = s.Hesaplanamadi ? CellTone.Warning : s.Durum switch { FiyatSatirDurumu.Formulle => CellTone.Info, FiyatSatirDurumu.Ozel => CellTone.Primary, _ => CellTone.Muted }, IsBold = s.Durum != FiyatSatirDurumu.Miras }),
             GridColumnFactory.For<FiyatSatiri>("formul", Loc.Get("FiyatCalisma.Sutun.Formul"),
                 s => s.Hesaplanamadi ? Loc.Format("FiyatCalisma.FormulHatasi", s.Formul, s.FormulHatasi) : s.Formul,
-                width: 120, widthMode: ColumnWidthMode.Pixels,
-                format: s => new CellFormat { Tone = s.Hesaplanamadi ? CellTone.Warning : CellTone.Info }),
+                width: 120,
+                conditional: s => new CellFormat { Tone = s.Hesaplanamadi ? CellTone.Warning : CellTone.Info }),
             GridColumnFactory.For<FiyatSatiri>("listeFiyati", Loc.Get("FiyatCalisma.Sutun.ListeFiyati"),
-                s => s.Gosterilen(KdvGorunumu), ColumnKind.Money, width: 130, widthMode: ColumnWidthMode.Pixels,
-                format: s => s.SatirVar ? new CellFormat { IsBold = true } : new CellFormat { Tone = CellTone.Secondary }),
+                s => s.Gosterilen(KdvGorunumu), ColumnKind.Money, width: 130,
+                conditional: s => s.SatirVar ? new CellFormat { IsBold = true } : new CellFormat { Tone = CellTone.Muted }),
             GridColumnFactory.For<FiyatSatiri>("ustuCizili", Loc.Get("FiyatCalisma.Sutun.UstuCizili"),
-                s => s.KarsilastirmaFiyati, ColumnKind.Money, width: 110, widthMode: ColumnWidthMode.Pixels,
-                format: _ => new CellFormat { Tone = CellTone.Secondary }),
+                s => s.KarsilastirmaFiyati, ColumnKind.Money, width: 110,
+                conditional: _ => new CellFormat { Tone = CellTone.Muted }),
         ];
         // Activating a row opens the editor without awaiting it.
         _izgara.RowActivated += (_, r) => { if (r is FiyatSatiri s) _ = SatirDuzenleAsync(s); };

@@ -93,7 +93,7 @@ public sealed class GunlukKasaRaporuDialog : RaporDialog
             GridColumnFactory.For<SatisOzetiHesapDetay>("tip", Loc.Get("PosEvraki.Tur"), d => Loc.Get(d.Tip == 1 ? "Vardiya.Kasa" : "Rapor.Banka"), width: 70),
             GridColumnFactory.For<SatisOzetiHesapDetay>("evrak", Loc.Get("Rapor.EvrakTuru"), d => d.EvrakAd, width: 200),
             GridColumnFactory.For<SatisOzetiHesapDetay>("adet", Loc.Get("Rapor.BelgeAdedi"), d => (decimal)d.Adet,
-                kind: ColumnKind.Quantity, width: 70, aggregate: ColumnAggregate.Sum, decimals: 0),
+                kind: ColumnKind.Number, width: 70, aggregate: ColumnAggregate.Sum, decimals: 0),
             GridColumnFactory.For<SatisOzetiHesapDetay>("tutar", Loc.Get("Satis.Toplam"), d => d.Tutar,
                 kind: ColumnKind.Money, width: 110, aggregate: ColumnAggregate.Sum),
         ];
@@ -102,7 +102,7 @@ public sealed class GunlukKasaRaporuDialog : RaporDialog
         [
             GridColumnFactory.For<SatisOzetiEvrak>("evrak", Loc.Get("Rapor.IslemTuru"), e => e.Ad, width: 300),
             GridColumnFactory.For<SatisOzetiEvrak>("adet", Loc.Get("Rapor.BelgeAdedi"), e => (decimal)e.Adet,
-                kind: ColumnKind.Quantity, width: 90, decimals: 0),
+                kind: ColumnKind.Number, width: 90, decimals: 0),
             GridColumnFactory.For<SatisOzetiEvrak>("tutar", Loc.Get("Satis.Toplam"), e => e.Tutar,
                 kind: ColumnKind.Money, width: 130),
         ];
@@ -114,7 +114,7 @@ public sealed class GunlukKasaRaporuDialog : RaporDialog
             GridColumnFactory.For<SatisOzetiFis>("belge", Loc.Get("Ekstre.BelgeNo"), f => f.BelgeNo, width: 170),
             GridColumnFactory.For<SatisOzetiFis>("tur", Loc.Get("PosEvraki.Tur"),
                 f => Loc.Get(f.Iade ? "PosEvraki.Iade" : "PosEvraki.Satis"), width: 70,
-                cellFormat: f => f.Iade ? new CellFormat { Tone = CellTone.Danger } : null),
+                conditional: f => f.Iade ? new CellFormat { Tone = CellTone.Danger } : null),
             GridColumnFactory.For<SatisOzetiFis>("odeme", Loc.Get("GunlukKasa.OdemeYontemi"), f => f.Odeme, width: 140),
             GridColumnFactory.For<SatisOzetiFis>("tutar", Loc.Get("Satis.Toplam"), f => f.Tutar, kind: ColumnKind.Money,
                 width: 110, aggregate: ColumnAggregate.Sum),

@@ -90,10 +90,10 @@ public sealed class KategorilerDialog : ArkaOfisDialog
         _izgara.Columns =
         [
             GridColumnFactory.For<NorsaVio.Uygulama.ArkaOfis.KategoriSatiri>("ad", Loc.Get("Kategoriler.Ad"), s => s.AdGorunumu,
-                width: 400, format: s => s.Derinlik == 0 ? new CellFormat { IsBold = true } : null),
+                width: 400, conditional: s => s.Derinlik == 0 ? new CellFormat { IsBold = true } : null),
             GridColumnFactory.For<NorsaVio.Uygulama.ArkaOfis.KategoriSatiri>("kod", Loc.Get("Kategoriler.Kod"), s => s.Kod, width: 190),
             GridColumnFactory.For<NorsaVio.Uygulama.ArkaOfis.KategoriSatiri>("durum", Loc.Get("Kategoriler.Durum"), s => s.DurumMetni,
-                width: 110, format: s => new CellFormat { Tone = s.Aktif ? CellTone.Positive : CellTone.Negative }),
+                width: 110, conditional: s => new CellFormat { Tone = s.Aktif ? CellTone.Success : CellTone.Danger }),
         ];
         _izgara.Resources["Tb.FontSize.M"] = 15.0;
         // A row with no backing category passes null, and KartAsync then returns without opening

@@ -64,16 +64,16 @@ public sealed class PosEvrakiDialog : ListePenceresi
             GridColumnFactory.For<PosEvrakSatiri>("belge", Loc.Get("Ekstre.BelgeNo"), value: e => e.BelgeNo, width: 170),
             GridColumnFactory.For<PosEvrakSatiri>("tur", Loc.Get("PosEvraki.Tur"),
                 value: e => Loc.Get(e.Iade ? "PosEvraki.Iade" : "PosEvraki.Satis"), width: 70,
-                format: e => e.Iade ? new CellFormat { Tone = CellTone.Danger } : null),
+                conditional: e => e.Iade ? new CellFormat { Tone = CellTone.Danger } : null),
             GridColumnFactory.For<PosEvrakSatiri>("kasiyer", Loc.Get("PosEvraki.Kasiyer"), value: e => e.Kasiyer, width: 110),
             GridColumnFactory.For<PosEvrakSatiri>("musteri", Loc.Get("Aski.Musteri"), value: e => e.Musteri, width: 170),
-            GridColumnFactory.For<PosEvrakSatiri>("tutar", Loc.Get("Satis.Toplam"), value: e => e.Tutar, kind: ColumnKind.Number, width: 100, aggregate: ColumnAggregate.Sum, format: _ => new CellFormat { IsBold = true }),
+            GridColumnFactory.For<PosEvrakSatiri>("tutar", Loc.Get("Satis.Toplam"), value: e => e.Tutar, kind: ColumnKind.Number, width: 100, aggregate: ColumnAggregate.Sum, conditional: _ => new CellFormat { IsBold = true }),
             GridColumnFactory.For<PosEvrakSatiri>("nakit", Loc.Get("Tahsilat.Nakit"), value: e => e.Nakit, kind: ColumnKind.Number, width: 90, aggregate: ColumnAggregate.Sum),
             GridColumnFactory.For<PosEvrakSatiri>("kart", Loc.Get("Tahsilat.Kart"), value: e => e.Kart, kind: ColumnKind.Number, width: 90, aggregate: ColumnAggregate.Sum),
             GridColumnFactory.For<PosEvrakSatiri>("acik", Loc.Get("PosEvraki.Acik"), value: e => e.Acik, kind: ColumnKind.Number, width: 90, aggregate: ColumnAggregate.Sum),
             GridColumnFactory.For<PosEvrakSatiri>("durum", Loc.Get("PosEvraki.Sutun.Durum"),
                 value: e => e.IptalEdildi ? Loc.Get("PosEvraki.Durum.Iptal") : Loc.Get("PosEvraki.Durum.Gecerli"), width: 80,
-                format: e => new CellFormat { Tone = e.IptalEdildi ? CellTone.Danger : CellTone.Success, FillBackground = true }),
+                conditional: e => new CellFormat { Tone = e.IptalEdildi ? CellTone.Danger : CellTone.Success, FillBackground = true }),
         ];
         // This resource is set only on the grid, so only its cells get the larger font.
         _izgara.Resources["Tb.FontSize.M"] = 15d;

@@ -182,7 +182,7 @@ public Task AralikAsync(DateTime baslangic, DateTime bitis)
     /// Builds a read-only grid with a search panel; footer totals are on unless altToplam is false.
     /// </summary>
     protected static TbDataGrid IzgaraKur(bool altToplam = true,
-        GridDensity yogunluk = GridDensity.Default) => new()
+        GridDensity yogunluk = GridDensity.Normal) => new()
     {
         ShowFooter = altToplam,
         IsReadOnly = true,

@@ -86,7 +86,7 @@ public sealed class SayimlarDialog : ArkaOfisDialog
             GridColumnFactory.For<StockCount>(
                 "durum", Loc.Get("Sayimlar.Sutun.Durum"),
                 s => SayimDialog.DurumAdi(s.Status), ColumnKind.Text, 110,
-                cellFormat: s => new CellFormat { Tone = DurumTonu(s.Status), FillBackground = true }),
+                conditional: s => new CellFormat { Tone = DurumTonu(s.Status), FillBackground = true }),
             GridColumnFactory.For<StockCount>("baslama", Loc.Get("Sayimlar.Sutun.Baslama"),
                 s => TarihYaz(s.StartedAt), ColumnKind.Text, 130),
             GridColumnFactory.For<StockCount>(
@@ -368,9 +368,9 @@ public sealed class SayimlarDialog : ArkaOfisDialog
     private static CellTone DurumTonu(int durum) => durum switch
     {
         1 => CellTone.Info,     // Açık
-        2 => CellTone.Accent,   // İncelemede
-        3 => CellTone.Income,   // Bitti
-        9 => CellTone.Expense,  // İptal
+        2 => CellTone.Primary,   // İncelemede
+        3 => CellTone.Success,   // Bitti
+        9 => CellTone.Danger,  // İptal
         _ => CellTone.Muted,
     };
 

@@ -68,7 +68,7 @@ public sealed class StokDegerlemeDialog : ListePenceresi
         // Option 0 means stocked items only and option 1 means all items; YukleAsync turns this
         // into a bool with Secili == 0.
         _kapsam = new HapSecici([Loc.Get("StokDeger.Stoklu"), Loc.Get("StokDeger.Tumu")], true);
-        _izgara = new TbDataGrid { ShowFooter = true, IsReadOnly = true, Density = GridDensity.Medium, AutoWidth = true };
+        _izgara = new TbDataGrid { ShowFooter = true, IsReadOnly = true, Density = GridDensity.Normal, AutoWidth = true };
         _maliyetToplam = ToplamYazisi();
         _alisToplam = ToplamYazisi();
         _satisToplam = ToplamYazisi();
@@ -93,14 +93,14 @@ public sealed class StokDegerlemeDialog : ListePenceresi
             GridColumnFactory.For<StokDegerSatiri>("miktar", Loc.Get("Satis.Sutun.Miktar"), r => r.Miktar, ColumnKind.Number, width: 90, decimals: 3),
             GridColumnFactory.For<StokDegerSatiri>("maliyet", Loc.Get("Rapor.OrtMaliyet"), r => r.OrtMaliyet, ColumnKind.Number, width: 105, decimals: 4),
             GridColumnFactory.For<StokDegerSatiri>("deger", Loc.Get("StokDeger.MaliyetDegeri"), r => r.Deger, ColumnKind.Money,
-                width: 125, aggregate: ColumnAggregate.Sum, cellStyle: _ => new CellFormat { IsBold = true }),
+                width: 125, aggregate: ColumnAggregate.Sum, conditional: _ => new CellFormat { IsBold = true }),
             GridColumnFactory.For<StokDegerSatiri>("kartAlis", Loc.Get("StokDeger.KartAlis"), r => r.KartAlis, ColumnKind.Number, width: 105, decimals: 4),
             GridColumnFactory.For<StokDegerSatiri>("alisDeger", Loc.Get("StokDeger.AlisDegeri"), r => r.AlisDeger, ColumnKind.Money,
-                width: 125, aggregate: ColumnAggregate.Sum, cellStyle: _ => new CellFormat { IsBold = true }),
+                width: 125, aggregate: ColumnAggregate.Sum, conditional: _ => new CellFormat { IsBold = true }),
             GridColumnFactory.For<StokDegerSatiri>("kartSatis", Loc.Get("StokDeger.KartSatis"), r => r.KartSatis, ColumnKind.Number, width: 105, decimals: 4),
             GridColumnFactory.For<StokDegerSatiri>("satisDeger", Loc.Get("StokDeger.SatisDegeri"), r => r.SatisDeger, ColumnKind.Money,
                 width: 125, aggregate: ColumnAggregate.Sum,
-                cellStyle: r => r.KurYok ? null : new CellFormat { IsBold = true, Tone = CellTone.Revenue }),
+                conditional: r => r.KurYok ? null : new CellFormat { IsBold = true, Tone = CellTone.Success }),
         ];
         // A resource set on the grid itself overrides the same key defined higher up, so only this
         // grid uses 15.0.

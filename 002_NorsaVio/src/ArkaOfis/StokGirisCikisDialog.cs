@@ -62,27 +62,27 @@ public sealed class StokGirisCikisDialog : ArkaOfisDialog
         {
             ShowFooter = false,
             IsReadOnly = true,
-            Density = GridDensity.Cozgun,
+            Density = GridDensity.Comfortable,
             AutoWidth = true,
             Columns = new GridColumn[]
             {
                 GridColumnFactory.For<StockVoucher>("no", Loc.Get("StokFis.Sutun.FisNo"),
-                    v => v.DocNum, ColumnKind.Metin, 220, Siralama: 2),
+                    v => v.DocNum, ColumnKind.Text, 220, Siralama: 2),
                 GridColumnFactory.For<StockVoucher>("tur", Loc.Get("StokFis.Sutun.Tur"),
                     v => v.TransTypeName.Length > 0
                         ? v.TransTypeName
                         : v.TransType.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                    width: 160, Siralama: 2, Hucre: v => new CellFormat
+                    width: 160, Siralama: 2, conditional: v => new CellFormat
                     {
-                        Tone = v.TransType == 1090 ? CellTone.Tehlike : CellTone.Onay,
+                        Tone = v.TransType == 1090 ? CellTone.Danger : CellTone.Success,
                         FillBackground = true
                     }),
                 GridColumnFactory.For<StockVoucher>("tarih", Loc.Get("StokFis.Sutun.Tarih"),
                     v => v.IssueDate, width: 120, Siralama: 2),
                 GridColumnFactory.For<StockVoucher>("satir", Loc.Get("StokFis.Sutun.Satir"),
-                    v => v.LineCount, ColumnKind.Sayi, 80, Siralama: 0),
+                    v => v.LineCount, ColumnKind.Number, 80, Siralama: 0),
                 GridColumnFactory.For<StockVoucher>("miktar", Loc.Get("StokFis.Sutun.ToplamMiktar"),
-                    v => Para.OkuIsteğeBagli(v.TotalQuantity), ColumnKind.Sayi, 140, Siralama: 3),
+                    v => Para.OkuIsteğeBagli(v.TotalQuantity), ColumnKind.Number, 140, Siralama: 3),
                 GridColumnFactory.For<StockVoucher>("not", Loc.Get("StokFis.Sutun.Not"),
                     v => v.DocNote, width: 280, Siralama: 2)
             }

@@ -567,7 +567,7 @@ public sealed class UrunDetayPaneli : DockPanel
             GridColumnFactory.For<UrunHareketi>("cikis", Loc.Get("UrunDetay.Cikis"), h => h.Cikis, ColumnKind.Number, 110, ColumnFreeze.None, ColumnAggregate.Sum, 3),
             GridColumnFactory.For<UrunHareketi>("bakiye", Loc.Get("UrunDetay.Bakiye"), h => h.Bakiye, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 3, null,
                 h => h.Bakiye < 0 ? new CellFormat { Tone = CellTone.Danger } : null),
-            GridColumnFactory.For<UrunHareketi>("fiyat", Loc.Get("UrunDetayPaneli.BelgeFiyati"), h => h.Satir.Fiyat, ColumnKind.Currency, 120)
+            GridColumnFactory.For<UrunHareketi>("fiyat", Loc.Get("UrunDetayPaneli.BelgeFiyati"), h => h.Satir.Fiyat, ColumnKind.Money, 120)
         ];
         // Listele reruns HareketleriYukleAsync with the range currently in _aralik.
         var listele = KasaDugmesi("Magnify", "UrunListe.Listele", () => HareketleriYukleAsync(), mavi: true);

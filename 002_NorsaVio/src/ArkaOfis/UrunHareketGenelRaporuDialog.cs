@@ -148,8 +148,8 @@ public sealed class UrunHareketGenelRaporuDialog : ListePenceresi
             GridColumnFactory.For<UrunOzetSatiri>("ad", Loc.Get("Rapor.UrunAdi"), r => r.Ad, ColumnKind.Text, 250, ColumnFreeze.None, ColumnAggregate.None, 2),
             GridColumnFactory.For<UrunOzetSatiri>("giris", Loc.Get("Rapor.Giris"), r => r.Giris, ColumnKind.Number, 100, ColumnFreeze.None, ColumnAggregate.Sum, 3),
             GridColumnFactory.For<UrunOzetSatiri>("cikis", Loc.Get("Rapor.Cikis"), r => r.Cikis, ColumnKind.Number, 100, ColumnFreeze.None, ColumnAggregate.Sum, 3),
-            GridColumnFactory.For<UrunOzetSatiri>("girisTutar", Loc.Get("Rapor.GirisTutari"), r => r.GirisTutar, ColumnKind.Currency, 125, ColumnFreeze.None, ColumnAggregate.Sum, 2),
-            GridColumnFactory.For<UrunOzetSatiri>("cikisTutar", Loc.Get("Rapor.CikisTutari"), r => r.CikisTutar, ColumnKind.Currency, 125, ColumnFreeze.None, ColumnAggregate.Sum, 2),
+            GridColumnFactory.For<UrunOzetSatiri>("girisTutar", Loc.Get("Rapor.GirisTutari"), r => r.GirisTutar, ColumnKind.Money, 125, ColumnFreeze.None, ColumnAggregate.Sum, 2),
+            GridColumnFactory.For<UrunOzetSatiri>("cikisTutar", Loc.Get("Rapor.CikisTutari"), r => r.CikisTutar, ColumnKind.Money, 125, ColumnFreeze.None, ColumnAggregate.Sum, 2),
             GridColumnFactory.For<UrunOzetSatiri>("genelMevcut", Loc.Get("Rapor.GenelMevcut"), r => r.GenelMevcut, ColumnKind.Number, 125, ColumnFreeze.None, ColumnAggregate.Sum, 3),
         };
         // Ek sütunlar gizli olarak eklenir.
@@ -158,13 +158,13 @@ public sealed class UrunHareketGenelRaporuDialog : ListePenceresi
             GridColumnFactory.For<UrunOzetSatiri>("donemSonu", Loc.Get("Rapor.DonemSonu"), r => r.DonemSonu, ColumnKind.Number, 115, ColumnFreeze.None, ColumnAggregate.Sum, 3),
             GridColumnFactory.For<UrunOzetSatiri>("marka", Loc.Get("Rapor.Marka"), r => r.Marka, ColumnKind.Text, 130, ColumnFreeze.None, ColumnAggregate.None, 2),
             GridColumnFactory.For<UrunOzetSatiri>("birim", Loc.Get("Urun.Birim"), r => r.Birim, ColumnKind.Text, 80, ColumnFreeze.None, ColumnAggregate.None, 2),
-            GridColumnFactory.For<UrunOzetSatiri>("girisNet", Loc.Get("Rapor.GirisTutariKdvHaric"), r => r.GirisNetTutar, ColumnKind.Currency, 170, ColumnFreeze.None, ColumnAggregate.Sum, 2),
-            GridColumnFactory.For<UrunOzetSatiri>("cikisNet", Loc.Get("Rapor.CikisTutariKdvHaric"), r => r.CikisNetTutar, ColumnKind.Currency, 170, ColumnFreeze.None, ColumnAggregate.Sum, 2));
+            GridColumnFactory.For<UrunOzetSatiri>("girisNet", Loc.Get("Rapor.GirisTutariKdvHaric"), r => r.GirisNetTutar, ColumnKind.Money, 170, ColumnFreeze.None, ColumnAggregate.Sum, 2),
+            GridColumnFactory.For<UrunOzetSatiri>("cikisNet", Loc.Get("Rapor.CikisTutariKdvHaric"), r => r.CikisNetTutar, ColumnKind.Money, 170, ColumnFreeze.None, ColumnAggregate.Sum, 2));
         // The value column is added only for managers and, like the extra columns, starts hidden.
         if (yonetici)
         {
             Gizli(sutunlar,
-                GridColumnFactory.For<UrunOzetSatiri>("deger", Loc.Get("Rapor.DonemSonuDegeri"), r => r.Deger, ColumnKind.Currency, 160, ColumnFreeze.None, ColumnAggregate.Sum, 2));
+                GridColumnFactory.For<UrunOzetSatiri>("deger", Loc.Get("Rapor.DonemSonuDegeri"), r => r.Deger, ColumnKind.Money, 160, ColumnFreeze.None, ColumnAggregate.Sum, 2));
         }
         return sutunlar;
     }

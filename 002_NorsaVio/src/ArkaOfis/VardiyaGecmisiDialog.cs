@@ -86,14 +86,14 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
             GridColumnFactory.For<VardiyaSatiri>("kasa", Loc.Get("Vardiya.Kasa"), v => v.Kasa, ColumnKind.Text, 130),
             GridColumnFactory.For<VardiyaSatiri>("kasiyer", Loc.Get("PosEvraki.Kasiyer"), v => v.Kasiyer, ColumnKind.Text, 120),
             GridColumnFactory.For<VardiyaSatiri>("acilisNakit", Loc.Get("Vardiya.AcilisNakit"), v => v.AcilisNakit,
-                ColumnKind.Currency, 100, ColumnFreeze.None, ColumnAggregate.None),
+                ColumnKind.Money, 100, ColumnFreeze.None, ColumnAggregate.None),
             GridColumnFactory.For<VardiyaSatiri>("beklenen", Loc.Get("Rapor.Beklenen"), v => v.Beklenen,
-                ColumnKind.Currency, 100, ColumnFreeze.None, ColumnAggregate.Sum),
+                ColumnKind.Money, 100, ColumnFreeze.None, ColumnAggregate.Sum),
             // Açık vardiyanın sayılanı yok; sıfır demek sayım sayılır — boş kalması gerek.
             GridColumnFactory.For<VardiyaSatiri>("sayilan", Loc.Get("Rapor.Sayilan"), v => v.Acik ? null : (object)v.Sayilan,
-                ColumnKind.Currency, 100, ColumnFreeze.None, ColumnAggregate.Sum),
+                ColumnKind.Money, 100, ColumnFreeze.None, ColumnAggregate.Sum),
             GridColumnFactory.For<VardiyaSatiri>("fark", Loc.Get("Sayim.Fark"), v => v.Acik ? null : (object)v.Fark,
-                ColumnKind.Currency, 90, ColumnFreeze.None, ColumnAggregate.Sum, 2, null,
+                ColumnKind.Money, 90, ColumnFreeze.None, ColumnAggregate.Sum, 2, null,
                 v => v.Acik || v.Fark == 0m ? null : new CellFormat { Tone = CellTone.Danger, IsBold = true }),
         ];
         _izgara.AutoWidth = true;

@@ -238,10 +238,10 @@ public sealed class SayimDialog : ArkaOfisDialog
             GridColumnFactory.For<OkutmaSatiri>("barkod", Loc.Get("Sayim.Sutun.Barkod"),
                 o => o.Okutma.RawBarcode.Length > 0 ? o.Okutma.RawBarcode : "—", width: 110),
             GridColumnFactory.For<OkutmaSatiri>("urun", Loc.Get("Sayim.Sutun.Urun"), o => o.Urun, width: 130,
-                cellFormat: o => !o.Okutma.Cancelled ? (o.Okutma.HasProductId ? null : new CellFormat { Tone = CellTone.Danger })
+                conditional: o => !o.Okutma.Cancelled ? (o.Okutma.HasProductId ? null : new CellFormat { Tone = CellTone.Danger })
                                                      : new CellFormat { Tone = CellTone.Warning }),
             GridColumnFactory.For<OkutmaSatiri>("miktar", Loc.Get("Sayim.Sutun.Miktar"), o => o.Miktar,
-                kind: ColumnKind.Numeric, width: 60, decimals: 3)
+                kind: ColumnKind.Number, width: 60, decimals: 3)
         };
         _okutmalar.Resources["Tb.FontSize.M"] = 14.0;
 
@@ -393,10 +393,10 @@ public sealed class SayimDialog : ArkaOfisDialog
             GridColumnFactory.For<StockCountLine>("birim", Loc.Get("Sayim.Sutun.Birim"),
                 l => l.Unit.Length > 0 ? l.Unit : "—", width: 45),
             GridColumnFactory.For<StockCountLine>("sayilan", Loc.Get("Sayim.Sayilan"),
-                l => SayilanMi(l) ? (object)Para.Oku(l.CountedQty) : null, kind: ColumnKind.Numeric, width: 60, decimals: 3,
-                cellFormat: _ => new CellFormat { IsBold = true }),
+                l => SayilanMi(l) ? (object)Para.Oku(l.CountedQty) : null, kind: ColumnKind.Number, width: 60, decimals: 3,
+                conditional: _ => new CellFormat { IsBold = true }),
             GridColumnFactory.For<StockCountLine>("durum", Loc.Get("Sayim.Durum"), l => SatirDurumu(l.LineStatus), width: 70,
-                cellFormat: l => l.LineStatus switch
+                conditional: l => l.LineStatus switch
                 {
                     SatirSayildi => new CellFormat { Tone = CellTone.Success },
                     SatirTekrarSay => new CellFormat { Tone = CellTone.Warning },
@@ -410,10 +410,10 @@ public sealed class SayimDialog : ArkaOfisDialog
         {
             // Kör sayımda sistem miktarı ve fark gösterilmez.
             sutunlar.Insert(4, GridColumnFactory.For<StockCountLine>("defter", Loc.Get("Sayim.Defter"),
-                l => l.HasBookQty ? (object)Para.Oku(l.BookQty) : null, kind: ColumnKind.Numeric, width: 55, decimals: 3));
+                l => l.HasBookQty ? (object)Para.Oku(l.BookQty) : null, kind: ColumnKind.Number, width: 55, decimals: 3));
             sutunlar.Insert(6, GridColumnFactory.For<StockCountLine>("fark", Loc.Get("Sayim.Fark"),
-                l => l.HasDiffQty ? (object)Para.Oku(l.DiffQty) : null, kind: ColumnKind.Numeric, width: 55, decimals: 3,
-                cellFormat: l => l.HasDiffQty && Para.Oku(l.DiffQty) != 0 ? new CellFormat { Tone = CellTone.Danger, IsBold = true } : null));
+                l => l.HasDiffQty ? (object)Para.Oku(l.DiffQty) : null, kind: ColumnKind.Number, width: 55, decimals: 3,
+                conditional: l => l.HasDiffQty && Para.Oku(l.DiffQty) != 0 ? new CellFormat { Tone = CellTone.Danger, IsBold = true } : null));
         }
         _satirlar.Columns = sutunlar;
     }

@@ -177,10 +177,10 @@ public sealed class TeraziBarkoduDialog : NorsaVio.ArkaOfis.ArkaOfisDialog
         // and is recomputed by Ornek.
         _izgara.Columns = new[]
         {
-            GridColumnFactory.For<TeraziSatiri>("bayrak", Loc.Get("Terazi.Bayrak"), t => t.Bayrak, width: 90, set: (t, m) => { t.Bayrak = m.Trim(); return true; }),
-            GridColumnFactory.For<TeraziSatiri>("barkod", Loc.Get("Terazi.BarkodHane"), t => t.BarkodHane, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 0, set: (t, m) => Sayi(m, v => t.BarkodHane = v)),
-            GridColumnFactory.For<TeraziSatiri>("tam", Loc.Get("Terazi.TamHane"), t => t.TamHane, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 0, set: (t, m) => Sayi(m, v => t.TamHane = v)),
-            GridColumnFactory.For<TeraziSatiri>("ondalik", Loc.Get("Terazi.OndalikHane"), t => t.OndalikHane, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 0, set: (t, m) => Sayi(m, v => t.OndalikHane = v)),
+            GridColumnFactory.For<TeraziSatiri>("bayrak", Loc.Get("Terazi.Bayrak"), t => t.Bayrak, width: 90, setter: (t, m) => { t.Bayrak = m.Trim(); return true; }),
+            GridColumnFactory.For<TeraziSatiri>("barkod", Loc.Get("Terazi.BarkodHane"), t => t.BarkodHane, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 0, setter: (t, m) => Sayi(m, v => t.BarkodHane = v)),
+            GridColumnFactory.For<TeraziSatiri>("tam", Loc.Get("Terazi.TamHane"), t => t.TamHane, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 0, setter: (t, m) => Sayi(m, v => t.TamHane = v)),
+            GridColumnFactory.For<TeraziSatiri>("ondalik", Loc.Get("Terazi.OndalikHane"), t => t.OndalikHane, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 0, setter: (t, m) => Sayi(m, v => t.OndalikHane = v)),
             GridColumnFactory.For<TeraziSatiri>("ornek", Loc.Get("Terazi.Ornek"), t => Ornek(t), width: 150),
         };
         _izgara.ItemsSource = _satirlar;
@@ -322,7 +322,7 @@ public sealed class SayaclarDialog : ArkaOfisDialog
             GridColumnFactory.For<SayacSatiri>("onek", Loc.Get("Ayar.SayacOnek"), s => s.Onek, width: 80),
             GridColumnFactory.For<SayacSatiri>("sonraki", Loc.Get("Ayar.SayacSonraki"), s => (decimal)s.Sonraki, ColumnKind.Number, 100, ColumnFreeze.None, ColumnAggregate.None, 0),
             GridColumnFactory.For<SayacSatiri>("ornek", Loc.Get("Terazi.Ornek"), s => s.Ornek, width: 120),
-            GridColumnFactory.For<SayacSatiri>("aktif", Loc.Get("Urun.Aktif"), s => s.Aktif, ColumnKind.Check, width: 60),
+            GridColumnFactory.For<SayacSatiri>("aktif", Loc.Get("Urun.Aktif"), s => s.Aktif, ColumnKind.Boolean, width: 60),
         };
         Govde.Content = _izgara;
 

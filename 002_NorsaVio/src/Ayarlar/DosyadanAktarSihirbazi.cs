@@ -573,9 +573,9 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
             GridColumnFactory.For<RaporSatiri>("sira", Loc.Get("Aktar.Satir"), s => (decimal)s.SatirNo,
                 ColumnKind.Number, width: 70, decimals: 0),
             GridColumnFactory.For<RaporSatiri>("tur", Loc.Get("Aktar.Bildirim"),
-                s => Loc.Get(s.UyariMi ? "Aktar.Uyari" : "Aktar.Hata"), width: 70, cellFormatter: Ton),
+                s => Loc.Get(s.UyariMi ? "Aktar.Uyari" : "Aktar.Hata"), width: 70, conditional: Ton),
             GridColumnFactory.For<RaporSatiri>("ad", Loc.Get("Aktar.Ad"), s => s.Ad, width: 200),
-            GridColumnFactory.For<RaporSatiri>("hata", Loc.Get("Aktar.Aciklama"), s => s.Mesaj, width: 420, cellFormatter: Ton)
+            GridColumnFactory.For<RaporSatiri>("hata", Loc.Get("Aktar.Aciklama"), s => s.Mesaj, width: 420, conditional: Ton)
         ];
         // Shown only after a run with failed rows.
         _kopyala = new Button { Content = Loc.Get("Aktar.HatalariKopyala"), IsVisible = false };
@@ -1367,7 +1367,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         var kolonlar = new List<GridColumn>
         {
             GridColumnFactory.For<OnizlemeSatiri>("no", "#", s => (decimal)s.No, ColumnKind.Number,
-                width: 56, decimals: 0, cellFormatter: Eksik)
+                width: 56, decimals: 0, conditional: Eksik)
         };
         for (var i = 0; i < alanlar.Count; i++)
         {
@@ -1377,7 +1377,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
             var baslik = alanlar[i].Etiket
                 + (HarfKipi ? " (" + _harfler[HarfKovasi].GetValueOrDefault(alanlar[i].Anahtar, "") + ")" : "");
             kolonlar.Add(GridColumnFactory.For<OnizlemeSatiri>("a" + alanlar[i].Anahtar, baslik, s => s.Degerler[k],
-                width: 150, cellFormatter: Eksik));
+                width: 150, conditional: Eksik));
         }
         _onizleme.Columns = kolonlar;
         // Only the first OnizlemeSiniri data rows are shown; a row is flagged as missing when any

@@ -48,16 +48,16 @@ public sealed class DovizBirimleriDialog : ArkaOfisDialog
             Columns = new GridColumn[]
             {
                 GridColumnFactory.For<DovizSatiri>("secili", Loc.Get("Doviz.Secili"),
-                    d => d.Secili, ColumnKind.Boolean, 56, editor: (d, m) => d.SecimYaz(m == "true")),
+                    d => d.Secili, ColumnKind.Boolean, 56, setter: (d, m) => d.SecimYaz(m == "true")),
                 GridColumnFactory.For<DovizSatiri>("no", "#",
                     d => d.Kod, ColumnKind.Number, 48),
                 GridColumnFactory.For<DovizSatiri>("kod", Loc.Get("Doviz.Kod"),
-                    d => d.KodAdi, ColumnKind.Text, 64, bicem: _ => new CellFormat { IsBold = true }),
+                    d => d.KodAdi, ColumnKind.Text, 64, conditional: _ => new CellFormat { IsBold = true }),
                 GridColumnFactory.For<DovizSatiri>("simge", Loc.Get("Doviz.Simge"),
                     d => d.Simge.Length > 0 ? d.Simge : "—", ColumnKind.Text, 60),
                 GridColumnFactory.For<DovizSatiri>("ad", Loc.Get("Doviz.BirimAdi"),
                     d => d.Kilitli ? Loc.Format("Doviz.AdVarsayilan", d.Ad) : d.Ad, ColumnKind.Text, 260,
-                    bicem: d => d.Kilitli ? new CellFormat { Tone = CellTone.Muted } : null),
+                    conditional: d => d.Kilitli ? new CellFormat { Tone = CellTone.Muted } : null),
             },
         };
         Govde.Content = Izgara;

@@ -70,15 +70,15 @@ public sealed class DovizKurlariDialog : ArkaOfisDialog
             Columns = new[]
             {
                 GridColumnFactory.For<KurSatiri>("kod", Loc.Get("Doviz.Kod"), k => k.KodAdi,
-                    ColumnKind.Text, width: 64, format: _ => new CellFormat { IsBold = true }),
+                    ColumnKind.Text, width: 64, conditional: _ => new CellFormat { IsBold = true }),
                 GridColumnFactory.For<KurSatiri>("simge", Loc.Get("Doviz.Simge"), k => k.Simge.Length > 0 ? k.Simge : "—",
                     ColumnKind.Text, width: 56),
                 GridColumnFactory.For<KurSatiri>("ad", Loc.Get("Doviz.BirimAdi"), k => k.Ad,
                     ColumnKind.Text, width: 200),
                 GridColumnFactory.For<KurSatiri>("alis", Loc.Get("Doviz.Alis"), k => KurKurali.Bicimle(k.Alis),
-                    ColumnKind.Numeric, width: 120, canEdit: (k, m) => k.AlisYaz(m)),
+                    ColumnKind.Number, width: 120, setter: (k, m) => k.AlisYaz(m)),
                 GridColumnFactory.For<KurSatiri>("satis", Loc.Get("Doviz.Satis"), k => KurKurali.Bicimle(k.Satis),
-                    ColumnKind.Numeric, width: 120, canEdit: (k, m) => k.SatisYaz(m)),
+                    ColumnKind.Number, width: 120, setter: (k, m) => k.SatisYaz(m)),
             },
         };
 

@@ -52,7 +52,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
                     e => SaglayiciAdi(e.Tur), width: 100),
                 BilesenSeti.DataGrid.Columns.GridColumnFactory.For<NorsaVio.Uygulama.Ayarlar.EntegratorKarti>(
                     "varsayilan", BilesenSeti.Controls.Localization.Loc.Get("EBelge.Varsayilan"),
-                    e => e.Varsayilan, kind: BilesenSeti.DataGrid.Columns.ColumnKind.Check, width: 50),
+                    e => e.Varsayilan, kind: BilesenSeti.DataGrid.Columns.ColumnKind.Boolean, width: 50),
             ],
         };
         // Fire-and-forget load for the new selection; a null selection, as after "Yeni hesap",
@@ -94,7 +94,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
                     "onek", BilesenSeti.Controls.Localization.Loc.Get("Ayar.SayacOnek"), s => s.Prefix, width: 90),
                 BilesenSeti.DataGrid.Columns.GridColumnFactory.For<ZalvoTro.Sozlesme.V1.EInvDocPrefix>(
                     "varsayilan", BilesenSeti.Controls.Localization.Loc.Get("EBelge.Varsayilan"),
-                    s => s.IsDefault, kind: BilesenSeti.DataGrid.Columns.ColumnKind.Check, width: 70),
+                    s => s.IsDefault, kind: BilesenSeti.DataGrid.Columns.ColumnKind.Boolean, width: 70),
             ],
         };
         // Index 1 preselects the second entry of EBelgeTuru.Hepsi; SeriEkleAsync maps this index

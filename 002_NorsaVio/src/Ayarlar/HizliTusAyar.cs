@@ -188,7 +188,7 @@ public sealed class UrunSecDialog : TbDialogWindow
             GridColumnFactory.For<UrunOzeti>("ad", Loc.Get("Urun.Ad"), u => u.Ad, width: 300),
             GridColumnFactory.For<UrunOzeti>("barkod", Loc.Get("Urun.Barkod"), u => u.Barkod, width: 140),
             GridColumnFactory.For<UrunOzeti>("fiyat", Loc.Get("Urun.SatisFiyati"), u => u.Fiyat,
-                ColumnKind.Currency, width: 100),
+                ColumnKind.Money, width: 100),
         ];
         // Inactive products are filtered out, and the list is copied, so later changes to urunler
         // are not shown.

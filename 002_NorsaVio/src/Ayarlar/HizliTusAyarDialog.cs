@@ -39,16 +39,16 @@ public sealed class HizliTusAyarDialog : ArkaOfisDialog
     {
         _kategoriler.Columns =
         [
-            GridColumnFactory.For<HizliTusKategorisi>("ad", Loc.Get("HizliTus.Kategori"), k => k.Ad, Width: 230),
-            GridColumnFactory.For<HizliTusKategorisi>("adet", Loc.Get("HizliTus.TusAdedi"), k => (decimal)(Kabuk?.Katalog.HizliTuslar(k.Id).Count ?? 0), ColumnKind.Number, 60, Decimals: 0)
+            GridColumnFactory.For<HizliTusKategorisi>("ad", Loc.Get("HizliTus.Kategori"), k => k.Ad, width: 230),
+            GridColumnFactory.For<HizliTusKategorisi>("adet", Loc.Get("HizliTus.TusAdedi"), k => (decimal)(Kabuk?.Katalog.HizliTuslar(k.Id).Count ?? 0), ColumnKind.Number, 60, decimals: 0)
         ];
         _tuslar.Columns =
         [
-            GridColumnFactory.For<HizliTusOzeti>("sira", "#", t => (decimal)(t.Sira + 1), ColumnKind.Number, 44, Decimals: 0),
-            GridColumnFactory.For<HizliTusOzeti>("ad", Loc.Get("HizliTus.Ad"), t => t.Ad, Width: 200),
-            GridColumnFactory.For<HizliTusOzeti>("urun", Loc.Get("Satis.Sutun.Urun"), t => Urun(t)?.Ad ?? "", Width: 220),
+            GridColumnFactory.For<HizliTusOzeti>("sira", "#", t => (decimal)(t.Sira + 1), ColumnKind.Number, 44, decimals: 0),
+            GridColumnFactory.For<HizliTusOzeti>("ad", Loc.Get("HizliTus.Ad"), t => t.Ad, width: 200),
+            GridColumnFactory.For<HizliTusOzeti>("urun", Loc.Get("Satis.Sutun.Urun"), t => Urun(t)?.Ad ?? "", width: 220),
             GridColumnFactory.For<HizliTusOzeti>("fiyat", Loc.Get("Urun.SatisFiyati"), t => Urun(t)?.Fiyat, ColumnKind.Money, 90),
-            GridColumnFactory.For<HizliTusOzeti>("zemin", Loc.Get("HizliTus.ZeminRengi"), t => t.BgColor, Width: 90)
+            GridColumnFactory.For<HizliTusOzeti>("zemin", Loc.Get("HizliTus.ZeminRengi"), t => t.BgColor, width: 90)
         ];
 
         // Palette change → categories → keys → preview: each handler rebuilds only the levels

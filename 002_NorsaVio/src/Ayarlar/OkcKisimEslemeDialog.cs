@@ -78,8 +78,8 @@ public sealed class OkcKisimEslemeDialog : ArkaOfisDialog
         _kisimIzgara = new TbDataGrid
         {
             IsReadOnly = !Elle,
-            AllowFiltering = false,
-            ShowFilterPanel = false,
+            ShowFilterRow = false,
+            ShowSearchPanel = false,
             ShowFooter = false,
             Density = GridDensity.Compact,
         };
@@ -89,24 +89,23 @@ public sealed class OkcKisimEslemeDialog : ArkaOfisDialog
                 k => k.No, ColumnKind.Number, 60),
             GridColumnFactory.For<KisimSatiri>("ad", Loc.Get("OkcEsleme.KisimAdi"),
                 k => k.Ad, ColumnKind.Text, 150,
-                share: 2,
-                edit: Elle ? (k, m) => { k.Ad = m.Trim(); return true; } : null),
+                setter: Elle ? (k, m) => { k.Ad = m.Trim(); return true; } : null),
             GridColumnFactory.For<KisimSatiri>("oran", Loc.Get("Kdv.Oran"),
                 k => k.Oran, ColumnKind.Number, 70,
-                edit: Elle ? (k, m) => Sayi(m, 0, 100, v => k.Oran = v) : null),
+                setter: Elle ? (k, m) => Sayi(m, 0, 100, v => k.Oran = v) : null),
         ];
         _kisimIzgara.ItemsSource = _kisimlar;
 
         var eslemeKolonlari = new[]
         {
             GridColumnFactory.For<EslemeSatiri>("departman", Loc.Get("OkcEsleme.Departman"),
-                s => s.Departman.Etiket, ColumnKind.Text, 200, share: 2),
+                s => s.Departman.Etiket, ColumnKind.Text, 200),
             GridColumnFactory.For<EslemeSatiri>("kisimNo", Loc.Get("OkcEsleme.KisimNo"),
                 s => s.KisimNo, ColumnKind.Number, 80,
-                edit: (s, m) => (m.Trim().Length == 0) ? Ata(s, 0)
+                setter: (s, m) => (m.Trim().Length == 0) ? Ata(s, 0)
                     : Sayi(m, 0, 99, v => s.KisimNo = v)),
             GridColumnFactory.For<EslemeSatiri>("kisim", Loc.Get("OkcEsleme.Kisim"),
-                s => KisimMetni(s), ColumnKind.Text, 180, share: 2),
+                s => KisimMetni(s), ColumnKind.Text, 180),
         };
         _eslemeIzgara.Columns = eslemeKolonlari;
         _eslemeIzgara.ItemsSource = _satirlar;

@@ -102,8 +102,8 @@ public sealed class UrunResmiGuncelleDialog : ArkaOfisDialog
             GridColumnFactory.For<ResimSatiri>("sira", Loc.Get("Aktar.Satir"), s => (decimal)s.Sira, ColumnKind.Number, 60, ColumnFreeze.None, ColumnAggregate.None, 0),
             GridColumnFactory.For<ResimSatiri>("dosya", Loc.Get("UrunResmi.Dosya"), s => s.Dosya, ColumnKind.Text, 220),
             GridColumnFactory.For<ResimSatiri>("kimlik", Loc.Get("UrunResmi.Kimlik"), s => s.Kimlik, ColumnKind.Text, 150),
-            GridColumnFactory.For<ResimSatiri>("durum", Loc.Get("UrunResmi.Durum"), s => s.Durum, tone: Ton),
-            GridColumnFactory.For<ResimSatiri>("mesaj", Loc.Get("Aktar.Aciklama"), s => s.Mesaj, ColumnKind.Text, 260, tone: Ton),
+            GridColumnFactory.For<ResimSatiri>("durum", Loc.Get("UrunResmi.Durum"), s => s.Durum, conditional: Ton),
+            GridColumnFactory.For<ResimSatiri>("mesaj", Loc.Get("Aktar.Aciklama"), s => s.Mesaj, ColumnKind.Text, 260, conditional: Ton),
         ];
 
         _guncelle = Dugme("UrunResmi.Guncelle", GuncelleAsync, "accent");
@@ -175,7 +175,7 @@ public sealed class UrunResmiGuncelleDialog : ArkaOfisDialog
     /// with the same localized text that Listele writes, and pending rows get no tone.
     /// </summary>
     private static CellFormat Ton(ResimSatiri s)
-        => s.Mesaj.Length > 0 ? new CellFormat { Tone = CellTone.Error }
+        => s.Mesaj.Length > 0 ? new CellFormat { Tone = CellTone.Danger }
             : s.Durum == Loc.Get("UrunResmi.Guncellendi") ? new CellFormat { Tone = CellTone.Success }
             : null;
 

@@ -47,8 +47,8 @@ public partial class MusteriSecDialog : TbDialogWindow
             GridColumnFactory.For<MusteriOzeti>("tel", Loc.Get("Musteri.Telefon"), m => m.Telefon, width: 140),
             GridColumnFactory.For<MusteriOzeti>(
                 "bakiye", Loc.Get("Musteri.Bakiye"), m => Bakiye(m),
-                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Currency, width: 140,
-                format: m => CariBakiyesi.Yon(Bakiye(m)) switch
+                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Money, width: 140,
+                conditional: m => CariBakiyesi.Yon(Bakiye(m)) switch
                 {
                     BakiyeYonu.Alacak => new() { Tone = BilesenSeti.DataGrid.Columns.CellTone.Success },
                     BakiyeYonu.Borc => new() { Tone = BilesenSeti.DataGrid.Columns.CellTone.Danger },
