@@ -32,6 +32,8 @@ public enum ExpressionTokenClass
     Parameter,
     /// <summary>A span that failed to lex, or a reference the vocabulary doesn't know.</summary>
     Error,
+    /// <summary>A comment (SQL text).</summary>
+    Comment,
 }
 
 /// <summary>One classified slice of the source text, with <see cref="Start"/> and

@@ -18,50 +18,6 @@ using BilesenSeti.Theme;
 namespace BilesenSeti.Controls.Input;
 
 /// <summary>
-/// Payload carried by a drag (SRS §5.12.5). <see cref="Kind"/> names the entity
-/// ("dock:panel", "kanban:card", "akis:node", "sema:block", …); <see cref="Data"/>
-/// holds whatever the consumer needs to identify what is being dragged.
-/// </summary>
-public sealed class DragPayload
-{
-    /// <summary>
-    /// Kind must be non-blank, and the default ghost also uses it as the label when displayText is
-    /// null.
-    /// </summary>
-    public DragPayload(string kind, object data, string? displayText = null, string? iconKey = null)
-    {
-        ArgumentException.ThrowIfNullOrWhiteSpace(kind);
-        Kind = kind;
-        Data = data;
-        DisplayText = displayText;
-        IconKey = iconKey;
-    }
-
-    public string Kind { get; }
-    public object Data { get; }
-    public string? DisplayText { get; }
-    public string? IconKey { get; }
-}
-
-/// <summary>
-/// What is being dragged, what is under the pointer (in target-local space) and
-/// the keyboard modifiers currently held (Ctrl→copy). Delivered to
-/// <see cref="IDragDropTarget.DragOver"/> and <see cref="IDragDropTarget.Drop"/>.
-/// </summary>
-public sealed class DragContext(DragPayload payload, Point position,
-    Point positionInTarget, KeyModifiers keyModifiers)
-{
-    /// <summary>
-    /// Position is in top-level space, while PositionInTarget is the same point relative to the
-    /// target's top-left corner: a pointer at (130, 70) over a target at (100, 50) gives (30, 20).
-    /// </summary>
-    public DragPayload Payload { get; } = payload;
-    public Point Position { get; } = position;
-    public Point PositionInTarget { get; } = positionInTarget;
-    public KeyModifiers KeyModifiers { get; } = keyModifiers;
-}
-
-/// <summary>
 /// Implemented by a surface that accepts drops. The manager resolves the target
 /// from the pointer position itself, so targets stay dumb — they render
 /// affordance and act on a drop.

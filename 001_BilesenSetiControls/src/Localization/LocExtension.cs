@@ -1,5 +1,5 @@
 /*
- * Turns a markup key into a one-way binding on the indexer of the Current service. The text
+ * Turns a markup key (positional or Key=...) into a one-way binding on the indexer of the Current service. The text
  * re-reads whenever that service raises its indexer change, and an Ambient service is not
  * consulted.
  */
@@ -16,12 +16,17 @@ namespace BilesenSeti.Controls.Localization;
 /// </summary>
 public sealed class LocExtension : MarkupExtension
 {
+    public LocExtension()
+    {
+    }
+
     public LocExtension(string key)
     {
         Key = key;
     }
 
-    public string Key { get; set; }
+    /// <summary>The string-table key; <c>{loc:Loc Key=...}</c> sets it through the parameterless constructor.</summary>
+    public string Key { get; set; } = string.Empty;
 
     public override object ProvideValue(IServiceProvider serviceProvider)
         => new Binding($"[{Key}]")

@@ -19,6 +19,8 @@ using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Primitives;
 using BilesenSeti.Theme;
 using TextAlignment = BilesenSeti.Controls.Primitives.TextAlignment;
+using HorizontalAlignment = Avalonia.Layout.HorizontalAlignment;
+using VerticalAlignment = Avalonia.Layout.VerticalAlignment;
 namespace BilesenSeti.Controls.Properties;
 
 /// <summary>
@@ -1029,7 +1031,7 @@ public sealed class DefaultPropertyEditorFactory : IPropertyEditorFactory {
 		if (padding.IsUniform)
 			return UnitFormatter.Format(padding.Left, unit);
 		var values = new[] { padding.Left, padding.Top, padding.Right, padding.Bottom }
-			.Select(v => UnitFormatter.Format(v, unit, decimals: null, withSymbol: false));
+			.Select(v => UnitFormatter.Format(v, unit, decimals: null, includeSymbol: false));
 		return string.Join("; ", values) + " " + UnitConverter.GetSymbol(unit);
 	}
 

@@ -28,6 +28,9 @@ public interface IPropertyGridHost
     /// <summary>Display unit the grid shows lengths in.</summary>
     ReportUnit Unit { get; set; }
 
+    /// <summary>The registry the grid reads the member sets of its targets from.</summary>
+    GridTypeRegistry Types { get; }
+
     /// <summary>
     /// Opens an undo batch that lasts until the returned scope is disposed, optionally
     /// coalesced by <paramref name="coalesceKey"/>. May return null when the host keeps no undo history.

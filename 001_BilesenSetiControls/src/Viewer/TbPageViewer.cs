@@ -25,6 +25,8 @@ using BilesenSeti.Controls.Commands;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Primitives;
 using Avalonia.Threading;
+using TextAlignment = Avalonia.Media.TextAlignment;
+using VerticalAlignment = Avalonia.Layout.VerticalAlignment;
 
 namespace BilesenSeti.Controls.Viewer;
 
