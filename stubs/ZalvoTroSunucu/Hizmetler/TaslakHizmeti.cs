@@ -1,0 +1,18 @@
+/*
+ * TaslakServisi: saved baskets (holds). Sil removes a saved basket once its sale is done; a basket
+ * that is not saved answers NotFound, which the program takes as already deleted.
+ */
+using Grpc.Core;
+using ZalvoTro.Sozlesme.V1;
+
+namespace ZalvoTroSunucu.Hizmetler;
+
+public sealed class TaslakHizmeti(Depo depo) : TaslakServisi.TaslakServisiBase
+{
+    public override Task<BasketDeleteResponse> Sil(BasketDeleteRequest request, ServerCallContext context)
+    {
+        Yetki.Iste(context, "draft.write");
+        return Task.FromResult(depo.Yaz(v =>
+            v.Taslaklar.RemoveAll(t => t.Uid == request.Uid) > 0 ? new BasketDeleteResponse() : throw Hata.Yok("Askı")));
+    }
+}
