@@ -5,7 +5,7 @@ using grpc = global::Grpc.Core;
 using sccgeac = global::System.CodeDom.Compiler.GeneratedCodeAttribute;
 
 namespace ZalvoTro.Sozlesme.V1 {
-  public static class PazaryeriServisi
+  public static partial class PazaryeriServisi
   {
     static readonly string __ServiceName = "ticari.v1.PazaryeriServisi";
 

@@ -9,7 +9,7 @@ using Grpc.Core;
 namespace ZalvoTro.Sozlesme.V1;
 
 /// <summary>Stok sayım servisinin gRPC tanımı ve istemcisi.</summary>
-public static class SayimServisi
+public static partial class SayimServisi
 {
     private static readonly string __ServiceName = "ticari.v1.SayimServisi";
 
