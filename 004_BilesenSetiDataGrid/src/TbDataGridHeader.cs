@@ -13,8 +13,6 @@ using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Media;
-using BilesenSeti.Controls.Controls;
-using BilesenSeti.Controls.Theming.Tokens;
 using BilesenSeti.DataGrid.Columns;
 using BilesenSeti.DataGrid.Data;
 

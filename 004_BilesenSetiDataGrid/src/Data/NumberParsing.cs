@@ -18,7 +18,11 @@ public static class NumberParsing
 	/// <param name="value">Parsed value, only valid when the method returns <see langword="true" />.</param>
 	/// <returns><see langword="true" /> when the text could be parsed.</returns>
 	public static bool TryParse(string text, out decimal value)
-		=> MoneyParsing.TryParse(text, out value);
+	{
+		var parsed = MoneyParsing.Parse(text);
+		value = parsed ?? 0m;
+		return parsed.HasValue;
+	}
 
 	/// <inheritdoc cref="TryParse" />
 	public static decimal? Parse(string text)
