@@ -733,7 +733,7 @@ public static partial class KartAktarimi
             Status = true,
             Unit = Bos(d("birim")) ?? "Adet",
             CurCode = DovizKodu(d("doviz")),
-            VatRate = kdvDep?.Oran ?? 0m,
+            VatRate = (double)(kdvDep?.Oran ?? 0m),
             TrackMethod = 0,
             MainImageUrl = "",
             PriceVatIncluded = !UrunTanimCozucu.Sadelestir(d("kdvDurumu")).StartsWith('h'),

@@ -70,5 +70,5 @@ public sealed record SatisOzetiRaporu(
             r.VoidedReceiptCount, Para.Oku(r.VoidedReceiptTotal));
     }
     /// <summary>Dönemde hesap devri olmuş mu.</summary>
-    public bool DevirVar => Hesaplar.Any(h => h.Devredildi);
+    public bool DevirVar => Hesaplar.Any(h => h.Devir is not null);
 }

@@ -348,12 +348,11 @@ namespace NorsaVio.Uygulama.ArkaOfis
                                     // taken between this read and the save below.
                                     if (detay.AcikMi) throw new ArgumentException("Bu askı başka kasada açık — üzerine eklenemez.");
 
-            // The with expression copies the record, and Satirlar is then replaced with a new
-            // sequence, so the fetched detail is not changed.
-            var toplu = detay.Sepet with { };
-            // Existing lines come first, so after saving the new lines are numbered after them;
-            // for example, 3 existing lines and 2 added lines become LineNo 1 to 5.
-            toplu.Satirlar = [.. detay.Sepet.Satirlar, .. sepet.Satirlar];
+            // The with expression copies the record with Satirlar replaced by a new sequence, so
+            // the fetched detail is not changed. Existing lines come first, so after saving the
+            // new lines are numbered after them; for example, 3 existing lines and 2 added lines
+            // become LineNo 1 to 5.
+            var toplu = detay.Sepet with { Satirlar = [.. detay.Sepet.Satirlar, .. sepet.Satirlar] };
             // The merged basket is saved as suspended with its payment intents cleared and keeps
             // its original number and title.
             await KaydetAsync(uid, Girdi(toplu, uid, detay.No, detay.Baslik, detay.Musteri, detay.Telefon, detay.Ad, System.Array.Empty<OdemeNiyeti>(), Bekleyen, DateTimeOffset.Now), ct).ConfigureAwait(false);

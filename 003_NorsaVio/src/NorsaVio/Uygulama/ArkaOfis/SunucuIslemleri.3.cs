@@ -209,6 +209,15 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
             return s.Entries.Select(SilinenSatiri.Coz).ToList() as IReadOnlyList<SilinenSatiri>;
         });
 
+    /// <summary>Denetim kayıtlarının sayfa boyu.</summary>
+    private const int DenetimSayfalamaBoyutu = 200;
+
+    /// <summary>Toplanan kayıt sayısı bu sınıra varınca yeni sayfa istenmez.</summary>
+    private const int DenetimTopSiniri = 1000;
+
+    /// <summary>En çok istenecek sayfa sayısı.</summary>
+    private const int DenetimSayfasiBasiSiniri = DenetimTopSiniri / DenetimSayfalamaBoyutu;
+
     public Task<IReadOnlyList<DenetimSatiri>> DenetimKayitlariAsync(int islem, string varlik, DateOnly baslangic, DateOnly bitis, CancellationToken ct = default)
         => Cagir(async () =>
         {

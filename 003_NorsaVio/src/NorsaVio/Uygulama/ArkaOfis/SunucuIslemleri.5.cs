@@ -1,6 +1,6 @@
 /*
  * Wraps the remote back-office services for price lists, bulk price updates, per-list payment
- * terms, stock vouchers, products, audit logs and card imports in async methods that return local
+ * terms, stock vouchers, products and card imports in async methods that return local
  * model types. Every remote call runs inside Cagir with a deadline from Sure, which takes a larger
  * argument for heavier calls. Most responses are mapped through a static Coz on the target model.
  * Bulk updates either run as a synchronous preview or are queued as a job, whose UID is then
@@ -11,10 +11,8 @@ using System.Globalization;
 using Google.Protobuf;
 using Grpc.Core;
 using NorsaVio.Uygulama.Aktarim;
-using NorsaVio.Uygulama.Models;
 using NorsaVio.Uygulama.Okc;
 using NorsaVio.Uygulama.Sunucu;
-using NorsaVio.Uygulama.Yoneticisi;
 using ZalvoTro.Sozlesme.V1;
 
 namespace NorsaVio.Uygulama.ArkaOfis;
@@ -246,33 +244,6 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 		}
 		return hepsi;
 	}
-
-	/// <summary>Sunucu denetim kayıtları (Audit) — varlik "User" ise kullanıcı kapsamı; boş değilse
-	/// ürün kapsamında o varlık aranır ve sonuç ayrıca ona süzülür; boşsa tümü.</summary>
-	public Task<IReadOnlyList<DenetimSatiri>> DenetimKayitlariAsync(
-		string varlik, int islem, DateOnly baslangic, DateOnly bitis, CancellationToken ct = default) =>
-		Cagir<IReadOnlyList<DenetimSatiri>>(async () =>
-		{
-			// The comparison is exact and case-sensitive, so only "User" selects the user scope.
-			bool kullanici = varlik == "User";
-			// Only page 1 with up to 1000 logs is requested, and later pages are never fetched. A
-			// null varlik would throw at varlik.Length.
-			AuditLogListRequest r = new()
-			{
-				Scope = kullanici ? AuditScope.User : AuditScope.Product,
-				RevType = islem,
-				Search = kullanici || varlik.Length == 0 ? "" : varlik,
-				StartDate = T(baslangic), EndDate = T(bitis),
-				Page = 1, PageSize = 1000
-			};
-			// Audit logs come from the _yonetim client and use the longer Sure(60) deadline.
-			IEnumerable<DenetimSatiri> liste = (await _yonetim.DenetimKaydiListeleAsync(r, cancellationToken: ct, deadline: Sure(60)).ConfigureAwait(false))
-				.Logs.Select(DenetimSatiri.Coz);
-			// For a named entity, the rows the server returns for the search are further kept only
-			// where Varlik equals varlik exactly.
-			if (!(kullanici || varlik.Length == 0)) liste = liste.Where(s => s.Varlik == varlik);
-			return liste.ToList();
-		});
 
 	/// <summary>Aktarım: sunucu tarafında cari kart içe aktarımı — girdi dosyaları bayt dizisi olarak gönderilir.</summary>
 	public async Task<ZalvoTro.Sozlesme.V1.CardImportResponse> AktarimYapAsync(

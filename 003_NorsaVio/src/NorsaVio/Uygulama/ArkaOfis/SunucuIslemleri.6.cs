@@ -11,9 +11,7 @@ using Google.Protobuf;
 using Grpc.Core;
 using Grpc.Net.Client;
 using NorsaVio.Uygulama.Aktarim;
-using NorsaVio.Uygulama.Madde;
 using NorsaVio.Uygulama.Okc;
-using NorsaVio.Uygulama.PosSatisi;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
 

@@ -83,6 +83,9 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
         // One options object with the match field is shared by the request of whichever import
         // type is chosen.
         var secenek = new CardImportOptions { MatchField = eslesmeAlani };
+        // The import wizard's card and product kinds go to their own services' batch calls.
+        if (KartAktarimi.UrunMu(tur) || KartAktarimi.Servisi(tur) != "UrunServisi")
+            return Cagir(() => KartEkleAsync(tur, girdiler, secenek, ct));
 
         // Parsing is lazy: each byte array is parsed only when Kur enumerates it, which happens
         // inside the delegate given to Cagir. Bytes that do not parse make Google.Protobuf throw
@@ -91,8 +94,8 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
             where TSatir : IMessage<TSatir>
             => girdiler.Select((b, i) => (i, (IMessage)ayristirici.ParseFrom(b)));
 
-        // Every branch builds its typed request, fills it with Kur and calls the matching RPC with
-        // a 120-second deadline. An unknown AktarimTuru throws ArgumentOutOfRangeException inside
+        // Every other branch builds its typed request, fills it with Kur and calls the matching RPC
+        // with a 120-second deadline. An unknown AktarimTuru throws ArgumentOutOfRangeException inside
         // the delegate, not before Cagir is called.
         return Cagir(async () => await (tur switch
         {
@@ -157,12 +160,12 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
                 new EDocPosInvoiceNoRequest { Uid = faturaUid, AccountUid = "" },
                 deadline: Sure(60), cancellationToken: ct);
             // The string checks are exact and case-sensitive. EFatura is true only for DocType
-            // "EFATURA", and VknMi only for CustomerNoType "VKN"; any other value, including
+            // "EFATURA", and VknIle only for CustomerNoType "VKN"; any other value, including
             // empty, gives false.
             return new OkcFaturaBasligi(
                 EFatura: r.DocType == "EFATURA",
-                VknMi: r.CustomerNoType == "VKN",
-                CariNo: r.CustomerNo,
+                VknIle: r.CustomerNoType == "VKN",
+                MusteriNo: r.CustomerNo,
                 FaturaNo: r.InvoiceNo);
         });
     }

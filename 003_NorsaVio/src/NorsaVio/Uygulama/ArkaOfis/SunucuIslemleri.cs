@@ -54,6 +54,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
     private readonly DekontServisi.DekontServisiClient _dekont;
     private readonly SatisYapisiServisi.SatisYapisiServisiClient _satisYapisi;
     private readonly IsServisi.IsServisiClient _is;
+    private readonly AktarimServisi.AktarimServisiClient _aktarim;
 
     // Ürün detay-sekmeleri hattı: fiyat dökümü/birimler/görseller/yardımcı barkodlar/barkod havuzu.
     private readonly UrunDetayServisi.UrunDetayServisiClient _urunDetay;
@@ -91,6 +92,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
         _dekont = new DekontServisi.DekontServisiClient(kanal.Invoker);
         _satisYapisi = new SatisYapisiServisi.SatisYapisiServisiClient(kanal.Invoker);
         _is = new IsServisi.IsServisiClient(kanal.Invoker);
+        _aktarim = new AktarimServisi.AktarimServisiClient(kanal.Invoker);
     }
 
     /// <summary>

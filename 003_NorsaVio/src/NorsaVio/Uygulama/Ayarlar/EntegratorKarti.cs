@@ -9,7 +9,6 @@
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using NorsaVio.Uygulama.Protokol;
 using ZalvoTro.Sozlesme.V1;
 
 namespace NorsaVio.Uygulama.Ayarlar;

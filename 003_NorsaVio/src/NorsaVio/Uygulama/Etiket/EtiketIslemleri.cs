@@ -124,7 +124,7 @@ public sealed class EtiketIslemleri
     /// Templates are listed with a label-specific request, but saving, setting the default and
     /// deleting use the generic document-template calls tagged with SablonTuru.
     /// </summary>
-    public Task<IReadOnlyList<EtiketSablonu>> SablonlariListeleAsync(CancellationToken ct = default) => Cagir(async () =>
+    public Task<IReadOnlyList<EtiketSablonu>> SablonlariListeleAsync(CancellationToken ct = default) => Cagir<IReadOnlyList<EtiketSablonu>>(async () =>
         (await _yonetim.EtiketSablonListeleAsync(new LabelTemplateListRequest(), cancellationToken: ct,
                 deadline: Sure()))
             .Templates.Select(t => new EtiketSablonu(t.Uid, t.Name, t.IsDefault, t.Design, t.UpdatedAt)).ToList());

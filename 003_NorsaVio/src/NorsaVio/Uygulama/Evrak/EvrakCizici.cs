@@ -170,7 +170,7 @@ public static class EvrakCizici
         // Point sizes are converted to millimetres. For example, 10 pt × 0.3528 ≈ 3.53 mm, and the
         // line pitch is × 1.25 ≈ 4.41 mm.
         using var font = EtiketCizici.Font(s.FontPt * PtMm,
-            s.Kalin ? SKFontStyleWeight.Bold : SKFontStyleWeight.Normal, s.Italik);
+            (int)(s.Kalin ? SKFontStyleWeight.Bold : SKFontStyleWeight.Normal), s.Italik);
         using var boya = EtiketCizici.Boya(EtiketCizici.Renk(s.Renk, SKColors.Black));
         c.Save();
         c.ClipRect(kutu); // kutu dışına asla taşma
@@ -209,7 +209,7 @@ public static class EvrakCizici
                 "sag" => sol + genislik - gen,
                 _ => sol
             };
-            EtiketCizici.Yaz(c, satirlar[i], x, yb, boya: boya, font: font);
+            EtiketCizici.Yaz(c, satirlar[i], x, yb, SKTextAlign.Left, font, boya);
         }
     }
 
@@ -272,7 +272,7 @@ public static class EvrakCizici
             c.DrawRect(0, y + 0.3f + h, w, 0.3f, kenar);
         }
         using var font = EtiketCizici.Font(t.Tablo.BaslikFontPt * PtMm,
-            SKFontStyleWeight.Bold);
+            (int)SKFontStyleWeight.Bold);
         using var boya = EtiketCizici.Boya(BaslikYazisi);
         foreach (var (k, x) in KolonKonumlari(t))
             HucreCiz(c, k.Baslik, x, y + 0.3f, (float)k.GenislikMm, h, k.Hiza, font, boya, kirp: false);
@@ -293,7 +293,7 @@ public static class EvrakCizici
             using (var ayrac = EtiketCizici.Boya(SatirAyraci))
                 c.DrawRect(0, y + h - 0.2f, (float)t.Tablo.KolonToplami, 0.2f, ayrac);
         using var font = EtiketCizici.Font(t.Tablo.SatirFontPt * PtMm,
-            SKFontStyleWeight.Normal);
+            (int)SKFontStyleWeight.Normal);
         using var boya = EtiketCizici.Boya(SatirYazisi);
         foreach (var (k, x) in KolonKonumlari(t))
             HucreCiz(c, kalem.TryGetValue(k.Alan, out var v) ? v ?? "" : "", x, y,

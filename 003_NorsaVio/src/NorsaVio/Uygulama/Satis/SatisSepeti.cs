@@ -341,14 +341,14 @@ public sealed partial class SatisSepeti : ObservableObject
             // the result.
             if (KasaSepetFiyati.KapsamDisi(kalem.Satir())) { kapsamDisi++; continue; }
             var sonuc = teklif.Satir(kalem.Kimlik);
-            if (sonuc is null) return FiyatUygulamaSonucu.Hata(FiyatHataTuru.SatirEksik, ad: kalem.Ad);
+            if (sonuc is null) return FiyatUygulamaSonucu.Hata(FiyatHataTuru.SatirEksik, satirAdi: kalem.Ad);
             if (sonuc.Neden.Length > 0 || sonuc.Fiyat is not { } fiyat || fiyat <= 0)
                 return FiyatUygulamaSonucu.Hata(FiyatHataTuru.SatirCozulemedi, sonuc.Neden, sonuc.Mesaj, kalem.Ad);
             // A manual amount discount may not exceed the new line total; for example a 50
             // discount on 2 units at a new price of 20, total 40, fails with IndirimAsimi.
             if (kalem.IndirimTip == IndirimTip.Tutar && kalem.IndirimKaynak == IndirimKaynak.Manuel
                 && kalem.IndirimDeger > fiyat * kalem.Miktar)
-                return FiyatUygulamaSonucu.Hata(FiyatHataTuru.IndirimAsimi, ad: kalem.Ad);
+                return FiyatUygulamaSonucu.Hata(FiyatHataTuru.IndirimAsimi, satirAdi: kalem.Ad);
             yazilacaklar.Add((kalem, new SatirFiyati(fiyat, sonuc.Kaynak)));
         }
 

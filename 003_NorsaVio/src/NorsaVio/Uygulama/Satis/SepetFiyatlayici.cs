@@ -301,12 +301,12 @@ public sealed class SepetFiyatlayici
     /// </summary>
     static FiyatUygulamaSonucu SunucuHatasi(Exception e) =>
         e is TicariHatasi { YetkiYok: true } t
-            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, message: t.Message)
+            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, mesaj: t.Message)
         : AgHatasi.Mi(e)
             ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.Cevrimdisi)
         : e is RpcException { StatusCode: StatusCode.PermissionDenied } k
-            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, message: k.Status.Detail)
-            : FiyatUygulamaSonucu.Hata(FiyatHataTuru.Sunucu, message: e.Message);
+            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, mesaj: k.Status.Detail)
+            : FiyatUygulamaSonucu.Hata(FiyatHataTuru.Sunucu, mesaj: e.Message);
 
     /// <summary>
     /// A single-slot semaphore, shared by all public pricing methods, so at most one of them runs

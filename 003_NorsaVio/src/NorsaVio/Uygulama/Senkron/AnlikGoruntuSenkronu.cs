@@ -229,7 +229,7 @@ namespace NorsaVio.Uygulama.Senkron
 
             // When the store has no version record for the table, the comparison is with null, so
             // the table is written.
-            if (_depo.AnlikGoruntuSurumu(tablo)?.Imza == özet) return false;
+            if (_depo.AnlikGoruntuSurumu(tablo)?.GuncellemeAnahtari == özet) return false;
 
             _depo.AnlikGoruntuYaz(tablo, özet, eşleme);
             return true;

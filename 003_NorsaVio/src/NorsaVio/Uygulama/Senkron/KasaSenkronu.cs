@@ -205,7 +205,7 @@ public sealed class KasaSenkronu : IDisposable
             // Table errors are joined as "Tablo: Hata" pairs, for example "urun: x; kdv: y", yet
             // the till still ends online.
             var hata = tazeleme.Hatalar.Count > 0
-                ? string.Join("; ", tazeleme.Hatalar.Select(h => $"{h.Tablo}: {h.Hata}"))
+                ? string.Join("; ", tazeleme.Hatalar.Select(h => $"{h.Parca}: {h.Hata}"))
                 : null;
 
             // En son bekleyen satışlar gönderilir.
