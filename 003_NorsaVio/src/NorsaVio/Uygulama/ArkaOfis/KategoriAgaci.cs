@@ -11,7 +11,7 @@ using System.Linq;
 namespace NorsaVio.Uygulama.ArkaOfis;
 
 /// <summary>Kategori ağacı işlemleri.</summary>
-public static class KategoriAgaci
+public static partial class KategoriAgaci
 {
     /// <summary>
     /// Lowercasing with Turkish rules maps "I" to "ı" and "İ" to "i", on both the search text and

@@ -46,6 +46,9 @@ public sealed class GirisAkisi
 
     public Func<DateTimeOffset> Saat { get; init; } = () => DateTimeOffset.UtcNow;
 
+    /// <summary>Son giriş önbellekten (çevrimdışı) yapıldı ve henüz çevrimiçiye geçilmedi.</summary>
+    public bool CevrimdisiOturum => _bekleyen is not null;
+
     public GirisAkisi(YerelDepo depo, string firmaKodu, Func<string, string, CancellationToken, Task<LoginResponse>> cevrimiciGiris)
     {
         _depo = depo ?? throw new ArgumentNullException(nameof(depo));
