@@ -687,7 +687,7 @@ namespace NorsaVio
                         Ayr("musteriler", "islem.musteriler", "AccountMultipleOutline"),
                         Ayr("kasalar", "islem.kasalar", "WalletOutline"),
                         Ayr("bankalar", "islem.bankalar", "Bank"),
-                        new("dosyadanAktar", Loc.Get("Cekmece.Oge.dosyadanAktar"), "FileUploadOutline", Gorunur: Yon, Icinde:
+                        new("dosyadanAktar", Loc.Get("Cekmece.Oge.dosyadanAktar"), "FileUploadOutline", Gorunur: Yon, Cocuklar:
                         [
                             Aktar("aktarMusteri", AktarimTuru.Musteri),
                             Aktar("aktarUrun", AktarimTuru.YeniUrun),
@@ -719,7 +719,7 @@ namespace NorsaVio
                     [
                         Ayr("musteriEkrani", "gorunum.musteriEkrani", "Monitor"),
                         Ayr("hizliTusListesi", "ayar.hizliTus", "ViewGridOutline", Gorunur: Yon),
-                        new("dizaynlar", Loc.Get("Cekmece.Oge.dizaynlar"), "PrinterOutline", Icinde:
+                        new("dizaynlar", Loc.Get("Cekmece.Oge.dizaynlar"), "PrinterOutline", Cocuklar:
                         [
                             Ayr("fisDizayn", "ayar.fisDizayn", "ReceiptOutline"),
                             Ayr("iadeFisiDizayn", "ayar.iadeFisiDizayn", "ReceiptOutline"),
@@ -742,7 +742,7 @@ namespace NorsaVio
                         Ayr("evrakSayaclari", "ayar.sayaclar", "ReceiptOutline", Gorunur: Yon),
                         Ayr("teraziBarkodu", "ayar.terazi", "ScaleBalance", Gorunur: Yon),
                         Ayr("barkodKarakterleri", "ayar.barkodKarakterleri", "Barcode", Gorunur: Yon),
-                        new("yazarKasa", Loc.Get("Cekmece.Oge.yazarKasa"), "Chip", Icinde: [Ayr("inpos", "ayar.cihaz", "Chip")])
+                        new("yazarKasa", Loc.Get("Cekmece.Oge.yazarKasa"), "Chip", Cocuklar: [Ayr("inpos", "ayar.cihaz", "Chip")])
                     ]),
             ]);
             // The drawer's fixed buttons are bound to commands from the same registry, so they
@@ -964,7 +964,7 @@ namespace NorsaVio
             {
                 return;
             }
-            var dialog = new SifreDegistirDialog(_kabuk, mecburi: false);
+            var dialog = new SifreDegistirDialog(_kabuk, zorunlu: false);
             if (await dialog.ShowDialogAsync(this))
             {
                 TbToast.Show(this, Loc.Get("Sifre.Degisti"), MessageSeverity.Success);
@@ -978,7 +978,7 @@ namespace NorsaVio
                 return;
             }
             // The device window works on the Kabuk's Cihazlar and is shown with ShowDialog.
-            await new CihazAyarlariPenceresi(_kabuk.Cihazlar).ShowDialog(this);
+            await new CihazAyarlariPenceresi(_kabuk.Cihazlar, kopruKipi: false).ShowDialog(this);
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ public class App : Application
             Program.Kopru != null)
         {
             AppServices tazyerKopru = Program.Kopru;
-            tazyer.MainWindow = new CihazAyarlariPenceresi(tazyerKopru, acilistaGoster: true);
+            tazyer.MainWindow = new CihazAyarlariPenceresi(tazyerKopru, kopruKipi: true);
             // Kapanis is hooked to both the shutdown request and the exit event, so it can run
             // twice.
             tazyer.ShutdownRequested += (_, _) => tazyerKopru.Kapanis();

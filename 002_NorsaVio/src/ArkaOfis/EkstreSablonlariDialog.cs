@@ -153,7 +153,7 @@ public sealed class EkstreSablonlariDialog : ArkaOfisDialog
         _ad.PlaceholderText = Loc.Get("EkstreSablon.AdIpucu");
         // Her tuşta önizlemeyi yeniden üretmemek için önizleme gecikmesiyle yenilenir.
         _html.TextChanged += (_, _) => OnizlemeIste();
-        var htmlAlan = Alan("EkstreSablon.Html", _html, grow: true);
+        var htmlAlan = Alan("EkstreSablon.Html", _html);
         htmlAlan.Hint = Loc.Get("EkstreSablon.HtmlIpucu");
 
         var yerTutucular = new WrapPanel { Orientation = Orientation.Horizontal };
@@ -189,7 +189,7 @@ public sealed class EkstreSablonlariDialog : ArkaOfisDialog
             },
             [!Border.BorderBrushProperty] = new DynamicResourceExtension("Tb.Brush.Border")
         };
-        var adAlan = Alan("EkstreSablon.Ad", _ad, grow: true);
+        var adAlan = Alan("EkstreSablon.Ad", _ad);
         DockPanel.SetDock(adAlan, Dock.Top);
         DockPanel.SetDock(yoneticiNotu, Dock.Bottom);
         yoneticiNotu.Margin = new Thickness(0, 8, 0, 0);
@@ -217,9 +217,9 @@ public sealed class EkstreSablonlariDialog : ArkaOfisDialog
         // and the preview, added last, fills the rest.
         Govde.Content = new DockPanel { Children = { toolbar, sol, orta, onizleme } };
 
-        _sil = Dugme("EkstreSablon.Sil", SilAsync, emphasis: "danger");
+        _sil = Dugme("EkstreSablon.Sil", SilAsync, sinif: "danger");
         _varsayilanYap = Dugme("EkstreSablon.VarsayilanYap", VarsayilanYapAsync);
-        _kaydet = Dugme("Common.Save", KaydetAsync, emphasis: "accent");
+        _kaydet = Dugme("Common.Save", KaydetAsync, sinif: "accent");
         FooterContent = Satir(_sil, _varsayilanYap, _kaydet);
 
         // Stopping first makes the timer fire once per burst of edits rather than repeatedly.

@@ -143,7 +143,7 @@ public sealed class FiyatListeleriDialog : ArkaOfisDialog
         var yenile = KasaKaynak.EylemDugmesi(Loc.Get("FiyatListeleri.Yenile"), "Refresh", false);
         yenile.Click += async (_, _) => await YukleAsync();
 
-        var yeni = KasaKaynak.EylemDugmesi(Loc.Get("FiyatListeleri.Yeni"), "Plus", primary: true);
+        var yeni = KasaKaynak.EylemDugmesi(Loc.Get("FiyatListeleri.Yeni"), "Plus", onay: true);
         yeni.Click += async (_, _) => await KartAsync(null);
 
         var sol = new Grid

@@ -533,7 +533,7 @@ public sealed class GunlukKasaRaporuDialog : RaporDialog
     {
         // Missing text or icon is passed on as an empty string, and the empty part is hidden
         // below.
-        var dugme = KasaKaynak.EylemDugmesi(metin ?? "", simge ?? "", ikinci: false);
+        var dugme = KasaKaynak.EylemDugmesi(metin ?? "", simge ?? "", onay: false);
         dugme.Height = 44;
         // Icon-only buttons come out as a 44×44 square, and buttons with text are at least 90
         // wide.

@@ -98,7 +98,7 @@ public sealed class PosEvrakiDialog : ListePenceresi
         // The method group binds to the parameterless Goster(), which only filters the cached list
         // again and does no load.
         _tur.Degisti += Goster;
-        var yenile = KasaKaynak.EylemDugmesi(Loc.Get("PosEvraki.Listele"), "Magnify", yuksek: false);
+        var yenile = KasaKaynak.EylemDugmesi(Loc.Get("PosEvraki.Listele"), "Magnify", onay: false);
         yenile.Classes.Remove("kenarli");
         KasaKaynak.Bagla(yenile, TemplatedControl.BackgroundProperty, "Kasa.DegradeMaviKoyu");
         KasaKaynak.Bagla(yenile, TemplatedControl.ForegroundProperty, "Kasa.Beyaz");
@@ -233,7 +233,7 @@ public sealed class PosEvrakiDialog : ListePenceresi
     /// <summary>Eylem çubuğu düğmesi; renk verilirse yazı ve kenar o renge bağlanır.</summary>
     private static Button CubukDugmesi(string metin, string simge, string? renk)
     {
-        var dugme = KasaKaynak.EylemDugmesi(metin, simge, yuksek: false);
+        var dugme = KasaKaynak.EylemDugmesi(metin, simge, onay: false);
         dugme.Height = 44;
         // A MinWidth of zero lets the buttons shrink to their content inside the wrap panel.
         dugme.MinWidth = 0;

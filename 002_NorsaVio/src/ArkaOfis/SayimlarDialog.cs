@@ -159,7 +159,7 @@ public sealed class SayimlarDialog : ArkaOfisDialog
         _ac = KasaKaynak.EylemDugmesi(Loc.Get("Sayimlar.Ac"), "FolderOpenOutline");
         _ac.Click += async (_, _) => await AcAsync();
 
-        _onayla = KasaKaynak.EylemDugmesi(Loc.Get("Sayimlar.Onayla"), "CheckCircleOutline", vurgulu: true);
+        _onayla = KasaKaynak.EylemDugmesi(Loc.Get("Sayimlar.Onayla"), "CheckCircleOutline", onay: true);
         _onayla.Click += async (_, _) => await OnaylaAsync();
 
         _iptal = KasaKaynak.EylemDugmesi(Loc.Get("Sayimlar.IptalEt"), "CloseCircleOutline");

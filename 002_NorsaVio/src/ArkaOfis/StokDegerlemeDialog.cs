@@ -119,7 +119,7 @@ public sealed class StokDegerlemeDialog : ListePenceresi
         // local filter; the task is discarded and not awaited.
         _kapsam.Degisti += () => _ = YukleAsync();
 
-        var ayril = KasaKaynak.EylemDugmesi(Loc.Get("StokDeger.Listele"), "Magnify", varsayilan: false);
+        var ayril = KasaKaynak.EylemDugmesi(Loc.Get("StokDeger.Listele"), "Magnify", onay: false);
         ayril.Classes.Remove("kenarli");
         KasaKaynak.Bagla(ayril, BackgroundProperty, "Kasa.DegradeMaviKoyu");
         KasaKaynak.Bagla(ayril, ForegroundProperty, "Kasa.Beyaz");
@@ -401,7 +401,7 @@ public sealed class StokDegerlemeDialog : ListePenceresi
     /// </summary>
     static Button CubukDugmesi(string metin, string simge)
     {
-        var dugme = KasaKaynak.EylemDugmesi(metin, simge, varsayilan: false);
+        var dugme = KasaKaynak.EylemDugmesi(metin, simge, onay: false);
         dugme.Height = 44;
         dugme.MinWidth = 90;
         return dugme;

@@ -282,7 +282,7 @@ public sealed class StokFisiFormDialog : ArkaOfisDialog
 
         // Starts disabled and is enabled only by Tazele. The click goes through TryAccept so the
         // Accepting handler runs.
-        kaydet = KasaKaynak.EylemDugmesi(OKText ?? "", "Plus", birincil: true);
+        kaydet = KasaKaynak.EylemDugmesi(OKText ?? "", "Plus", onay: true);
         kaydet.Height = 44;
         kaydet.IsEnabled = false;
         kaydet.Click += (_, _) => TryAccept();

@@ -552,7 +552,7 @@ public sealed class UrunDetayPaneli : DockPanel
     {
         // The export callback reads _hareketIzgarasi when it runs, not now, so it sees the field
         // after the constructor has assigned it.
-        var izgara = new WebIzgara(excel => _pencere.IzgarayiDisaAktarAsync(_hareketIzgarasi.Izgara, excel, "urun-hareketleri"), false);
+        var izgara = new WebIzgara(excel => _pencere.IzgarayiDisaAktarAsync(_hareketIzgarasi.Izgara, excel, "urun-hareketleri"));
         // Entry and exit columns show column sums with three decimals. The balance column has no
         // sum and gets the danger tone on negative values. The document price column is formatted
         // as currency.

@@ -99,7 +99,7 @@ public sealed class UrunlerDialog : ListePenceresi
         _kategori.ItemsSource = _kategoriler;
         _kategori.SelectedIndex = 0;
 
-        _web = new WebIzgara(excel => IzgarayiDisaAktarAsync(_web.Izgara, excel, "urunler"), true);
+        _web = new WebIzgara(excel => IzgarayiDisaAktarAsync(_web.Izgara, excel, "urunler"));
         _web.Izgara.Columns = Sutunlar();
         // A pager click keeps the filters and changes only the page, unlike filter changes, which
         // go through BastanYenile.

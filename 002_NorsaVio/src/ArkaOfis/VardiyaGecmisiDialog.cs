@@ -137,7 +137,7 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
         fis.Click += async (_, _) => await FisiBasAsync();
         var rapor = CubukDugmesi(Loc.Get("VardiyaGecmisi.RaporuAc"), "FileChartOutline");
         rapor.Click += async (_, _) => await RaporAcAsync(_izgara.SelectedItem as VardiyaSatiri);
-        var kapat = KasaKaynak.EylemDugmesi(Loc.Get("GunlukKasa.Kapat"), "Close", ikincil: true);
+        var kapat = KasaKaynak.EylemDugmesi(Loc.Get("GunlukKasa.Kapat"), "Close", onay: false);
         kapat.Height = 44;
         kapat.Click += (_, _) => Close();
         // Csv stays in column 0 by default and excel sits in column 1. The star column 2 is an

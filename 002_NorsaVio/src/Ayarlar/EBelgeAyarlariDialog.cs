@@ -162,10 +162,10 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
 
         // Hesap sekmesi: altta eylem satırı, kalanında kimlik formu.
         var hesapEylem = Satir(
-            Dugme("Common.Save", HesapKaydetAsync, vurgu: "accent"),
+            Dugme("Common.Save", HesapKaydetAsync, sinif: "accent"),
             Dugme("EBelge.VarsayilanYap", VarsayilanAsync),
             Dugme("EBelge.Test", TestAsync),
-            Dugme("Terazi.Sil", HesapSilAsync, vurgu: "danger"));
+            Dugme("Terazi.Sil", HesapSilAsync, sinif: "danger"));
         // DockPanel fills its last child with the remaining space, so each tab adds its docked
         // rows before the control that should fill.
         DockPanel.SetDock(hesapEylem, Avalonia.Controls.Dock.Bottom);
@@ -173,17 +173,17 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
         var seriEylem = Satir(
             _seriTuru,
             _seriOnek,
-            Dugme("Terazi.Ekle", SeriEkleAsync, vurgu: "accent"),
+            Dugme("Terazi.Ekle", SeriEkleAsync, sinif: "accent"),
             Dugme("EBelge.VarsayilanYap", SeriVarsayilanAsync),
-            Dugme("Terazi.Sil", SeriSilAsync, vurgu: "danger"));
+            Dugme("Terazi.Sil", SeriSilAsync, sinif: "danger"));
         // Unlike the other tabs, the series action row sits at the top, above the grid.
         DockPanel.SetDock(seriEylem, Avalonia.Controls.Dock.Top);
 
         // OKC belge sayacı sekmesi: altta eylem satırı ve sayaç formu, kalanında tablo.
         var sayacEylem = Satir(
-            Dugme("Common.Save", SayacKaydetAsync, vurgu: "accent"),
+            Dugme("Common.Save", SayacKaydetAsync, sinif: "accent"),
             Dugme("Sayac.Yeni", () => { _sayacFormu.SelectedObject = new OkcSayacNesnesi(); return Task.CompletedTask; }),
-            Dugme("Terazi.Sil", SayacSilAsync, vurgu: "danger"));
+            Dugme("Terazi.Sil", SayacSilAsync, sinif: "danger"));
         // Both are docked to the bottom in child order, so the action row sits at the very bottom
         // with the counter form above it and the counter grid filling the rest.
         DockPanel.SetDock(sayacEylem, Avalonia.Controls.Dock.Bottom);
@@ -222,7 +222,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
                     _hesaplar.SelectedItem = null;
                     FormuKur(new NorsaVio.Uygulama.Ayarlar.EntegratorKarti());
                     return Task.CompletedTask;
-                }, vurgu: "accent"),
+                }, sinif: "accent"),
                 _hesaplar,
             },
         };

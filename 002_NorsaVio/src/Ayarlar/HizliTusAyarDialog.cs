@@ -60,7 +60,7 @@ public sealed class HizliTusAyarDialog : ArkaOfisDialog
         _tuslar.RowActivated += (_, _) => _ = TusDuzenleAsync();
 
         var palet = Satir(
-            Alan("HizliTus.Palet", _palet, yatay: false),
+            Alan("HizliTus.Palet", _palet),
             Dugme("HizliTus.PaletEkle", () => PaletAdAsync(null)),
             Dugme("HizliTus.PaletAdlandir", () => PaletAdAsync(SeciliPalet)),
             Dugme("HizliTus.PaletSil", PaletSilAsync, "danger"),

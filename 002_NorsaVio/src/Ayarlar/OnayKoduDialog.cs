@@ -78,7 +78,7 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
 
         _kaynak.ItemsSource = new[]
         {
-            new Secenek<OnayKaynagi>(OnayKaynagi.Kapali, Loc.Get("Enum.OnayKaynagi.Kapali")),
+            new Secenek<OnayKaynagi>(OnayKaynagi.Karma, Loc.Get("Enum.OnayKaynagi.Kapali")),
             new Secenek<OnayKaynagi>(OnayKaynagi.SabitKod, Loc.Get("Enum.OnayKaynagi.SabitKod")),
             new Secenek<OnayKaynagi>(OnayKaynagi.Otp, Loc.Get("Enum.OnayKaynagi.Otp")),
         };
@@ -311,9 +311,9 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
         _telegramAlani.IsRequired = kanal == OnayKanali.Telegram;
         _telefonAlani.IsRequired = kanal == OnayKanali.Sms;
 
-        // With `Kapali`, the checkboxes are only disabled, not cleared, so their values are still
+        // With `Karma` (shown as off), the checkboxes are only disabled, not cleared, so their values are still
         // sent on save.
-        foreach (var k in _kutular) k.IsEnabled = kaynak != OnayKaynagi.Kapali;
+        foreach (var k in _kutular) k.IsEnabled = kaynak != OnayKaynagi.Karma;
         // Opens only after a successful load, when a fixed code is chosen and the server reports
         // that no code is defined.
         _kodYok.IsOpen = _yuklendi && sabit && !_ayar.KodTanimli;

@@ -68,7 +68,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var dizin = Kume.Sepetler.ToList().IndexOf(kapanacak[0]);
         if (dizin >= 0) Kume.Kapat(dizin);
     }
-    public Task AskidanCagirAc() => AskidanCagirAsync();
+    public Task AskidanCagirAc() => AskidanCagirAsync("");
 
     internal System.Collections.Generic.IReadOnlyList<SepetKartSatiri> Satirlar => _satirlar;
 

@@ -437,7 +437,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
             if (!KilitliyseUyar()) Uyar(Loc.Format("HizliTus.FiyatYok", ad), MessageSeverity.Warning);
             return;
         }
-        UrunEkle(urun);
+        UrunEkle(urun, 1m);
     }
 
     /// <summary>Tuş ya da kategori görseli — yerel önbellekte yoksa gizli başlar,

@@ -120,10 +120,10 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var win = Pencere;
         if (win == null) return;
         var dialog = new UrunAraDialog(_kabuk, _kabuk?.Katalog.Urunler() ?? System.Array.Empty<NorsaVio.Uygulama.Senkron.UrunOzeti>(),
-            fiyatSaglayici: AramaFiyatSaglayici());
+            false, listeFiyatlari: AramaFiyatSaglayici());
         // A product is added only when the dialog is confirmed and a product was selected.
         if (await dialog.ShowDialogAsync(win) && dialog.Secilen is { } secilen)
-            UrunEkle(secilen);
+            UrunEkle(secilen, 1m);
         BarkodKutu.Focus();
     }
 

@@ -477,7 +477,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         }
         try
         {
-            IptalSonucu sonuc = await islemler.SatirIptalKaydetAsync(girdiler);
+            PosIptalSonucu sonuc = await islemler.SatirIptalKaydetAsync(girdiler);
             if (sonuc.Bildirildi) Uyar(Loc.Get("Gerekce.Bildirildi"), MessageSeverity.Info);
             return true;
         }

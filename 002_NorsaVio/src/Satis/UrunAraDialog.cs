@@ -161,7 +161,7 @@ public sealed class UrunAraDialog : TbDialogWindow
 
         var iptal = KasaKaynak.EylemDugmesi(Loc.Get(fiyatGor ? "Common.Close" : "Musteri.Iptal"), "Close");
         iptal.Click += (_, _) => Dismiss();
-        var tamam = KasaKaynak.EylemDugmesi(OKText ?? "", "CartOutline", birincil: true);
+        var tamam = KasaKaynak.EylemDugmesi(OKText ?? "", "CartOutline", onay: true);
         // Takes the first TextBlock inside the button's StackPanel content, so the handler below
         // can keep the label in step with later OKText changes.
         _onayMetni = ((StackPanel)tamam.Content!).Children.OfType<TextBlock>().First();
