@@ -11,7 +11,6 @@ using BilesenSeti.Controls;
 using BilesenSeti.Controls.Properties;
 using BilesenSeti.DataGrid.Models;
 using NorsaVio.Uygulama;
-using NorsaVio.Uygulama.Gorunum;
 using NorsaVio.Uygulama.Senkron;
 using ZalvoTro.Sozlesme.V1;
 

@@ -19,8 +19,6 @@ using Avalonia.Markup.Xaml;
 using BilesenSeti.Controls.Localization;
 using NorsaVio.AnaEkran;
 using NorsaVio.ArkaOfis;
-using NorsaVio.Donanim;
-using NorsaVio.Musteri;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Surface;
 using NorsaVio.Uygulama;
@@ -29,7 +27,6 @@ using NorsaVio.Uygulama.Fis;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
-using NorsaVio.Properties;
 
 namespace NorsaVio.Satis;
 

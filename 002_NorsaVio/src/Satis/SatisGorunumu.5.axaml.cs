@@ -28,7 +28,6 @@ using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Fis;
 using ZalvoTro.Sozlesme.V1;
 using NorsaVio.Uygulama.Satis;
-using NorsaVio.Uygulama.Stok;
 using NorsaVio.Uygulama.Senkron;
 using SkiaSharp;
 using BilesenSeti.Controls;

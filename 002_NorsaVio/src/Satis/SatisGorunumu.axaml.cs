@@ -29,9 +29,6 @@ using BilesenSeti.Controls.Commands;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Surface;
 using NorsaVio.AnaEkran;
-using NorsaVio.Uygulama.Gider;
-using NorsaVio.Uygulama.Musteriler;
-using NorsaVio.Uygulama.Odeme;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 

@@ -27,13 +27,9 @@ using BilesenSeti.Controls.Surface;
 using BilesenSeti.Theme;
 using NorsaVio.AnaEkran;
 using NorsaVio.Uygulama.ArkaOfis;
-using NorsaVio.Uygulama.Arama;
 using NorsaVio.Uygulama.Guncelleme;
-using NorsaVio.Uygulama.Opsiyonlar;
-using NorsaVio.Uygulama.Pos;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Sunucu;
-using NorsaVio.Uygulama.Yazici;
 
 namespace NorsaVio.Satis;
 
