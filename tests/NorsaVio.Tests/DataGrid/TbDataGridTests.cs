@@ -3,6 +3,7 @@
  * grouping with totals, selection with the check boxes, and editing a cell. Each test puts a
  * TbDataGrid in a headless window and reads the painted rows back.
  */
+using System.Collections.ObjectModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless;
@@ -78,7 +79,8 @@ public class TbDataGridTests
     [AvaloniaFact]
     public void Shows_rows_and_sorts_by_a_header_click()
     {
-        var grid = new TbDataGrid { ItemsSource = Sales(), Columns = Columns() };
+        var sales = new ObservableCollection<Sale>(Sales());
+        var grid = new TbDataGrid { ItemsSource = sales, Columns = Columns() };
         var window = Show(grid);
         Assert.Equal(["Elma", "Çilek", "Armut"], Names(grid));
 
@@ -89,6 +91,11 @@ public class TbDataGridTests
         Click(window, header, new Point(250, header.Bounds.Height / 2));
         Assert.Equal(["Çilek", "Armut", "Elma"], Names(grid));
         Assert.Equal(new SortState("amount", true), grid.Source!.Sort);
+
+        // A row added to the collection shows in its sorted place.
+        sales.Add(new Sale("Kiraz", "Bursa", 25m));
+        Settle(window);
+        Assert.Equal(["Çilek", "Kiraz", "Armut", "Elma"], Names(grid));
     }
 
     [AvaloniaFact]
