@@ -66,7 +66,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     /// <summary>
     /// Kayıtlı aygıt adından (yoksa null) etiket yazıcısını üretir.
     /// </summary>
-    internal Func<string?, IEtiketYazicisi> YaziciFabrikasi { get; set; } = aygit => EtiketYazicisiKayit.Olustur(aygit);
+    internal Func<string?, IEtiketYazicisi> YaziciFabrikasi { get; set; } = aygit => EtiketListesiDialog.VarsayilanYazici(aygit);
 
     /// <summary>
     /// Builds the whole control tree once and wires the model, the Opened load and the keyboard
