@@ -79,7 +79,7 @@ public class TbDialogWindow : Window, IDialogFooter
     protected override Type StyleKeyOverride => typeof(TbDialogWindow);
 
     /// <summary>Opens the dialog over <paramref name="owner"/> and returns whether it was accepted.</summary>
-    public async Task<bool> ShowDialogAsync(Window owner)
+    public virtual async Task<bool> ShowDialogAsync(Window owner)
     {
         ArgumentNullException.ThrowIfNull(owner);
         Accepted = false;
@@ -88,11 +88,11 @@ public class TbDialogWindow : Window, IDialogFooter
         return Accepted;
     }
 
-    /// <summary>
-    /// Raises <see cref="Accepting"/> and, unless a handler cancels, closes the dialog accepted.
-    /// Returns whether it closed.
-    /// </summary>
-    public bool Accept()
+    /// <summary>Raises <see cref="Accepting"/> and, unless a handler cancels, closes the dialog accepted.</summary>
+    public void Accept() => TryAccept();
+
+    /// <summary><see cref="Accept"/>, returning whether the dialog closed.</summary>
+    public bool TryAccept()
     {
         if (!IsOKEnabled && Buttons.HasFlag(DialogButtons.OK))
             return false;
@@ -123,7 +123,7 @@ public class TbDialogWindow : Window, IDialogFooter
     protected override void OnApplyTemplate(TemplateAppliedEventArgs e)
     {
         base.OnApplyTemplate(e);
-        Wire(e, "PART_OK", () => Accept());
+        Wire(e, "PART_OK", Accept);
         Wire(e, "PART_Cancel", Dismiss);
         Wire(e, "PART_Apply", () => Applying?.Invoke(this, EventArgs.Empty));
     }

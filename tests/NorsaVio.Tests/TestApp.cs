@@ -4,6 +4,7 @@
  */
 using Avalonia;
 using Avalonia.Headless;
+using Avalonia.Markup.Xaml.Styling;
 using Avalonia.Themes.Fluent;
 
 [assembly: AvaloniaTestApplication(typeof(NorsaVio.Tests.TestApp))]
@@ -15,5 +16,9 @@ public class TestApp : Application
     public static AppBuilder BuildAvaloniaApp() =>
         AppBuilder.Configure<TestApp>().UseHeadless(new AvaloniaHeadlessPlatformOptions());
 
-    public override void Initialize() => Styles.Add(new FluentTheme());
+    public override void Initialize()
+    {
+        Styles.Add(new FluentTheme());
+        Styles.Add(new StyleInclude(new Uri("avares://NorsaVio.Tests/")) { Source = new Uri("avares://BilesenSeti.Controls/Themes/Controls.axaml") });
+    }
 }

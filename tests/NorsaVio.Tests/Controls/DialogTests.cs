@@ -1,0 +1,84 @@
+/*
+ * The dialog window and the wizard: accepting, cancelling, a vetoed accept, moving through steps.
+ */
+using System.ComponentModel;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Interactivity;
+using Avalonia.Threading;
+using BilesenSeti.Controls;
+
+namespace NorsaVio.Tests.Controls;
+
+public class DialogTests
+{
+    private static void Click(Button button) => button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+
+    [AvaloniaFact]
+    public void Dialog_returns_accepted_on_ok_and_not_on_cancel_and_a_vetoed_accept_keeps_it_open()
+    {
+        var owner = Ui.Show(new TextBlock());
+
+        var dialog = new TbDialogWindow { Title = "Soru", Content = new TextBlock { Text = "Gövde" } };
+        int asked = 0;
+        dialog.Accepting += (_, e) => e.Cancel = ++asked == 1;
+        var shown = dialog.ShowDialogAsync(owner);
+        Dispatcher.UIThread.RunJobs();
+        var ok = Ui.Part<Button>(dialog, "PART_OK");
+
+        Click(ok);
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(dialog.IsVisible);
+        Assert.False(shown.IsCompleted);
+
+        Click(ok);
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(shown.IsCompleted);
+        Assert.True(shown.Result);
+
+        var second = new TbDialogWindow { Buttons = DialogButtons.OKCancel };
+        var cancelled = second.ShowDialogAsync(owner);
+        Dispatcher.UIThread.RunJobs();
+        Click(Ui.Part<Button>(second, "PART_Cancel"));
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(cancelled.IsCompleted);
+        Assert.False(cancelled.Result);
+    }
+
+    [AvaloniaFact]
+    public void Wizard_moves_through_enabled_steps_and_a_leaving_step_can_stop_it()
+    {
+        var owner = Ui.Show(new TextBlock());
+        var wizard = new TbWizardDialog();
+        var first = new TbWizardStep { Title = "Dosya", Content = new TextBlock { Text = "1" } };
+        var skipped = new TbWizardStep { Title = "Atlanan", IsEnabled = false };
+        var last = new TbWizardStep { Title = "Sonuç" };
+        bool allow = false;
+        first.Leaving += (_, e) => e.Cancel = !allow;
+        int entered = 0;
+        last.Entered += (_, _) => entered++;
+        wizard.Steps.Add(first);
+        wizard.Steps.Add(skipped);
+        wizard.Steps.Add(last);
+        var shown = wizard.ShowDialogAsync(owner);
+        Dispatcher.UIThread.RunJobs();
+
+        Assert.Same(first, wizard.CurrentStep);
+        Click(Ui.Part<Button>(wizard, "PART_Next"));
+        Assert.Same(first, wizard.CurrentStep);
+
+        allow = true;
+        Click(Ui.Part<Button>(wizard, "PART_Next"));
+        Assert.Same(last, wizard.CurrentStep);
+        Assert.Equal(1, entered);
+        Assert.True(wizard.IsLastStep);
+
+        Click(Ui.Part<Button>(wizard, "PART_Back"));
+        Assert.Same(first, wizard.CurrentStep);
+        Click(Ui.Part<Button>(wizard, "PART_Next"));
+        Click(Ui.Part<Button>(wizard, "PART_Finish"));
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(shown.IsCompleted);
+        Assert.True(shown.Result);
+    }
+}
