@@ -629,7 +629,7 @@ namespace NorsaVio
                 new TbCommand("ayar.hizliTus", "Cmd.Ayar.HizliTus", _ => HizliTusAyariAsync(), _ => Yonetici)
                     { IconKey = "ViewGridOutline" },
                 // Dizaynlar: kasa fişi, iade fişi ve askı fişi tasarımları.
-                new TbCommand("ayar.fisDizayn", "Cmd.Ayar.FisDizayn", _ => Ac(new FisTasarimDialog(_kabuk!, FisTuru.Kasa)))
+                new TbCommand("ayar.fisDizayn", "Cmd.Ayar.FisDizayn", _ => Ac(new FisTasarimDialog(_kabuk!, FisTuru.Satis)))
                     { IconKey = "ReceiptOutline" },
                 new TbCommand("ayar.iadeFisiDizayn", "Cmd.Ayar.IadeFisiDizayn", _ => Ac(new FisTasarimDialog(_kabuk!, FisTuru.Iade)))
                     { IconKey = "ReceiptOutline" },
@@ -667,7 +667,7 @@ namespace NorsaVio
                 id,
                 Loc.Get("Cekmece.Oge." + id),
                 tur is AktarimTuru.Musteri ? "AccountMultipleOutline"
-                    : tur is AktarimTuru.YeniUrun or AktarimTuru.GuncelleUrun ? "PackageVariantClosed"
+                    : tur is AktarimTuru.YeniUrun or AktarimTuru.UrunGuncelleme ? "PackageVariantClosed"
                     : "Barcode",
                 new TbCommand("aktar." + id, "Cmd.Ayar.DosyadanAktar", _ => AktarAc(tur), _ => Yonetici));
             // Every Ayr call indexes the registry, so each referenced command id must already be
@@ -687,11 +687,11 @@ namespace NorsaVio
                         Ayr("musteriler", "islem.musteriler", "AccountMultipleOutline"),
                         Ayr("kasalar", "islem.kasalar", "WalletOutline"),
                         Ayr("bankalar", "islem.bankalar", "Bank"),
-                        new("dosyadanAktar", Loc.Get("Cekmece.Oge.dosyadanAktar"), "FileUploadOutline", Gorunur: Yon, Icinde:
+                        new("dosyadanAktar", Loc.Get("Cekmece.Oge.dosyadanAktar"), "FileUploadOutline", Gorunur: Yon, Cocuklar:
                         [
                             Aktar("aktarMusteri", AktarimTuru.Musteri),
                             Aktar("aktarUrun", AktarimTuru.YeniUrun),
-                            Aktar("aktarUrunGuncelle", AktarimTuru.GuncelleUrun),
+                            Aktar("aktarUrunGuncelle", AktarimTuru.UrunGuncelleme),
                             Aktar("aktarUrunKodu", AktarimTuru.UrunKodu),
                             Aktar("aktarBarkod", AktarimTuru.Barkod),
                             Aktar("aktarUreticiKodu", AktarimTuru.UreticiKodu),
@@ -719,7 +719,7 @@ namespace NorsaVio
                     [
                         Ayr("musteriEkrani", "gorunum.musteriEkrani", "Monitor"),
                         Ayr("hizliTusListesi", "ayar.hizliTus", "ViewGridOutline", Gorunur: Yon),
-                        new("dizaynlar", Loc.Get("Cekmece.Oge.dizaynlar"), "PrinterOutline", Icinde:
+                        new("dizaynlar", Loc.Get("Cekmece.Oge.dizaynlar"), "PrinterOutline", Cocuklar:
                         [
                             Ayr("fisDizayn", "ayar.fisDizayn", "ReceiptOutline"),
                             Ayr("iadeFisiDizayn", "ayar.iadeFisiDizayn", "ReceiptOutline"),
@@ -742,7 +742,7 @@ namespace NorsaVio
                         Ayr("evrakSayaclari", "ayar.sayaclar", "ReceiptOutline", Gorunur: Yon),
                         Ayr("teraziBarkodu", "ayar.terazi", "ScaleBalance", Gorunur: Yon),
                         Ayr("barkodKarakterleri", "ayar.barkodKarakterleri", "Barcode", Gorunur: Yon),
-                        new("yazarKasa", Loc.Get("Cekmece.Oge.yazarKasa"), "Chip", Icinde: [Ayr("inpos", "ayar.cihaz", "Chip")])
+                        new("yazarKasa", Loc.Get("Cekmece.Oge.yazarKasa"), "Chip", Cocuklar: [Ayr("inpos", "ayar.cihaz", "Chip")])
                     ]),
             ]);
             // The drawer's fixed buttons are bound to commands from the same registry, so they
@@ -871,7 +871,7 @@ namespace NorsaVio
             }
             _sonDenetim = d;
             // The bar shows the published version only for YeniSurum; any other state clears it.
-            Bant.YeniSurum = d.Durum == GuncellemeDurumu.YeniSurum ? d.Yayindaki?.Surum : null;
+            Bant.YeniSurum = d.Durum == GuncellemeDurumu.GuncelleVar ? d.Yayindaki?.Surum : null;
         }
 
         /// <summary>
@@ -964,7 +964,7 @@ namespace NorsaVio
             {
                 return;
             }
-            var dialog = new SifreDegistirDialog(_kabuk, mecburi: false);
+            var dialog = new SifreDegistirDialog(_kabuk, zorunlu: false);
             if (await dialog.ShowDialogAsync(this))
             {
                 TbToast.Show(this, Loc.Get("Sifre.Degisti"), MessageSeverity.Success);
@@ -978,7 +978,7 @@ namespace NorsaVio
                 return;
             }
             // The device window works on the Kabuk's Cihazlar and is shown with ShowDialog.
-            await new CihazAyarlariPenceresi(_kabuk.Cihazlar).ShowDialog(this);
+            await new CihazAyarlariPenceresi(_kabuk.Cihazlar, kopruKipi: false).ShowDialog(this);
         }
 
         /// <summary>

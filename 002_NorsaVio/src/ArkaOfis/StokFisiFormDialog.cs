@@ -215,14 +215,14 @@ public sealed class StokFisiFormDialog : ArkaOfisDialog
                 GridColumnFactory.For<StokFisiSatiri>("barkod", Loc.Get("StokFis.Sutun.Barkod"), s => s.Barkod.Length > 0 ? s.Barkod : "—", width: 150),
                 GridColumnFactory.For<StokFisiSatiri>("kod", Loc.Get("StokFis.Sutun.UrunKodu"), s => s.UrunKod, width: 120),
                 GridColumnFactory.For<StokFisiSatiri>("ad", Loc.Get("StokFis.Sutun.UrunAdi"), s => s.UrunAd, width: 260),
-                GridColumnFactory.For<StokFisiSatiri>("miktar", Loc.Get("StokFis.Sutun.Miktar"), s => s.Miktar, kind: ColumnKind.Number, width: 100, editorKayip: 3,
-                    editEt: (s, m) => Ondalik(m, false, v => s.Miktar = v ?? 0)),
+                GridColumnFactory.For<StokFisiSatiri>("miktar", Loc.Get("StokFis.Sutun.Miktar"), s => s.Miktar, kind: ColumnKind.Number, width: 100, decimals: 3,
+                    setter: (s, m) => Ondalik(m, false, v => s.Miktar = v ?? 0)),
                 GridColumnFactory.For<StokFisiSatiri>("birim", Loc.Get("StokFis.Sutun.Birim"), s => s.Birim.Length > 0 ? s.Birim : "—", width: 80),
-                GridColumnFactory.For<StokFisiSatiri>("fiyat", Loc.Get("StokFis.Sutun.Fiyat"), s => s.Fiyat, kind: ColumnKind.Number, width: 110, editorKayip: 4,
-                    editEt: (s, m) => Ondalik(m, true, v => s.Fiyat = v)),
-                GridColumnFactory.For<StokFisiSatiri>("tutar", Loc.Get("StokFis.Sutun.Tutar"), s => s.Tutar, kind: ColumnKind.Currency, width: 120,
-                    cellFormat: _ => new CellFormat { IsBold = true }),
-                GridColumnFactory.For<StokFisiSatiri>("not", Loc.Get("StokFis.Sutun.SatirNotu"), s => s.SatirNotu, width: 180, editEt: (s, m) => { s.SatirNotu = m; return true; }),
+                GridColumnFactory.For<StokFisiSatiri>("fiyat", Loc.Get("StokFis.Sutun.Fiyat"), s => s.Fiyat, kind: ColumnKind.Number, width: 110, decimals: 4,
+                    setter: (s, m) => Ondalik(m, true, v => s.Fiyat = v)),
+                GridColumnFactory.For<StokFisiSatiri>("tutar", Loc.Get("StokFis.Sutun.Tutar"), s => s.Tutar, kind: ColumnKind.Money, width: 120,
+                    conditional: _ => new CellFormat { IsBold = true }),
+                GridColumnFactory.For<StokFisiSatiri>("not", Loc.Get("StokFis.Sutun.SatirNotu"), s => s.SatirNotu, width: 180, setter: (s, m) => { s.SatirNotu = m; return true; }),
             },
         };
 
@@ -282,7 +282,7 @@ public sealed class StokFisiFormDialog : ArkaOfisDialog
 
         // Starts disabled and is enabled only by Tazele. The click goes through TryAccept so the
         // Accepting handler runs.
-        kaydet = KasaKaynak.EylemDugmesi(OKText ?? "", "Plus", birincil: true);
+        kaydet = KasaKaynak.EylemDugmesi(OKText ?? "", "Plus", onay: true);
         kaydet.Height = 44;
         kaydet.IsEnabled = false;
         kaydet.Click += (_, _) => TryAccept();

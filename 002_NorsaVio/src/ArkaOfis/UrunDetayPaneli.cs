@@ -552,7 +552,7 @@ public sealed class UrunDetayPaneli : DockPanel
     {
         // The export callback reads _hareketIzgarasi when it runs, not now, so it sees the field
         // after the constructor has assigned it.
-        var izgara = new WebIzgara(excel => _pencere.IzgarayiDisaAktarAsync(_hareketIzgarasi.Izgara, excel, "urun-hareketleri"), false);
+        var izgara = new WebIzgara(excel => _pencere.IzgarayiDisaAktarAsync(_hareketIzgarasi.Izgara, excel, "urun-hareketleri"));
         // Entry and exit columns show column sums with three decimals. The balance column has no
         // sum and gets the danger tone on negative values. The document price column is formatted
         // as currency.
@@ -567,13 +567,13 @@ public sealed class UrunDetayPaneli : DockPanel
             GridColumnFactory.For<UrunHareketi>("cikis", Loc.Get("UrunDetay.Cikis"), h => h.Cikis, ColumnKind.Number, 110, ColumnFreeze.None, ColumnAggregate.Sum, 3),
             GridColumnFactory.For<UrunHareketi>("bakiye", Loc.Get("UrunDetay.Bakiye"), h => h.Bakiye, ColumnKind.Number, 120, ColumnFreeze.None, ColumnAggregate.None, 3, null,
                 h => h.Bakiye < 0 ? new CellFormat { Tone = CellTone.Danger } : null),
-            GridColumnFactory.For<UrunHareketi>("fiyat", Loc.Get("UrunDetayPaneli.BelgeFiyati"), h => h.Satir.Fiyat, ColumnKind.Currency, 120)
+            GridColumnFactory.For<UrunHareketi>("fiyat", Loc.Get("UrunDetayPaneli.BelgeFiyati"), h => h.Satir.Fiyat, ColumnKind.Money, 120)
         ];
         // Listele reruns HareketleriYukleAsync with the range currently in _aralik.
         var listele = KasaDugmesi("Magnify", "UrunListe.Listele", () => HareketleriYukleAsync(), mavi: true);
         // The range starts as the whole-year preset for today's date; HareketleriYukleAsync has
         // its own fallbacks if the box is later cleared.
-        TarihAraligi yil = TarihAraliklari.OnAyar(TarihOnAyari.ButunYil, DateOnly.FromDateTime(DateTime.Today));
+        TarihAraligi yil = TarihAraliklari.OnAyar(TarihOnAyari.BuYil, DateOnly.FromDateTime(DateTime.Today));
         _aralik.Yaz(yil.Baslangic, yil.Bitis);
         izgara.SecimEylemleri.Children.AddRange([_aralik, listele]);
         return izgara;

@@ -75,7 +75,7 @@ public sealed class UrunHareketRaporuDialog : ListePenceresi
         // default.
         _izgara.Resources["Tb.FontSize.M"] = 15.0;
         // The starting range is the monthly preset computed from today's date.
-        var ilk = TarihAraliklari.OnAyar(TarihOnAyari.Aylik, DateOnly.FromDateTime(DateTime.Today));
+        var ilk = TarihAraliklari.OnAyar(TarihOnAyari.BuAy, DateOnly.FromDateTime(DateTime.Today));
         _aralik.Yaz(ilk.Baslangic, ilk.Bitis);
         // A new range starts again from page 0; the returned task is discarded, as in the other
         // non-awaited handlers.
@@ -207,21 +207,21 @@ public sealed class UrunHareketRaporuDialog : ListePenceresi
             GridColumnFactory.For<UrunHareketSatiri>("ad", Loc.Get("Rapor.UrunAdi"),
                 h => h.Ad, width: 230),
             GridColumnFactory.For<UrunHareketSatiri>("giris", Loc.Get("Rapor.Giris"),
-                h => h.Giris, ColumnKind.Numeric, 90,
-                aggregate: ColumnAggregate.Sum, digit: 3),
+                h => h.Giris, ColumnKind.Number, 90,
+                aggregate: ColumnAggregate.Sum, decimals: 3),
             GridColumnFactory.For<UrunHareketSatiri>("cikis", Loc.Get("Rapor.Cikis"),
-                h => h.Cikis, ColumnKind.Numeric, 90,
-                aggregate: ColumnAggregate.Sum, digit: 3),
+                h => h.Cikis, ColumnKind.Number, 90,
+                aggregate: ColumnAggregate.Sum, decimals: 3),
             GridColumnFactory.For<UrunHareketSatiri>("kdv", Loc.Get("Urun.Kdv"),
-                h => h.KdvOrani, ColumnKind.Numeric, 60, digit: 0),
+                h => h.KdvOrani, ColumnKind.Number, 60, decimals: 0),
             GridColumnFactory.For<UrunHareketSatiri>("netFiyat", Loc.Get("Rapor.NetFiyat"),
                 h => h.NetFiyat, ColumnKind.Money, 110),
             GridColumnFactory.For<UrunHareketSatiri>("girisTutar", Loc.Get("Rapor.GirisTutar"),
                 h => h.GirisTutar, ColumnKind.Money, 115,
-                aggregate: ColumnAggregate.Sum, digit: 2),
+                aggregate: ColumnAggregate.Sum, decimals: 2),
             GridColumnFactory.For<UrunHareketSatiri>("cikisTutar", Loc.Get("Rapor.CikisTutar"),
                 h => h.CikisTutar, ColumnKind.Money, 115,
-                aggregate: ColumnAggregate.Sum, digit: 2),
+                aggregate: ColumnAggregate.Sum, decimals: 2),
         };
         // Ayrıntı sütunları başlangıçta gizlidir.
         Gizli(bas,
@@ -247,21 +247,21 @@ public sealed class UrunHareketRaporuDialog : ListePenceresi
                 h => h.Fiyat, ColumnKind.Money, 125),
             GridColumnFactory.For<UrunHareketSatiri>("netTutar", Loc.Get("Rapor.NetTutarKdvHaric"),
                 h => h.NetTutar, ColumnKind.Money, 150,
-                aggregate: ColumnAggregate.Sum, digit: 2),
+                aggregate: ColumnAggregate.Sum, decimals: 2),
             GridColumnFactory.For<UrunHareketSatiri>("kdvTutar", Loc.Get("Rapor.KdvTutar"),
                 h => h.KdvTutar, ColumnKind.Money, 110,
-                aggregate: ColumnAggregate.Sum, digit: 2),
+                aggregate: ColumnAggregate.Sum, decimals: 2),
             GridColumnFactory.For<UrunHareketSatiri>("iskonto", Loc.Get("Rapor.IskontoTutari"),
                 h => h.IskontoTutar, ColumnKind.Money, 120,
-                aggregate: ColumnAggregate.Sum, digit: 2),
+                aggregate: ColumnAggregate.Sum, decimals: 2),
             GridColumnFactory.For<UrunHareketSatiri>("masraf", Loc.Get("Rapor.Masraf"),
                 h => h.Masraf, ColumnKind.Money, 100,
-                aggregate: ColumnAggregate.Sum, digit: 2),
+                aggregate: ColumnAggregate.Sum, decimals: 2),
             GridColumnFactory.For<UrunHareketSatiri>("doviz", Loc.Get("Rapor.Doviz"),
                 h => h.Doviz, width: 70),
             GridColumnFactory.For<UrunHareketSatiri>("kur", Loc.Get("Rapor.Kur"),
-                h => h.Kur, ColumnKind.Numeric, 80,
-                digit: 4),
+                h => h.Kur, ColumnKind.Number, 80,
+                decimals: 4),
             GridColumnFactory.For<UrunHareketSatiri>("aciklama", Loc.Get("Rapor.Aciklama"),
                 h => h.Aciklama, width: 200),
             GridColumnFactory.For<UrunHareketSatiri>("islemYapan", Loc.Get("Rapor.IslemYapan"),

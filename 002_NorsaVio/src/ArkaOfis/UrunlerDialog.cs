@@ -99,7 +99,7 @@ public sealed class UrunlerDialog : ListePenceresi
         _kategori.ItemsSource = _kategoriler;
         _kategori.SelectedIndex = 0;
 
-        _web = new WebIzgara(excel => IzgarayiDisaAktarAsync(_web.Izgara, excel, "urunler"), true);
+        _web = new WebIzgara(excel => IzgarayiDisaAktarAsync(_web.Izgara, excel, "urunler"));
         _web.Izgara.Columns = Sutunlar();
         // A pager click keeps the filters and changes only the page, unlike filter changes, which
         // go through BastanYenile.
@@ -191,14 +191,14 @@ public sealed class UrunlerDialog : ListePenceresi
             GridColumnFactory.For<UrunListeSatiri>("kategori", Loc.Get("UrunListe.Kategori"), u => u.Kategori, width: 112),
             GridColumnFactory.For<UrunListeSatiri>("barkod", Loc.Get("UrunListe.Barkod"), u => u.Barkod, width: 124),
             GridColumnFactory.For<UrunListeSatiri>("ad", Loc.Get("UrunListe.UrunAdi"), u => u.Ad, width: 168,
-                formatter: _ => new CellFormat { Tone = CellTone.Blue }),
+                conditional: _ => new CellFormat { Tone = CellTone.Info }),
             GridColumnFactory.For<UrunListeSatiri>("marka", Loc.Get("UrunListe.Marka"), u => u.Marka, width: 100),
             GridColumnFactory.For<UrunListeSatiri>("mevcut", Loc.Get("UrunListe.Mevcut"), u => u.Mevcut, ColumnKind.Number, 102, decimals: 3,
-                formatter: u => u.Mevcut is < 0 ? new CellFormat { Tone = CellTone.Amber, FillBackground = true } : null),
+                conditional: u => u.Mevcut is < 0 ? new CellFormat { Tone = CellTone.Warning, FillBackground = true } : null),
             GridColumnFactory.For<UrunListeSatiri>("birim", Loc.Get("UrunListe.Birim"), u => u.Birim, width: 90),
             GridColumnFactory.For<UrunListeSatiri>("kdvDep", Loc.Get("UrunListe.KdvDep"), u => u.KdvDepartmanAdi, width: 116,
-                formatter: u => u.Departmansiz ? new CellFormat { Tone = CellTone.Rose } : null),
-            GridColumnFactory.For<UrunListeSatiri>("satisFiyati", Loc.Get("UrunListe.SatisFiyati"), u => u.SatisFiyati, ColumnKind.Currency, 124),
+                conditional: u => u.Departmansiz ? new CellFormat { Tone = CellTone.Danger } : null),
+            GridColumnFactory.For<UrunListeSatiri>("satisFiyati", Loc.Get("UrunListe.SatisFiyati"), u => u.SatisFiyati, ColumnKind.Money, 124),
             GridColumnFactory.For<UrunListeSatiri>("doviz", Loc.Get("UrunListe.Doviz"), u => u.Doviz, width: 92),
         ];
         // Hidden until the user shows them; kritikSeviye shows blank for zero or less, and the two
@@ -208,15 +208,15 @@ public sealed class UrunlerDialog : ListePenceresi
             GridColumnFactory.For<UrunListeSatiri>("ureticiKodu", Loc.Get("UrunListe.UreticiKodu"), u => u.UreticiKodu, width: 130),
             GridColumnFactory.For<UrunListeSatiri>("model", Loc.Get("UrunListe.Model"), u => u.Model, width: 120),
             GridColumnFactory.For<UrunListeSatiri>("durum", Loc.Get("UrunListe.Durumu"), u => u.DurumAdi, width: 86,
-                formatter: u => u.Aktif ? new CellFormat { Tone = CellTone.Blue } : null),
+                conditional: u => u.Aktif ? new CellFormat { Tone = CellTone.Info } : null),
             GridColumnFactory.For<UrunListeSatiri>("kdvDurumu", Loc.Get("UrunListe.KdvDurumu"), u => u.KdvDurumu, width: 96),
             GridColumnFactory.For<UrunListeSatiri>("kartTipi", Loc.Get("UrunListe.KartTipi"), u => u.KartTipiAdi, width: 110),
             GridColumnFactory.For<UrunListeSatiri>("kritikMiktar", Loc.Get("UrunListe.KritikMiktar"), u => u.KritikMiktar, ColumnKind.Number, 100, decimals: 3,
-                formatter: u => u.KritikMiktar.HasValue ? new CellFormat { Tone = CellTone.Amber, FillBackground = true } : null),
+                conditional: u => u.KritikMiktar.HasValue ? new CellFormat { Tone = CellTone.Warning, FillBackground = true } : null),
             GridColumnFactory.For<UrunListeSatiri>("kritikSeviye", Loc.Get("UrunListe.KritikSeviye"), u => u.KritikSeviye > 0 ? u.KritikSeviye : null, ColumnKind.Number, 100, decimals: 3),
-            GridColumnFactory.For<UrunListeSatiri>("alisFiyati", Loc.Get("UrunListe.AlisFiyati"), u => u.AlisFiyati, ColumnKind.Currency, 110),
-            GridColumnFactory.For<UrunListeSatiri>("alisTutari", Loc.Get("UrunListe.AlisTutari"), u => u.AlisTutari, ColumnKind.Currency, 120, aggregate: ColumnAggregate.Sum),
-            GridColumnFactory.For<UrunListeSatiri>("satisTutari", Loc.Get("UrunListe.SatisTutari"), u => u.SatisTutari, ColumnKind.Currency, 120, aggregate: ColumnAggregate.Sum),
+            GridColumnFactory.For<UrunListeSatiri>("alisFiyati", Loc.Get("UrunListe.AlisFiyati"), u => u.AlisFiyati, ColumnKind.Money, 110),
+            GridColumnFactory.For<UrunListeSatiri>("alisTutari", Loc.Get("UrunListe.AlisTutari"), u => u.AlisTutari, ColumnKind.Money, 120, aggregate: ColumnAggregate.Sum),
+            GridColumnFactory.For<UrunListeSatiri>("satisTutari", Loc.Get("UrunListe.SatisTutari"), u => u.SatisTutari, ColumnKind.Money, 120, aggregate: ColumnAggregate.Sum),
             TarihSutunu("olusturma", "UrunListe.AcilisTarihi", u => u.Olusturma),
             TarihSutunu("duzeltme", "UrunListe.DuzeltmeTarihi", u => u.Duzeltme),
             GridColumnFactory.For<UrunListeSatiri>("uretimYeri", Loc.Get("UrunListe.UretimYeri"), u => u.UretimYeri, width: 130),

@@ -68,7 +68,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var dizin = Kume.Sepetler.ToList().IndexOf(kapanacak[0]);
         if (dizin >= 0) Kume.Kapat(dizin);
     }
-    public Task AskidanCagirAc() => AskidanCagirAsync();
+    public Task AskidanCagirAc() => AskidanCagirAsync("");
 
     internal System.Collections.Generic.IReadOnlyList<SepetKartSatiri> Satirlar => _satirlar;
 
@@ -230,14 +230,14 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         {
             // This type is recognised and deliberately ignored. The special types are handled and
             // return before any product lookup.
-            case BarkodTipi.FisIciHarfli: return;
+            case BarkodTipi.YokSay: return;
             case BarkodTipi.MusteriKodu:
                 MusteriCagir(sonuc.Arama); return;
-            case BarkodTipi.Askiya:
+            case BarkodTipi.AskidanCagir:
                 _ = AskidanCagirAsync(sonuc.No); return;
-            case BarkodTipi.AskiEkle:
+            case BarkodTipi.AskiyaEkle:
                 _ = AskiyaEkleAsync(sonuc.No); return;
-            case BarkodTipi.FisIci:
+            case BarkodTipi.FisCagir:
                 _ = FisBulAsync(sonuc.No); return;
         }
         var u = UrunBul(sonuc);

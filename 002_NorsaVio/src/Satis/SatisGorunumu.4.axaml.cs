@@ -19,8 +19,6 @@ using Avalonia.Markup.Xaml;
 using BilesenSeti.Controls.Localization;
 using NorsaVio.AnaEkran;
 using NorsaVio.ArkaOfis;
-using NorsaVio.Donanim;
-using NorsaVio.Musteri;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Surface;
 using NorsaVio.Uygulama;
@@ -29,7 +27,6 @@ using NorsaVio.Uygulama.Fis;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
-using NorsaVio.Properties;
 
 namespace NorsaVio.Satis;
 
@@ -120,10 +117,10 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var win = Pencere;
         if (win == null) return;
         var dialog = new UrunAraDialog(_kabuk, _kabuk?.Katalog.Urunler() ?? System.Array.Empty<NorsaVio.Uygulama.Senkron.UrunOzeti>(),
-            fiyatSaglayici: AramaFiyatSaglayici());
+            false, listeFiyatlari: AramaFiyatSaglayici());
         // A product is added only when the dialog is confirmed and a product was selected.
         if (await dialog.ShowDialogAsync(win) && dialog.Secilen is { } secilen)
-            UrunEkle(secilen);
+            UrunEkle(secilen, 1m);
         BarkodKutu.Focus();
     }
 

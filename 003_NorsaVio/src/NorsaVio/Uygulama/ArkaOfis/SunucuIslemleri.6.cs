@@ -11,9 +11,7 @@ using Google.Protobuf;
 using Grpc.Core;
 using Grpc.Net.Client;
 using NorsaVio.Uygulama.Aktarim;
-using NorsaVio.Uygulama.Madde;
 using NorsaVio.Uygulama.Okc;
-using NorsaVio.Uygulama.PosSatisi;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
 
@@ -64,7 +62,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
                     istek.Rows.AddRange(girdiler.Select(MarketplaceCardImportRow.Parser.ParseFrom));
                     return await _pazaryeri.TopluEkleAsync(istek, deadline: Sure(120), cancellationToken: ct);
                 }
-            case AktarimTuru.Urun:
+            case AktarimTuru.YeniUrun:
                 {
                     ProductImportRequest istek = new() { Options = secenek };
                     istek.Rows.AddRange(girdiler.Select(ProductImportRow.Parser.ParseFrom));

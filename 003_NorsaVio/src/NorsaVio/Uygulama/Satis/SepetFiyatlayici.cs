@@ -247,7 +247,7 @@ public sealed class SepetFiyatlayici
         // Only a Tam status yields a price. Any other status returns the bundle's missing-price
         // reason and message.
         var (durum, segment, eksik) = demet.Fiyat(urunId, miktar);
-        if (durum != DemetFiyatDurumu.Tam)
+        if (durum != DemetFiyatDurumu.Bulundu)
             return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.DemetteYok, eksik?.Neden ?? "", eksik?.Mesaj ?? ""), revizyon);
         return (new SatirFiyati(segment!.Fiyat, segment.Kaynak), FiyatUygulamaSonucu.Tamam(1, 0), revizyon);
     }
@@ -273,7 +273,7 @@ public sealed class SepetFiyatlayici
                 var (durum, segment, eksik) = demet.Fiyat(k.UrunId, k.Miktar);
                 // The first line the bundle cannot fully price aborts the whole offer, and the
                 // result carries that item's name.
-                if (durum != DemetFiyatDurumu.Tam)
+                if (durum != DemetFiyatDurumu.Bulundu)
                     return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.DemetteYok, eksik?.Neden ?? "", eksik?.Mesaj ?? "", k.Ad));
                 satirlar.Add(new FiyatTeklifSatiri(k.Kimlik, k.UrunId, segment!.Fiyat, segment.Kaynak, "", ""));
             }
@@ -282,7 +282,7 @@ public sealed class SepetFiyatlayici
                 // Demet yoksa ürünün anlık birim fiyatı kullanılır; fiyatı
                 // tanımsız ürün sessiz sıfır üretmez, teklif hatayla durur.
                 var anlik = AnlikUrun?.Invoke(k.UrunId);
-                if (anlik is not { FiyatDurumu: BedelDurumu.Tanimli, Fiyat: { } fiyat })
+                if (anlik is not { FiyatDurumu: KasaFiyatDurumu.Satilir, Fiyat: { } fiyat })
                     return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.SatirCozulemedi, "PRICE_UNRESOLVED", "", k.Ad));
                 satirlar.Add(new FiyatTeklifSatiri(k.Kimlik, k.UrunId, fiyat, "", "", ""));
             }
@@ -301,12 +301,12 @@ public sealed class SepetFiyatlayici
     /// </summary>
     static FiyatUygulamaSonucu SunucuHatasi(Exception e) =>
         e is TicariHatasi { YetkiYok: true } t
-            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, message: t.Message)
+            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, mesaj: t.Message)
         : AgHatasi.Mi(e)
             ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.Cevrimdisi)
         : e is RpcException { StatusCode: StatusCode.PermissionDenied } k
-            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, message: k.Status.Detail)
-            : FiyatUygulamaSonucu.Hata(FiyatHataTuru.Sunucu, message: e.Message);
+            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, mesaj: k.Status.Detail)
+            : FiyatUygulamaSonucu.Hata(FiyatHataTuru.Sunucu, mesaj: e.Message);
 
     /// <summary>
     /// A single-slot semaphore, shared by all public pricing methods, so at most one of them runs

@@ -9,7 +9,7 @@ using Grpc.Core;
 namespace ZalvoTro.Sozlesme.V1;
 
 /// <summary>Stok sayım servisinin gRPC tanımı ve istemcisi.</summary>
-public static class SayimServisi
+public static partial class SayimServisi
 {
     private static readonly string __ServiceName = "ticari.v1.SayimServisi";
 
@@ -42,7 +42,7 @@ public static class SayimServisi
             typeof(IBufferMessage).GetTypeInfo().IsAssignableFrom(typeof(T));
     }
 
-    private static Marshaller<T> Olustur<T>(MessageParser<T> parser) where T : IMessage<T>
+    private static Marshaller<T> Olustur<T>(MessageParser<T> parser) where T : class, IMessage<T>
         => Marshallers.Create<T>(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, parser));
 
     private static readonly Marshaller<StockCountListRequest> __Marshaller_ticari_v1_StockCountListRequest = Olustur(StockCountListRequest.Parser);
