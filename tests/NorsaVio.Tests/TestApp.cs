@@ -19,6 +19,7 @@ public class TestApp : Application
     public override void Initialize()
     {
         Styles.Add(new FluentTheme());
+        Styles.Add(new StyleInclude(new Uri("avares://NorsaVio.Tests/")) { Source = new Uri("avares://BilesenSeti.Controls/Themes/Controls.axaml") });
         Styles.Add(new StyleInclude(new Uri("avares://NorsaVio.Tests/")) { Source = new Uri("avares://BilesenSeti.DataGrid/Themes/TbDataGrid.axaml") });
     }
 }
