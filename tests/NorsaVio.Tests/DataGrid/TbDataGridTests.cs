@@ -108,6 +108,9 @@ public class TbDataGridTests
         grid.Refresh();
         Settle(window);
         Assert.Equal(["Elma", "Armut"], Names(grid));
+        var described = grid.Describe();
+        Assert.Equal(2, described.RowCount);
+        Assert.Equal(["Şehir: Ankara"], described.Filters);
 
         grid.Source.SetValueFilter("city", null);
         // Typed without the Turkish letters, still found.
