@@ -38,6 +38,44 @@ public sealed class HesapHareketDialog : ArkaOfisDialog
     // Kayıt tamamlandı mı; kapanırken ikinci kez yazılmasını engeller.
     private bool _kaydedildi;
 
+    public HesapHareketDialog(Kabuk kabuk, HesaplarDialog.HesapSatiri hesap, HesapHareketi tur)
+        : base(kabuk, "HesapHareket.Tur." + tur, 520, 420)
+    {
+        _hesap = hesap;
+        _tur = tur;
+        Title = TurAdi(tur) + " · " + hesap.Ad;
+        _tutar = new TbMoneyBox();
+        _tarih = new TarihKutusu { Tarih = DateOnly.FromDateTime(DateTime.Today) };
+        _aciklama = new TextBox();
+        // Virmanın hedefi, aynı türden (kasa ya da banka) öteki etkin hesaplardır.
+        _hedef = new ComboBox
+        {
+            HorizontalAlignment = Avalonia.Layout.HorizontalAlignment.Stretch,
+            ItemsSource = (kabuk?.Katalog.Hesaplar() ?? [])
+                .Where(h => h.Aktif && h.Uid != hesap.Uid)
+                .Select(h => new HedefSecenegi(h, h.Kod.Length > 0 ? h.Kod + " · " + h.Ad : h.Ad))
+                .ToList(),
+            DisplayMemberBinding = new Avalonia.Data.Binding(nameof(HedefSecenegi.Etiket)),
+        };
+        var alanlar = Sutun(
+            Alan("Hesaplar.Sutun.Ad", new TextBlock { Text = hesap.Ad }),
+            Alan("StokFis.Tarih", _tarih),
+            Alan("StokFis.Sutun.Tutar", _tutar, true),
+            Alan("Hesaplar.Sutun.Aciklama", _aciklama));
+        if (tur == HesapHareketi.Virman)
+            alanlar.Children.Insert(1, Alan("Rapor.Hesap", _hedef, true));
+        Govde.Content = alanlar;
+        Buttons = DialogButtons.OKCancel;
+        OKText = Loc.Get("Common.Save");
+        // Kayıt bitene kadar pencere kapanmaz; başarılı kayıt Accept ile kapatır.
+        Accepting += (_, e) =>
+        {
+            if (_kaydedildi) return;
+            e.Cancel = true;
+            _ = KaydetAsync();
+        };
+    }
+
     internal TbMoneyBox TutarKutusu => _tutar;
 
     internal ComboBox HedefKutusu => _hedef;
