@@ -39,6 +39,47 @@ public sealed class CariHareketDialog : ArkaOfisDialog
     /// </summary>
     private bool _kaydedildi;
 
+    public CariHareketDialog(Kabuk kabuk, MusteriOzeti musteri, int tur)
+        : base(kabuk, "CariHareket.Tur." + tur.ToString(CultureInfo.InvariantCulture), 560, 440)
+    {
+        _musteri = musteri;
+        _tur = tur;
+        Title = TurAdi(tur) + " · " + musteri.Ad;
+        // Nakit evraklar kasaya, kart ve havale evrakları bankaya yazılır; borç/alacak dekontu hesapsızdır.
+        int? hesapTipi = tur is 1047 or 1049 ? 1 : tur is 1051 or 1052 ? null : 2;
+        var hesaplar = hesapTipi is { } tip
+            ? (kabuk?.Katalog.Hesaplar() ?? []).Where(h => h.Aktif && h.Tip == tip).ToList()
+            : [];
+        _hesap = new ComboBox
+        {
+            ItemsSource = hesaplar,
+            DisplayMemberBinding = new Avalonia.Data.Binding(nameof(HesapOzeti.Ad)),
+            SelectedIndex = hesaplar.Count > 0 ? 0 : -1,
+            IsEnabled = hesapTipi is not null,
+            HorizontalAlignment = Avalonia.Layout.HorizontalAlignment.Stretch,
+        };
+        _tutar = new TbMoneyBox();
+        _tarih = new TarihKutusu { Tarih = DateOnly.FromDateTime(DateTime.Today) };
+        _aciklama = new TextBox();
+        _kaydet = FormDugmesi(Loc.Get("Common.Save"), "ContentSaveOutline", onay: true);
+        var iptal = FormDugmesi(Loc.Get("Common.Cancel"), "Close");
+        _kaydet.Click += Kaydet;
+        iptal.Click += Iptal;
+
+        Govde.Content = Sutun(
+            Alan("MusteriKarti.Unvan", new TextBlock { Text = musteri.Ad }),
+            Alan("Rapor.Hesap", _hesap, hesapTipi is not null),
+            Alan("StokFis.Tarih", _tarih),
+            Alan("StokFis.Sutun.Tutar", _tutar, true),
+            Alan("Hesaplar.Sutun.Aciklama", _aciklama));
+        Buttons = DialogButtons.None;
+        FooterContent = Satir(iptal, _kaydet);
+        _tutar.KeyDown += Tusla;
+        KeyDown += HmrTusla;
+        Accepting += Degistir;
+        Opened += Acildi;
+    }
+
     public string? BelgeNo { get; private set; }
 
     public int EvrakTuru => _tur;
