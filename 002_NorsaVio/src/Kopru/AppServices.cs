@@ -13,6 +13,7 @@ using NorsaVio.Cihaz.Donanim;
 using NorsaVio.Cihaz.Registry;
 using NorsaVio.Uygulama.Depo;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.DependencyInjection;
