@@ -1015,7 +1015,7 @@ namespace NorsaVio
                 HataKaydi.Yakala(hata, nameof(VardiyaAsync));
                 mesaj += "\n\n" + Loc.Format("Satis.FisHatasi", hata.Message);
             }
-            await TbMessageBox.ShowAsync(this, mesaj, MessageSeverity.Information, Loc.Get("Vardiya.Kapat"));
+            await TbMessageBox.ShowAsync(this, mesaj, MessageSeverity.Info, Loc.Get("Vardiya.Kapat"));
         }
 
         /// <summary>Sunucunun onay istediği işlem için onay penceresini açar. Aynı amaç

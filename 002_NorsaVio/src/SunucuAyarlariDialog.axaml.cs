@@ -132,7 +132,7 @@ public partial class SunucuAyarlariDialog : TbDialogWindow
         // Disabling the button stops overlapping tests, and the finally block re-enables it even
         // if the call throws.
         DeneDugme.IsEnabled = false;
-        SonucBandi.Show(Loc.Get("Sunucu.Deneniyor"), MessageSeverity.Information, null);
+        SonucBandi.Show(Loc.Get("Sunucu.Deneniyor"), MessageSeverity.Info, null);
         try
         {
             var (basarili, mesaj) = await _kabuk.SunucuyuDeneAsync(Adres, FirmaKodu);

@@ -93,7 +93,7 @@ public abstract class ArkaOfisDialog : TbDialogWindow, ISurfaceDescriptor
 
     private void KapatmaAdiniAyarla()
     {
-        CancelText = Buttons.HasFlag(DialogButtons.Ok) ? Loc.Get("Common.Cancel") : Loc.Get("Common.Close");
+        CancelText = Buttons.HasFlag(DialogButtons.OK) ? Loc.Get("Common.Cancel") : Loc.Get("Common.Close");
     }
 
 

@@ -174,7 +174,7 @@ public sealed class EkstreDialog : ArkaOfisDialog
             // the caller.
             string yol = EkstreDosyasi.PdfYaz(cikti.Belge, cikti.Baslik);
             Acici!(yol);
-            Band.Show(Loc.Format("Ekstre.PdfAcildi", yol), MessageSeverity.Information);
+            Band.Show(Loc.Format("Ekstre.PdfAcildi", yol), MessageSeverity.Info);
             return yol;
         }
         catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or InvalidOperationException)
@@ -210,7 +210,7 @@ public sealed class EkstreDialog : ArkaOfisDialog
             this,
             title: Loc.Get("Ekstre.BelgeSil"),
             message: Loc.Format("Ekstre.BelgeSil.Soru", satir.BelgeNo),
-            severity: MessageSeverity.Question);
+            severity: MessageSeverity.Warning);
         if (!onay) return;
         // Stops here when the delete fails, so the grid is not reloaded and sync is not run.
         if (!await CalistirAsync(() => Islemler.HareketBelgesiSilAsync(satir), Loc.Format("Ekstre.BelgeSilindi", satir.BelgeNo))) return;

@@ -56,7 +56,7 @@ public sealed class EkstreOnizlemeDialog : TbDialogWindow
         Goruntuleyici = new TbPageViewer
         {
             Source = Kaynak,
-            ZoomMode = ZoomMode.PageWidth,
+            ZoomMode = ZoomMode.FitWidth,
             IsThumbnailsPanelOpen = belge.SayfaSayisi > 1,
         };
 
@@ -105,7 +105,7 @@ public sealed class EkstreOnizlemeDialog : TbDialogWindow
         catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or InvalidOperationException)
         {
             HataKaydi.Yakala(ex);
-            _band.Show(ex.Message, MessageSeverity.Danger);
+            _band.Show(ex.Message, MessageSeverity.Error);
         }
     }
 

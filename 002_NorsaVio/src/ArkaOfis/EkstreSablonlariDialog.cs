@@ -120,7 +120,7 @@ public sealed class EkstreSablonlariDialog : ArkaOfisDialog
         _bos = new TextBlock { TextWrapping = TextWrapping.Wrap, FontSize = 12, Opacity = 0.7, TextAlignment = TextAlignment.Center, Margin = new Thickness(8, 24) };
         _ad = new TextBox();
         _html = new TextBox { AcceptsReturn = true, AcceptsTab = true, TextWrapping = TextWrapping.NoWrap, FontFamily = new FontFamily("Cascadia Mono, Consolas, Menlo, monospace"), FontSize = 12, MinHeight = 320, VerticalContentAlignment = VerticalAlignment.Top };
-        _onizleme = new TbPageViewer { ZoomMode = ZoomMode.FitPage };
+        _onizleme = new TbPageViewer { ZoomMode = ZoomMode.WholePage };
         _gecikme = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(300) };
 
         var toolbar = new StackPanel

@@ -44,7 +44,7 @@ public sealed class EtiketOnizlemeDialog : BilesenSeti.Controls.TbDialogWindow
         Goruntuleyici = new BilesenSeti.Controls.Viewer.TbPageViewer
         {
             Source = Kaynak,
-            ZoomMode = BilesenSeti.Controls.Viewer.ZoomMode.FitPage,
+            ZoomMode = BilesenSeti.Controls.Viewer.ZoomMode.WholePage,
             IsThumbnailsPanelOpen = basim.SayfaSayisi > 1,
         };
         // Varsayılan araç çubuğundan bu pencerede işe yaramayan komutlar çıkarılır.

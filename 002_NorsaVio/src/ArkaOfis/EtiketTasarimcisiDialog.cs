@@ -758,7 +758,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         NorsaVio.Uygulama.Etiket.EtiketElemani? eleman = _m.ElemanEkle(tur);
         if (eleman is null)
         {
-            Band.Show(Loc.Get("EtiketTasarim.ListeEklenmez"), MessageSeverity.Information);
+            Band.Show(Loc.Get("EtiketTasarim.ListeEklenmez"), MessageSeverity.Info);
         }
 
         return eleman;
@@ -828,7 +828,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         NorsaVio.Uygulama.Etiket.EtiketIslemleri? etiket = Etiket;
         if (etiket is null)
         {
-            Band.Show(Loc.Get("EtiketTasarim.Cevrimdisi"), MessageSeverity.Information);
+            Band.Show(Loc.Get("EtiketTasarim.Cevrimdisi"), MessageSeverity.Info);
             return;
         }
 

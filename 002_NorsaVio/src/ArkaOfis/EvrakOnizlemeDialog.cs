@@ -53,7 +53,7 @@ public sealed class EvrakOnizlemeDialog : TbDialogWindow
         Goruntuleyici = new TbPageViewer
         {
             Source = Kaynak,
-            ZoomMode = ZoomMode.PageWidth,
+            ZoomMode = ZoomMode.FitWidth,
             IsThumbnailsPanelOpen = basim.SayfaSayisi > 1
         };
         // Items that are not CommandToolBarItem always pass the filter. ToList fixes the filtered

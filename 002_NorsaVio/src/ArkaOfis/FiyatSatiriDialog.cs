@@ -75,7 +75,7 @@ public sealed class FiyatSatiriDialog : ArkaOfisDialog
         Title = satir.Ad;
         Description = Loc.Format("FiyatSatiri.Aciklama", satir.Kod, FiyatSatirFormu.Bicim(satir.KartFiyati),
             FiyatSatirFormu.Bicim(satir.KartAlisi), liste.Ad);
-        Buttons = DialogButtons.OkayCancel;
+        Buttons = DialogButtons.OKCancel;
         OKText = Loc.Get("Common.Save");
 
         // Parsed form values seed the text fields and the initial mode, so reopening shows what

@@ -131,7 +131,7 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         _altGrupAdi = Metin(Loc.Get("MusteriKarti.AltGrupAdi"), false, m.AltGrupAdi);
         // The limit is stored as invariant-culture text; empty or unparsable text leaves the box
         // blank.
-        _riskLimiti = new TbMoneyBox { Caption = Loc.Get("MusteriKarti.RiskLimiti"), Value = decimal.TryParse(m.RiskLimiti, NumberStyles.Number, CultureInfo.InvariantCulture, out var rl) ? rl : null };
+        _riskLimiti = new TbMoneyBox { PlaceholderText = Loc.Get("MusteriKarti.RiskLimiti"), Value = decimal.TryParse(m.RiskLimiti, NumberStyles.Number, CultureInfo.InvariantCulture, out var rl) ? rl : null };
         _uyariMesaji = Metin(Loc.Get("MusteriKarti.UyariMesaji"), false, m.UyariMesaji);
 
         var kimlikAlanlari = new WrapPanel { Margin = new Thickness(0, 8), ItemWidth = 210 };
@@ -392,8 +392,8 @@ public sealed class MusteriAdresiDialog : ArkaOfisDialog
         ToolTip.SetTip(_unvan, Baglam("MusteriKarti.AdresUnvan.Tip"));
         // The title box is wrapped in a form field so the whole captioned field can be hidden for
         // invoice addresses.
-        _unvanAlani = new TbFormField([_unvan]);
-        _unvanAlani.Caption = Loc.Get("MusteriKarti.AdresUnvan");
+        _unvanAlani = new TbFormField { Content = _unvan };
+        _unvanAlani.Label = Loc.Get("MusteriKarti.AdresUnvan");
         _adres = new TextBox { Text = mevcut?.Adres ?? "", Watermark = Loc.Get("MusteriKarti.AcikAdres"), AcceptsReturn = true, TextWrapping = TextWrapping.Wrap, MinWidth = 340, MinHeight = 64 };
         _ilce = new TextBox { Text = mevcut?.Ilce ?? "", Watermark = Loc.Get("MusteriKarti.Ilce") };
         _ulke = new TextBox { Text = mevcut?.Ulke ?? "", Watermark = Loc.Get("MusteriKarti.Ulke") };

@@ -105,7 +105,7 @@ public sealed class OnayKoduIstemi : TbDialogWindow
             // The reason goes with the request and is empty when left blank. SentHint from the
             // reply is put into the informational message.
             var s = await _islemler.OnayKoduGonderAsync(_detay.Purpose, _gerekce.Text ?? "");
-            _band.Show(Loc.Format("Onay.Gonderildi", s.SentHint), MessageSeverity.Informational);
+            _band.Show(Loc.Format("Onay.Gonderildi", s.SentHint), MessageSeverity.Info);
             _kod.Focus();
         }
         catch (TicariHatasi e) { _band.Show(e.Message, MessageSeverity.Error); }

@@ -36,7 +36,7 @@ public sealed class GerekceDialog : TbDialogWindow
         Description = soru;
         Width = 420;
         SizeToContent = SizeToContent.Height;
-        Buttons = DialogButtons.OkCancel;
+        Buttons = DialogButtons.OKCancel;
         var panel = new StackPanel { Spacing = 6 };
         panel.Children.Add(new TextBlock { Text = Loc.Get("PosEvraki.Gerekce") });
         panel.Children.Add(_kutu);

@@ -275,7 +275,7 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
             // A null path means the receipt went to the printer, and a non-null path is reported
             // as the file it was written to.
             string? yol = await kabuk.Tamamlayici().ZFisiBasAsync(ozet, !v.Acik, v.Kasa);
-            Band.Show(yol is null ? Loc.Get("Satis.FisBasildi") : Loc.Format("Satis.FisDosya", yol), MessageSeverity.Information);
+            Band.Show(yol is null ? Loc.Get("Satis.FisBasildi") : Loc.Format("Satis.FisDosya", yol), MessageSeverity.Info);
         });
     }
 

@@ -581,9 +581,9 @@ public sealed class SayimDialog : ArkaOfisDialog
         if (_yuklendi && belge == null && yerler.Count == 0)
             Band.Show(Loc.Get("Sayim.StokYeriYok"), MessageSeverity.Warning);
         else if (belge?.Status == BelgeDurumlari.Incelemede)
-            Band.Show(Loc.Get("Sayim.Incelemede"), MessageSeverity.Information);
+            Band.Show(Loc.Get("Sayim.Incelemede"), MessageSeverity.Info);
         else if (belge?.Status is BelgeDurumlari.Fislendi or BelgeDurumlari.Iptal)
-            Band.Show(Loc.Format("Sayim.Kapali", DurumAdi(belge.Status)), MessageSeverity.Information);
+            Band.Show(Loc.Format("Sayim.Kapali", DurumAdi(belge.Status)), MessageSeverity.Info);
         _alan.Kutu.Focus();
 
         // Ürün kataloğu fiş gösterildikten sonra ayrıca çekilir.
@@ -786,7 +786,7 @@ public sealed class SayimDialog : ArkaOfisDialog
         // An already undone scan is reported and not sent to the server again.
         if (o.Okutma.Cancelled)
         {
-            Band.Show(Loc.Get("Sayim.ZatenGeriAlindi"), MessageSeverity.Information);
+            Band.Show(Loc.Get("Sayim.ZatenGeriAlindi"), MessageSeverity.Info);
             return;
         }
         // The document is refreshed only when the server accepted the undo.

@@ -180,7 +180,7 @@ public sealed class UrunSecDialog : TbDialogWindow
         Title = Loc.Get("HizliTus.UrunSec");
         Width = 720;
         Height = 480;
-        Buttons = DialogButtons.OkCancel;
+        Buttons = DialogButtons.OKCancel;
 
         _izgara.Columns =
         [

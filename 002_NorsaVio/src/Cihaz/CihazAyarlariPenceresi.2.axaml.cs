@@ -139,7 +139,7 @@ public partial class CihazAyarlariPenceresi : Window
         catch (Exception ex)
         {
             HataKaydi.Yakala(ex, "AyarKaydet");
-            AyarBandi.Show(Loc.Format("Ayar.Kaydedilemedi", ex.Message), MessageSeverity.Danger);
+            AyarBandi.Show(Loc.Format("Ayar.Kaydedilemedi", ex.Message), MessageSeverity.Error);
             _svc.Monitor.Log($"Cihaz ayarları KAYDEDİLEMEDİ ({DeviceConfig.DosyaYolu}): {ex}");
             return;
         }

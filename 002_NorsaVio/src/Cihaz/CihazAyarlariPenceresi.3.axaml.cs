@@ -321,7 +321,7 @@ public partial class CihazAyarlariPenceresi : Window
         {
             IsOpen = false,
             IsClosable = false,
-            Severity = MessageSeverity.Informational
+            Severity = MessageSeverity.Info
         }, "OnayBandi");
         Yerel(OnayBandi, TbMessageBar.MessageProperty, "Lisans.OnayMesaji");
         Yerel(OnayBandi, TbMessageBar.LinkTextProperty, "Cmd.Lisans.Onayla");

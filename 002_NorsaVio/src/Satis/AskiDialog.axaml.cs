@@ -320,7 +320,7 @@ public partial class AskiDialog : TbDialogWindow
         if (Secilen is not { } askiSatiri || _kabuk == null) return;
         // If the user does not confirm, nothing changes.
         if (!await TbMessageBox.ConfirmAsync(this, Loc.Get("Aski.Sil"),
-                Loc.Format("Aski.SilSoru", askiSatiri.No), MessageSeverity.Confirm)) return;
+                Loc.Format("Aski.SilSoru", askiSatiri.No), MessageSeverity.Warning)) return;
         try
         {
             // Without the service, the row is still removed locally. If the server delete throws,

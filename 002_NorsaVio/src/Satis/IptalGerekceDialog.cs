@@ -58,7 +58,7 @@ public sealed class IptalGerekceDialog : TbDialogWindow
         Description = aciklama;
         Width = 640;
         SizeToContent = SizeToContent.Height;
-        Buttons = DialogButtons.OKAndCancel;
+        Buttons = DialogButtons.OKCancel;
         // The built-in footer is hidden and the action row below takes its place; OKText still
         // supplies the label for the custom confirm button.
         IsFooterVisible = false;

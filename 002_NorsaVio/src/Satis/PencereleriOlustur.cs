@@ -41,7 +41,7 @@ public sealed class KuponDialog : TbDialogWindow
         Title = Loc.Get("Kupon.Baslik");
         Width = 400;
         SizeToContent = SizeToContent.Height;
-        Buttons = DialogButtons.OkCancel;
+        Buttons = DialogButtons.OKCancel;
         OKText = Loc.Get("Kupon.Uygula");
         _kod.Text = mevcutKod;
         var icerik = new StackPanel { Spacing = 8 };
@@ -328,7 +328,7 @@ public sealed class MiktarDialog : TbDialogWindow
         Title = Loc.Get("Miktar.Baslik");
         Width = 360;
         SizeToContent = SizeToContent.Height;
-        Buttons = DialogButtons.OkCancel;
+        Buttons = DialogButtons.OKCancel;
         // Opens showing the current quantity, which Opened then selects for overwriting.
         _kutu.Value = mevcut;
         Content = new StackPanel
