@@ -67,24 +67,24 @@ public sealed class StokGirisCikisDialog : ArkaOfisDialog
             Columns = new GridColumn[]
             {
                 GridColumnFactory.For<StockVoucher>("no", Loc.Get("StokFis.Sutun.FisNo"),
-                    v => v.DocNum, ColumnKind.Text, 220, Siralama: 2),
+                    v => v.DocNum, ColumnKind.Text, 220, decimals: 2),
                 GridColumnFactory.For<StockVoucher>("tur", Loc.Get("StokFis.Sutun.Tur"),
                     v => v.TransTypeName.Length > 0
                         ? v.TransTypeName
                         : v.TransType.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                    width: 160, Siralama: 2, conditional: v => new CellFormat
+                    width: 160, decimals: 2, conditional: v => new CellFormat
                     {
                         Tone = v.TransType == 1090 ? CellTone.Danger : CellTone.Success,
                         FillBackground = true
                     }),
                 GridColumnFactory.For<StockVoucher>("tarih", Loc.Get("StokFis.Sutun.Tarih"),
-                    v => v.IssueDate, width: 120, Siralama: 2),
+                    v => v.IssueDate, width: 120, decimals: 2),
                 GridColumnFactory.For<StockVoucher>("satir", Loc.Get("StokFis.Sutun.Satir"),
-                    v => v.LineCount, ColumnKind.Number, 80, Siralama: 0),
+                    v => v.LineCount, ColumnKind.Number, 80, decimals: 0),
                 GridColumnFactory.For<StockVoucher>("miktar", Loc.Get("StokFis.Sutun.ToplamMiktar"),
-                    v => Para.OkuIsteğeBagli(v.TotalQuantity), ColumnKind.Number, 140, Siralama: 3),
+                    v => Para.OkuIsteğeBagli(v.TotalQuantity), ColumnKind.Number, 140, decimals: 3),
                 GridColumnFactory.For<StockVoucher>("not", Loc.Get("StokFis.Sutun.Not"),
-                    v => v.DocNote, width: 280, Siralama: 2)
+                    v => v.DocNote, width: 280, decimals: 2)
             }
         };
         // Set on the grid's own resources, so the font size override applies inside the grid and
