@@ -47,7 +47,7 @@ public sealed record FiyatDemeti(
         => simdi < GecerlilikSonu && simdi >= UretimAni - SaatToleransi && simdi >= IndirmeAni - SaatToleransi;
 
     /// <summary>Satırın fiyatı: ürün segmentlerinde min_miktar ≤ miktar olan en büyük segment,
-    /// fiyatı pozitifse Var döner. Aksi halde ürün eksiklerde ise Eksik, değilse Yok.</summary>
+    /// fiyatı pozitifse Bulundu döner. Aksi halde ürün eksiklerde ise Eksik, değilse Yok.</summary>
     public (DemetFiyatDurumu Durum, DemetSegmenti Segment, DemetEksigi Eksik) Fiyat(long urunId, decimal miktar)
     {
         if (_urunler.TryGetValue(urunId, out var segs))

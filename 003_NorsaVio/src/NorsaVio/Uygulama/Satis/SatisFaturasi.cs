@@ -148,7 +148,7 @@ public static class SatisFaturasi
         // Vazgeçilen ürünler.
         foreach (var i in sepet.PosIptalleri)
         {
-            // Kalem voids map to "removed" and every other kind to "reduced". The amount is
+            // Silindi voids map to "removed" and every other kind to "reduced". The amount is
             // rounded and written with two decimals, and the time in round-trip "O" format.
             girdi.PosVoids.Add(new PosVoidInput
             {

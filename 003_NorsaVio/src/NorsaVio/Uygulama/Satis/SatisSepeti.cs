@@ -284,7 +284,7 @@ public sealed partial class SatisSepeti : ObservableObject
         if (urunId <= 0) return null;
         var lot = lotNo ?? "";
         return Kalemler.FirstOrDefault(k => k.UrunId == urunId && (k.LotNo ?? "") == lot
-            && k.SeriNolar.Count == 0 && k.KaynakSatirUid is null
+            && k.SeriNolar.Count == 0 && string.IsNullOrEmpty(k.KaynakSatirUid)
             && (k.IndirimTip == IndirimTip.Yok
                 || k.IndirimKaynak != IndirimKaynak.Manuel));
     }

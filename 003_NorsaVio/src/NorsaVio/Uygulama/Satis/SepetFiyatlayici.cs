@@ -244,7 +244,7 @@ public sealed class SepetFiyatlayici
         var demet = GecerliDemet(sepet.FiyatListesiUid);
         if (demet is null)
             return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.DemetYok), revizyon);
-        // Only a Tam status yields a price. Any other status returns the bundle's missing-price
+        // Only a Bulundu status yields a price. Any other status returns the bundle's missing-price
         // reason and message.
         var (durum, segment, eksik) = demet.Fiyat(urunId, miktar);
         if (durum != DemetFiyatDurumu.Bulundu)
