@@ -46,9 +46,9 @@ public static class EvrakOzellikNesneleri
         ],
         // Belge alanı değerleri belge tipinden gelir.
         BelgeAlanlari => [.. EvrakSabitleri.Alanlar(tip)
-            .Select(a => new ValueChoice(a.anahtar, a.etiket))],
+            .Select(a => new ValueChoice(a.Anahtar, a.Etiket))],
         KalemAlanlari => [.. EvrakSabitleri.KalemAlanlari
-            .Select(a => new ValueChoice(a.anahtar, a.etiket))],
+            .Select(a => new ValueChoice(a.Anahtar, a.Etiket))],
         _ => []
     };
 

@@ -80,7 +80,7 @@ public partial class CihazAyarlariPenceresi : Window
         // The history is reversed before it is added, so the log receives it in the opposite order
         // to the one the monitor returns.
         _gunluk.AddRange(_svc.Monitor.GecmisKayitlar(100).Reverse()
-            .Select(k => GunlukSatiri(k.zaman, k.satir)));
+            .Select(k => GunlukSatiri(k.Zaman, k.Mesaj)));
 
         UrlText.Text = _kopruKipi ? _svc.Url : "";
         // Picks the status text key: embedded gives Kopru.Gomulu, bridge and running gives

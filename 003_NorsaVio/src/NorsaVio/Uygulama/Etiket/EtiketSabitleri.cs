@@ -48,7 +48,7 @@ public static class EtiketSabitleri
     {
         foreach (var t in Tipler)
         {
-            if (t.Kod == tip) return t.Kolon;
+            if (t.Anahtar == tip) return t.Kolon;
         }
         return 1;
     }
@@ -60,7 +60,7 @@ public static class EtiketSabitleri
     {
         foreach (var t in Tipler)
         {
-            if (t.Kod == tip) return t.Ad;
+            if (t.Anahtar == tip) return t.Ad;
         }
         return tip;
     }
@@ -68,7 +68,7 @@ public static class EtiketSabitleri
     /// <summary>
     /// Entry order is the picker order; Kolon is what TipKolonu returns.
     /// </summary>
-    public static readonly IReadOnlyList<(string Kod, string Ad, int Kolon)> Tipler =
+    public static readonly IReadOnlyList<(string Anahtar, string Ad, int Kolon)> Tipler =
     [
         (TipTekli, "Tekli Etiket", 1),
         (Tip2li, "2'li Etiket", 2),
@@ -78,7 +78,7 @@ public static class EtiketSabitleri
         (TipListe, "Liste (Tablo)", 0),
     ];
 
-    public static readonly IReadOnlyList<(string Kod, string Ad)> BarkodFormatlari =
+    public static readonly IReadOnlyList<(string Anahtar, string Ad)> BarkodFormatlari =
     [
         ("EAN13", "EAN-13"),
         ("EAN8", "EAN-8"),
@@ -88,7 +88,7 @@ public static class EtiketSabitleri
         ("UPC", "UPC-A"),
     ];
 
-    public static readonly IReadOnlyList<(string Kod, string Ad)> Alanlar =
+    public static readonly IReadOnlyList<(string Anahtar, string Ad)> Alanlar =
     [
         ("urunAdi", "Ürün Adı"),
         ("urunKodu", "Ürün Kodu"),
