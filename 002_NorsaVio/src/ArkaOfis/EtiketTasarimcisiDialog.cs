@@ -66,7 +66,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     /// <summary>
     /// Kayıtlı aygıt adından (yoksa null) etiket yazıcısını üretir.
     /// </summary>
-    internal Func<string?, IEtiketYazicisi> YaziciFabrikasi { get; set; } = aygit => EtiketYazicisiKayit.Olustur(aygit);
+    internal Func<string?, IEtiketYazicisi> YaziciFabrikasi { get; set; } = aygit => EtiketListesiDialog.VarsayilanYazici(aygit);
 
     /// <summary>
     /// Builds the whole control tree once and wires the model, the Opened load and the keyboard
@@ -758,7 +758,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         NorsaVio.Uygulama.Etiket.EtiketElemani? eleman = _m.ElemanEkle(tur);
         if (eleman is null)
         {
-            Band.Show(Loc.Get("EtiketTasarim.ListeEklenmez"), MessageSeverity.Information);
+            Band.Show(Loc.Get("EtiketTasarim.ListeEklenmez"), MessageSeverity.Info);
         }
 
         return eleman;
@@ -828,7 +828,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         NorsaVio.Uygulama.Etiket.EtiketIslemleri? etiket = Etiket;
         if (etiket is null)
         {
-            Band.Show(Loc.Get("EtiketTasarim.Cevrimdisi"), MessageSeverity.Information);
+            Band.Show(Loc.Get("EtiketTasarim.Cevrimdisi"), MessageSeverity.Info);
             return;
         }
 

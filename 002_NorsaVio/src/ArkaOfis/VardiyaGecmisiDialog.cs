@@ -137,7 +137,7 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
         fis.Click += async (_, _) => await FisiBasAsync();
         var rapor = CubukDugmesi(Loc.Get("VardiyaGecmisi.RaporuAc"), "FileChartOutline");
         rapor.Click += async (_, _) => await RaporAcAsync(_izgara.SelectedItem as VardiyaSatiri);
-        var kapat = KasaKaynak.EylemDugmesi(Loc.Get("GunlukKasa.Kapat"), "Close", ikincil: true);
+        var kapat = KasaKaynak.EylemDugmesi(Loc.Get("GunlukKasa.Kapat"), "Close", onay: false);
         kapat.Height = 44;
         kapat.Click += (_, _) => Close();
         // Csv stays in column 0 by default and excel sits in column 1. The star column 2 is an
@@ -275,7 +275,7 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
             // A null path means the receipt went to the printer, and a non-null path is reported
             // as the file it was written to.
             string? yol = await kabuk.Tamamlayici().ZFisiBasAsync(ozet, !v.Acik, v.Kasa);
-            Band.Show(yol is null ? Loc.Get("Satis.FisBasildi") : Loc.Format("Satis.FisDosya", yol), MessageSeverity.Information);
+            Band.Show(yol is null ? Loc.Get("Satis.FisBasildi") : Loc.Format("Satis.FisDosya", yol), MessageSeverity.Info);
         });
     }
 

@@ -27,13 +27,9 @@ using BilesenSeti.Controls.Surface;
 using BilesenSeti.Theme;
 using NorsaVio.AnaEkran;
 using NorsaVio.Uygulama.ArkaOfis;
-using NorsaVio.Uygulama.Arama;
 using NorsaVio.Uygulama.Guncelleme;
-using NorsaVio.Uygulama.Opsiyonlar;
-using NorsaVio.Uygulama.Pos;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Sunucu;
-using NorsaVio.Uygulama.Yazici;
 
 namespace NorsaVio.Satis;
 
@@ -477,7 +473,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         }
         try
         {
-            IptalSonucu sonuc = await islemler.SatirIptalKaydetAsync(girdiler);
+            PosIptalSonucu sonuc = await islemler.SatirIptalKaydetAsync(girdiler);
             if (sonuc.Bildirildi) Uyar(Loc.Get("Gerekce.Bildirildi"), MessageSeverity.Info);
             return true;
         }

@@ -244,7 +244,7 @@ public sealed class SepetFiyatlayici
         var demet = GecerliDemet(sepet.FiyatListesiUid);
         if (demet is null)
             return (null, FiyatUygulamaSonucu.Hata(FiyatHataTuru.DemetYok), revizyon);
-        // Only a Tam status yields a price. Any other status returns the bundle's missing-price
+        // Only a Bulundu status yields a price. Any other status returns the bundle's missing-price
         // reason and message.
         var (durum, segment, eksik) = demet.Fiyat(urunId, miktar);
         if (durum != DemetFiyatDurumu.Bulundu)
@@ -301,12 +301,12 @@ public sealed class SepetFiyatlayici
     /// </summary>
     static FiyatUygulamaSonucu SunucuHatasi(Exception e) =>
         e is TicariHatasi { YetkiYok: true } t
-            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, message: t.Message)
+            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, mesaj: t.Message)
         : AgHatasi.Mi(e)
             ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.Cevrimdisi)
         : e is RpcException { StatusCode: StatusCode.PermissionDenied } k
-            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, message: k.Status.Detail)
-            : FiyatUygulamaSonucu.Hata(FiyatHataTuru.Sunucu, message: e.Message);
+            ? FiyatUygulamaSonucu.Hata(FiyatHataTuru.YetkiYok, mesaj: k.Status.Detail)
+            : FiyatUygulamaSonucu.Hata(FiyatHataTuru.Sunucu, mesaj: e.Message);
 
     /// <summary>
     /// A single-slot semaphore, shared by all public pricing methods, so at most one of them runs
