@@ -1,8 +1,8 @@
 /*
  * KimlikServisi: login with firm code (x-tenant-code header), user name and password, which opens a
- * session whose bearer token every other call needs; the current user and the firm's program set,
- * modules and parameters; session renewal (a new token replaces the old one), logout, password
- * change and the user's own profile. Users and passwords are the ones the data store holds.
+ * session whose bearer token every other call needs; the firm's program set, modules and
+ * parameters; session renewal (a new token replaces the old one), logout, password change and the
+ * user's own profile. Users and passwords are the ones the data store holds.
  */
 using System.Globalization;
 using Google.Protobuf.WellKnownTypes;
@@ -49,7 +49,6 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
         var a = depo.Ayarlar;
         return Task.FromResult(new CurrentUserResponse
         {
-            User = Kullanici(Yetki.Cagiran(context).Kullanici),
             RunApp = a.Programlar,
             Modules = { a.Moduller },
             Parameters = { a.Parametreler },
@@ -123,18 +122,12 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
     /// <summary>Yönetimdeki kullanıcı kartının kimlik servisindeki biçimi.</summary>
     public static User Kullanici(ManagedUser m)
     {
-        var u = new User
-        {
-            Uid = m.Uid, Id = m.Id, TenantId = m.TenantId, FullName = m.FullName,
-            RoleType = m.RoleType, Status = m.Status,
-        };
+        var u = new User { Id = m.Id, FullName = m.FullName, RoleType = m.RoleType };
         if (m.HasStoreId) u.StoreId = m.StoreId;
         if (m.HasUsername) u.Username = m.Username;
         if (m.HasEmail) u.Email = m.Email;
         if (m.HasPermissions) u.Permissions = m.Permissions;
         if (m.HasReasonPermissions) u.ReasonPermissions = m.ReasonPermissions;
-        if (m.HasDefaultPayAccountId) u.DefaultPayAccountId = m.DefaultPayAccountId;
-        if (m.HasPartnerId) u.PartnerId = m.PartnerId;
         if (m.LastLogin is not null) u.LastLogin = m.LastLogin.Clone();
         return u;
     }
