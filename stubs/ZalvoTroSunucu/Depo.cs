@@ -195,8 +195,11 @@ public sealed class Depo
 /// <summary>Açık bir giriş: jeton, kullanıcı ve bitiş anı.</summary>
 public sealed record OturumKaydi(string Jeton, long KullaniciId, DateTimeOffset Bitis);
 
-/// <summary>Sunucunun kayıtları; her liste bir kayıt türü.</summary>
-public sealed class Veri
+/// <summary>
+/// Sunucunun kayıtları; her liste bir kayıt türü. Bir servisin yalnız kendi kullandığı kayıtlar
+/// kendi dosyasındaki bir <c>partial</c> parçada da durabilir.
+/// </summary>
+public sealed partial class Veri
 {
     public string FirmaKodu { get; set; } = "";
     public string TenantUid { get; set; } = "";

@@ -13,7 +13,9 @@ using System.Buffers;
 using System.IO.Pipelines;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using System.Reflection;
 using System.Text;
+using Grpc.Core;
 using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.Server.Kestrel.Core;
 using Microsoft.AspNetCore.Server.Kestrel.Core.Features;
@@ -49,15 +51,14 @@ public static class SunucuUygulamasi
         builder.Services.AddGrpc(o => o.Interceptors.Add<KimlikDenetimi>());
 
         var app = builder.Build();
-        app.MapGrpcService<SaglikHizmeti>();
-        app.MapGrpcService<KimlikHizmeti>();
-        app.MapGrpcService<UrunHizmeti>();
-        app.MapGrpcService<MusteriHizmeti>();
-        app.MapGrpcService<TanimHizmeti>();
-        app.MapGrpcService<YonetimHizmeti>();
-        app.MapGrpcService<PosHizmeti>();
-        app.MapGrpcService<EvrakHizmeti>();
-        app.MapGrpcService<TaslakHizmeti>();
+        // Every service class in Hizmetler (one per contract service) is served; a new one needs
+        // no line here.
+        var esle = typeof(GrpcEndpointRouteBuilderExtensions).GetMethod(
+            nameof(GrpcEndpointRouteBuilderExtensions.MapGrpcService), 1, [typeof(IEndpointRouteBuilder)])!;
+        foreach (var tur in typeof(SaglikHizmeti).Assembly.GetTypes().Where(t =>
+                     t.Namespace == typeof(SaglikHizmeti).Namespace && t is { IsClass: true, IsAbstract: false }
+                     && t.IsDefined(typeof(BindServiceMethodAttribute), inherit: true)))
+            esle.MakeGenericMethod(tur).Invoke(null, [app]);
         DosyaUcu.Esle(app);
         return app;
     }
