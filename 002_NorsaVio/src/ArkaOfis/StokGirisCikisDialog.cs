@@ -23,7 +23,6 @@ using BilesenSeti.Controls;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.DataGrid;
 using BilesenSeti.DataGrid.Columns;
-using BilesenSeti.DataGrid.Core;
 using BilesenSeti.Theme;
 using NorsaVio.AnaEkran;
 using NorsaVio.Uygulama.Ortak;

@@ -14,7 +14,6 @@ global using BilesenSeti.DataGrid.Columns;
 global using BilesenSeti.Theme;
 global using BilesenSeti.Controls.Localization;
 global using NorsaVio.ArkaOfis;
-global using NorsaVio.SatisEkrani;
 
 using System.Collections.ObjectModel;
 

@@ -9,7 +9,6 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Properties;
-using BilesenSeti.DataGrid.Models;
 using NorsaVio.Uygulama;
 using NorsaVio.Uygulama.Senkron;
 using ZalvoTro.Sozlesme.V1;

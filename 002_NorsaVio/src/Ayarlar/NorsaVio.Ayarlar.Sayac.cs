@@ -12,7 +12,6 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Properties;
-using BilesenSeti.DataGrid.Models;
 using NorsaVio.Uygulama;
 using ZalvoTro.Sozlesme.V1;
 
