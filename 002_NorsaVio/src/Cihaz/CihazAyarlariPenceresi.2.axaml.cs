@@ -56,9 +56,9 @@ public partial class CihazAyarlariPenceresi : Window
 
     // Dar kelime listesi: ok=true olan çağrıların metni de "Hata:"/"red" içerebilir (Ping "ulaşılamadı" gibi).
     private static DiagnosticSeverity Onem(string mesaj) =>
-        ContainsIgnoreAny(mesaj, new[] { "BAŞARISIZ", "İSTİSNA", "KAYDEDİLEMEDİ", "yazılamadı", "HATA", "reddedildi" })
+        IcerirMi(mesaj, new[] { "BAŞARISIZ", "İSTİSNA", "KAYDEDİLEMEDİ", "yazılamadı", "HATA", "reddedildi" })
             ? DiagnosticSeverity.Error
-            : ContainsIgnoreAny(mesaj, new[] { "RED (", "Kağıt yok", "desteklemiyor", "desteklenmiyor",
+            : IcerirMi(mesaj, new[] { "RED (", "Kağıt yok", "desteklemiyor", "desteklenmiyor",
                                                "bağlı değil", "ulaşılamadı", "vadesi", "uyarı" })
             ? DiagnosticSeverity.Warning
             : DiagnosticSeverity.Info;
@@ -225,7 +225,7 @@ public partial class CihazAyarlariPenceresi : Window
         // centre gives Warning, and anything else gives Danger.
         LisansRozet.Kind = l.KontrolSuruyor ? BadgeKind.Info :
                            l.Gecerli ? BadgeKind.Success :
-                           l.Durum is LisansDurum.YokTur or LisansDurum.Erisilemiyor ? BadgeKind.Warning : BadgeKind.Danger;
+                           l.Durum is LisansDurum.AnahtarYok or LisansDurum.Erisilemiyor ? BadgeKind.Warning : BadgeKind.Danger;
         LisansMesgul.IsBusy = l.KontrolSuruyor;
         var satirlar = new List<string>();
         // Without a licence configuration the device, register and due-date parts are simply left

@@ -46,6 +46,15 @@ public partial class CihazAyarlariPenceresi : Window
     internal static TbCommand KomutAsync(string id, string anahtar, Func<Task> calistir, string? simge = null, string? kisayol = null, bool aciklamali = false) =>
         new(id, "Cmd." + anahtar, (_) => calistir(), null) { IconKey = simge, DescriptionKey = aciklamali ? "Cmd." + anahtar + ".Aciklama" : null, Gesture = kisayol == null ? null : KeyGesture.Parse(kisayol) };
 
+    /// <summary>
+    /// Pencerenin komut listesindeki kısa biçim: simge, kısayol ve düğme işaretiyle Komut ya da
+    /// KomutAsync kurar. dugme yalnız çağrı yerindeki bir işarettir; komut her iki durumda aynıdır.
+    /// </summary>
+    private static TbCommand K(string id, string anahtar, Action calistir, Func<bool>? yapilabilir = null, string? key = null, string? gesture = null, bool dugme = false) =>
+        Komut(id, anahtar, calistir, yapilabilir, key, gesture);
+    private static TbCommand K(string id, string anahtar, Func<Task> calistir, string? key = null, string? gesture = null, bool dugme = false) =>
+        KomutAsync(id, anahtar, calistir, key, gesture);
+
     /// <summary>m, verilen sozcuklerden birini iceriyor mu?</summary>
     internal static bool IcerirMi(string m, params string[] sozcukler) => System.Linq.Enumerable.Any(sozcukler, s => m.Contains(s, StringComparison.OrdinalIgnoreCase));
 }
