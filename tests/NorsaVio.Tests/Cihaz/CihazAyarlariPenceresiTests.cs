@@ -1,0 +1,35 @@
+/*
+ * The device settings window: the register address typed in is saved to the local store.
+ */
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Threading;
+using NorsaVio.Cihaz;
+using NorsaVio.Kopru;
+using NorsaVio.Uygulama.Depo;
+
+namespace NorsaVio.Tests.Cihaz;
+
+public class CihazAyarlariPenceresiTests
+{
+    [AvaloniaFact]
+    public void Saves_the_register_settings_typed_in()
+    {
+        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
+        using var depo = new YerelDepo(yol);
+        var pencere = new CihazAyarlariPenceresi(AppServices.Create(depo), kopruKipi: false);
+        pencere.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        pencere.FindControl<TextBox>("OkcIpBox")!.Text = "127.0.0.1";
+        pencere.FindControl<NumericUpDown>("OkcPortBox")!.Value = 9200;
+        pencere.FindControl<Button>("KaydetDugme")!.Command!.Execute(null);
+
+        var ayar = DeviceConfig.Yukle(depo);
+        Assert.Equal(("127.0.0.1", 9200), (ayar.YazarkasaIp, ayar.YazarkasaPort));
+        pencere.Close();
+        depo.Dispose();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        File.Delete(yol);
+    }
+}
