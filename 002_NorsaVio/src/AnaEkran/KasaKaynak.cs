@@ -10,6 +10,7 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Layout;
 using Avalonia.Media;
 using BilesenSeti.Theme;
+using NorsaVio.ArkaOfis;
 
 namespace NorsaVio.AnaEkran;
 
@@ -70,4 +71,30 @@ internal static class KasaKaynak
         }
         return b;
     }
+
+    /// <summary>
+    /// Değerlerinin sırasıyla dizilmiş seçeneklerden hap seçici; <c>Secili</c> seçilen değerin
+    /// sırasıdır.
+    /// </summary>
+    public static HapSecici Sec(params (string Metin, Enum Deger)[] secenekler) =>
+        new(secenekler.Select(s => s.Metin).ToList());
+
+    /// <summary>Liste boşken ızgaranın yerinde duran başlık ve ipucu.</summary>
+    public static StackPanel BosDurum(string baslik, string ipucu) => new()
+    {
+        Spacing = 6,
+        HorizontalAlignment = HorizontalAlignment.Center,
+        VerticalAlignment = VerticalAlignment.Center,
+        IsVisible = false,
+        Children =
+        {
+            new TbIcon { IconKey = "InboxOutline", Size = 40, HorizontalAlignment = HorizontalAlignment.Center }
+                .Bagla(TbIcon.ForegroundProperty, "Kasa.MetinSoluk"),
+            Metin(baslik, 16, FontWeight.SemiBold, "Kasa.Metin"),
+            Metin(ipucu, 13, FontWeight.Normal, "Kasa.MetinIkincil"),
+        }
+    };
+
+    /// <summary>Kenarlı, ikincil eylem düğmesi.</summary>
+    public static Button IkincilNesne(string metin, string simge) => EylemDugmesi(metin, simge);
 }

@@ -120,7 +120,7 @@ public sealed class DenetimKayitlariDialog : ListePenceresi
         // Index 0 is the "all record types" label, so combo index i maps to Varliklar[i - 1];
         // SeciliVarlik relies on this offset.
         _varlik.ItemsSource = new[] { Loc.Get("Denetim.TumKayitTurleri") }
-            .Concat(DenetimKaydi.Varliklar.Select(v => v.Etiket)).ToList();
+            .Concat(DenetimKaydi.Varliklar.Select(v => v.Ad)).ToList();
         // Set before SelectionChanged is subscribed, so the initial selection triggers nothing.
         _varlik.SelectedIndex = 0;
         // Changes made while the window is not visible do not load, which avoids a request before
@@ -226,10 +226,10 @@ public sealed class DenetimKayitlariDialog : ListePenceresi
     public StackPanel Detay => _detay;
 
     /// <summary>Süzgeçteki işlemin kodu.</summary>
-    public int SeciliIslem => DenetimKaydi.Islemler[Math.Clamp(_islem.Secili, 0, DenetimKaydi.Islemler.Count - 1)].Kod;
+    public int SeciliIslem => DenetimKaydi.Islemler[Math.Clamp(_islem.Secili, 0, DenetimKaydi.Islemler.Count - 1)].Deger;
 
     /// <summary>Seçili kayıt türü (tablo adı); seçim yoksa boş.</summary>
-    public string SeciliVarlik => _varlik.SelectedIndex <= 0 ? "" : DenetimKaydi.Varliklar[_varlik.SelectedIndex - 1].Tablo;
+    public string SeciliVarlik => _varlik.SelectedIndex <= 0 ? "" : DenetimKaydi.Varliklar[_varlik.SelectedIndex - 1].Anahtar;
 
     /// <summary>Izgarayı gösterir (sınama ve ilk açılış burayla).</summary>
     public void Goster(IReadOnlyList<DenetimSatiri> satirlar)

@@ -14,7 +14,6 @@ using BilesenSeti.Controls;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.DataGrid;
 using BilesenSeti.DataGrid.Columns;
-using NorsaVio.Kabuk;
 using NorsaVio.Uygulama;
 using NorsaVio.Uygulama.ArkaOfis;
 
@@ -64,7 +63,7 @@ public sealed class FiyatListesiCalismaDialog : ArkaOfisDialog
     /// </summary>
     private bool _yuklendi;
 
-    public FiyatListesiCalismaDialog(Kabuk.Kabuk kabuk, string? ilkListeUid = null)
+    public FiyatListesiCalismaDialog(Kabuk kabuk, string? ilkListeUid = null)
         : base(kabuk, "FiyatCalisma.Baslik", 1180, 760)
     {
         _ilkListe = ilkListeUid;
@@ -377,7 +376,7 @@ public sealed class FiyatListesiCalismaDialog : ArkaOfisDialog
         // Passes the product ids of all selected rows, which may be none.
         var d = new FiyatTopluIslemDialog(Kabuk, tanim, [.. Secililer.Select(s => s.UrunId)]);
         // A cancelled or false result leaves the rows as they are.
-        if (!await d.ShowDialogAsync<bool>(this)) return;
+        if (!await d.ShowDialogAsync(this)) return;
         // The selection is cleared before the reload replaces every row object.
         _izgara.SelectedItem = null;
         await SatirlariYukleAsync();

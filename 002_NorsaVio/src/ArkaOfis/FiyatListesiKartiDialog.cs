@@ -32,8 +32,9 @@ public sealed class FiyatListesiKartiDialog : ArkaOfisDialog
     private readonly TextBlock _norsaVioSira;
     private readonly TextBlock _norsaVioHata;
     /// <summary>
-    /// Stays null until a save returns a quick-sale value that differs from the one sent. It then
-    /// holds the server's value and goes back into Form as NorsaViotaGosterIlk.
+    /// Starts as the list's opening quick-sale value (null for a new list). When a save returns a
+    /// value that differs from the one sent, it then holds the server's value. It goes into Form as
+    /// NorsaViotaGosterIlk.
     /// </summary>
     private bool? _norsaVioIlk;
     private readonly Avalonia.Controls.StackPanel _kosullar;
@@ -53,6 +54,58 @@ public sealed class FiyatListesiKartiDialog : ArkaOfisDialog
     /// through.
     /// </summary>
     private bool _bitti;
+
+    /// <summary><paramref name="liste"/> null ise yeni liste açılır.</summary>
+    public FiyatListesiKartiDialog(Kabuk kabuk, FiyatListesiTanimi? liste) : base(kabuk, "FiyatListesiKarti.Baslik", 600, 720)
+    {
+        _liste = liste;
+        _kosulYazicilari = [];
+        Buttons = DialogButtons.OKCancel;
+        OKText = Get("Common.Save");
+        // A new list starts from the form's defaults: active, open-ended, not shown at the till.
+        var form = liste != null ? FiyatListesiFormu.Coz(liste) : new FiyatListesiFormu();
+        _norsaVioIlk = form.NorsaViotaGosterIlk;
+
+        _ad = new TextBox();
+        _aciklama = new TextBox { AcceptsReturn = true, TextWrapping = TextWrapping.Wrap, MinHeight = 56 };
+        _baslangic = new CalendarDatePicker { HorizontalAlignment = HorizontalAlignment.Stretch };
+        _bitis = new CalendarDatePicker { HorizontalAlignment = HorizontalAlignment.Stretch };
+        _formul = new TextBox { PlaceholderText = Get("FiyatSatiri.IfadeIpucu") };
+        _durum = new ToggleSwitch();
+        _norsaVio = new CheckBox { Content = Get("FiyatListesiKarti.NorsaVio"), IsChecked = form.NorsaViotaGoster };
+        _norsaVioSira = new TextBlock { FontSize = 11, Opacity = 0.7, VerticalAlignment = VerticalAlignment.Center,
+            IsVisible = liste is { NorsaViotaGoster: true },
+            Text = liste == null ? "" : Format("FiyatListeleri.NorsaVioSira", liste.NorsaVioSirasi.ToString(CultureInfo.InvariantCulture)) };
+        _norsaVioHata = HataMetni();
+        _kosullar = new Avalonia.Controls.StackPanel { Spacing = 6 };
+        _kosulHata = HataMetni();
+        Doldur(form.Ad, form.Baslangic, form.Bitis, form.VarsayilanFormul, form.Durum, form.Aciklama);
+
+        var tarihler = new Grid { ColumnDefinitions = new ColumnDefinitions("*,12,*") };
+        var bitis = Alan("FiyatSatiri.Bitis", _bitis);
+        Grid.SetColumn(bitis, 2);
+        tarihler.Children.Add(Alan("FiyatSatiri.Baslangic", _baslangic));
+        tarihler.Children.Add(bitis);
+        var govde = Sutun(Alan("FiyatListesiKarti.Ad", _ad, zorunlu: true), Alan("FiyatListesiKarti.Aciklama", _aciklama),
+            tarihler, Alan("FiyatListesiKarti.Formul", _formul), Alan("FiyatListeleri.Sutun.Durum", _durum),
+            Satir(_norsaVio, _norsaVioSira), _norsaVioHata);
+        // Payment-term formulas belong to a saved list, so a new list shows no condition rows.
+        if (liste != null)
+            govde.Children.Add(Sutun(new TextBlock { Text = Get("FiyatListesiKarti.Kosullar"), FontWeight = FontWeight.Medium },
+                _kosullar, _kosulHata));
+        Govde.Content = new ScrollViewer { Content = govde };
+
+        _norsaVio.Click += NorsaVioTiklandi;
+        Accepting += Kapaniyor;
+        Opened += Acildi;
+    }
+
+    private TextBlock HataMetni()
+    {
+        var t = new TextBlock { FontSize = 11, TextWrapping = TextWrapping.Wrap, IsVisible = false };
+        t[!TextBlock.ForegroundProperty] = new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("Tb.Brush.Danger");
+        return t;
+    }
 
     internal string BandMesaji => !Band.IsOpen ? "" : Band.Message ?? "";
 

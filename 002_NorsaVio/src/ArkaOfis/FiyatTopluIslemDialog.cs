@@ -67,6 +67,107 @@ public sealed class FiyatTopluIslemDialog : ArkaOfisDialog
     /// </summary>
     private bool _bitti;
 
+    /// <summary><paramref name="secili"/>: çalışma ızgarasında seçili ürünlerin kimlikleri (boş olabilir).</summary>
+    public FiyatTopluIslemDialog(Kabuk kabuk, FiyatListesiTanimi liste, IReadOnlyList<long> secili)
+        : base(kabuk, "FiyatCalisma.TopluIslem", 640, 720)
+    {
+        ArgumentNullException.ThrowIfNull(liste);
+        _liste = liste;
+        _secili = secili ?? [];
+        Description = liste.Ad;
+        Buttons = DialogButtons.OKCancel;
+        IsAraligi = TimeSpan.FromSeconds(1);
+        // Index 0 stands for "no category" (id 0), so Form always finds an id and stays invalid in
+        // category scope until a real category is picked; the rest arrive when the dialog opens.
+        _kategoriKimlikleri = [0];
+        var kategoriAdlari = new List<string> { Loc.Get("FiyatToplu.KategoriSecin") };
+
+        _kapsam = Secim(Loc.Get("FiyatToplu.Kapsam.Tumu"), Loc.Get("FiyatToplu.Kapsam.Kategori"),
+            Loc.Format("FiyatToplu.Kapsam.Secili", _secili.Count.ToString(CultureInfo.InvariantCulture)));
+        _kategori = Secim([.. kategoriAdlari]);
+        _islem = Secim(Loc.Get("FiyatToplu.Islem.Formul"), Loc.Get("FiyatToplu.Islem.Sabitle"), Loc.Get("FiyatToplu.Islem.Miras"));
+        _formul = new TextBox { PlaceholderText = Loc.Get("FiyatSatiri.IfadeIpucu"), FontFamily = new FontFamily("Consolas, Menlo, monospace") };
+        _degerTuru = Secim(Loc.Get("FiyatToplu.Yuzde"), Loc.Get("FiyatToplu.Tutar"));
+        _deger = new TextBox { PlaceholderText = "0", TextAlignment = TextAlignment.Right };
+        _yuvarlama = Secim([.. FiyatTopluFormu.Yuvarlamalar.Select(y => y.Etiket)]);
+        // A selection passed in from the worksheet makes "selected products" the starting scope.
+        _kapsam.SelectedIndex = _secili.Count > 0 ? (int)FiyatTopluKapsami.Secili : (int)FiyatTopluKapsami.Tumu;
+
+        _kategoriAlani = Alan("FiyatToplu.Kategori", _kategori);
+        _formulAlani = Sutun(Alan("FiyatToplu.Formul", _formul), Not("FiyatSatiri.IfadeNotu"));
+        var deger = new Grid { ColumnDefinitions = new ColumnDefinitions("*,12,*") };
+        var tur = Alan("FiyatToplu.DegerTuru", _degerTuru);
+        Grid.SetColumn(tur, 2);
+        deger.Children.Add(Alan("FiyatToplu.Deger", _deger));
+        deger.Children.Add(tur);
+        _sabitleAlani = deger;
+        _sabitleUyari = new TbMessageBar { IsOpen = true, IsClosable = false, Severity = MessageSeverity.Warning, Message = Loc.Get("FiyatToplu.SabitleUyari") };
+
+        _sonucBaslik = new TextBlock { FontWeight = FontWeight.SemiBold };
+        _ornekNotu = new TextBlock { FontSize = 11, Opacity = 0.7, TextWrapping = TextWrapping.Wrap };
+        _ornekler = new TbDataGrid { IsReadOnly = true, ShowFooter = false, Density = GridDensity.Compact, MaxHeight = 240 };
+        _ornekler.Columns = new GridColumn[]
+        {
+            GridColumnFactory.For<FiyatTopluOrnegi>("kod", Loc.Get("FiyatCalisma.Sutun.Kod"), o => o.Kod, ColumnKind.Text, 110),
+            GridColumnFactory.For<FiyatTopluOrnegi>("ad", Loc.Get("FiyatCalisma.Sutun.UrunAdi"), o => o.Ad, ColumnKind.Text, 220),
+            GridColumnFactory.For<FiyatTopluOrnegi>("eski", Loc.Get("FiyatToplu.EskiFiyat"), o => o.EskiFiyat, ColumnKind.Money, 110),
+            GridColumnFactory.For<FiyatTopluOrnegi>("yeni", Loc.Get("FiyatToplu.YeniFiyat"), o => o.YeniFiyat, ColumnKind.Money, 110,
+                conditional: _ => new CellFormat { IsBold = true }),
+        };
+        _sonucKutusu = Sutun(_sonucBaslik, _ornekNotu, _ornekler);
+        _onizle = Dugme("FiyatToplu.Onizle", OnizleAsync);
+        FooterContent = _onizle;
+
+        Govde.Content = new ScrollViewer
+        {
+            Content = new StackPanel
+            {
+                Spacing = 10,
+                Margin = new Thickness(0, 0, 4, 0),
+                Children =
+                {
+                    Alan("FiyatToplu.KapsamEtiket", _kapsam), _kategoriAlani, Alan("FiyatToplu.IslemEtiket", _islem),
+                    _formulAlani, _sabitleAlani, _sabitleUyari, Alan("FiyatToplu.Yuvarlama", _yuvarlama), _sonucKutusu,
+                },
+            },
+        };
+
+        foreach (var k in new[] { _kapsam, _kategori, _islem, _degerTuru, _yuvarlama })
+            k.SelectionChanged += (_, _) => Bayatlat();
+        _formul.TextChanged += (_, _) => Bayatlat();
+        _deger.TextChanged += (_, _) => Bayatlat();
+        Accepting += (_, e) =>
+        {
+            // Closing waits for the queued job; KabulAsync accepts again once it has succeeded.
+            if (_bitti) return;
+            e.Cancel = true;
+            _ = KabulAsync();
+        };
+        Opened += async (_, _) =>
+        {
+            Bayatlat();
+            if (Islemler == null) return;
+            try
+            {
+                foreach (var k in await Islemler.UrunKategorileriAsync())
+                {
+                    _kategoriKimlikleri.Add(k.Id);
+                    kategoriAdlari.Add(k.Name);
+                }
+                _kategori.ItemsSource = kategoriAdlari.ToList();
+                _kategori.SelectedIndex = 0;
+            }
+            catch (Exception ex) when (ex is not OutOfMemoryException)
+            {
+                HataKaydi.Yakala(ex);
+                Band.Show(ex.Message, MessageSeverity.Error);
+            }
+        };
+    }
+
+    private static ComboBox Secim(params string[] ogeler)
+        => new() { ItemsSource = ogeler, SelectedIndex = 0, HorizontalAlignment = HorizontalAlignment.Stretch };
+
     /// <summary>Denetim için: üstbandda gösterilen uyarı.</summary>
     internal string BandMesaji => Band.IsOpen ? Band.Message ?? "" : "";
 

@@ -29,6 +29,30 @@ public sealed class HesapKartiDialog : ArkaOfisDialog
     private readonly CheckBox _aktif;
     private bool _kaydedildi;
 
+    /// <summary><paramref name="tip"/>: 1 kasa, 2 banka; <paramref name="kart"/> boş (Uid'siz) ise yeni hesap.</summary>
+    public HesapKartiDialog(Kabuk kabuk, int tip, HesapKarti kart)
+        : base(kabuk, tip == 1 ? "HesapKarti.Baslik.Kasa" : "HesapKarti.Baslik.Banka", 520, 520)
+    {
+        ArgumentNullException.ThrowIfNull(kart);
+        _tip = tip;
+        _kart = kart;
+        _kod = new TextBox { Text = kart.Kod };
+        _ad = new TextBox { Text = kart.Ad };
+        _grup = new TextBox { Text = kart.Grup };
+        _iban = new TextBox { Text = kart.Iban, PlaceholderText = "TR00 0000 0000 0000 0000 0000 00" };
+        _aciklama = new TextBox { Text = kart.Aciklama, AcceptsReturn = true, TextWrapping = TextWrapping.Wrap, MinHeight = 56 };
+        _aktif = new CheckBox { Content = BilesenSeti.Controls.Localization.Loc.Get("Hesaplar.Aktif"), IsChecked = kart.Aktif };
+        var alanlar = Sutun(Alan("Hesaplar.Sutun.Kod", _kod, true), Alan("Hesaplar.Sutun.Ad", _ad, true),
+            Alan("Hesaplar.Sutun.Grup", _grup), Alan("HesapKarti.Iban", _iban), Alan("Hesaplar.Sutun.Aciklama", _aciklama), _aktif);
+        // A cash drawer has no IBAN; the field is shown for bank accounts only.
+        alanlar.Children[3].IsVisible = tip != 1;
+        Govde.Content = new ScrollViewer { Content = alanlar };
+        Buttons = DialogButtons.OKCancel;
+        OKText = BilesenSeti.Controls.Localization.Loc.Get("Common.Save");
+        Accepting += Kapaniyor;
+        Opened += Acildi;
+    }
+
     /// <summary>Düzenlenen alanlardan güncel kart.</summary>
     public HesapKarti Kart() => _kart with
     {

@@ -34,7 +34,7 @@ namespace NorsaVio.ArkaOfis;
 /// kayıtlarının istemci izdüşümüdür. Listede çok seçim ve toplu silme,
 /// tek seçimde kart düzeltme, para hareketi ve ekstre vardır.
 /// </summary>
-public sealed class HesaplarDialog(Kabuk? kabuk, int tip) : ListePenceresi(kabuk)
+public sealed class HesaplarDialog : ListePenceresi
 {
     /// <summary>
     /// The status column has a fixed width of 90, and its localized Active or Passive text sits on
@@ -81,22 +81,62 @@ public sealed class HesaplarDialog(Kabuk? kabuk, int tip) : ListePenceresi(kabuk
     /// selected count.
     /// </summary>
     private readonly Button _sil = KasaKaynak.EylemDugmesi(
-        Loc.Get("Hesaplar.Sil"), "ic_fluent_delete_24_regular", false);
+        Loc.Get("Hesaplar.Sil"), "DeleteOutline", false);
 
     private readonly Button _duzelt = KasaKaynak.IkincilNesne(
-        Loc.Get("Hesaplar.Duzelt"), "ic_fluent_edit_24_regular");
+        Loc.Get("Hesaplar.Duzelt"), "PencilOutline");
 
     /// <summary>
     /// Compared with each catalogue account's Tip in Yenile and sent with every server call; the
     /// value 1 picks the cash subtitle, and any other value picks the bank subtitle.
     /// </summary>
-    private readonly int _tip = tip;
+    private readonly int _tip;
 
     /// <summary>
     /// The unfiltered rows from the last load, so search and status changes can refilter them
     /// without going back to the source.
     /// </summary>
     private List<HesapSatiri> _tumu = [];
+
+    /// <summary><paramref name="tip"/>: 1 kasa, 2 banka hesapları.</summary>
+    public HesaplarDialog(Kabuk? kabuk, int tip)
+        : base(kabuk!, tip == 1 ? "Hesaplar.Baslik.Kasa" : "Hesaplar.Baslik.Banka", tip == 1 ? "CashRegister" : "Bank")
+    {
+        _tip = tip;
+        var yeni = KasaKaynak.EylemDugmesi(Loc.Get("Hesaplar.Yeni"), "Plus", onay: true);
+        var yenile = CubukDugmesi(Loc.Get("Hesaplar.Yenile"), "Refresh", null);
+        yeni.Click += YeniTiklandi;
+        yenile.Click += YenileTiklandi;
+        BaslikEylemleri.Children.Add(yeni);
+        BaslikEylemleri.Children.Add(yenile);
+
+        var giris = CubukDugmesi(HesapHareketDialog.TurAdi(HesapHareketi.Giris), HesapHareketDialog.Simge(HesapHareketi.Giris), "Kasa.EylemYesil");
+        var cikis = CubukDugmesi(HesapHareketDialog.TurAdi(HesapHareketi.Cikis), HesapHareketDialog.Simge(HesapHareketi.Cikis), "Kasa.Kirmizi");
+        var virman = CubukDugmesi(HesapHareketDialog.TurAdi(HesapHareketi.Virman), HesapHareketDialog.Simge(HesapHareketi.Virman), null);
+        var ekstre = CubukDugmesi(Loc.Get("Hesaplar.Ekstre"), "FileDocumentOutline", null);
+        _sil.Height = _duzelt.Height = 44;
+        _sil.MinWidth = _duzelt.MinWidth = 0;
+        giris.Click += GirisTiklandi;
+        cikis.Click += CikisTiklandi;
+        virman.Click += VirmanTiklandi;
+        ekstre.Click += EkstreTiklandi;
+        _sil.Click += SilTiklandi;
+        _duzelt.Click += DuzeltTiklandi;
+        var eylemler = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8, Children = { giris, cikis, virman, ekstre, _duzelt, _sil } };
+        DockPanel.SetDock(eylemler, Dock.Right);
+        var suzgec = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 12, VerticalAlignment = VerticalAlignment.Center, Children = { _arama, _durum } };
+        AracCubugu = new DockPanel { Children = { eylemler, suzgec } };
+        Govde.Content = new Panel { Children = { _izgara, _bos } };
+
+        _arama.PropertyChanged += AramaDegisti;
+        _durum.Degisti += Goster;
+        _izgara.RowActivated += SatirAcildi;
+        _izgara.SelectionChanged += SecimDegisti;
+        // Tunnelling lets the window see Down and Enter before the search box or the grid uses them.
+        AddHandler(KeyDownEvent, TusaBasildi, Avalonia.Interactivity.RoutingStrategies.Tunnel);
+        Opened += Acildi;
+        Goster();
+    }
 
     private void Acildi(object? sender, EventArgs e)
     {
@@ -221,7 +261,7 @@ public sealed class HesaplarDialog(Kabuk? kabuk, int tip) : ListePenceresi(kabuk
         // The status filter runs first. The search checks only Kod and Ad, and an empty query
         // keeps every row.
         List<HesapSatiri> satirlar = _tumu
-            .Where(h => _durum.Secili switch
+            .Where(h => (HesapDurumu)_durum.Secili switch
             {
                 HesapDurumu.Aktif => h.Aktif,
                 HesapDurumu.Pasif => !h.Aktif,

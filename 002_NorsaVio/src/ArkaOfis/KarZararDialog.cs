@@ -35,7 +35,7 @@ public sealed class KarZararDialog : RaporDialog
         _taban.ItemsSource = MaliyetTabani.Hepsi.Select(MaliyetTabani.Ad).ToList();
         // Preselecting the first entry gives a basis before the user has picked one.
         _taban.SelectedIndex = 0;
-        _izgara = IzgaraKur(acik: true, GridDensity.Compact);
+        _izgara = IzgaraKur(altToplam: true, GridDensity.Compact);
         _kpi = new ContentControl();
         UstEkle(ArkaOfisDialog.Alan("Rapor.MaliyetTabani", _taban));
         // The integer counts are cast to decimal so they can use Number columns with summed

@@ -13,7 +13,7 @@ namespace NorsaVio.ArkaOfis;
 /// <summary>Kaydedilmiş kasa raporları arşivi.</summary>
 public sealed class KasaRaporuArsiviDialog : RaporDialog
 {
-    private readonly TbDataGrid _izgara = RaporDialog.IzgaraKur(readOnly: true);
+    private readonly TbDataGrid _izgara = RaporDialog.IzgaraKur();
 
     public KasaRaporuArsiviDialog(Kabuk kabuk) : base(kabuk, "Rapor.KasaRaporuArsivi", 30, true)
     {

@@ -57,6 +57,62 @@ public sealed class KategoriKartiDialog : ArkaOfisDialog
   private bool _bitti;
 
   /// <summary>
+  /// <paramref name="kategori"/> null ise yeni kategori; <paramref name="liste"/> üst kategori
+  /// seçeneklerini verir.
+  /// </summary>
+  public KategoriKartiDialog(Kabuk kabuk, ProductCategory? kategori, IReadOnlyList<ProductCategory> liste)
+      : base(kabuk, "KategoriKarti.Baslik", 620, 720)
+  {
+    _kategori = kategori;
+    _kart = kategori is null ? KategoriKarti.Yeni() : KategoriKarti.Coz(kategori);
+    if (kategori is not null) Title = kategori.Name;
+    Buttons = DialogButtons.OKCancel;
+    OKText = Loc.Get("Common.Save");
+
+    _kod = new TextBox { Text = _kart.Kod };
+    _sira = new TextBox { Text = _kart.Sira.ToString(System.Globalization.CultureInfo.InvariantCulture), TextAlignment = TextAlignment.Right };
+    _ad = new TextBox { Text = _kart.Ad };
+    // Id 0 is the root; the category and its subtree are left out, so no loop can be made.
+    var ustler = new List<UstSecenegi> { new(0, Loc.Get("KategoriKarti.Kok")) };
+    ustler.AddRange(KategoriAgaci.UstSecenekleri(liste ?? [], kategori).Select(k => new UstSecenegi(k.Id, KategoriAgaci.TamAd(k))));
+    _ust = new ComboBox { ItemsSource = ustler, HorizontalAlignment = HorizontalAlignment.Stretch,
+        SelectedItem = ustler.FirstOrDefault(s => s.Id == _kart.UstId) };
+    _eksiMuaf = new ToggleSwitch { IsChecked = _kart.EksiStokMuaf };
+    _durum = new ToggleSwitch { IsChecked = _kart.Durum };
+    _alanlar = new StackPanel { Spacing = 8 };
+    AlanlariKur();
+
+    var alanEkle = new Button { Content = Loc.Get("KategoriKarti.AlanEkle"), HorizontalAlignment = HorizontalAlignment.Right };
+    alanEkle.Click += (_, _) => AlanEkle(new KategoriAlani());
+    var alanBasligi = new DockPanel { LastChildFill = true };
+    DockPanel.SetDock(alanEkle, Dock.Right);
+    alanBasligi.Children.Add(alanEkle);
+    alanBasligi.Children.Add(new TextBlock { Text = Loc.Get("KategoriKarti.Alanlar"), FontWeight = FontWeight.Medium, VerticalAlignment = VerticalAlignment.Center });
+
+    var govde = new StackPanel { Spacing = 12, Margin = new Thickness(0, 0, 4, 0), Children =
+    {
+      Kutu(Ikili(Yan("KategoriKarti.Kod", _kod, true), Yan("KategoriKarti.Sira", _sira), "*,10,*"),
+          Yan("KategoriKarti.Ad", _ad, true), Yan("KategoriKarti.Ust", _ust)),
+      Anahtarli("KategoriKarti.EksiStokMuaf", Loc.Get("KategoriKarti.EksiStokMuafAciklama"), _eksiMuaf),
+    } };
+    // A new category always starts active, so the switch is offered only when editing.
+    if (kategori is not null) govde.Children.Add(Anahtarli("KategoriKarti.Durum", null, _durum));
+    govde.Children.Add(alanBasligi);
+    govde.Children.Add(_alanlar);
+    Govde.Content = new ScrollViewer { Content = govde };
+
+    KeyDown += EnterIleKaydet;
+    Accepting += (_, e) =>
+    {
+      // The footer's Save goes through the same single save as Enter.
+      if (_bitti) return;
+      e.Cancel = true;
+      _ = KabulAsync();
+    };
+    Opened += (_, _) => (kategori is null ? _kod : _ad).Focus();
+  }
+
+  /// <summary>
   /// <i>Test kancası:</i> bant açıksa gösterdiği mesaj, değilse boş metin.
   /// </summary>
   internal string BandMesaji => Band.IsOpen ? Band.Message ?? "" : "";
@@ -195,7 +251,7 @@ public sealed class KategoriKartiDialog : ArkaOfisDialog
     // never rewrites a.Tip; an unknown Tip (index -1) is shown as the first type.
     var tip = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch,
         ItemsSource = KategoriSablonu.Tipler.Select(t => t.Etiket).ToList(),
-        SelectedIndex = Math.Max(0, KategoriSablonu.Tipler.ToList().FindIndex(t => t.Tip == a.Tip)) };
+        SelectedIndex = Math.Max(0, KategoriSablonu.Tipler.ToList().FindIndex(t => t.Anahtar == a.Tip)) };
     var zorunlu = new CheckBox { Content = Loc.Get("KategoriKarti.Zorunlu"),
         IsChecked = a.Zorunlu, VerticalAlignment = VerticalAlignment.Bottom };
     var secenekler = new TextBox { Text = string.Join(", ", a.Secenekler),
@@ -235,7 +291,7 @@ public sealed class KategoriKartiDialog : ArkaOfisDialog
     tip.SelectionChanged += (_, _) =>
     {
       // An index of -1, meaning no selection, is clamped to the first type.
-      a.Tip = KategoriSablonu.Tipler[Math.Max(0, tip.SelectedIndex)].Tip;
+      a.Tip = KategoriSablonu.Tipler[Math.Max(0, tip.SelectedIndex)].Anahtar;
       secenekAlani.IsVisible = a.Tip == "select";
     };
     zorunlu.IsCheckedChanged += (_, _) => a.Zorunlu = zorunlu.IsChecked ?? false;

@@ -64,6 +64,57 @@ public sealed class KullaniciKartiDialog : ArkaOfisDialog
     /// </summary>
     private bool _kaydedildi;
 
+    /// <summary><paramref name="kullanici"/> null ise yeni kullanıcı açılır.</summary>
+    public KullaniciKartiDialog(Kabuk kabuk, ManagedUser? kullanici) : base(kabuk, "KullaniciKarti.Baslik", 640, 760)
+    {
+        _kart = kullanici is null ? new KullaniciKarti() : KullaniciKarti.Coz(kullanici);
+        if (kullanici is not null) Title = kullanici.FullName;
+        _yetkiler = [.. _kart.Yetkiler];
+        _gerekceler.UnionWith(_kart.GerekceYetkileri);
+        Buttons = DialogButtons.OKCancel;
+        OKText = Loc.Get("Common.Save");
+
+        _kullanici = new TextBox { Text = _kart.KullaniciAdi };
+        _adSoyad = new TextBox { Text = _kart.AdSoyad };
+        _email = new TextBox { Text = _kart.Email };
+        _sifre = new TextBox { PasswordChar = '•' };
+        _cepTel = new TextBox { Text = _kart.CepTel };
+        _telegram = new TextBox { Text = _kart.TelegramChatId };
+        _rol = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch,
+            ItemsSource = new[] { Rol.Admin, Rol.MagazaYoneticisi, Rol.Personel }.Select(Rol.Ad).ToList(),
+            SelectedIndex = Math.Clamp(_kart.Rol, 1, 3) - 1 };
+        var ad = new Avalonia.Data.Binding(nameof(Secenek.Ad));
+        _magaza = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch, DisplayMemberBinding = ad };
+        _personel = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch, DisplayMemberBinding = ad };
+        // The default till is one of the cash accounts (Tip 1) the catalogue holds.
+        var kasalar = (kabuk?.Katalog.Hesaplar() ?? []).Where(h => h.Tip == 1).ToList();
+        _kasa = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch, ItemsSource = kasalar,
+            DisplayMemberBinding = new Avalonia.Data.Binding(nameof(Uygulama.Senkron.HesapOzeti.Ad)),
+            SelectedItem = kasalar.FirstOrDefault(VarsayilanKasaMi) };
+        _aktif = new CheckBox { Content = Loc.Get("Urun.Aktif"), IsChecked = _kart.Aktif, IsVisible = kullanici is not null };
+        _yetkiPaneli = new StackPanel { Spacing = 4 };
+        _yetkiKutusu = new Border { BorderThickness = new Thickness(1), CornerRadius = new CornerRadius(8), Padding = new Thickness(12, 10),
+            Child = Sutun(new TextBlock { Text = Loc.Get("KullaniciKarti.Yetkiler"), FontWeight = FontWeight.SemiBold }, _yetkiPaneli),
+            IsVisible = SeciliRol == 3 };
+        _yetkiKutusu[!Border.BorderBrushProperty] = new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("Tb.Brush.Border");
+
+        var alanlar = Sutun(
+            Alan("Giris.Kullanici", _kullanici, true), Alan("Kullanici.AdSoyad", _adSoyad, true),
+            Alan("Musteri.Email", _email, kullanici is null));
+        // The password is set only when the account is created; later changes go through the
+        // list's password reset.
+        if (kullanici is null) alanlar.Children.Add(Alan("Giris.Sifre", _sifre, true));
+        foreach (var c in new Control[] { Alan("Kullanici.CepTel", _cepTel), Alan("KullaniciKarti.Telegram", _telegram),
+            Alan("Kullanici.Rol", _rol), Alan("KullaniciKarti.Magaza", _magaza), Alan("KullaniciKarti.Personel", _personel),
+            Alan("KullaniciKarti.VarsayilanKasa", _kasa), _aktif, _yetkiKutusu })
+            alanlar.Children.Add(c);
+        Govde.Content = new ScrollViewer { Content = alanlar };
+
+        _rol.SelectionChanged += RolDegisti;
+        Accepting += Kabul;
+        Opened += Acildi;
+    }
+
     /// <summary>ComboBox index'i → Rol (1=Patron, 2=Yönetici, 3=Satış).</summary>
     private int SeciliRol => _rol.SelectedIndex + 1;
 

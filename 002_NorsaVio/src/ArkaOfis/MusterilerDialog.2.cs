@@ -81,11 +81,11 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
 
     internal TextBox UnvanKutusu => _unvan;
 
-    public MusteriKartiDialog(Kabuk kabuk, MusteriKarti? mevcut = null) : base(kabuk)
+    public MusteriKartiDialog(Kabuk kabuk, MusteriKarti? mevcut = null) : base(kabuk, "MusteriKarti.YeniBaslik", 920, 720)
     {
         // The original card is kept so Kart() copies the fields this dialog does not show, such as
         // Uid, into the result.
-        var m = _kart = mevcut ?? new MusteriKarti();
+        var m = _kart = mevcut ?? new MusteriKarti { Unvan = "" };
         var baslik = Loc.Get(mevcut is null ? "MusteriKarti.YeniBaslik" : "MusteriKarti.DuzenleBaslik");
         Title = baslik;
 
@@ -162,7 +162,7 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         var sekmeler = new TabControl { Margin = new Thickness(0, 8) };
         sekmeler.Items.Add(new TabItem { Header = Loc.Get("MusteriKarti.TemelBolumu"), Content = temelIcerik });
         sekmeler.Items.Add(new TabItem { Header = Loc.Get("MusteriKarti.GelismisBolumu"), Content = gelismisIcerik });
-        Content = sekmeler;
+        Govde.Content = sekmeler;
 
         // Any close attempt becomes a save. Before a successful save the close is cancelled and
         // KaydetAsync runs. If the save fails or the app is offline, the dialog stays open and the
@@ -294,6 +294,26 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         }
     }
 
+    /// <summary>
+    /// İpucu yazılı metin kutusu; <paramref name="genis"/> kutuyu genişletir, birden çok satır
+    /// istenirse satır sonu kabul edilir.
+    /// </summary>
+    private static TextBox Metin(string ipucu, bool genis, string? deger, int satir = 1) => new()
+    {
+        Text = deger ?? "", PlaceholderText = ipucu, UseFloatingPlaceholder = true, MinWidth = genis ? 340 : 0,
+        AcceptsReturn = satir > 1, TextWrapping = satir > 1 ? TextWrapping.Wrap : TextWrapping.NoWrap,
+        MinHeight = satir > 1 ? satir * 24 : 0, Margin = new Thickness(0, 0, 8, 8),
+    };
+
+    private static CheckBox Onay(string metin, bool deger) => new() { Content = metin, IsChecked = deger };
+
+    private static Button AracDugmesi(string metin, Func<Task> tik)
+    {
+        var dugme = new Button { Content = metin };
+        dugme.Click += async (_, _) => await tik();
+        return dugme;
+    }
+
     /// <summary>Kalın bölüm başlığı.</summary>
     private static Control Baslik(string anahtar) => new TextBlock { Text = Loc.Get(anahtar), FontWeight = FontWeight.Bold, Margin = new Thickness(0, 8, 0, 2) };
 
@@ -338,11 +358,10 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         };
         var limit = _riskLimiti.Value ?? 0;
         // Zero, negative or empty limits are stored as empty text; 1500.5 becomes "1500.5".
-        kart.RiskLimiti = limit > 0 ? limit.ToString(CultureInfo.InvariantCulture) : "";
         // The card takes the dialog's working address list, including default flags already made
         // unique per type.
-        kart.Aktif = _aktif.IsChecked.GetValueOrDefault(); kart.Adresler = _adresListesi;
-        return kart;
+        return kart with { RiskLimiti = limit > 0 ? limit.ToString(CultureInfo.InvariantCulture) : "",
+            Aktif = _aktif.IsChecked.GetValueOrDefault(), Adresler = _adresListesi };
     }
 
     private async Task KaydetAsync()
@@ -378,7 +397,7 @@ public sealed class MusteriAdresiDialog : ArkaOfisDialog
     private readonly MusteriAdresi? _mevcut;
     private readonly TbFormField _unvanAlani;
 
-    public MusteriAdresiDialog(Kabuk kabuk, MusteriAdresi? mevcut = null) : base(kabuk)
+    public MusteriAdresiDialog(Kabuk kabuk, MusteriAdresi? mevcut = null) : base(kabuk, "MusteriKarti.AdresEklemeBaslik", 480, 680)
     {
         _mevcut = mevcut;
         Title = Loc.Get(mevcut is null ? "MusteriKarti.AdresEklemeBaslik" : "MusteriKarti.AdresDuzenleBaslik");
@@ -402,13 +421,17 @@ public sealed class MusteriAdresiDialog : ArkaOfisDialog
         _not = new TextBox { Text = mevcut?.Not ?? "", Watermark = Loc.Get("MusteriKarti.AdresNot"), AcceptsReturn = true, TextWrapping = TextWrapping.Wrap, MinWidth = 340 };
         _varsayilan = new CheckBox { Content = Loc.Get("MusteriKarti.VarsayilanAdres"), IsChecked = mevcut?.Varsayilan ?? false };
 
-        Content = Kolon([_tur, _unvanAlani, _baslik, _varsayilan, _adres, _ilce, _sehir, _ulke, _postaKodu, _not]);
+        Govde.Content = Sutun([_tur, _unvanAlani, _baslik, _varsayilan, _adres, _ilce, _sehir, _ulke, _postaKodu, _not]);
+        Buttons = DialogButtons.OKCancel;
         UnvaniGoster();
         // Any close that raises Closing is blocked while the address text is empty or only
         // whitespace, and a warning is shown instead.
         Closing += (_, e) => { if ((_adres.Text ?? "").Trim().Length == 0) { e.Cancel = true; Band.Show(Loc.Get("MusteriKarti.AdresBos"), BilesenSeti.Controls.MessageSeverity.Warning); } };
         Opened += delegate { _baslik.Focus(); };
     }
+
+    /// <summary>Alanın ne için olduğunu anlatan ipucu metni.</summary>
+    private static string Baglam(string anahtar) => Loc.Get(anahtar);
 
     /// <summary>
     /// The title field is shown only for shipping addresses.
@@ -421,12 +444,11 @@ public sealed class MusteriAdresiDialog : ArkaOfisDialog
         var tur = _tur.SelectedIndex == 1 ? 1 : 0;
         // Editing copies the existing record, so the caller's instance is never changed and the
         // grid's reference checks still work.
-        var kayit = _mevcut is not null ? _mevcut with { Tur = tur } : new MusteriAdresi(tur, "", "", "", "", "", "", "", false);
         // For an invoice address the title is cleared, even if text was typed while shipping was
         // selected.
-        kayit.Baslik = _baslik.Text ?? ""; kayit.Unvan = tur == 1 ? (_unvan.Text ?? "") : ""; kayit.Adres = _adres.Text ?? "";
-        kayit.Ilce = _ilce.Text ?? ""; kayit.Sehir = _sehir.Text ?? ""; kayit.Ulke = _ulke.Text ?? ""; kayit.PostaKodu = _postaKodu.Text ?? ""; kayit.Not = _not.Text ?? "";
-        kayit.Varsayilan = _varsayilan.IsChecked.GetValueOrDefault();
-        return kayit;
+        return (_mevcut ?? new MusteriAdresi()) with { Tur = tur,
+            Baslik = _baslik.Text ?? "", Unvan = tur == 1 ? (_unvan.Text ?? "") : "", Adres = _adres.Text ?? "",
+            Ilce = _ilce.Text ?? "", Sehir = _sehir.Text ?? "", Ulke = _ulke.Text ?? "", PostaKodu = _postaKodu.Text ?? "", Not = _not.Text ?? "",
+            Varsayilan = _varsayilan.IsChecked.GetValueOrDefault() };
     }
 }

@@ -31,7 +31,6 @@ using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using YerelVeri.Depo;
 
 namespace NorsaVio.ArkaOfis;
 
@@ -84,7 +83,7 @@ public sealed class MusterilerDialog : ListePenceresi
             GridColumnFactory.For<MusteriOzeti>("ad", Loc.Get("Musteri.Ad"), m => m.Ad, ColumnKind.Text, 320),
             GridColumnFactory.For<MusteriOzeti>("tel", Loc.Get("Musteri.Telefon"), m => m.Telefon, ColumnKind.Text, 150),
             GridColumnFactory.For<MusteriOzeti>("email", Loc.Get("Musteri.Email"), m => m.Email, ColumnKind.Text, 220),
-            GridColumnFactory.For<MusteriOzeti>("bakiye", Loc.Get("Musteri.Bakiye"), m => Para.Oku(m.Bakiye), ColumnKind.Money, 140),
+            GridColumnFactory.For<MusteriOzeti>("bakiye", Loc.Get("Musteri.Bakiye"), m => Uygulama.Sunucu.Para.Oku(m.Bakiye), ColumnKind.Money, 140),
         ];
         // Sets a local font-size resource that overrides the theme size for this grid only.
         _izgara.Resources["Tb.FontSize.M"] = 15d;

@@ -338,8 +338,8 @@ public sealed class PosEvrakiDialog : ListePenceresi
             var odemeler = new List<OdemeSatiri>();
             // Only positive amounts become payment lines, and Acik never does. For example, a
             // total of 100 with Nakit 60, Kart 0 and Acik 40 gives a single cash line of 60.
-            if (fis.Nakit > 0) odemeler.Add(new OdemeSatiri(OdemeYontemi.Nakit, fis.Nakit));
-            if (fis.Kart > 0) odemeler.Add(new OdemeSatiri(OdemeYontemi.Kart, fis.Kart));
+            if (fis.Nakit > 0) odemeler.Add(new OdemeSatiri(OdemeYontemi.Nakit, fis.Nakit, 0));
+            if (fis.Kart > 0) odemeler.Add(new OdemeSatiri(OdemeYontemi.Kart, fis.Kart, 0));
             // The receipt's own number and time are passed on, so the reprint shows them rather
             // than the current ones.
             var dosya = await Kabuk.Tamamlayici().FisBasAsync(eslesen, odemeler, fis.BelgeNo, null, fis.Zaman);

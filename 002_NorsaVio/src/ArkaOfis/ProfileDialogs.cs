@@ -67,6 +67,37 @@ public sealed class FisBulDialog : ArkaOfisDialog
     private readonly TbDataGrid _adaylar;
     private Invoice? _fatura;
 
+    /// <summary><paramref name="belgeNo"/> doluysa pencere açılır açılmaz o belge aranır.</summary>
+    public FisBulDialog(Kabuk kabuk, string? belgeNo = null) : base(kabuk, "FisBul.Baslik", 820, 600)
+    {
+        Buttons = DialogButtons.OKCancel;
+        IsOKEnabled = false;
+        _belgeNo = new TextBox { Text = belgeNo ?? "", Width = 240, PlaceholderText = Loc.Get("Ekstre.BelgeNo") };
+        _izgara = new TbDataGrid { IsReadOnly = true, ShowFooter = false, SelectionMode = GridSelectionMode.Multiple, ShowSelectionBoxes = true };
+        _izgara.Columns = new[]
+        {
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SepetSatiri>("kod", Loc.Get("Urun.Kod"), s => s.Kod, width: 120),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SepetSatiri>("ad", Loc.Get("Urun.Ad"), s => s.Ad, width: 300),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SepetSatiri>("miktar", Loc.Get("Satis.Sutun.Miktar"), s => s.Miktar, BilesenSeti.DataGrid.Columns.ColumnKind.Number, 90, decimals: 3),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SepetSatiri>("fiyat", Loc.Get("StokFis.Sutun.Fiyat"), s => s.Fiyat, BilesenSeti.DataGrid.Columns.ColumnKind.Money, 110),
+        };
+        _adaylar = new TbDataGrid { IsReadOnly = true, ShowFooter = false, IsVisible = false };
+        _adaylar.Columns = new[]
+        {
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<InvoiceListItem>("no", Loc.Get("Ekstre.BelgeNo"), a => a.DocNum, width: 150),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<InvoiceListItem>("tarih", Loc.Get("Ekstre.Tarih"), a => a.IssueDate + " " + a.IssueTime, width: 160),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<InvoiceListItem>("cari", Loc.Get("Rapor.Cari"), a => a.PartnerName, width: 300),
+        };
+        _adaylar.RowActivated += AdaySec;
+        var ust = Satir(_belgeNo, Dugme("FisBul.Bul", BulAsync, "accent"));
+        ust.Margin = new Avalonia.Thickness(0, 0, 0, 8);
+        DockPanel.SetDock(ust, Dock.Top);
+        Govde.Content = new DockPanel { Children = { ust, new Panel { Children = { _izgara, _adaylar } } } };
+        _belgeNo.KeyDown += KutuTakip;
+        Accepting += Tamam;
+        Opened += Acik;
+    }
+
     public TbDataGrid Izgara => _izgara;
     public TbDataGrid Adaylar => _adaylar;
 

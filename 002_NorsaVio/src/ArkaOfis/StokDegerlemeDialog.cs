@@ -170,9 +170,9 @@ public sealed class StokDegerlemeDialog : ListePenceresi
         };
 
         var bCsv = CubukDugmesi(Loc.Get("Rapor.Csv"), "FileDelimitedOutline");
-        bCsv.Click += async (_, _) => await IzgarayiDisaAktarAsync(_izgara, excelmi: false, "stok-degerleme");
+        bCsv.Click += async (_, _) => await IzgarayiDisaAktarAsync(_izgara, excel: false, "stok-degerleme");
         var bXlsx = CubukDugmesi(Loc.Get("Rapor.Excel"), "MicrosoftExcel");
-        bXlsx.Click += async (_, _) => await IzgarayiDisaAktarAsync(_izgara, excelmi: true, "stok-degerleme");
+        bXlsx.Click += async (_, _) => await IzgarayiDisaAktarAsync(_izgara, excel: true, "stok-degerleme");
         var alt = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8, Margin = new Thickness(12, 10) };
         alt.Children.Add(bCsv);
         alt.Children.Add(bXlsx);

@@ -19,7 +19,6 @@ using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media;
 
 using BilesenSeti.Controls;
-using BilesenSeti.Controls.Dialogs;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.DataGrid;
 using BilesenSeti.DataGrid.Columns;
@@ -470,7 +469,7 @@ public sealed class StokFisiFormDialog : ArkaOfisDialog
                 0, 0, k.Birim, 0, "", false, true)).ToList();
 
         // The dialog opens with whatever is already typed in the scan box.
-        NorsaVio.Satis.UrunAraDialog dialog = new(Kabuk, havuz, acikSiparisVar: false, alan.Kutu.Text ?? "")
+        NorsaVio.Satis.UrunAraDialog dialog = new(Kabuk, havuz, fiyatGor: false, alan.Kutu.Text ?? "")
         {
             Title = Loc.Get("StokFis.UrunAraBaslik"),
             OKText = Loc.Get("StokFis.FiseEkle"),

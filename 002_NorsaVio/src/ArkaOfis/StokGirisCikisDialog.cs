@@ -55,7 +55,7 @@ public sealed class StokGirisCikisDialog : ArkaOfisDialog
     {
         // The type column shows the numeric TransType, formatted with the invariant culture, when
         // TransTypeName is empty. It fills the cell with the danger tone for code 1090 and the
-        // confirm tone for every other code. Quantities go through Para.OkuIsteğeBagli before
+        // confirm tone for every other code. Quantities go through Uygulama.Sunucu.Para.OkuIsteğeBagli before
         // display.
         _izgara = new TbDataGrid
         {
@@ -81,7 +81,7 @@ public sealed class StokGirisCikisDialog : ArkaOfisDialog
                 GridColumnFactory.For<StockVoucher>("satir", Loc.Get("StokFis.Sutun.Satir"),
                     v => v.LineCount, ColumnKind.Number, 80, decimals: 0),
                 GridColumnFactory.For<StockVoucher>("miktar", Loc.Get("StokFis.Sutun.ToplamMiktar"),
-                    v => Para.OkuIsteğeBagli(v.TotalQuantity), ColumnKind.Number, 140, decimals: 3),
+                    v => Uygulama.Sunucu.Para.OkuIsteğeBagli(v.TotalQuantity), ColumnKind.Number, 140, decimals: 3),
                 GridColumnFactory.For<StockVoucher>("not", Loc.Get("StokFis.Sutun.Not"),
                     v => v.DocNote, width: 280, decimals: 2)
             }
@@ -283,7 +283,7 @@ public sealed class StokGirisCikisDialog : ArkaOfisDialog
         {
             return;
         }
-        await FormAcAsync(new StokFisiFormDialog(this.Kabuk));
+        await FormAcAsync(new StokFisiFormDialog(this.Kabuk, null));
     }
 
     async Task DuzeltAsync()

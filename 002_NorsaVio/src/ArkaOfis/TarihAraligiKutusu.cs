@@ -55,6 +55,87 @@ public sealed partial class TarihAraligiKutusu : Panel
 
     public event System.Action? Degisti;
 
+    public TarihAraligiKutusu()
+    {
+        _simge = new TbIcon { IconKey = "CalendarRangeOutline", Size = 16, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(10, 0, 6, 0) };
+        _simge[!TbIcon.ForegroundProperty] = Kaynak("Tb.Brush.Text.Secondary");
+        _metin = new TextBlock { FontSize = 14, VerticalAlignment = VerticalAlignment.Center, TextTrimming = TextTrimming.CharacterEllipsis };
+        _temizle = new Button { Content = new TbIcon { IconKey = "Close", Size = 14 }, Padding = new Thickness(6), MinWidth = 0,
+            VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(0, 0, 4, 0), IsVisible = false };
+        _temizle.Classes.Add("subtle");
+        _temizle.Click += TemizleTiklandi;
+        Grid.SetColumn(_metin, 1);
+        Grid.SetColumn(_temizle, 2);
+        _kutu = new Border
+        {
+            BorderThickness = new Thickness(1), CornerRadius = new CornerRadius(6), Cursor = new Cursor(StandardCursorType.Hand),
+            Child = new Grid { ColumnDefinitions = new ColumnDefinitions("Auto,*,Auto"), Children = { _simge, _metin, _temizle } },
+            [!Border.BorderBrushProperty] = Kaynak("Tb.Brush.ControlBorder"),
+            [!Border.BackgroundProperty] = Kaynak("Tb.Brush.Surface"),
+        };
+        _kutu.Tapped += KutuTiklandi;
+
+        _solAy = AyBasligi();
+        _sagAy = AyBasligi();
+        _altMetin = new TextBlock { FontSize = 13, VerticalAlignment = VerticalAlignment.Center, Inlines = new Avalonia.Controls.Documents.InlineCollection() };
+        _uygula = new Button { Content = Loc.Get("TarihAraligi.Uygula"), Padding = new Thickness(14, 5) };
+        _uygula.Classes.Add("accent");
+        _uygula.Click += UygulaTiklandi;
+        _solIzgara = new Grid();
+        _sagIzgara = new Grid();
+        _acilir = new Popup { PlacementTarget = _kutu, Placement = PlacementMode.BottomEdgeAlignedLeft, VerticalOffset = 4,
+            IsLightDismissEnabled = true, Child = PanelKur() };
+        _acilir.KeyDown += (_, e) => { if (e.Key != Key.Escape) return; Iptal(); e.Handled = true; };
+        Children.Add(_kutu);
+        Children.Add(_acilir);
+        Height = 36;
+        MinWidth = 200;
+        KutuyuYaz();
+    }
+
+    private static TextBlock AyBasligi() => new() { FontSize = 14, FontWeight = FontWeight.SemiBold, HorizontalAlignment = HorizontalAlignment.Center };
+
+    /// <summary>
+    /// Writes the committed pair into the box, or the placeholder when it is empty; the clear button
+    /// shows only while a pair is committed.
+    /// </summary>
+    private void KutuyuYaz()
+    {
+        var dolu = _baslangic is not null || _bitis is not null;
+        _metin.Text = dolu
+            ? TarihAraliklari.Bicim(_baslangic) + " – " + TarihAraliklari.Bicim(_bitis)
+            : YerTutucu ?? Loc.Get("TarihAraligi.Aralik");
+        _metin[!TextBlock.ForegroundProperty] = Kaynak(dolu ? "Tb.Brush.Text.Primary" : "Tb.Brush.Text.Secondary");
+        _temizle.IsVisible = dolu;
+    }
+
+    /// <summary>
+    /// Redraws the popup from the draft: both month grids and titles, the summary line, and whether
+    /// Uygula can commit.
+    /// </summary>
+    private void Tazele()
+    {
+        var sagAyBasi = TarihAraliklari.AyEkle(_solAyBasi, 1);
+        _solAy.Text = TarihAraliklari.AyAdi(_solAyBasi);
+        _sagAy.Text = TarihAraliklari.AyAdi(sagAyBasi);
+        AyCiz(_solIzgara, _solAyBasi);
+        AyCiz(_sagIzgara, sagAyBasi);
+        _altMetin.Inlines!.Clear();
+        if (_geciciBaslangic is { } bas)
+        {
+            AltParcaEkle(TarihAraliklari.Bicim(bas), false, true);
+            AltParcaEkle(" – ", true);
+            if (_geciciBitis is { } bit)
+            {
+                AltParcaEkle(TarihAraliklari.Bicim(bit), false, true);
+                AltParcaEkle("  " + Loc.Format("TarihAraligi.GunSayisi", bit.DayNumber - bas.DayNumber + 1), true);
+            }
+            else AltParcaEkle(Loc.Get("TarihAraligi.BitisSec"), true);
+        }
+        else AltParcaEkle(Loc.Get("TarihAraligi.BaslangicSec"), true);
+        _uygula.IsEnabled = _geciciBaslangic is not null && _geciciBitis is not null;
+    }
+
     /// <summary>
     /// The getter is derived from Height, so setting Height directly also changes what this
     /// reports. MinWidth is raised for the large size but is not reset when false is assigned.

@@ -62,7 +62,6 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
         SelectedIndex = 0,
         IsEditable = true,
         IsTextSearchEnabled = true,
-        StaysOpenOnEdit = true,
     };
     private readonly TbMoneyBox _alis = PaMetinKutusu();
     private readonly TbMoneyBox _satis = PaMetinKutusu();
@@ -126,6 +125,132 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
     /// request after success does nothing.
     /// </summary>
     private bool _kaydedildi;
+
+    /// <summary>Boş Uid'li kart yeni ürün açar; fiyat yetkisi kartın <c>FiyatYazilir</c>'ından gelir.</summary>
+    public UrunKartiDialog(Kabuk kabuk, UrunKarti kart)
+        : base(kabuk, kart.Uid.Length == 0 ? "UrunKarti.YeniBaslik" : "UrunKarti.Duzenle", 860, 860)
+    {
+        ArgumentNullException.ThrowIfNull(kart);
+        _kart = kart;
+        var katalog = kabuk?.Katalog;
+        bool yeni = kart.Uid.Length == 0;
+        _kod.Text = kart.Kod;
+        _ad.Text = kart.Ad;
+        _barkod.Text = kart.Barkod;
+        _kategoriler.AddRange(katalog?.Kategoriler() ?? []);
+        _kategori.ItemsSource = _kategoriler;
+        _kategori.SelectedItem = _kategoriler.FirstOrDefault(k => k.Id == kart.KategoriId);
+        _kdvler.AddRange(katalog?.KdvDepartmanlari() ?? []);
+        _kdv.ItemsSource = _kdvler;
+        // A new card starts on the store's default department; an existing one on its own.
+        _kdv.SelectedItem = yeni && kart.KdvDepartmani <= 0 ? katalog?.VarsayilanKdvDepartmani()
+            : _kdvler.FirstOrDefault(k => k.Id == kart.KdvDepartmani);
+        BirimSec(kart.Birim);
+        _alis.Value = kart.AlisFiyati;
+        _satis.Value = kart.SatisFiyati;
+        _alis.IsEnabled = _satis.IsEnabled = kart.FiyatGirilir;
+        _fiyatNotu.Text = !kart.FiyatGirilir ? Loc.Get("UrunKarti.FiyatYetkisiz")
+            : kart.SatisFormullu || kart.AlisFormullu ? Loc.Get("UrunKarti.Formullu") : "";
+        _fiyatNotu.IsVisible = _fiyatNotu.Text.Length > 0;
+        _kdvDurumu.SelectedIndex = kart.FiyatKdvDahil ? 0 : 1;
+        _tartili.IsChecked = kart.Tartili;
+        _aktif.IsChecked = kart.Aktif;
+        _marka.Text = kart.Marka;
+        _model.Text = kart.Model;
+        _ureticiKodu.Text = kart.UreticiKodu;
+        _uretimYeri.Text = kart.UretimYeri;
+        _kritikSeviye.Value = kart.KritikSeviye;
+        _gorselAdresi.Text = kart.GorselAdresi;
+        _aciklama.Text = kart.Aciklama;
+        // The home currency is code 0; the catalogue's other currencies follow in rate-code order.
+        var dovizler = new List<DovizSecenegi> { new(0, "TL") };
+        dovizler.AddRange((katalog?.Dovizler() ?? []).Where(d => d.KurKodu > 0).Select(d => new DovizSecenegi(d.KurKodu, d.Kod)));
+        _doviz.ItemsSource = dovizler;
+        _doviz.SelectedItem = dovizler.FirstOrDefault(d => d.Kod == kart.DovizKodu) ?? dovizler[0];
+        _kodOneki.IsVisible = _kodUret.IsVisible = yeni;
+        _mevcutAlani = Yan("UrunListe.Mevcut", _mevcutStok);
+        _mevcutAlani.IsVisible = kart.Mevcut is not null;
+        KariGoster();
+        _kritikBirimi.Text = _birim.SelectedItem as string;
+
+        var kdvSatiri = new DockPanel { LastChildFill = false, Children = { Sola(_kdv), Sola(_kdvListesi, 6), Sola(Etiket("Urun.Birim", 18)), Sola(_birim, 8) } };
+        var fiyatSatiri = new DockPanel { LastChildFill = false, Children = { Sola(_alis), Sola(Etiket("UrunListe.SatisFiyati", 18)), Sola(_satis, 8),
+            Sola(_kdvDurumu, 8), Sola(Etiket("UrunKarti.Kar", 18)), Sola(_kar, 8) } };
+        var kritikSatiri = new DockPanel { LastChildFill = false, Children = { Sola(_kritikSeviye), Sola(_kritikBirimi, 8) } };
+        var govde = new StackPanel
+        {
+            Spacing = 12,
+            Margin = new Thickness(0, 0, 4, 0),
+            Children =
+            {
+                BaslikSeridi(kart),
+                Kutu(Yan("Urun.Kod", OnekliYatay(_kodOneki, _kod, _kodUret), true), Yan("Urun.Ad", _ad, true),
+                    Yan("Urun.Barkod", Yatay(_barkod, _barkodUret)), Yan("UrunKarti.Kategori", Yatay(_kategori, _kategoriListesi), true)),
+                Kutu(Yan("Urun.Kdv", kdvSatiri), Yan("UrunListe.AlisFiyati", fiyatSatiri), _fiyatNotu,
+                    Yan("UrunListe.Doviz", new DockPanel { LastChildFill = false, Children = { Sola(_doviz) } }),
+                    Yan("UrunKarti.Tartili", _tartili), Yan("Urun.Aktif", _aktif)),
+                Kutu(Yan("UrunListe.Marka", _marka), Yan("UrunListe.Model", _model), Yan("UrunListe.UreticiKodu", _ureticiKodu),
+                    Yan("UrunListe.UretimYeri", _uretimYeri), Yan("UrunKarti.Gorsel", _gorselAdresi), Yan("UrunKarti.Aciklama", _aciklama)),
+                Kutu(Yan("UrunListe.KritikSeviye", kritikSatiri), _mevcutAlani),
+            },
+        };
+        Govde.Content = new ScrollViewer { Content = govde };
+        Buttons = DialogButtons.OKCancel;
+        OKText = Loc.Get("Common.Save");
+
+        _kodUret.Click += async (_, _) => await KodUretAsync();
+        _barkodUret.Click += async (_, _) => await BarkodUretAsync();
+        _kdvListesi.Click += async (_, _) => await KdvDepartmanlariAsync();
+        _kategoriListesi.Click += async (_, _) => await KategorilerAsync();
+        // Enter in the barcode box of a new card asks the barcode pool for the product.
+        _barkod.KeyDown += async (_, e) =>
+        {
+            if (e.Key != Avalonia.Input.Key.Enter) return;
+            e.Handled = true;
+            await HavuzdanDoldurAsync();
+        };
+        _alis.PropertyChanged += (_, e) => { if (e.Property == TbMoneyBox.ValueProperty) KariGoster(); };
+        _satis.PropertyChanged += (_, e) => { if (e.Property == TbMoneyBox.ValueProperty) KariGoster(); };
+        _birim.SelectionChanged += (_, _) => _kritikBirimi.Text = _birim.SelectedItem as string;
+        Accepting += (_, e) =>
+        {
+            // The dialog closes only through a successful save, which accepts it again.
+            if (_kaydedildi) return;
+            e.Cancel = true;
+            _ = KaydetAsync();
+        };
+        Opened += async (_, _) =>
+        {
+            (yeni ? _kod : _ad).Focus();
+            await SayaclariYukleAsync();
+            await MevcutStokuGosterAsync();
+        };
+    }
+
+    /// <summary>Denetimi satırın kalan genişliğine yayar.</summary>
+    private static T Uzay<T>(T denetim) where T : Control
+    {
+        denetim.HorizontalAlignment = HorizontalAlignment.Stretch;
+        return denetim;
+    }
+
+    /// <summary>Sağa yaslı tutar kutusu.</summary>
+    private static TbMoneyBox PaMetinKutusu() => new() { Width = 130 };
+
+    /// <summary>Departmanı "Ad %Oran" etiketiyle gösterir.</summary>
+    private static Avalonia.Controls.Templates.IDataTemplate KdvSablonu()
+        => new Avalonia.Controls.Templates.FuncDataTemplate<KdvDepartmani>((k, _) => new TextBlock { Text = k?.Etiket });
+
+    private static Avalonia.Controls.Templates.IDataTemplate DovizSablonu()
+        => new Avalonia.Controls.Templates.FuncDataTemplate<DovizSecenegi>((d, _) => new TextBlock { Text = d?.Ad });
+
+    /// <summary>İpucu dizgi tablosundan gelen, yalnız simgeli küçük düğme.</summary>
+    private static Button IconButton(string simge, string ipucu)
+    {
+        var dugme = new Button { Content = new TbIcon { IconKey = simge, Size = 16 }, Padding = new Thickness(8, 6), MinWidth = 0 };
+        ToolTip.SetTip(dugme, Loc.Get(ipucu));
+        return dugme;
+    }
 
     /// <summary>
     /// En üst başlık — ikon rozeti + ad + seçili kayıtın özeti.

@@ -58,7 +58,7 @@ public sealed class VardiyaDialog : ArkaOfisDialog
     bool _bitti;
 
     public VardiyaDialog(Kabuk kabuk)
-        : base(kabuk, "Vardiya.Baslik", minWidth: 560, minHeight: 640)
+        : base(kabuk, "Vardiya.Baslik", 560, 640)
     {
         Buttons = DialogButtons.OKCancel;
 
@@ -93,7 +93,7 @@ public sealed class VardiyaDialog : ArkaOfisDialog
         {
             var aktif = await Islemler.VardiyaAktifAsync();
             // A session in any status other than Open is treated as no open shift.
-            _acik = aktif is { Status: ZalvoTro.Sozlesme.V1.PosSession.Types.Status.Open } ? aktif : null;
+            _acik = aktif is { Status: ZalvoTro.Sozlesme.V1.PosSessionStatus.Open } ? aktif : null;
             if (_acik is null)
             {
                 OKText = Loc.Get("Vardiya.Ac");

@@ -66,7 +66,7 @@ public sealed class VardiyaGecmisiDialog : RaporDialog
     internal IReadOnlyDictionary<string, string> Ozet { get; private set; } = new Dictionary<string, string>();
 
     // 1360×840: sekiz sütun ve soldaki özet kartları için; asgari ölçü 1100×640.
-    public VardiyaGecmisiDialog(Kabuk kabuk) : base(kabuk, "Rapor.VardiyaGecmisi", 30, width: 1360, height: 840)
+    public VardiyaGecmisiDialog(Kabuk kabuk) : base(kabuk, "Rapor.VardiyaGecmisi", 30, genislik: 1360, yukseklik: 840)
     {
         MinWidth = 1100; MinHeight = 640;
         // The dialog docks its own action row at the bottom of the body instead of using the base

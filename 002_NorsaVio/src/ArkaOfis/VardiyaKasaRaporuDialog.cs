@@ -41,6 +41,96 @@ public sealed class VardiyaKasaRaporuDialog : RaporDialog
     private readonly StackPanel _sol;
     private readonly Button _fisiBas;
 
+    /// <summary><paramref name="satir"/> verilirse o vardiya, yoksa açık vardiya (o da yoksa ilki) gösterilir.</summary>
+    public VardiyaKasaRaporuDialog(Kabuk kabuk, VardiyaSatiri? satir = null)
+        : base(kabuk, "Rapor.VardiyaKasaRaporu", 0, false, 1360, 840)
+    {
+        _satir = satir;
+        MinWidth = 1100;
+        MinHeight = 640;
+        IsFooterVisible = false;
+        _vardiya = new ComboBox { MinWidth = 460 };
+        _vardiya.Classes.Add("kasaFormAlan");
+        _hareketler = IzgaraKur(true, GridDensity.Normal);
+        _islemTurleri = IzgaraKur(false, GridDensity.Normal);
+        _fisler = IzgaraKur(true, GridDensity.Normal);
+        _sekmeler = new SekmeSeridi();
+        _sol = new StackPanel { Spacing = 10 };
+        _hareketler.Columns =
+        [
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<VardiyaHareketi>("ad", Get("Rapor.IslemTuru"), h => h.Ad, width: 300),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<VardiyaHareketi>("adet", Get("Rapor.BelgeAdedi"), h => (decimal)h.Adet,
+                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Number, width: 90, aggregate: BilesenSeti.DataGrid.Columns.ColumnAggregate.Sum, decimals: 0),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<VardiyaHareketi>("tutar", Get("Satis.Toplam"), h => h.Tutar,
+                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Money, width: 130, aggregate: BilesenSeti.DataGrid.Columns.ColumnAggregate.Sum),
+        ];
+        _islemTurleri.Columns =
+        [
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiEvrak>("evrak", Get("Rapor.IslemTuru"), e => e.Ad, width: 300),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiEvrak>("adet", Get("Rapor.BelgeAdedi"), e => (decimal)e.Adet,
+                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Number, width: 90, decimals: 0),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiEvrak>("tutar", Get("Satis.Toplam"), e => e.Tutar,
+                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Money, width: 130),
+        ];
+        _fisler.Columns =
+        [
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiFis>("zaman", Get("GunlukKasa.Saat"), f => f.Zaman.LocalDateTime.ToString("HH:mm", RaporBicimi.Tr), width: 70),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiFis>("belge", Get("Ekstre.BelgeNo"), f => f.BelgeNo, width: 170),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiFis>("tur", Get("PosEvraki.Tur"), f => Get(f.Iade ? "PosEvraki.Iade" : "PosEvraki.Satis"), width: 70,
+                conditional: f => f.Iade ? new BilesenSeti.DataGrid.Columns.CellFormat { Tone = BilesenSeti.DataGrid.Columns.CellTone.Danger } : null),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiFis>("odeme", Get("GunlukKasa.OdemeYontemi"), f => f.Odeme, width: 140),
+            BilesenSeti.DataGrid.Columns.GridColumnFactory.For<SatisOzetiFis>("tutar", Get("Satis.Toplam"), f => f.Tutar,
+                kind: BilesenSeti.DataGrid.Columns.ColumnKind.Money, width: 110, aggregate: BilesenSeti.DataGrid.Columns.ColumnAggregate.Sum),
+        ];
+        foreach (var izgara in new[] { _hareketler, _islemTurleri, _fisler })
+        {
+            izgara.AutoWidth = true;
+            izgara.Resources["Tb.FontSize.M"] = 14.0;
+        }
+        _sekmeler.Ekle(Get("Rapor.KasaHareketleri"), IzgaraKarti(_hareketler));
+        _sekmeler.Ekle(Get("Rapor.IslemTuruDokumu"), IzgaraKarti(_islemTurleri));
+        _sekmeler.Ekle(Get("Rapor.Fisler"), IzgaraKarti(_fisler));
+
+        // ── Üst şerit: önceki / vardiya / sonraki ──
+        var geri = CubukDugmesi(null, "ChevronLeft");
+        geri.Click += CekmeliyeTikla;
+        var ileri = CubukDugmesi(null, "ChevronRight");
+        ileri.Click += DevrayaTikla;
+        var cubuk = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8, Margin = new Thickness(0, 0, 0, 16), Children = { geri, _vardiya, ileri } };
+        DockPanel.SetDock(cubuk, Dock.Top);
+
+        // ── Dip şerit: dışa aktarma, fiş, kapat ──
+        var csv = CubukDugmesi(Get("Rapor.Csv"), "FileDelimitedOutline");
+        csv.Click += ExceleTikla;
+        var excel = CubukDugmesi(Get("Rapor.Excel"), "MicrosoftExcel");
+        excel.Click += PdfeTikla;
+        _fisiBas = CubukDugmesi(Get("VardiyaRapor.ZFisi"), "PrinterOutline");
+        _fisiBas.Click += FisiBasTikla;
+        var kapat = AnaEkran.KasaKaynak.EylemDugmesi(Get("Common.Close"), "Close", true);
+        kapat.Height = 44;
+        kapat.Click += KapatTikla;
+        var dip = new Grid { ColumnDefinitions = new ColumnDefinitions("Auto,Auto,*,Auto,Auto"), ColumnSpacing = 8, Margin = new Thickness(0, 16, 0, 0) };
+        Grid.SetColumn(excel, 1);
+        Grid.SetColumn(_fisiBas, 3);
+        Grid.SetColumn(kapat, 4);
+        dip.Children.Add(csv);
+        dip.Children.Add(excel);
+        dip.Children.Add(_fisiBas);
+        dip.Children.Add(kapat);
+        DockPanel.SetDock(dip, Dock.Bottom);
+
+        // ── Gövde: sol kartlar (kaydırılır) + sağda sekmeler ──
+        var solKaydir = new ScrollViewer { Content = _sol, HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled, Padding = new Thickness(0, 0, 12, 0) };
+        var duzen = new Grid { ColumnDefinitions = new ColumnDefinitions("540,20,*") };
+        Grid.SetColumn(_sekmeler, 2);
+        duzen.Children.Add(solKaydir);
+        duzen.Children.Add(_sekmeler);
+        Govde.Content = new DockPanel { Children = { cubuk, dip, duzen } };
+
+        _vardiya.SelectionChanged += AlanSecimiDegisti;
+        AddHandler(KeyDownEvent, TusBasildi, RoutingStrategies.Tunnel);
+    }
+
     public VardiyaOzeti? Tutanak { get; private set; }
 
     internal SekmeSeridi Sekmeler => _sekmeler;

@@ -393,7 +393,7 @@ public sealed class SayimDialog : ArkaOfisDialog
             GridColumnFactory.For<StockCountLine>("birim", Loc.Get("Sayim.Sutun.Birim"),
                 l => l.Unit.Length > 0 ? l.Unit : "—", width: 45),
             GridColumnFactory.For<StockCountLine>("sayilan", Loc.Get("Sayim.Sayilan"),
-                l => SayilanMi(l) ? (object)Para.Oku(l.CountedQty) : null, kind: ColumnKind.Number, width: 60, decimals: 3,
+                l => SayilanMi(l) ? (object)Uygulama.Sunucu.Para.Oku(l.CountedQty) : null, kind: ColumnKind.Number, width: 60, decimals: 3,
                 conditional: _ => new CellFormat { IsBold = true }),
             GridColumnFactory.For<StockCountLine>("durum", Loc.Get("Sayim.Durum"), l => SatirDurumu(l.LineStatus), width: 70,
                 conditional: l => l.LineStatus switch
@@ -410,10 +410,10 @@ public sealed class SayimDialog : ArkaOfisDialog
         {
             // Kör sayımda sistem miktarı ve fark gösterilmez.
             sutunlar.Insert(4, GridColumnFactory.For<StockCountLine>("defter", Loc.Get("Sayim.Defter"),
-                l => l.HasBookQty ? (object)Para.Oku(l.BookQty) : null, kind: ColumnKind.Number, width: 55, decimals: 3));
+                l => l.HasBookQty ? (object)Uygulama.Sunucu.Para.Oku(l.BookQty) : null, kind: ColumnKind.Number, width: 55, decimals: 3));
             sutunlar.Insert(6, GridColumnFactory.For<StockCountLine>("fark", Loc.Get("Sayim.Fark"),
-                l => l.HasDiffQty ? (object)Para.Oku(l.DiffQty) : null, kind: ColumnKind.Number, width: 55, decimals: 3,
-                conditional: l => l.HasDiffQty && Para.Oku(l.DiffQty) != 0 ? new CellFormat { Tone = CellTone.Danger, IsBold = true } : null));
+                l => l.HasDiffQty ? (object)Uygulama.Sunucu.Para.Oku(l.DiffQty) : null, kind: ColumnKind.Number, width: 55, decimals: 3,
+                conditional: l => l.HasDiffQty && Uygulama.Sunucu.Para.Oku(l.DiffQty) != 0 ? new CellFormat { Tone = CellTone.Danger, IsBold = true } : null));
         }
         _satirlar.Columns = sutunlar;
     }
@@ -504,7 +504,7 @@ public sealed class SayimDialog : ArkaOfisDialog
         _ozBekleyen.Text = (belge?.PendingLines ?? 0).ToString(CultureInfo.InvariantCulture);
         // Only lines SayilanMi accepts are summed; lines counted 2 and 1.5 plus an uncounted line
         // give "3,5".
-        _toplam.Text = satirlar.Where(SayilanMi).Sum(l => Para.Oku(l.CountedQty)).ToString("#,0.###", tr);
+        _toplam.Text = satirlar.Where(SayilanMi).Sum(l => Uygulama.Sunucu.Para.Oku(l.CountedQty)).ToString("#,0.###", tr);
         _bos.Text = Loc.Get(belge == null ? "Sayim.BosBaslat" : "Sayim.BosSatir");
         _bos.IsVisible = satirlar.Count == 0;
         _satirlar.IsVisible = satirlar.Count > 0;
@@ -957,7 +957,7 @@ public sealed class SayimDialog : ArkaOfisDialog
         /// Both values are computed on every read from the wrapped scan and are not stored.
         /// </summary>
         public string Saat => SaatYaz(Okutma.ScannedAt);
-        public decimal Miktar => Para.Oku(Okutma.Qty);
+        public decimal Miktar => Uygulama.Sunucu.Para.Oku(Okutma.Qty);
     }
 
     /// <summary>Stok yeri seçeneği; listede etiketi gösterilir.</summary>
