@@ -122,7 +122,7 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
     /// <summary>Yönetimdeki kullanıcı kartının kimlik servisindeki biçimi.</summary>
     public static User Kullanici(ManagedUser m)
     {
-        var u = new User { Id = m.Id, FullName = m.FullName, RoleType = m.RoleType };
+        var u = new User { Uid = m.Uid, Id = m.Id, FullName = m.FullName, RoleType = m.RoleType };
         if (m.HasStoreId) u.StoreId = m.StoreId;
         if (m.HasUsername) u.Username = m.Username;
         if (m.HasEmail) u.Email = m.Email;
