@@ -295,13 +295,13 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
     }
 
     /// <summary>
-    /// İpucu yazılı metin kutusu; <paramref name="genis"/> kutuyu genişletir, birden çok satır
-    /// istenirse satır sonu kabul edilir.
+    /// İpucu yazılı metin kutusu; <paramref name="uzun"/> uzun metni satıra sarar, birden çok satır
+    /// istenirse satır sonu da kabul edilir.
     /// </summary>
-    private static TextBox Metin(string ipucu, bool genis, string? deger, int satir = 1) => new()
+    private static TextBox Metin(string ipucu, bool uzun, string? deger, int satir = 1) => new()
     {
-        Text = deger ?? "", PlaceholderText = ipucu, UseFloatingPlaceholder = true, MinWidth = genis ? 340 : 0,
-        AcceptsReturn = satir > 1, TextWrapping = satir > 1 ? TextWrapping.Wrap : TextWrapping.NoWrap,
+        Text = deger ?? "", PlaceholderText = ipucu, UseFloatingPlaceholder = true,
+        AcceptsReturn = satir > 1, TextWrapping = uzun || satir > 1 ? TextWrapping.Wrap : TextWrapping.NoWrap,
         MinHeight = satir > 1 ? satir * 24 : 0, Margin = new Thickness(0, 0, 8, 8),
     };
 
