@@ -38,6 +38,7 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
         {
             var d = request.Uid.Length == 0 ? null
                 : v.KdvDepartmanlari.FirstOrDefault(x => x.Uid == request.Uid) ?? throw Hata.Yok("KDV departmanı");
+            var eski = d?.Clone();
             if (d is null)
             {
                 d = new VatDepartment { Id = v.YeniId("kdv_departman"), Uid = Guid.NewGuid().ToString(), Status = true };
@@ -48,6 +49,7 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
             if (request.VatCode.Trim().Length > 0) d.VatCode = request.VatCode.Trim();
             else d.ClearVatCode();
             if (request.HasStatus) d.Status = request.Status;
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "VatDepartment", d.Uid, eski, d);
             return new VatDepartmentSaveResponse { Department = d.Clone() };
         }));
     }
