@@ -4,7 +4,8 @@
  * Every service reads and writes it through Oku and Yaz, which hold one lock; Yaz also writes the
  * state to the optional JSON data file, from which the next start reads it back. A new state is
  * seeded from the settings file alone: the firm, its store with the store's point-of-sale channel,
- * and the manager and cashier. Sessions live in memory only, so a restart asks for a new login.
+ * the manager and cashier, and the payment terms. Sessions live in memory only, so a restart asks
+ * for a new login.
  */
 using System.Security.Cryptography;
 using System.Text;
@@ -138,6 +139,11 @@ public sealed class Depo
         });
         veri.Kullanicilar.Add(Kullanici(veri, a.Yonetici, 1, magaza.Id));
         veri.Kullanicilar.Add(Kullanici(veri, a.Kasiyer, 3, magaza.Id));
+        veri.OdemeKosullari.AddRange(a.OdemeKosullari.Select((k, i) => new PaymentTerm
+        {
+            Id = veri.YeniId("odeme_kosulu"), Uid = Guid.NewGuid().ToString(), Code = k.Kod, Name = k.Ad,
+            DueDays = k.VadeGun, SortOrder = i + 1, IsDefault = i == 0, Status = true,
+        }));
         return veri;
     }
 
@@ -250,12 +256,11 @@ public sealed partial class Veri
     public long YeniId(string tablo) => Sayaclar[tablo] = Sayaclar.GetValueOrDefault(tablo) + 1;
 }
 
-/// <summary>Kullanıcı kartı, şifre özeti ve profildeki cep telefonu.</summary>
+/// <summary>Kullanıcı kartı, şifre özeti ve ilk girişte şifrenin değişmesi gerekip gerekmediği.</summary>
 public sealed class KullaniciKaydi
 {
     public ManagedUser Kart { get; set; } = new();
     public string SifreOzeti { get; set; } = "";
-    public string CepTel { get; set; } = "";
     public bool SifreDegismeli { get; set; }
 }
 

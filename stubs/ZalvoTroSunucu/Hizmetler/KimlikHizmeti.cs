@@ -2,7 +2,8 @@
  * KimlikServisi: login with firm code (x-tenant-code header), user name and password, which opens a
  * session whose bearer token every other call needs; the firm's program set, modules and
  * parameters; session renewal (a new token replaces the old one), logout, password change and the
- * user's own profile. Users and passwords are the ones the data store holds.
+ * user's own profile. Users and passwords are the ones the data store holds: the manager and cashier
+ * of the settings file and the users YonetimServisi creates.
  */
 using System.Globalization;
 using Google.Protobuf.WellKnownTypes;
@@ -14,7 +15,7 @@ namespace ZalvoTroSunucu.Hizmetler;
 public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
 {
     /// <summary>Programın şifre kuralıyla aynı alt sınır.</summary>
-    private const int SifreEnAz = 8;
+    public const int SifreEnAz = 8;
 
     public override Task<LoginResponse> GirisYap(LoginRequest request, ServerCallContext context)
     {
@@ -111,13 +112,14 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
             k.Kart.FullName = request.FullName.Trim();
             if (request.Email.Trim().Length > 0) k.Kart.Email = request.Email.Trim();
             else k.Kart.ClearEmail();
-            k.CepTel = request.CepTel.Trim();
+            KullaniciVerisi.Yaz(k.Kart, "cepTel", request.CepTel.Trim());
             k.Kart.UpdatedAt = Timestamp.FromDateTime(DateTime.UtcNow);
             return Profil(k);
         }));
     }
 
-    private static ProfileResponse Profil(KullaniciKaydi k) => new() { User = Kullanici(k.Kart), CepTel = k.CepTel };
+    /// <summary>Cep telefonu, yöneticinin kullanıcı kartında yazdığı yerde, kartın ek verisinde durur.</summary>
+    private static ProfileResponse Profil(KullaniciKaydi k) => new() { User = Kullanici(k.Kart), CepTel = KullaniciVerisi.Oku(k.Kart, "cepTel") };
 
     /// <summary>Yönetimdeki kullanıcı kartının kimlik servisindeki biçimi.</summary>
     public static User Kullanici(ManagedUser m)
