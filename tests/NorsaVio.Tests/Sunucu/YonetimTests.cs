@@ -1,0 +1,105 @@
+/*
+ * Administration against the central server stand-in, started in-process, through the program's
+ * own back-office calls: a user the manager creates from a user card logs in with the role and
+ * permissions given; a cashier is refused the manager's user call; and a change the approval
+ * setting protects goes through once the approval hook has verified the code, as the program's
+ * approval dialog does.
+ */
+using Microsoft.AspNetCore.Builder;
+using NorsaVio.Uygulama.ArkaOfis;
+using NorsaVio.Uygulama.Sunucu;
+using ZalvoTro.Sozlesme.V1;
+using ZalvoTroSunucu;
+
+namespace NorsaVio.Tests.Sunucu;
+
+public sealed class YonetimTests : IAsyncLifetime
+{
+    private const string Firma = "test";
+
+    private static readonly SunucuAyarlari Ayarlar = new()
+    {
+        FirmaKodu = Firma,
+        Programlar = 2,
+        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
+        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
+        Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["invoice.write"] },
+    };
+
+    private readonly WebApplication _sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
+    private readonly List<TicariKanal> _kanallar = [];
+
+    public async ValueTask InitializeAsync() => await _sunucu.StartAsync(TestContext.Current.CancellationToken);
+
+    public async ValueTask DisposeAsync()
+    {
+        foreach (var k in _kanallar) k.Dispose();
+        await _sunucu.DisposeAsync();
+    }
+
+    /// <summary>Programın kimlik işlemleriyle giriş yapar; oturumun kanalını ve giriş yanıtını verir.</summary>
+    private async Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre)
+    {
+        var oturum = new Oturum();
+        var kanal = TicariKanal.Ac(_sunucu.Urls.Single(), oturum);
+        _kanallar.Add(kanal);
+        var giris = await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre);
+        return (kanal, giris);
+    }
+
+    private static UserCreateRequest Kart(string ad) => new KullaniciKarti
+    {
+        KullaniciAdi = ad, AdSoyad = "Ayşe Kaya", Email = "ayse@firma.test", Sifre = "Ayse.2024", Rol = 3,
+        Yetkiler = ["pos.void", "invoice.write"], GerekceYetkileri = ["pos.void"],
+    }.OlusturmaGirdisi();
+
+    [Fact]
+    public async Task A_user_the_manager_creates_logs_in_with_the_permissions_given()
+    {
+        var (yonetici, _) = await GirAsync("yonetici", "Yonetici.1");
+        await new SunucuIslemleri(yonetici).KullaniciOlusturAsync(Kart("ayse"));
+
+        var (_, giris) = await GirAsync("ayse", "Ayse.2024");
+
+        Assert.Equal("Ayşe Kaya", giris.User.FullName);
+        Assert.True(KullaniciYetkisi.Yetkili(giris.User, KullaniciYetkisi.PosFisIptal));
+        Assert.False(KullaniciYetkisi.Yetkili(giris.User, KullaniciYetkisi.PosSatirSil));
+        Assert.True(KullaniciYetkisi.GerekceGerekli(giris.User, KullaniciYetkisi.PosFisIptal));
+    }
+
+    [Fact]
+    public async Task A_cashier_is_refused_the_managers_user_call()
+    {
+        var (kasiyer, _) = await GirAsync("kasiyer", "Kasiyer.1");
+
+        var hata = await Assert.ThrowsAsync<TicariHatasi>(() => new SunucuIslemleri(kasiyer).KullaniciOlusturAsync(Kart("ayse")));
+
+        Assert.True(hata.YetkiYok);
+        await Assert.ThrowsAsync<TicariHatasi>(() => GirAsync("ayse", "Ayse.2024"));
+    }
+
+    [Fact]
+    public async Task A_protected_VAT_rate_change_goes_through_once_the_approval_code_is_verified()
+    {
+        var (kanal, _) = await GirAsync("yonetici", "Yonetici.1");
+        var islemler = new SunucuIslemleri(kanal);
+        var kdv = await islemler.KdvDepartmanKaydetAsync(new VatDepartmentSaveRequest { VatName = "KDV 10", VatRate = 10 });
+        await islemler.OnayAyariYazAsync(new ApprovalSettingInput { Source = 0, Code = "4321", Ops = new ApprovalOps { VatRateChange = true } });
+        var degisiklik = new VatDepartmentSaveRequest { Uid = kdv.Uid, VatName = "KDV 10", VatRate = 20 };
+
+        var reddedildi = await Assert.ThrowsAsync<TicariHatasi>(() => islemler.KdvDepartmanKaydetAsync(degisiklik));
+        Assert.Equal(Grpc.Core.StatusCode.FailedPrecondition, reddedildi.Kod);
+
+        var sorulan = new List<ApprovalRequiredDetail>();
+        islemler.OnayKancasi = async detay =>
+        {
+            sorulan.Add(detay);
+            await islemler.OnayKoduDogrulaAsync(detay.Purpose, "4321", "fiyat listesi güncellendi");
+            return true;
+        };
+        var kaydedilen = await islemler.KdvDepartmanKaydetAsync(degisiklik);
+
+        Assert.Equal(20, kaydedilen.VatRate);
+        Assert.Equal("vatRateChange", Assert.Single(sorulan).Purpose);
+    }
+}
