@@ -3,7 +3,8 @@
  * inside the same depo.Yaz that makes the change: who called, the kind of change (1 added,
  * 2 updated, 3 deleted), the record's entity name (Product, Partner, Invoice, User, ...) and uid,
  * and the changed fields as {"Field": {"old": ..., "new": ...}} under the contract's property
- * names, the form the program's audit log screen reads. YonetimServisi.DenetimKaydiListele and
+ * names (camelCase JSON names for baskets and voided basket lines), the form the program's audit
+ * log screen reads. YonetimServisi.DenetimKaydiListele and
  * RaporServisi.DenetimKayitlariListele list the entries.
  */
 using System.Text.Json.Nodes;
@@ -33,8 +34,9 @@ public static class Denetim
     /// </summary>
     public static void Yaz(Veri v, ServerCallContext baglam, int islem, string varlik, string kayitUid, IMessage? eski, IMessage? yeni)
     {
-        var onceki = Alanlar(eski);
-        var sonraki = Alanlar(yeni);
+        var jsonAdi = varlik is "Basket" or "PosLineVoid";
+        var onceki = Alanlar(eski, jsonAdi);
+        var sonraki = Alanlar(yeni, jsonAdi);
         var degisiklik = new JsonObject();
         foreach (var ad in onceki.Select(p => p.Key).Union(sonraki.Select(p => p.Key)).ToList())
         {
@@ -59,15 +61,15 @@ public static class Denetim
         });
     }
 
-    /// <summary>İletinin dolu alanları, sözleşmedeki özellik adlarıyla.</summary>
-    private static JsonObject Alanlar(IMessage? ileti)
+    /// <summary>İletinin dolu alanları, sözleşmedeki özellik adlarıyla ya da JSON adlarıyla.</summary>
+    private static JsonObject Alanlar(IMessage? ileti, bool jsonAdi)
     {
         var sonuc = new JsonObject();
         if (ileti is null) return sonuc;
         var json = JsonNode.Parse(Bicim.Format(ileti))!.AsObject();
         foreach (var alan in ileti.Descriptor.Fields.InDeclarationOrder())
             if (json[alan.JsonName] is { } deger)
-                sonuc[alan.PropertyName] = deger.DeepClone();
+                sonuc[jsonAdi ? alan.JsonName : alan.PropertyName] = deger.DeepClone();
         return sonuc;
     }
 }

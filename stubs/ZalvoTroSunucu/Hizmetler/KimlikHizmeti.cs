@@ -88,9 +88,11 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
             var k = v.Kullanicilar.First(k => k.Kart.Id == id);
             if (!Depo.SifreDogru(k.SifreOzeti, request.OldPassword))
                 new AlanDenetimi().Ekle("old_password", AlanDenetimi.Gecersiz, "Mevcut şifre yanlış.").Denetle();
+            var eski = k.Kart.Clone();
             k.SifreOzeti = Depo.SifreOzeti(request.NewPassword);
             k.SifreDegismeli = false;
             k.Kart.PasswordChangedAt = Timestamp.FromDateTime(DateTime.UtcNow);
+            Denetim.Yaz(v, context, Denetim.Guncelleme, Denetim.Kullanici, k.Kart.Uid, eski, k.Kart);
             return k;
         });
         return Task.FromResult(new KimlikBosYanit());
@@ -109,11 +111,13 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
         return Task.FromResult(depo.Yaz(v =>
         {
             var k = v.Kullanicilar.First(k => k.Kart.Id == id);
+            var eski = k.Kart.Clone();
             k.Kart.FullName = request.FullName.Trim();
             if (request.Email.Trim().Length > 0) k.Kart.Email = request.Email.Trim();
             else k.Kart.ClearEmail();
             KullaniciVerisi.Yaz(k.Kart, "cepTel", request.CepTel.Trim());
             k.Kart.UpdatedAt = Timestamp.FromDateTime(DateTime.UtcNow);
+            Denetim.Yaz(v, context, Denetim.Guncelleme, Denetim.Kullanici, k.Kart.Uid, eski, k.Kart);
             return Profil(k);
         }));
     }

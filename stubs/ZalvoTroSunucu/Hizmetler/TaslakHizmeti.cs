@@ -13,6 +13,11 @@ public sealed class TaslakHizmeti(Depo depo) : TaslakServisi.TaslakServisiBase
     {
         Yetki.Iste(context, "draft.write");
         return Task.FromResult(depo.Yaz(v =>
-            v.Taslaklar.RemoveAll(t => t.Uid == request.Uid) > 0 ? new BasketDeleteResponse() : throw Hata.Yok("Askı")));
+        {
+            var t = v.Taslaklar.FirstOrDefault(t => t.Uid == request.Uid) ?? throw Hata.Yok("Askı");
+            v.Taslaklar.Remove(t);
+            Denetim.Yaz(v, context, Denetim.Silme, "Basket", t.Uid, t, null);
+            return new BasketDeleteResponse();
+        }));
     }
 }
