@@ -35,6 +35,54 @@ public sealed class EkstreDialog : ArkaOfisDialog
     private readonly ComboBox _sablon;
     private readonly Button _sil;
 
+    /// <summary>
+    /// Ekstre penceresini kurar. <paramref name="baslik"/> hazır pencere başlığıdır;
+    /// <paramref name="cari"/> verilmezse yalnız hareket ızgarası çalışır, çıktı düğmeleri gizlenir.
+    /// </summary>
+    public EkstreDialog(Kabuk kabuk, string baslik,
+        Func<DateOnly, DateOnly, Task<IReadOnlyList<EkstreSatiri>>> kaynak, MusteriOzeti? cari = null)
+        : base(kabuk, "Ekstre.Cari", 1100, 680)
+    {
+        Title = baslik;
+        _kaynak = kaynak;
+        _cari = cari;
+        Acici = yol => new NorsaVio.Uygulama.Etiket.SistemGoruntuleyici().Ac(yol);
+
+        _aralik = new TarihAraligiKutusu { Width = 320, VerticalAlignment = Avalonia.Layout.VerticalAlignment.Bottom };
+        _aralik.Degisti += Yenile;
+        _sablon = new ComboBox { MinWidth = 200, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(SablonSecenegi.Metin)) };
+        SablonlariDoldur();
+        _sil = Dugme("Ekstre.BelgeSil", SilAsync, "danger");
+        _sil.IsEnabled = false;
+        _izgara = new BilesenSeti.DataGrid.TbDataGrid
+        {
+            IsReadOnly = true,
+            ShowFooter = true,
+            Density = BilesenSeti.DataGrid.GridDensity.Compact,
+            Columns =
+            [
+                GridColumnFactory.For<EkstreSatiri>("tarih", Loc.Get("Ekstre.Tarih"), s => s.Tarih, ColumnKind.Date, 110),
+                GridColumnFactory.For<EkstreSatiri>("belgeNo", Loc.Get("Ekstre.BelgeNo"), s => s.BelgeNo, width: 130),
+                GridColumnFactory.For<EkstreSatiri>("aciklama", Loc.Get("Ekstre.Aciklama"), s => s.Aciklama, width: 320),
+                GridColumnFactory.For<EkstreSatiri>("borc", Loc.Get("Ekstre.Borc"), s => s.Borc, ColumnKind.Money, 120, aggregate: ColumnAggregate.Sum),
+                GridColumnFactory.For<EkstreSatiri>("alacak", Loc.Get("Ekstre.Alacak"), s => s.Alacak, ColumnKind.Money, 120, aggregate: ColumnAggregate.Sum),
+                GridColumnFactory.For<EkstreSatiri>("bakiye", Loc.Get("Ekstre.Bakiye"), s => s.Bakiye, ColumnKind.Money, 120),
+            ],
+        };
+        _izgara.SelectionChanged += Izgara_SecimDegisti;
+
+        // Çıktı (şablon, önizleme, PDF) yalnız bir cari için anlamlı.
+        var cikti = Satir(Alan("Ekstre.Sablon", _sablon), Dugme("Ekstre.Onizle", OnizleAsync),
+            Dugme("Ekstre.Pdf", YazdirAsync));
+        cikti.IsVisible = cari is not null;
+        var ust = Satir(_aralik, Dugme("Ekstre.Getir", YukleAsync, "primary"), cikti, _sil);
+        ust.Spacing = 12;
+        ust.Margin = new Thickness(0, 0, 0, 8);
+        DockPanel.SetDock(ust, Dock.Top);
+        Govde.Content = new DockPanel { Children = { ust, _izgara } };
+        Opened += Pencere_Acildi;
+    }
+
     /// <summary>Seçili şablonun uid'i — <c>null</c> sistem şablonu.</summary>
     internal string? SeciliSablonUid => (_sablon.SelectedItem as SablonSecenegi)?.Uid;
 

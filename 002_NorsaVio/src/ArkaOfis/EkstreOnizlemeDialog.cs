@@ -9,7 +9,6 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Commands;
-using BilesenSeti.Controls.Diagnostics;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Viewer;
 using NorsaVio.Uygulama.Ekstre;

@@ -111,7 +111,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         return base.ShowDialogAsync(owner);
     }
 
-    public EtiketListesiDialog()
+    public EtiketListesiDialog(Kabuk kabuk) : base(kabuk, "Etiket.Title", 1180, 800)
     {
         Title = Loc.Get("Etiket.Title");
         Width = 1180;
@@ -402,10 +402,10 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         govde.Children.Add(serit);
         govde.Children.Add(sutunlar);
 
-        Icerik = govde;
+        Govde.Content = govde;
 
         // The only footer action is Close. Printing and preview live in the top strip.
-        Isler.Add(new DialogAction(Loc.Get("Etiket.Kapat"), DialogActionRole.Close));
+        CancelText = Loc.Get("Etiket.Kapat");
 
         // Loading waits until the window is open. Printers are filled in synchronously so a saved
         // choice is selected before the list arrives. YukleAsync runs without being awaited, so

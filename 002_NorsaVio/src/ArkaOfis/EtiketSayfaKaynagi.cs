@@ -4,6 +4,8 @@
  * that leases the Skia canvas. RenderPage only queues that operation; the renderer later calls
  * Render, which scales the canvas back to millimetres and hands it to the label drawing routine.
  */
+using Avalonia;
+
 namespace NorsaVio.ArkaOfis;
 
 /// <summary>Bir <see cref="NorsaVio.Uygulama.Etiket.EtiketBasimi"/> sonucunu <c>BilesenSeti.Controls.Viewer</c> sayfalayıcısına besler.</summary>

@@ -244,7 +244,7 @@ public sealed class EtiketTasarimYuzeyi : Control
             var rr = new SKRoundRect(new SKRect(0, 0, (float)kagit.Width, (float)kagit.Height), (float)kose, (float)kose);
             c.DrawRoundRect(rr, beyaz);
             // The clip keeps grid dots and items inside the rounded paper.
-            c.ClipRoundRect(rr, antiAlias: true);
+            c.ClipRoundRect(rr, antialias: true);
             // hafif ızgara — 5 mm
             using var grid = new SKPaint { Color = new SKColor(15, 23, 42, 46), IsAntialias = true };
             // Dots start one step in, so none are drawn on the paper edge.

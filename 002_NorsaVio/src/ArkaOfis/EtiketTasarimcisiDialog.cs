@@ -72,7 +72,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     /// Builds the whole control tree once and wires the model, the Opened load and the keyboard
     /// tunnel. No server call happens here.
     /// </summary>
-    public EtiketTasarimcisiDialog()
+    public EtiketTasarimcisiDialog(Kabuk kabuk) : base(kabuk, "EtiketTasarim.Baslik", 1200, 760)
     {
         // The model must exist before the surface is created and before Degisti is subscribed,
         // because both use this same instance.
@@ -397,7 +397,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         kok.Children.Add(toolbarIcerigi);
         kok.Children.Add(ikili);
 
-        SetKontrol(kok);
+        Govde.Content = kok;
 
         // Every model change, including those triggered from the surface or the property grid,
         // ends up in Degisti.

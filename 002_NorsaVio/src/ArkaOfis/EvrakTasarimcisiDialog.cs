@@ -157,6 +157,130 @@ public sealed class EvrakTasarimcisiDialog : ArkaOfisDialog
     private EvrakIslemleri? Evrak => Islemler is not null && Kabuk?.Kanal is { } k ? new EvrakIslemleri(k) : null;
 
     /// <summary>
+    /// Tasarımcıyı kurar: üstte evrak tipi, şablon ve araç şeridi, solda bant şeritleriyle kâğıt,
+    /// sağda seçime göre özellik paneli. Sunucu okuması pencere açılınca başlar.
+    /// </summary>
+    public EvrakTasarimcisiDialog(Kabuk kabuk) : base(kabuk, "Cmd.Ayar.EvrakTasarimcisi", 1240, 800)
+    {
+        tasarimci = new EvrakTasarimcisi();
+        PdfAcici = new SistemGoruntuleyici().Ac;
+
+        // Dosya şeridi: evrak tipi, şablon, ad ve kayıt işlemleri
+        var tipler = EvrakSabitleri.Tipler.Select(t => new Secenek(t.Anahtar, t.Ad)).ToList();
+        _tip = new ComboBox { MinWidth = 130, ItemsSource = tipler, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(Secenek.Metin)) };
+        _tip.SelectedItem = tipler.FirstOrDefault(s => s.Deger == tasarimci.Tip);
+        _sablon = new ComboBox { MinWidth = 220, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(Secenek.Metin)) };
+        _ad = new TextBox { Width = 220, Text = Loc.Get("EvrakTasarim.YeniSablonAdi") };
+        _varsayilan = SimgeliDugme("Star", "Common.MakeDefault", VarsayilanTik);
+        _sil = SimgeliDugme("Delete", "Common.Delete", SilTik, sinif: "danger");
+        var dosya = new StackPanel
+        {
+            Orientation = Orientation.Horizontal, Spacing = 8,
+            Children =
+            {
+                new TextBlock { Text = Loc.Get("EvrakTasarim.Tip"), VerticalAlignment = VerticalAlignment.Center },
+                _tip,
+                new TextBlock { Text = Loc.Get("Etiket.Sablon"), VerticalAlignment = VerticalAlignment.Center },
+                _sablon, _ad,
+                SimgeliDugme("ContentSave", "Common.Save", KaydetTik, sinif: "primary"),
+                _varsayilan, _sil,
+                SimgeliDugme("EyeOutline", "Etiket.Onizle", OnizleAsync, ipucu: "EvrakTasarim.OnizlemeIpucu"),
+            },
+        };
+
+        // Araç şeridi: seçili banda eleman ekleme, geri al / yinele, yakınlık
+        var arac = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4 };
+        foreach (var tur in EvrakTasarimcisi.Araclar)
+        {
+            arac.Children.Add(SimgeliDugme(EtiketTasarimcisiDialog.AracSimgesi(tur), $"EvrakTasarim.Arac.{tur}", () => Tus(() => ElemanEkle(tur))));
+        }
+        _geriAl = SimgeliDugme("ArrowLeft", null, GeriAlTik, sinif: "command-pill", ipucu: "EtiketTasarim.GeriAl.Ipucu");
+        _yinele = SimgeliDugme("ArrowRight", null, YineleTik, sinif: "command-pill", ipucu: "EtiketTasarim.Yinele.Ipucu");
+        _yakinlikYazisi = new TextBlock { Width = 44, TextAlignment = TextAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+        arac.Children.Add(Ayrac());
+        arac.Children.Add(_geriAl);
+        arac.Children.Add(_yinele);
+        arac.Children.Add(Ayrac());
+        arac.Children.Add(SimgeliDugme("Minus", null, UzaklasTik, sinif: "command-pill", ipucu: "EtiketTasarim.Yakinlik.Dusur.Ipucu"));
+        arac.Children.Add(_yakinlikYazisi);
+        arac.Children.Add(SimgeliDugme("Plus", null, YakinlasTik, sinif: "command-pill", ipucu: "EtiketTasarim.Yakinlik.Artir.Ipucu"));
+        _ozet = new TextBlock { FontSize = 12, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(8, 0), Opacity = 0.7 };
+        var serit = new StackPanel
+        {
+            Spacing = 8, Margin = new Thickness(0, 0, 0, 8),
+            Children = { Kutucuk(dosya), new WrapPanel { Children = { Kutucuk(arac), _ozet } } },
+        };
+
+        // Kâğıt: her bant kendi şeridinin altında, sırası basılan sayfadaki gibi
+        var kagit = new StackPanel { HorizontalAlignment = HorizontalAlignment.Center, Margin = new Thickness(16) };
+        SeritVeYuzeyEkle(EvrakSabitleri.BantBaslik, "EvrakTasarim.BantAdi.baslik", new EvrakBantYuzeyi(tasarimci, EvrakSabitleri.BantBaslik), kagit);
+        SeritVeYuzeyEkle(EvrakTasarimcisi.Tablo, "EvrakTasarim.BantAdi.tablo", new EvrakTabloYuzeyi(tasarimci), kagit);
+        SeritVeYuzeyEkle(EvrakSabitleri.BantToplam, "EvrakTasarim.BantAdi.toplam", new EvrakBantYuzeyi(tasarimci, EvrakSabitleri.BantToplam), kagit);
+        SeritVeYuzeyEkle(EvrakSabitleri.BantDipnot, "EvrakTasarim.BantAdi.dipnot", new EvrakBantYuzeyi(tasarimci, EvrakSabitleri.BantDipnot), kagit);
+        var sol = new Border
+        {
+            CornerRadius = new CornerRadius(8),
+            [!Border.BackgroundProperty] = new DynamicResourceExtension("Tb.Brush.SurfaceSunken"),
+            Child = new ScrollViewer { HorizontalScrollBarVisibility = ScrollBarVisibility.Auto, Content = kagit },
+        };
+
+        // Sağ panel: başlık, eleman düğmeleri, not, kolon listesi ve özellik ızgarası
+        _panelBasligi = new TextBlock { FontSize = 12, FontWeight = FontWeight.Bold, Opacity = 0.7 };
+        _elemanDugmeleri = new StackPanel
+        {
+            Orientation = Orientation.Horizontal, Spacing = 4,
+            Children =
+            {
+                SimgeliDugme("ContentCopy", "Etiket.Kopyala", KopyalaTik, ipucu: "EtiketTasarim.Kopyala.Ipucu"),
+                SimgeliDugme("Delete", "Etiket.Sil", ElemanSilTik, ipucu: "EtiketTasarim.ElemanSil.Ipucu"),
+            },
+        };
+        _not = new TextBlock { FontSize = 12, TextWrapping = TextWrapping.Wrap, Opacity = 0.8 };
+        _notKutusu = Kutucuk(_not);
+        _kolonOzeti = new TextBlock { FontSize = 12, TextWrapping = TextWrapping.Wrap };
+        _kolonUyarisi = Kutucuk(new TextBlock { Text = Loc.Get("EvrakTasarim.KolonTasiyor"), TextWrapping = TextWrapping.Wrap });
+        _kolonUyarisi[!Border.BorderBrushProperty] = new DynamicResourceExtension("Tb.Brush.Danger");
+        _kolonlar = new ListBox { MaxHeight = 220, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(Secenek.Metin)) };
+        _kolonSol = SimgeliDugme("ArrowLeft", null, KolonSolaTik);
+        _kolonSag = SimgeliDugme("ArrowRight", null, KolonSagaTik);
+        _kolonSil = SimgeliDugme("Delete", null, KolonSilTik, sinif: "danger");
+        _kolonBolumu = new StackPanel
+        {
+            Spacing = 6, IsVisible = false,
+            Children =
+            {
+                _kolonOzeti, _kolonUyarisi, _kolonlar,
+                new StackPanel
+                {
+                    Orientation = Orientation.Horizontal, Spacing = 4,
+                    Children = { SimgeliDugme("Plus", "EvrakTasarim.KolonEkle", KolonEkleTik), _kolonSol, _kolonSag, _kolonSil },
+                },
+            },
+        };
+        _ozellik = new TbPropertyGrid();
+        var ust = new StackPanel { Spacing = 8, Margin = new Thickness(0, 0, 0, 8), Children = { _panelBasligi, _elemanDugmeleri, _notKutusu, _kolonBolumu } };
+        Grid.SetRow(_ozellik, 1);
+        var sag = new Grid { RowDefinitions = new RowDefinitions("Auto,*"), Margin = new Thickness(12, 0, 0, 0), Children = { ust, _ozellik } };
+        Grid.SetColumn(sag, 1);
+
+        var kok = new DockPanel();
+        DockPanel.SetDock(serit, Dock.Top);
+        kok.Children.Add(serit);
+        kok.Children.Add(new Grid { ColumnDefinitions = new ColumnDefinitions("*,360"), Children = { sol, sag } });
+        Govde.Content = kok;
+
+        _tip.SelectionChanged += TipDegisti;
+        _sablon.SelectionChanged += SablonDegisti;
+        _kolonlar.SelectionChanged += KolonDegisti;
+        tasarimci.Degisti += Degisti;
+        Opened += Acildi;
+        // Tunnel routing lets the shortcuts reach TusTuneli before the surfaces and the grid.
+        AddHandler(KeyDownEvent, TusTuneli, Avalonia.Interactivity.RoutingStrategies.Tunnel);
+        // Puts the new-template entry in the picker and brings every view in step with the model.
+        SablonlariDoldur();
+    }
+
+    /// <summary>
     /// Builds a toolbar button with a 16-pixel icon, plus optional localized text, style class and
     /// tooltip; the click awaits the given task.
     /// </summary>
@@ -355,7 +479,7 @@ public sealed class EvrakTasarimcisiDialog : ArkaOfisDialog
     internal static string KolonSatiri(EvrakKolonu k)
     {
         ArgumentNullException.ThrowIfNull(k);
-        var temel = EvrakSabitleri.KalemAlanlari.FirstOrDefault(a => a.Alan == k.Alan).Etiket ?? k.Alan;
+        var temel = EvrakSabitleri.KalemAlanlari.FirstOrDefault(a => a.Anahtar == k.Alan).Etiket ?? k.Alan;
         return (k.Baslik.Length > 0 ? k.Baslik : temel) + " · " + EvrakTasarimi.Sayi(k.GenislikMm) + " mm";
     }
 

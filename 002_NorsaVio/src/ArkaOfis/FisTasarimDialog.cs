@@ -165,6 +165,132 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     /// </summary>
     private FisDizaynDepo? Depo => _depo ??= Islemler is { } s && Kabuk?.Kanal is { } k ? new FisDizaynDepo(new GrpcAnahtarDegerDepo(k)) : null;
 
+    /// <summary>
+    /// Fiş türünün tasarımcısını kurar: üstte tasarım ve araç şeridi, solda bantlar, ortada kâğıt
+    /// önizlemesi, sağda seçili satırın özellikleri.
+    /// </summary>
+    public FisTasarimDialog(Kabuk kabuk, FisTuru tur)
+        : base(kabuk, tur switch
+        {
+            FisTuru.Iade => "Cmd.Ayar.IadeFisiDizayn",
+            FisTuru.Aski => "Cmd.Ayar.AskiFisiDizayn",
+            _ => "Cmd.Ayar.FisDizayn",
+        }, 1240, 780)
+    {
+        _tur = tur;
+        // The model exists before any control, because every builder below reads it.
+        _m = new FisTasarimcisi(tur);
+
+        // Dosya şeridi: kayıtlı tasarımlar, ad ve kayıt işlemleri
+        _tasarim = new ComboBox { MinWidth = 220, DisplayMemberBinding = new Binding(nameof(TasarimSecenegi.Metin)) };
+        _ad = new TextBox { Width = 220 };
+        _kaydet = SimgeliDugme("ContentSave", "Common.Save", KaydetTiklandi, sinif: "primary");
+        _varsayilan = SimgeliDugme("Star", "Common.MakeDefault", VarsayilanTiklandi);
+        _sil = SimgeliDugme("Delete", "Common.Delete", SilTiklandi, sinif: "danger");
+        var dosya = new StackPanel
+        {
+            Orientation = Orientation.Horizontal, Spacing = 8,
+            Children =
+            {
+                new TextBlock { Text = Loc.Get("FisTasarim.Tasarim"), VerticalAlignment = VerticalAlignment.Center },
+                _tasarim, _ad, _kaydet, _varsayilan, _sil,
+            },
+        };
+
+        // Araç şeridi: her satır tipi için bir düğme, kâğıt genişliği, varsayılan şablon, test fişi
+        _araclar = Enum.GetValues<FisSatirTipi>()
+            .Select(tip => SimgeliDugme(TipSimgesi(tip), $"FisTasarim.Arac.{tip}", () => Tus(() => _m.AracEkle(tip))))
+            .ToList();
+        _kagit = new ComboBox
+        {
+            MinWidth = 100,
+            DisplayMemberBinding = new Binding(nameof(KagitSecenegi.Metin)),
+            ItemsSource = new[] { new KagitSecenegi(58, "58 mm"), new KagitSecenegi(80, "80 mm") },
+        };
+        _sutunNotu = new TextBlock { VerticalAlignment = VerticalAlignment.Center, Opacity = 0.7 };
+        _varsayilanSablon = SimgeliDugme("Restore", "FisTasarim.VarsayilanSablon", VarsayilanSablonTiklandi);
+        _testYazdir = SimgeliDugme("PrinterOutline", "FisTasarim.TestYazdir", TestYazdirTiklandi);
+        var arac = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4 };
+        foreach (var d in _araclar) arac.Children.Add(d);
+        arac.Children.Add(Ayrac());
+        arac.Children.Add(new TextBlock { Text = Loc.Get("FisTasarim.Kagit"), VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(4, 0) });
+        arac.Children.Add(_kagit);
+        arac.Children.Add(_sutunNotu);
+        arac.Children.Add(Ayrac());
+        arac.Children.Add(_varsayilanSablon);
+        arac.Children.Add(_testYazdir);
+        var serit = new WrapPanel { Children = { Kutucuk(dosya), Kutucuk(arac) }, Margin = new Thickness(0, 0, 0, 8) };
+
+        // Sol: bantlar; tasarım açık değilken bilgi kutusu
+        _bantlar = new StackPanel { Spacing = 10 };
+        _bosBilgi = Kutucuk(new TextBlock { Text = Loc.Get("FisTasarim.OnceTasarimSec"), TextWrapping = TextWrapping.Wrap });
+        var sol = new ScrollViewer { Content = new Panel { Children = { _bantlar, _bosBilgi } }, Margin = new Thickness(0, 0, 12, 0) };
+
+        // Orta: termal kâğıt önizlemesi
+        _kagitSatirlari = new StackPanel();
+        _kagitKutusu = new Border
+        {
+            Background = Brushes.White,
+            Padding = new Thickness(12),
+            BoxShadow = BoxShadows.Parse("0 2 8 0 #33000000"),
+            HorizontalAlignment = HorizontalAlignment.Center,
+            VerticalAlignment = VerticalAlignment.Top,
+            Child = _kagitSatirlari,
+        };
+        var orta = new Border
+        {
+            Padding = new Thickness(16),
+            CornerRadius = new CornerRadius(8),
+            [!Border.BackgroundProperty] = new DynamicResourceExtension("Tb.Brush.SurfaceSunken"),
+            Child = new ScrollViewer { Content = _kagitKutusu },
+        };
+        Grid.SetColumn(orta, 1);
+
+        // Sağ: seçili satırın özellikleri, not, satır düğmeleri ve yer tutucu paleti
+        _panelBasligi = new TextBlock { FontSize = 12, FontWeight = FontWeight.Bold, Opacity = 0.7 };
+        _not = new TextBlock { FontSize = 12, TextWrapping = TextWrapping.Wrap, Opacity = 0.8 };
+        _notKutusu = Kutucuk(_not);
+        var kopyala = SimgeliDugme("ContentCopy", "Etiket.Kopyala", KopyalaTiklandi);
+        var metinSil = SimgeliDugme("TrashCanOutline", "FisTasarim.SatiriSil", SatiriSilTiklandi, sinif: "danger");
+        kopyala.HorizontalAlignment = metinSil.HorizontalAlignment = HorizontalAlignment.Stretch;
+        Grid.SetColumn(metinSil, 1);
+        _metinDugmeleri = new Grid { ColumnDefinitions = new ColumnDefinitions("*,*"), ColumnSpacing = 6, Children = { kopyala, metinSil } };
+        _satiriSil = SimgeliDugme("TrashCanOutline", "FisTasarim.SatiriSil", SeciliSatiriSilTiklandi, sinif: "danger");
+        _ozellik = new TbPropertyGrid();
+        _palet = new WrapPanel();
+        _paletKutusu = new StackPanel
+        {
+            Spacing = 4,
+            Children = { new TextBlock { Text = Loc.Get("FisTasarim.Palet").ToUpper(Tr), FontSize = 11, FontWeight = FontWeight.Bold, Opacity = 0.7 }, _palet },
+        };
+        var ust = new StackPanel { Spacing = 8, Margin = new Thickness(0, 0, 0, 8), Children = { _panelBasligi, _notKutusu, _metinDugmeleri, _satiriSil } };
+        Grid.SetRow(_ozellik, 1);
+        Grid.SetRow(_paletKutusu, 2);
+        var sag = new Grid
+        {
+            RowDefinitions = new RowDefinitions("Auto,*,Auto"),
+            Margin = new Thickness(12, 0, 0, 0),
+            Children = { ust, _ozellik, _paletKutusu },
+        };
+        Grid.SetColumn(sag, 2);
+
+        var govde = new Grid { ColumnDefinitions = new ColumnDefinitions("*,Auto,340"), Children = { sol, orta, sag } };
+        var kok = new DockPanel();
+        DockPanel.SetDock(serit, Dock.Top);
+        kok.Children.Add(serit);
+        kok.Children.Add(govde);
+        Govde.Content = kok;
+
+        _tasarim.SelectionChanged += TasarimSecildi;
+        _kagit.SelectionChanged += KagitSecildi;
+        _ozellik.PropertyChanged += OzellikDegisti;
+        _ozellik.GotFocus += OdakDegisti;
+        _m.Degisti += Degisti;
+        Opened += Acildi;
+        // İlk görünüm: tasarım açılmadan önce düğme ve panel durumları
+        Degisti();
+    }
+
     // --------------------------------------------------------------- oluşturanlar
 
     private static Button SimgeliDugme(string simge, string? metin, Func<Task> tik, string? sinif = null, string? ipucu = null)

@@ -20,7 +20,6 @@ using Avalonia.Controls;
 using Avalonia.Layout;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Localization;
-using BilesenSeti.Controls.Editors;
 using BilesenSeti.Controls.Properties;
 using BilesenSeti.DataGrid;
 using BilesenSeti.DataGrid.Columns;
@@ -39,7 +38,7 @@ namespace NorsaVio.Ayarlar;
 public sealed class TemelAyarlarDialog : DemetDialog<TemelAyarlar>
 {
     /// <summary><paramref name="kabuk"/> nullable: testler kabuksuz açabilir.</summary>
-    public TemelAyarlarDialog(Kabuk kabuk) : base(kabuk, "Ayar.Temel", new TemelAyarlar()) { }
+    public TemelAyarlarDialog(Kabuk kabuk) : base(kabuk, "Ayar.Temel", new TemelAyarlar(), false) { }
 
     /// <inheritdoc/>
     protected override TemelAyarlar Cozumle(JsonObject kok) => TemelAyarlar.Oku(kok);
@@ -54,7 +53,7 @@ public sealed class TemelAyarlarDialog : DemetDialog<TemelAyarlar>
 public sealed class MagazaAyarlariDialog : DemetDialog<MagazaAyarlari>
 {
     /// <summary><paramref name="kabuk"/> nullable: testler kabuksuz açabilir.</summary>
-    public MagazaAyarlariDialog(Kabuk kabuk) : base(kabuk, "Ayar.Magaza", new MagazaAyarlari(), host: Host(kabuk)) { }
+    public MagazaAyarlariDialog(Kabuk kabuk) : base(kabuk, "Ayar.Magaza", new MagazaAyarlari(), false, Host(kabuk)) { }
 
     /// <summary>
     /// The KdvDepartmani choice lists the catalogue's KDV departments, using each Id in invariant
@@ -81,7 +80,7 @@ public sealed class MagazaAyarlariDialog : DemetDialog<MagazaAyarlari>
 public sealed class BarkodKarakterleriDialog : DemetDialog<BarkodKarakterleri>
 {
     /// <summary><paramref name="kabuk"/> nullable: testler kabuksuz açabilir.</summary>
-    public BarkodKarakterleriDialog(Kabuk kabuk) : base(kabuk, "Ayar.BarkodKarakterleri", new BarkodKarakterleri()) { }
+    public BarkodKarakterleriDialog(Kabuk kabuk) : base(kabuk, "Ayar.BarkodKarakterleri", new BarkodKarakterleri(), false) { }
 
     /// <inheritdoc/>
     protected override BarkodKarakterleri Cozumle(JsonObject kok) => BarkodKarakterleri.Oku(kok);

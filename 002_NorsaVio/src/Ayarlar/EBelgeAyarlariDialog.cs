@@ -335,7 +335,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
         if (await CalistirAsync(async () =>
                 uid = (await Islemler.EntegratorKaydetAsync(
                     uid: kart.Uid,
-                    girdi: kart.Girdi(_saglayicilar.FirstOrDefault(p => p.ProviderType == kart.Tur)))).Uid,
+                    g: kart.Girdi(_saglayicilar.FirstOrDefault(p => p.ProviderType == kart.Tur)))).Uid,
             BilesenSeti.Controls.Localization.Loc.Get("Ayar.Kaydedildi")))
         {
             await YukleAsync(uid);

@@ -340,7 +340,7 @@ public sealed class HizliTusAyarDialog : ArkaOfisDialog
             return;
         }
         // The style is taken from the key itself.
-        var dialog = new HizliTusStilDialog(Kabuk, "HizliTus.TusDuzenle", StilNesnesi.Kur(HizliTusStili.Tustan(t)));
+        var dialog = new HizliTusStilDialog(Kabuk, "HizliTus.TusDuzenle", StilNesnesi.Kur(HizliTusStili.Tustan(t), SeciliPaletId), kategori: false);
         if (!await dialog.ShowDialogAsync(this))
         {
             return;

@@ -7,3 +7,8 @@ namespace NorsaVio.Ayarlar;
 /// Önizlemedeki tek bir satır.
 /// </summary>
 public sealed record OnizlemeSatiri(int No, string[] Degerler, bool Eksik);
+
+/// <summary>
+/// Sihirbazın giriş kipi; sıra sekmelerin sırasıdır (Harf Dosya, Harf Pano, CSV).
+/// </summary>
+public enum AktarimKipi { HarfDosya, HarfPano, Csv }

@@ -135,7 +135,7 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
         // Must run before `FormuKur` on the next lines, because `FormuKur` indexes `_kutular`,
         // which `IslemKutusu` fills here.
         foreach (var i in IslemTanimlari)
-            _ = kutular.Children.Add(IslemKutusu(i));
+            kutular.Children.Add(IslemKutusu(i));
 
         Govde.Content = new ScrollViewer
         {
@@ -336,8 +336,8 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
         };
         var satir = new DockPanel { LastChildFill = true };
         DockPanel.SetDock(kutu, Dock.Left);
-        _ = satir.Children.Add(kutu);
-        _ = satir.Children.Add(yazi);
+        satir.Children.Add(kutu);
+        satir.Children.Add(yazi);
         var kart = new Border
         {
             CornerRadius = new CornerRadius(6), BorderThickness = new Thickness(1), Padding = new Thickness(8),
@@ -399,7 +399,7 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
         Grid.SetRow(c, satir);
         // Logical column 1 becomes grid column 2, skipping the gap column.
         Grid.SetColumn(c, sutun * 2);
-        _ = g.Children.Add(c);
+        g.Children.Add(c);
     }
 
     /// <summary>

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using BilesenSeti.Controls;
-using BilesenSeti.Controls.Interactivity;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Properties;
 using NorsaVio.ArkaOfis;

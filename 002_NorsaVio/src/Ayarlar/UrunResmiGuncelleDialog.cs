@@ -335,7 +335,7 @@ public sealed class UrunResmiGuncelleDialog : ArkaOfisDialog
             var ara = await UrunResmiAktarimi.KosturAsync(
                 _dosyalar,
                 EslesmeAlani,
-                async (d, ct) => await yukleyici.YukleAsync(d.Ad, await File.ReadAllBytesAsync(d.Yol, ct), "urun", ct: ct),
+                async (d, ct) => await yukleyici.YukleAsync(d.Ad, await File.ReadAllBytesAsync(d.Yol, ct), "urun", iptal: ct),
                 (satirlar, eslesmeAlani, ct) => islemler.TopluGuncelleAsync(satirlar, eslesmeAlani, ct: ct),
                 new Progress<int>(n =>
                 {
@@ -345,7 +345,7 @@ public sealed class UrunResmiGuncelleDialog : ArkaOfisDialog
                     _ilerlemeMetni.Text = $"{n}/{_dosyalar.Count}";
                 }),
                 durdur: () => _durdurIstendi,
-                ilerleme: new Progress<IReadOnlyList<AktarimSatirSonucu>>(ara =>
+                paketSonucu: new Progress<IReadOnlyList<AktarimSatirSonucu>>(ara =>
                 {
                     // Intermediate results refresh only the grid. The summary waits until the run
                     // ends.
