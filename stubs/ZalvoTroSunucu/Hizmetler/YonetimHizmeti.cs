@@ -652,8 +652,6 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
     {
         Yetki.Iste(context, "product.price");
         var formul = request.Formula.Trim();
-        if (formul.Length > 0 && Formul.Hesapla(formul, Taban) is { Hata: { } hata })
-            new AlanDenetimi().Ekle("formula", AlanDenetimi.Gecersiz, hata).Denetle();
         return Task.FromResult(depo.Yaz(v =>
         {
             ListeBul(v, request.ListUid);
@@ -674,22 +672,12 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
         if (v.FiyatListeleri.All(l => l.Uid != uid)) throw Hata.Yok("Fiyat listesi");
     }
 
-    /// <summary>Örnek hesabın liste fiyatı.</summary>
-    private static readonly Dictionary<string, decimal> Taban = new(StringComparer.OrdinalIgnoreCase) { ["Fiyat"] = 100m };
-
-    /// <summary>Koşul satırı; örnek, formülün 100 liste fiyatına uygulanışıdır.</summary>
-    private static PriceListTerm ListeKosulu(Veri v, string listeUid, PaymentTerm k)
+    private static PriceListTerm ListeKosulu(Veri v, string listeUid, PaymentTerm k) => new()
     {
-        var formul = v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? "";
-        var tr = CultureInfo.GetCultureInfo("tr-TR");
-        return new PriceListTerm
-        {
-            PaymentTermUid = k.Uid, PaymentTermId = k.Id, Code = k.Code, Name = k.Name, DueDays = k.DueDays,
-            SortOrder = k.SortOrder, IsDefault = k.IsDefault, Formula = formul,
-            Sample = formul.Length > 0 && Formul.Hesapla(formul, Taban).Sonuc is { } s
-                ? $"{100m.ToString("N2", tr)} → {s.ToString("N2", tr)}" : "",
-        };
-    }
+        PaymentTermUid = k.Uid, PaymentTermId = k.Id, Code = k.Code, Name = k.Name, DueDays = k.DueDays,
+        SortOrder = k.SortOrder, IsDefault = k.IsDefault,
+        Formula = v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? "",
+    };
 
     // ---------- Denetim ve hata kayıtları ----------
 
