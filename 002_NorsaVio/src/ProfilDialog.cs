@@ -22,7 +22,7 @@ namespace NorsaVio;
 /// `SifreDegistirDialog` ile değiştirilir. Sunucuya ulaşılamıyorsa uyarı bandı gösterilir. <i>Avalonia sürümü.</i></summary>
 public sealed class ProfilDialog : ArkaOfisDialog
 {
-    public ProfilDialog(Kabuk kabuk) : base(kabuk, "Profil.Baslik", width: 480, maxHeight: 470)
+    public ProfilDialog(Kabuk kabuk) : base(kabuk, "Profil.Baslik", 480, 470)
     {
         Buttons = DialogButtons.OKCancel;
         OKText = Loc.Get("Common.Save");

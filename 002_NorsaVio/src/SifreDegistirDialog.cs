@@ -22,7 +22,7 @@ namespace NorsaVio;
 /// <i>Avalonia sürümü.</i></summary>
 public sealed class SifreDegistirDialog : ArkaOfisDialog
 {
-    public SifreDegistirDialog(Kabuk kabuk, bool zorunlu) : base(kabuk, "Sifre.Baslik", width: 440, maxHeight: 400)
+    public SifreDegistirDialog(Kabuk kabuk, bool zorunlu) : base(kabuk, "Sifre.Baslik", 440, 400)
     {
         _eski = new TextBox { PasswordChar = '●' };
         _yeni = new TextBox { PasswordChar = '●' };

@@ -31,16 +31,8 @@ using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using SkiaSharp;
 using BilesenSeti.Controls;
-using BilesenSeti.Controls.Buttons;
 using BilesenSeti.Controls.Commands;
-using BilesenSeti.Controls.DataDisplay;
-using BilesenSeti.Controls.Graphs;
-using BilesenSeti.Controls.Media;
 using BilesenSeti.Controls.Surface;
-using BilesenSeti.Controls.Theming;
-using BilesenSeti.Controls.Templates;
-using BilesenSeti.Controls.Entry;
-using BilesenSeti.Controls.Containers;
 using BilesenSeti.Controls.Localization;
 
 namespace NorsaVio.Satis;

@@ -74,8 +74,8 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
     // --- Açık sepetlerin kısa bir sessizlikten sonra yazılması için zamanlayıcı.
     private readonly DispatcherTimer _kurtarmaZamanlayici = new() { Interval = TimeSpan.FromMilliseconds(700) };
 
-    /// <summary>Sunucuda bulunan ürünlerin stoklarıyla birlikte barkoda göre önbelleği.</summary>
-    private readonly Dictionary<string, (UrunOzeti Urun, decimal Stok)> _sunucudanBulunan = new(StringComparer.Ordinal);
+    /// <summary>Sunucuda bulunan ürünlerin barkod çarpanlarıyla birlikte barkoda göre önbelleği.</summary>
+    private readonly Dictionary<string, (UrunOzeti Urun, decimal Katsayi)> _sunucudanBulunan = new(StringComparer.Ordinal);
 
     // --- Etkin döviz ve döviz kodları (başlangıç TL).
     private string _etkinDoviz = "TL";
@@ -148,7 +148,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
             // started and not awaited.
             if (e.Text != " " || !string.IsNullOrEmpty(BarkodKutu.Text)) return;
             e.Handled = true;
-            _ = ManuelUrunAsync(barkodRenginde: true);
+            _ = ManuelUrunAsync(muhtelif: true);
         }, RoutingStrategies.Tunnel);
 
         // Tunnel routing lets OdakTusu see keys before child controls such as the barcode box

@@ -204,7 +204,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
                 iconKey: "Plus"),
 
             new TbAsyncCommand(
-                "satis.indirim", Loc.Get("Satis.Indirim"), () => IndirimAsync(kalem: null, odaktaki: true),
+                "satis.indirim", Loc.Get("Satis.Indirim"), () => IndirimAsync(null, fisF3: true),
                 iconKey: "Percent", gestureText: "F3"),
 
             new TbCommand(
@@ -294,11 +294,11 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         Bagla(AskiDugme, "satis.askiyaAl");
         Bagla(YazdirDugme, "satis.yazdir");
         // These three buttons bypass the registry. Clear checks for an empty cart itself, and the
-        // receipt-discount button passes odaktaki: false where the F3 command passes true.
+        // receipt-discount button passes fisF3: false where the F3 command passes true.
         TemizleDugme.Click += (_, _) => { if (!Sepet.Bos) _ = TemizleAsync(); };
         Bagla(UrunAraDugme, "satis.urunAra");
         ManuelEkleDugme.Click += (_, _) => _ = ManuelUrunAsync(false);
-        FisIndirimDugme.Click += (_, _) => _ = IndirimAsync(kalem: null, odaktaki: false);
+        FisIndirimDugme.Click += (_, _) => _ = IndirimAsync(null, fisF3: false);
         Bagla(FisBulDugme, "satis.fisBul");
         Bagla(BagiCozDugme, "satis.bagiCoz");
     }

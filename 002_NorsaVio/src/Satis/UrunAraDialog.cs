@@ -420,7 +420,7 @@ public sealed class UrunAraDialog : TbDialogWindow
             // "12,5", and warehouses are joined as "Depo: qty · Depo: qty".
             _stok.Text = stoklar.Count == 0
                 ? Loc.Get("UrunAra.StokYok")
-                : Loc.Format("UrunAra.Stok", string.Join(" · ", stoklar.Select(b => b.Depo + ": " + b.Bakiye.ToString("0.###", System.Globalization.CultureInfo.GetCultureInfo("tr-TR")))));
+                : Loc.Format("UrunAra.Stok", string.Join(" · ", stoklar.Select(b => b.Ad + ": " + b.Miktar.ToString("0.###", System.Globalization.CultureInfo.GetCultureInfo("tr-TR")))));
         }
         catch (OperationCanceledException) { }
         catch (Exception ex) when (ex is not OutOfMemoryException) { HataKaydi.Yakala(ex); }
