@@ -4,7 +4,10 @@
  * a document number of the sale channel's three-character prefix, the issue year and a nine-digit
  * running number (MRK2025000000001). An input whose client uid was already kept answers with the
  * kept invoice, so a sale replayed from the program's offline queue is stored once. FaturaGetir and
- * FaturaBelgeNoIleGetir return a kept invoice by uid or by document number.
+ * FaturaBelgeNoIleGetir return a kept invoice by uid or by document number. FaturaGuncelle checks a
+ * new input for a kept invoice and puts it in place, keeping its uid and number; FaturaIptal and
+ * PosFisIptal void one with a reason (a voided document stays readable but no longer counts in
+ * stock, ledgers or reports, and can be neither changed nor voided again).
  */
 using System.Globalization;
 using Grpc.Core;
@@ -48,19 +51,77 @@ public sealed class EvrakHizmeti(Depo depo) : EvrakServisi.EvrakServisiBase
                 var yil = g.IssueDate[..4];
                 belgeNo = string.Create(CultureInfo.InvariantCulture, $"{onEk}{yil}{v.YeniId("belge_no:" + onEk + yil):D9}");
             }
-            var musteri = v.Musteriler.FirstOrDefault(m => m.Id == g.PartnerId);
-            var fatura = new Invoice { Header = Baslik(g), Lines = { g.Lines.Select(s => Satir(v, s)) } };
-            fatura.Header.Id = v.YeniId("fatura");
-            fatura.Header.Uid = Guid.NewGuid().ToString();
-            fatura.Header.DocNum = belgeNo;
-            fatura.Header.SalesChannelId = kanal?.Id ?? 0;
-            fatura.Header.SalesChannelName = kanal?.Name ?? "";
-            fatura.Header.PartnerCode = musteri?.Code ?? "";
-            fatura.ExchRates.Add(g.ExchRates.Select(k => k.Clone()));
-            fatura.Notes.Add(g.Notes.Select(n => new DocumentNote { Title = n.Title, Note = n.Note }));
+            var fatura = Kur(v, g, v.YeniId("fatura"), Guid.NewGuid().ToString(), belgeNo, kanal);
             v.Faturalar.Add(new FaturaKaydi { Fatura = fatura, Girdi = g.Clone(), KullaniciId = kullanici.Id });
+            Denetim.Yaz(v, context, Denetim.Ekleme, "Invoice", fatura.Header.Uid, null, fatura.Header);
             return new InvoiceSaveResponse { Invoice = fatura.Header.Clone() };
         }));
+    }
+
+    /// <summary>Girdiden belge kurar: başlık, satırlar, kurlar ve notlar, verilen kimlik ve numarayla.</summary>
+    private static Invoice Kur(Veri v, InvoiceInput g, long id, string uid, string belgeNo, SalesChannel? kanal)
+    {
+        var fatura = new Invoice { Header = Baslik(g), Lines = { g.Lines.Select(s => Satir(v, s)) } };
+        fatura.Header.Id = id;
+        fatura.Header.Uid = uid;
+        fatura.Header.DocNum = belgeNo;
+        fatura.Header.SalesChannelId = kanal?.Id ?? 0;
+        fatura.Header.SalesChannelName = kanal?.Name ?? "";
+        fatura.Header.PartnerCode = v.Musteriler.FirstOrDefault(m => m.Id == g.PartnerId)?.Code ?? "";
+        fatura.ExchRates.Add(g.ExchRates.Select(k => k.Clone()));
+        fatura.Notes.Add(g.Notes.Select(n => new DocumentNote { Title = n.Title, Note = n.Note }));
+        return fatura;
+    }
+
+    /// <summary>Belgeyi yeni girdiyle yeniden kurar; kimliği, numarası, kanalı ve kaydedeni kalır.</summary>
+    public override Task<InvoiceSaveResponse> FaturaGuncelle(InvoiceUpdateRequest request, ServerCallContext context)
+    {
+        Yetki.Iste(context, "invoice.write");
+        return Task.FromResult(depo.Yaz(v =>
+        {
+            var kayit = Iptalsiz(v, request.Uid);
+            var g = request.Input;
+            Denetle(v, g);
+            var eski = kayit.Fatura.Header;
+            var kanal = v.Kanallar.FirstOrDefault(k => k.Id == (g.SalesChannelId != 0 ? g.SalesChannelId : eski.SalesChannelId));
+            kayit.Fatura = Kur(v, g, eski.Id, eski.Uid, eski.DocNum, kanal);
+            var istemci = kayit.Girdi.ClientUid;
+            kayit.Girdi = g.Clone();
+            kayit.Girdi.ClientUid = istemci;
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "Invoice", eski.Uid, eski, kayit.Fatura.Header);
+            return new InvoiceSaveResponse { Invoice = kayit.Fatura.Header.Clone() };
+        }));
+    }
+
+    public override Task<InvoiceSaveResponse> FaturaIptal(InvoiceVoidRequest request, ServerCallContext context) =>
+        Iptal(context, "invoice.delete", request.Uid, request.Reason, request.ReasonCode, false);
+
+    public override Task<InvoiceSaveResponse> PosFisIptal(PosReceiptVoidRequest request, ServerCallContext context) =>
+        Iptal(context, "pos.void", request.Uid, request.Reason, request.ReasonCode, true);
+
+    private Task<InvoiceSaveResponse> Iptal(ServerCallContext context, string yetki, string uid, string gerekce, string sebepKodu, bool posFisi)
+    {
+        var kullanici = Yetki.Iste(context, yetki).Kullanici;
+        new AlanDenetimi().Dolu("reason", gerekce).Denetle();
+        return Task.FromResult(depo.Yaz(v =>
+        {
+            var kayit = Iptalsiz(v, uid);
+            if (posFisi && kayit.Fatura.Header.TransType is not (Defter.Satis or IadeTuru))
+                throw Defter.Olmaz("Belge bir kasa fişi değil.");
+            v.FaturaIptalleri[uid] = new FaturaIptalKaydi
+            {
+                Gerekce = gerekce.Trim(), SebepKodu = sebepKodu, PosFisi = posFisi, KullaniciId = kullanici.Id, Kayit = Defter.Simdi(),
+            };
+            Denetim.Yaz(v, context, Denetim.Silme, "Invoice", uid, kayit.Fatura.Header, null);
+            return new InvoiceSaveResponse { Invoice = kayit.Fatura.Header.Clone() };
+        }));
+    }
+
+    /// <summary>Kayıtlı ve iptal edilmemiş belge.</summary>
+    private static FaturaKaydi Iptalsiz(Veri v, string uid)
+    {
+        var kayit = v.Faturalar.FirstOrDefault(f => f.Fatura.Header.Uid == uid) ?? throw Hata.Yok("Belge");
+        return v.FaturaIptalleri.ContainsKey(uid) ? throw Defter.Olmaz("Belge iptal edilmiş.") : kayit;
     }
 
     public override Task<InvoiceGetResponse> FaturaGetir(InvoiceGetRequest request, ServerCallContext context)
