@@ -111,7 +111,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
     // --- Fiyat etiketi önbelleği.
     private (string Imza, IReadOnlyDictionary<long, decimal?> Fiyatlar)? _etiket;
     private string? _bekleyenEtiket;
-    private const double FiyatDugmesiEnGenis = 160;
+    public const double FiyatDugmesiEnGenis = 160;
 
     /// <summary>
     /// With no shell, Yenile uses store settings alone, the restore prompt returns at once and open
