@@ -52,6 +52,8 @@ public sealed partial class TarihAraligiKutusu : Panel
     /// there is none, and AyKaydir moves it by whole months.
     /// </summary>
     DateOnly _solAyBasi;
+    /// <summary>Month, draft start and preview end the grids were last drawn for.</summary>
+    (DateOnly, DateOnly?, DateOnly?) _cizilen;
 
     public event System.Action? Degisti;
 
@@ -81,8 +83,10 @@ public sealed partial class TarihAraligiKutusu : Panel
         _uygula = new Button { Content = Loc.Get("TarihAraligi.Uygula"), Padding = new Thickness(14, 5) };
         _uygula.Classes.Add("accent");
         _uygula.Click += UygulaTiklandi;
-        _solIzgara = new Grid();
-        _sagIzgara = new Grid();
+        // A transparent background keeps the month grids under the pointer while their cells are
+        // redrawn, so a redraw does not read as the pointer leaving the months.
+        _solIzgara = new Grid { Background = Brushes.Transparent };
+        _sagIzgara = new Grid { Background = Brushes.Transparent };
         _acilir = new Popup { PlacementTarget = _kutu, Placement = PlacementMode.BottomEdgeAlignedLeft, VerticalOffset = 4,
             IsLightDismissEnabled = true, Child = PanelKur() };
         _acilir.KeyDown += (_, e) => { if (e.Key != Key.Escape) return; Iptal(); e.Handled = true; };
@@ -118,8 +122,17 @@ public sealed partial class TarihAraligiKutusu : Panel
         var sagAyBasi = TarihAraliklari.AyEkle(_solAyBasi, 1);
         _solAy.Text = TarihAraliklari.AyAdi(_solAyBasi);
         _sagAy.Text = TarihAraliklari.AyAdi(sagAyBasi);
-        AyCiz(_solIzgara, _solAyBasi);
-        AyCiz(_sagIzgara, sagAyBasi);
+        // The months are redrawn only when what they show changes: a redrawn cell under a resting
+        // pointer raises PointerEntered again, and redrawing for a hover that changes nothing would
+        // repeat without end.
+        var onizleBitis = _geciciBitis ?? (_geciciBaslangic is { } b && _uzerinde is { } u && u >= b ? u : null);
+        var cizim = (_solAyBasi, _geciciBaslangic, onizleBitis);
+        if (_cizilen != cizim || _solIzgara.Children.Count == 0)
+        {
+            _cizilen = cizim;
+            AyCiz(_solIzgara, _solAyBasi);
+            AyCiz(_sagIzgara, sagAyBasi);
+        }
         _altMetin.Inlines!.Clear();
         if (_geciciBaslangic is { } bas)
         {
