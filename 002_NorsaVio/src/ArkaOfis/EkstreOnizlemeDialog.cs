@@ -32,7 +32,7 @@ public sealed class EkstreOnizlemeDialog : TbDialogWindow
     /// <summary>
     /// Every action reports here, and BandMesaji reads the text back only while the banner is open.
     /// </summary>
-    private readonly TbMessageBar _band = new() { Margin = new Avalonia.Thickness(0, 1) };
+    private readonly TbMessageBar _band = new() { IsOpen = false, Margin = new Avalonia.Thickness(0, 1) };
 
     public EkstreOnizlemeDialog(HtmlBelgesi belge, string baslik, string sayfa)
     {

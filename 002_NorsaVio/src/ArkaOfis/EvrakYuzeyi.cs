@@ -410,7 +410,10 @@ public sealed class EvrakTabloYuzeyi : EvrakYuzeyi
         ArgumentNullException.ThrowIfNull(context);
         var o = Olcek;
         var t = M.Tasarim;
-        var kagit = new Rect(0, 0, t.IcerikGenisligi * o, TabloYuk + AltPay);
+        // Read here: the drawing below runs on the render thread, where styled properties such
+        // as Yakinlik cannot be read.
+        var tabloYuk = TabloYuk;
+        var kagit = new Rect(0, 0, t.IcerikGenisligi * o, tabloYuk + AltPay);
         var ornek = Ornek;
         context.Custom(new EtiketTasarimYuzeyi.SkiaCizimi(kagit, c =>
         {
@@ -419,7 +422,7 @@ public sealed class EvrakTabloYuzeyi : EvrakYuzeyi
 
             // Clips to the table height rather than the paper, so the note strip stays white even
             // if the rows overflow.
-            c.ClipRect(new SkiaSharp.SKRect(0, 0, (float)kagit.Width, (float)TabloYuk));
+            c.ClipRect(new SkiaSharp.SKRect(0, 0, (float)kagit.Width, (float)tabloYuk));
             c.Scale((float)o);
             EvrakCizici.TabloBaslikCiz(c, t, 0);
             // Rows start below the header and advance by the row height in mm on the scaled
