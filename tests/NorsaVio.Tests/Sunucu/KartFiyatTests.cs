@@ -1,0 +1,89 @@
+/*
+ * Cards and pricing against the central server stand-in, started in-process, through the back
+ * office's own SunucuIslemleri: a product card saved under a sub-category is found by the product
+ * grid's search under its parent category; a basket is priced from a saved price list (a fixed
+ * row, its quantity tier, and the list's default formula for a card without a row).
+ */
+using Microsoft.AspNetCore.Builder;
+using NorsaVio.Uygulama.ArkaOfis;
+using NorsaVio.Uygulama.Satis;
+using NorsaVio.Uygulama.Sunucu;
+using ZalvoTro.Sozlesme.V1;
+using ZalvoTroSunucu;
+
+namespace NorsaVio.Tests.Sunucu;
+
+public sealed class KartFiyatTests
+{
+    private const string Firma = "test";
+
+    private static readonly SunucuAyarlari Ayarlar = new()
+    {
+        FirmaKodu = Firma,
+        Programlar = 2,
+        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
+        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
+        Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1" },
+    };
+
+    /// <summary>Sunucuyu başlatır, yönetici olarak girer ve arka ofis işlemlerini verir.</summary>
+    private static async Task<(WebApplication Sunucu, TicariKanal Kanal, SunucuIslemleri Islemler)> YoneticiAsync()
+    {
+        var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
+        await sunucu.StartAsync(TestContext.Current.CancellationToken);
+        var oturum = new Oturum();
+        var kanal = TicariKanal.Ac(sunucu.Urls.Single(), oturum);
+        await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, "yonetici", "Yonetici.1");
+        return (sunucu, kanal, new SunucuIslemleri(kanal));
+    }
+
+    [Fact]
+    public async Task A_product_card_saved_is_found_by_the_grid_search_under_its_parent_category()
+    {
+        var (sunucu, kanal, islemler) = await YoneticiAsync();
+        await using var _ = sunucu;
+        using var __ = kanal;
+        var icecek = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+        var sut = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "Süt ürünleri", ParentId = icecek });
+        await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran 300 ml", Barkod = "8690000000012", KategoriId = sut, SatisFiyati = 12.5m });
+        await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U2", Ad = "Su 500 ml", KategoriId = icecek, SatisFiyati = 5m });
+
+        var kok = (await islemler.UrunKategorileriAsync()).Single(k => k.Id == icecek);
+        var (sayfa, toplam) = await islemler.UrunAraSayfaliAsync("ayran", UrunDurumSuzgeci.Aktif, kok.Uid, 1);
+
+        Assert.Equal(1, toplam);
+        var urun = Assert.Single(sayfa);
+        Assert.Equal(("U1", "8690000000012", "12.50"), (urun.Code, urun.Barcode, urun.PosPrice));
+    }
+
+    [Fact]
+    public async Task A_basket_is_priced_from_the_saved_list_by_row_tier_and_default_formula()
+    {
+        var (sunucu, kanal, islemler) = await YoneticiAsync();
+        await using var _ = sunucu;
+        using var __ = kanal;
+        var kategori = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+        var ayran = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
+        var su = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U2", Ad = "Su", KategoriId = kategori, SatisFiyati = 5m, KdvOrani = 10m });
+        var liste = await islemler.FiyatListesiKaydetAsync("",
+            new FiyatListesiFormu { Ad = "Toptan", NorsaViotaGoster = true, VarsayilanFormul = "Fiyat * 0,8" }.Girdi());
+        await islemler.FiyatSatirKaydetAsync(new FiyatSatirFormu { Deger = "11" }.Istek(liste.Uid, ayran.Id));
+        await islemler.FiyatSatirKaydetAsync(new FiyatSatirFormu { Deger = "10", Kademe = "6" }.Istek(liste.Uid, ayran.Id));
+
+        var teklif = FiyatTeklifi.Oku(await islemler.KasaSepetiFiyatlaAsync(new PosBasketPriceRequest
+        {
+            BasketKey = "s1", Revision = 3, PriceListUid = liste.Uid,
+            Lines =
+            {
+                new PosBasketPriceLine { Key = "a", ProductId = ayran.Id, Quantity = "2" },
+                new PosBasketPriceLine { Key = "b", ProductId = ayran.Id, Quantity = "6" },
+                new PosBasketPriceLine { Key = "c", ProductId = su.Id, Quantity = "1" },
+            },
+        }));
+
+        Assert.True(teklif.Uygulanabilir, teklif.Mesaj);
+        Assert.Equal(("s1", 3L, "Toptan"), (teklif.SepetAnahtari, teklif.Revizyon, teklif.ListeAdi));
+        Assert.Equal([11m, 10m, 4m], teklif.Satirlar.Select(s => s.Fiyat));
+        Assert.All(teklif.Satirlar, s => Assert.Equal(KasaSepetFiyati.Liste, s.Kaynak));
+    }
+}
