@@ -2,7 +2,8 @@
  * KimlikServisi: login with firm code (x-tenant-code header), user name and password, which opens a
  * session whose bearer token every other call needs; the firm's program set, modules and
  * parameters; session renewal (a new token replaces the old one), logout, password change and the
- * user's own profile. Users and passwords are the ones the data store holds.
+ * user's own profile. Users and passwords are the ones the data store holds: the manager and cashier
+ * of the settings file and the users YonetimServisi creates.
  */
 using System.Globalization;
 using Google.Protobuf.WellKnownTypes;
@@ -14,7 +15,7 @@ namespace ZalvoTroSunucu.Hizmetler;
 public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
 {
     /// <summary>Programın şifre kuralıyla aynı alt sınır.</summary>
-    private const int SifreEnAz = 8;
+    public const int SifreEnAz = 8;
 
     public override Task<LoginResponse> GirisYap(LoginRequest request, ServerCallContext context)
     {
@@ -87,9 +88,11 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
             var k = v.Kullanicilar.First(k => k.Kart.Id == id);
             if (!Depo.SifreDogru(k.SifreOzeti, request.OldPassword))
                 new AlanDenetimi().Ekle("old_password", AlanDenetimi.Gecersiz, "Mevcut şifre yanlış.").Denetle();
+            var eski = k.Kart.Clone();
             k.SifreOzeti = Depo.SifreOzeti(request.NewPassword);
             k.SifreDegismeli = false;
             k.Kart.PasswordChangedAt = Timestamp.FromDateTime(DateTime.UtcNow);
+            Denetim.Yaz(v, context, Denetim.Guncelleme, Denetim.Kullanici, k.Kart.Uid, eski, k.Kart);
             return k;
         });
         return Task.FromResult(new KimlikBosYanit());
@@ -108,21 +111,24 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
         return Task.FromResult(depo.Yaz(v =>
         {
             var k = v.Kullanicilar.First(k => k.Kart.Id == id);
+            var eski = k.Kart.Clone();
             k.Kart.FullName = request.FullName.Trim();
             if (request.Email.Trim().Length > 0) k.Kart.Email = request.Email.Trim();
             else k.Kart.ClearEmail();
-            k.CepTel = request.CepTel.Trim();
+            KullaniciVerisi.Yaz(k.Kart, "cepTel", request.CepTel.Trim());
             k.Kart.UpdatedAt = Timestamp.FromDateTime(DateTime.UtcNow);
+            Denetim.Yaz(v, context, Denetim.Guncelleme, Denetim.Kullanici, k.Kart.Uid, eski, k.Kart);
             return Profil(k);
         }));
     }
 
-    private static ProfileResponse Profil(KullaniciKaydi k) => new() { User = Kullanici(k.Kart), CepTel = k.CepTel };
+    /// <summary>Cep telefonu, yöneticinin kullanıcı kartında yazdığı yerde, kartın ek verisinde durur.</summary>
+    private static ProfileResponse Profil(KullaniciKaydi k) => new() { User = Kullanici(k.Kart), CepTel = KullaniciVerisi.Oku(k.Kart, "cepTel") };
 
     /// <summary>Yönetimdeki kullanıcı kartının kimlik servisindeki biçimi.</summary>
     public static User Kullanici(ManagedUser m)
     {
-        var u = new User { Id = m.Id, FullName = m.FullName, RoleType = m.RoleType };
+        var u = new User { Uid = m.Uid, Id = m.Id, FullName = m.FullName, RoleType = m.RoleType };
         if (m.HasStoreId) u.StoreId = m.StoreId;
         if (m.HasUsername) u.Username = m.Username;
         if (m.HasEmail) u.Email = m.Email;
