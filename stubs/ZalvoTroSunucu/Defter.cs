@@ -233,7 +233,7 @@ public static class Defter
     public static string KullaniciAdi(Veri v, long id) =>
         v.Kullanicilar.FirstOrDefault(k => k.Kart.Id == id)?.Kart is { } k ? (k.FullName.Length > 0 ? k.FullName : k.Username) : "";
 
-    public static Partner? Cari(Veri v, long id) => v.Musteriler.FirstOrDefault(m => m.Id == id);
+    public static Partner? Cari(Veri v, long id) => v.Musteriler.Concat(v.Tedarikciler).Concat(v.Personeller).Concat(v.Bayiler).Concat(v.Pazaryerleri).FirstOrDefault(m => m.Id == id);
 
     public static string CariAdi(Veri v, long id) =>
         Cari(v, id) is { } p ? (p.HasName && p.Name.Length > 0 ? p.Name : p.CompName) : "";

@@ -5,6 +5,7 @@
  * a product at a quantity on a day: the list's row for the largest tier the quantity reaches (a row
  * dated for the day before an undated one), else the list's default formula, else the card's own
  * sale price. Prices stand on the card's VAT basis; Dahil and Haric turn them VAT-inclusive or not.
+ * Ornek shows what a payment-term formula makes of a price of 100.
  */
 using System.Globalization;
 using ZalvoTro.Sozlesme.V1;
@@ -151,6 +152,18 @@ public static class Fiyatlama
         {
             return new ListeFiyati(null, Liste, ex.Message, null);
         }
+    }
+
+    /// <summary>
+    /// Fiyata uygulanan formülün örneği: 100 fiyata ne verdiği ("100,00 → 105,00"); boş ya da
+    /// hesaplanamayan formülde boş metin.
+    /// </summary>
+    public static string Ornek(string formul)
+    {
+        if (formul.Trim().Length == 0) return "";
+        var tr = CultureInfo.GetCultureInfo("tr-TR");
+        try { return $"{100m.ToString("N2", tr)} → {Formul.Hesapla(formul, new Product { SalePrice = "100", PurchasePrice = "100", PurchaseCost = "100" }).ToString("N2", tr)}"; }
+        catch (FormatException) { return ""; }
     }
 
     /// <summary>Listenin o gün geçerli olup olmadığı (etkin ve tarih aralığında).</summary>

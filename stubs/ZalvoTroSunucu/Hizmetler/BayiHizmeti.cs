@@ -13,6 +13,6 @@ public sealed class BayiHizmeti(Depo depo) : BayiServisi.BayiServisiBase
     {
         Yetki.Iste(context, "partner.write");
         return Task.FromResult(depo.Yaz(v =>
-            MusteriHizmeti.CariAktar(v, v.Bayiler, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
+            MusteriHizmeti.CariAktar(v, context, v.Bayiler, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
     }
 }

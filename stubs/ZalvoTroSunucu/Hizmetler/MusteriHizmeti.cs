@@ -2,10 +2,10 @@
  * MusteriServisi: customer cards. Olustur and Guncelle write a customer from its input (a code and a
  * name or a company name are required, the code is unique), Sil removes one that no document names;
  * Listele pages through the saved customers with the status and text filters and Getir gives one
- * card, each with its balance computed from its opening balance and the saved sales documents.
+ * card, each with its balance computed from its opening balance and its ledger movements (Defter).
  * TopluEkle is the spreadsheet import. The other partner services (suppliers, personnel, dealers,
  * marketplaces) write their cards and imports through CariYaz and CariAktar here: every partner
- * kind's input shares PartnerInput's field numbers.
+ * kind's input shares PartnerInput's field numbers. Every card change leaves an audit entry.
  */
 using System.Globalization;
 using Google.Protobuf;
@@ -20,38 +20,42 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
     public override Task<PartnerListResponse> Listele(CardListRequest request, ServerCallContext context)
         => Task.FromResult(depo.Oku(v =>
         {
+            var bakiyeler = Defter.CariHareketleri(v).GroupBy(h => h.Id).ToDictionary(g => g.Key, g => g.Sum(h => h.Borc - h.Alacak));
             var uyan = v.Musteriler.Where(m =>
                     (request.Status switch { 1 => m.Status, 2 => !m.Status, _ => true })
                     && Metin.Icerir(request.Query, m.Code, m.Name, m.CompName, m.Gsm, m.TaxNumber))
                 .ToList();
             return new PartnerListResponse
             {
-                Partners = { Sayfa.Al(uyan, request.Page, request.PageSize).Select(m => ListeSatiri(m, Bakiye(v, m.Id))) },
+                Partners = { Sayfa.Al(uyan, request.Page, request.PageSize).Select(m => ListeSatiri(m, Devir(v, m.Id) + bakiyeler.GetValueOrDefault(m.Id))) },
                 Total = uyan.Count,
             };
         }));
 
-    /// <summary>Tam kart; bakiyesi ve hareketi olup olmadığı kayıtlı belgelerden.</summary>
+    /// <summary>Tam kart; borç, alacak, bakiye ve hareketi olup olmadığı kayıtlı hareketlerden.</summary>
     public override Task<PartnerGetResponse> Getir(CardGetRequest request, ServerCallContext context) =>
         Task.FromResult(depo.Oku(v =>
         {
             var m = Bul(v.Musteriler, request.Uid).Clone();
-            m.Balance = Tutar.Yaz(Bakiye(v, m.Id));
-            m.HasMovements = v.Faturalar.Any(f => f.Fatura.Header.PartnerId == m.Id);
+            var hareketler = Defter.CariHareketleri(v).Where(h => h.Id == m.Id).ToList();
+            var devir = Devir(v, m.Id);
+            var (borc, alacak) = (hareketler.Sum(h => h.Borc) + Math.Max(devir, 0), hareketler.Sum(h => h.Alacak) + Math.Max(-devir, 0));
+            (m.TDebit, m.TReceivable, m.Balance) = (Tutar.Yaz(borc), Tutar.Yaz(alacak), Tutar.Yaz(borc - alacak));
+            m.HasMovements = hareketler.Count > 0;
             return new PartnerGetResponse { Partner = m };
         }));
 
     public override Task<PartnerSaveResponse> Olustur(CustomerCardCreateRequest request, ServerCallContext context)
     {
         Yetki.Iste(context, "partner.write");
-        return Task.FromResult(depo.Yaz(v => new PartnerSaveResponse { Partner = CariYaz(v, v.Musteriler, Girdi(request.Input), null).Clone() }));
+        return Task.FromResult(depo.Yaz(v => new PartnerSaveResponse { Partner = CariYaz(v, context, v.Musteriler, Girdi(request.Input), null).Clone() }));
     }
 
     public override Task<PartnerSaveResponse> Guncelle(CustomerCardUpdateRequest request, ServerCallContext context)
     {
         Yetki.Iste(context, "partner.write");
         return Task.FromResult(depo.Yaz(v =>
-            new PartnerSaveResponse { Partner = CariYaz(v, v.Musteriler, Girdi(request.Input), Bul(v.Musteriler, request.Uid)).Clone() }));
+            new PartnerSaveResponse { Partner = CariYaz(v, context, v.Musteriler, Girdi(request.Input), Bul(v.Musteriler, request.Uid)).Clone() }));
     }
 
     /// <summary>Belgelerde geçen müşteri silinmez (FailedPrecondition).</summary>
@@ -61,10 +65,11 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
         return Task.FromResult(depo.Yaz(v =>
         {
             var m = Bul(v.Musteriler, request.Uid);
-            if (v.Faturalar.Any(f => f.Fatura.Header.PartnerId == m.Id))
+            if (v.Faturalar.Any(f => f.Fatura.Header.PartnerId == m.Id) || Defter.CariHareketleri(v).Any(h => h.Id == m.Id))
                 throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{m.Code}' kodlu müşterinin hareketleri olduğu için silinemez."));
             v.Musteriler.Remove(m);
             v.CariDevirleri.Remove(m.Id);
+            Denetim.Yaz(v, context, Denetim.Silme, "Partner", m.Uid, m, null);
             return new CardDeleteResponse();
         }));
     }
@@ -73,7 +78,7 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
     {
         Yetki.Iste(context, "partner.write");
         return Task.FromResult(depo.Yaz(v =>
-            CariAktar(v, v.Musteriler, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
+            CariAktar(v, context, v.Musteriler, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
     }
 
     /// <summary>
@@ -94,7 +99,7 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
     /// Cari kartı girdiden yazar: kod zorunlu ve listesinde tekil, ad ya da firma adı zorunlu.
     /// <paramref name="eski"/> doluysa onun kimliği ve oluşturma anı korunarak yerine yazılır.
     /// </summary>
-    public static Partner CariYaz(Veri v, List<Partner> liste, PartnerInput g, Partner? eski)
+    public static Partner CariYaz(Veri v, ServerCallContext baglam, List<Partner> liste, PartnerInput g, Partner? eski)
     {
         var denetim = new AlanDenetimi().Dolu("input.code", g.Code);
         if (string.IsNullOrWhiteSpace(g.Name) && string.IsNullOrWhiteSpace(g.CompName))
@@ -188,6 +193,7 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
         }
         if (eski is null) liste.Add(m);
         else liste[liste.IndexOf(eski)] = m;
+        Denetim.Yaz(v, baglam, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "Partner", m.Uid, eski, m);
         return m;
     }
 
@@ -195,7 +201,7 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
     /// Cari aktarımı: eşleşme alanı (kod ya da vergi no) listede bir kartı bulan satır atlanır, diğeri
     /// devir bakiyesiyle birlikte eklenir.
     /// </summary>
-    public static CardImportResponse CariAktar(Veri v, List<Partner> liste, CardImportOptions? secenek,
+    public static CardImportResponse CariAktar(Veri v, ServerCallContext baglam, List<Partner> liste, CardImportOptions? secenek,
         IEnumerable<(IMessage? Girdi, string Devir)> satirlar)
     {
         var vergiNo = secenek?.MatchField == "tax_number";
@@ -211,7 +217,7 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
             }
             var devir = Tutar.Oku(satir.Devir);
             if (devir is null) new AlanDenetimi().Ekle("opening_balance", AlanDenetimi.Gecersiz, "Devir bakiyesi 1234.56 biçiminde olmalı.").Denetle();
-            var m = CariYaz(v, liste, g, null);
+            var m = CariYaz(v, baglam, liste, g, null);
             if (devir != 0) v.CariDevirleri[m.Id] = Tutar.Yaz(devir!.Value);
             sonuc.Outcome = "created";
         });
@@ -228,14 +234,10 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
     }
 
     /// <summary>
-    /// Müşterinin bakiyesi: aktarılan devir bakiyesi artı satışların KDV dahil toplamı (iadeler
-    /// eksi) eksi belgelerle alınan ödemeler; pozitif bakiye müşterinin borcudur.
+    /// Carinin aktarımla gelen devir bakiyesi (pozitif: cari borçlu). Bakiye bunun üstüne defter
+    /// hareketlerinin (satışlar, ödemeler, tahsilatlar) borç − alacak toplamıdır.
     /// </summary>
-    public static decimal Bakiye(Veri v, long musteriId) => (Tutar.Oku(v.CariDevirleri.GetValueOrDefault(musteriId)) ?? 0) + v.Faturalar
-        .Where(f => f.Fatura.Header.PartnerId == musteriId)
-        .Sum(f => EvrakHizmeti.Yon(f.Fatura.Header.TransType)
-                  * ((Tutar.Oku(f.Fatura.Header.TaxIncAmount) ?? 0)
-                     - f.Fatura.Header.Payments.Sum(o => Tutar.Oku(o.AmountLocal) ?? 0)));
+    public static decimal Devir(Veri v, long cariId) => Tutar.Oku(v.CariDevirleri.GetValueOrDefault(cariId)) ?? 0;
 
     private static PartnerListItem ListeSatiri(Partner m, decimal bakiye)
     {

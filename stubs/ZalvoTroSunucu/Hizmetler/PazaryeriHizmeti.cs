@@ -13,6 +13,6 @@ public sealed class PazaryeriHizmeti(Depo depo) : PazaryeriServisi.PazaryeriServ
     {
         Yetki.Iste(context, "partner.write");
         return Task.FromResult(depo.Yaz(v =>
-            MusteriHizmeti.CariAktar(v, v.Pazaryerleri, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
+            MusteriHizmeti.CariAktar(v, context, v.Pazaryerleri, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
     }
 }

@@ -29,6 +29,6 @@ public sealed class PersonelHizmeti(Depo depo) : PersonelServisi.PersonelServisi
     {
         Yetki.Iste(context, "partner.write");
         return Task.FromResult(depo.Yaz(v =>
-            MusteriHizmeti.CariAktar(v, v.Personeller, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
+            MusteriHizmeti.CariAktar(v, context, v.Personeller, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
     }
 }

@@ -7,7 +7,8 @@
  * formula on a card. FiyatTopluUygula previews or applies one change to the cards of a list (all of
  * them, a category with its sub-categories, or chosen ones): a formula, a fixed price moved by a
  * percentage or an amount and rounded, or back to inheriting (the main row removed). FiyatTopluKuyrukla
- * runs the same change as a background job that IsServisi.Durum reports.
+ * runs the same change as a background job that IsServisi.Durum reports. Lists, rows and bulk
+ * changes leave audit entries (a bulk change one entry with what was asked).
  */
 using System.Globalization;
 using System.Text.Json;
@@ -43,6 +44,7 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
             if (v.FiyatSatirlari.Any(s => s.ListeId == l.Id))
                 throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{l.Name}' listesinde fiyatlar var; önce fiyatları kaldırın."));
             v.FiyatListeleri.Remove(l);
+            Denetim.Yaz(v, context, Denetim.Silme, "PriceList", l.Uid, l, null);
             return new BosYanit();
         }));
     }
@@ -138,6 +140,7 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
             satir.Uid = eski?.Uid ?? Guid.NewGuid().ToString();
             if (eski is null) v.FiyatSatirlari.Add(satir);
             else v.FiyatSatirlari[v.FiyatSatirlari.IndexOf(eski)] = satir;
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "PriceListRow", satir.Uid, Kayit(eski), Kayit(satir));
             return new BosYanit();
         }));
     }
@@ -149,9 +152,15 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
         return Task.FromResult(depo.Yaz(v =>
         {
             var l = Liste(v, request.ListUid);
-            var silinen = v.FiyatSatirlari.RemoveAll(s => s.ListeId == l.Id && s.UrunId == request.ProductId
-                                                          && (request.RowUid.Length == 0 || s.Uid == request.RowUid));
-            return silinen > 0 ? new BosYanit() : throw Hata.Yok("Fiyat satırı");
+            var silinen = v.FiyatSatirlari.Where(s => s.ListeId == l.Id && s.UrunId == request.ProductId
+                                                      && (request.RowUid.Length == 0 || s.Uid == request.RowUid)).ToList();
+            if (silinen.Count == 0) throw Hata.Yok("Fiyat satırı");
+            foreach (var s in silinen)
+            {
+                v.FiyatSatirlari.Remove(s);
+                Denetim.Yaz(v, context, Denetim.Silme, "PriceListRow", s.Uid, Kayit(s), null);
+            }
+            return new BosYanit();
         }));
     }
 
@@ -173,7 +182,11 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
         Denetle(request);
         return Task.FromResult(request.Preview
             ? depo.Oku(v => Toplu(v, request, uygula: false))
-            : depo.Yaz(v => Toplu(v, request, uygula: true)));
+            : depo.Yaz(v =>
+            {
+                Denetim.Yaz(v, context, Denetim.Ekleme, "PriceListBulk", request.ListUid, null, request);
+                return Toplu(v, request, uygula: true);
+            }));
     }
 
     /// <summary>Toplu işlemi arka planda çalıştırır; iş durumu IsServisi.Durum ile izlenir.</summary>
@@ -188,6 +201,7 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
             Liste(v, istek.ListUid);
             var is_ = new IsKaydi { Uid = Guid.NewGuid().ToString(), KullaniciId = kullanici.Id };
             v.Isler.Add(is_);
+            Denetim.Yaz(v, context, Denetim.Ekleme, "PriceListBulk", istek.ListUid, null, istek);
             return is_.Uid;
         });
         _ = Task.Run(() =>
@@ -308,6 +322,13 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
         catch (FormatException) { return ""; }
     }
 
+    /// <summary>Satırın denetim kaydındaki hali.</summary>
+    private static PriceListTier? Kayit(FiyatSatiriKaydi? s) => s is null ? null : new PriceListTier
+    {
+        RowUid = s.Uid, MinQuantity = s.MinMiktar, SalePrice = s.Deger, SaleFormula = s.Formul, ValidFrom = s.Baslangic,
+        ValidTo = s.Bitis, CompareAtPrice = s.KarsilastirmaFiyati,
+    };
+
     public static PriceList Liste(Veri v, string uid) =>
         v.FiyatListeleri.FirstOrDefault(l => l.Uid == uid) ?? throw Hata.Yok("Fiyat listesi");
 
@@ -342,6 +363,7 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
             if (goster && l is not { ShowInQuickSale: true } && v.FiyatListeleri.Count(x => x.ShowInQuickSale) >= KasaSiniri)
                 new AlanDenetimi().Ekle("input.show_in_quick_sale", "QUICK_SALE_PRICE_LIST_LIMIT",
                     $"Kasada en çok {KasaSiniri} liste gösterilebilir.").Denetle();
+            var eski = l?.Clone();
             if (l is null) v.FiyatListeleri.Add(l = new PriceList { Uid = Guid.NewGuid().ToString(), Id = v.YeniId("fiyat_listesi") });
             if (goster && !l.ShowInQuickSale)
                 l.QuickSaleSortOrder = v.FiyatListeleri.Where(x => x.ShowInQuickSale).Select(x => x.QuickSaleSortOrder).DefaultIfEmpty(0).Max() + 1;
@@ -352,6 +374,7 @@ public sealed class SatisYapisiHizmeti(Depo depo) : SatisYapisiServisi.SatisYapi
             l.EndsAt = g.EndsAt;
             l.DefaultFormula = g.DefaultFormula.Trim();
             l.ShowInQuickSale = goster;
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "PriceList", l.Uid, eski, l);
             return new PriceListSaveResponse { PriceList = Kopya(v, l) };
         });
     }

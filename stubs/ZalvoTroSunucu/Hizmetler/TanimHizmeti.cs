@@ -2,13 +2,14 @@
  * TanimServisi: the definitions. Product categories (with their attribute and parameter templates,
  * the custom fields of their cards) from their create and update calls; a category's full name is
  * built from its parents, and one with sub-categories or cards is not deleted. Cash and bank
- * accounts (one an account no sale paid into can be deleted). Numbering counters: SayacTuket hands
+ * accounts (only one without movements can be deleted). Numbering counters: SayacTuket hands
  * out a counter's next number (prefix, zero padding) and advances it. Key-value lists, the
  * currencies the program knows by code (1 TL, 2 USD, 3 EUR) with the saved choices, and exchange
  * rates one per currency; the central bank cannot be reached from here, so TcmbKurlariCek answers
  * Unavailable. The firm and store settings bundles keep the JSON they are given. BarkodUret gives
  * the next barcode no card uses: an in-store EAN-13, or for a scale product a code of the store's
- * scale-barcode length. Sales channels are the stores' point-of-sale channels.
+ * scale-barcode length. Sales channels are the stores' point-of-sale channels. Every change of
+ * saved data leaves an audit entry.
  */
 using System.Globalization;
 using System.Text.Json;
@@ -41,7 +42,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
     public override Task<ProductCategorySaveResponse> KategoriOlustur(ProductCategorySaveRequest request, ServerCallContext context)
     {
         Yetki.Iste(context, "catalog.write");
-        return Task.FromResult(depo.Yaz(v => new ProductCategorySaveResponse { Category = KategoriYaz(v, request.Input, null).Clone() }));
+        return Task.FromResult(depo.Yaz(v => new ProductCategorySaveResponse { Category = KategoriYaz(v, context, request.Input, null).Clone() }));
     }
 
     public override Task<ProductCategorySaveResponse> KategoriGuncelle(ProductCategoryGuncelleRequest request, ServerCallContext context)
@@ -49,7 +50,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         Yetki.Iste(context, "catalog.write");
         return Task.FromResult(depo.Yaz(v => new ProductCategorySaveResponse
         {
-            Category = KategoriYaz(v, request.Input, v.Kategoriler.FirstOrDefault(k => k.Id == request.Id) ?? throw Hata.Yok("Kategori")).Clone(),
+            Category = KategoriYaz(v, context, request.Input, v.Kategoriler.FirstOrDefault(k => k.Id == request.Id) ?? throw Hata.Yok("Kategori")).Clone(),
         }));
     }
 
@@ -65,6 +66,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
             if (v.Urunler.Any(p => p.HasCategoryId && p.CategoryId == k.Id))
                 throw Kullanimda($"'{k.Name}' kategorisindeki kartlar var.");
             v.Kategoriler.Remove(k);
+            Denetim.Yaz(v, context, Denetim.Silme, "ProductCategory", k.Uid, k, null);
             return new ProductCategoryDeleteResponse();
         }));
     }
@@ -73,7 +75,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
     /// Kategoriyi girdiden yazar: ad zorunlu, kod tekil, üst kategori var olmalı ve kendisi ya da
     /// alt kategorisi olamaz. Güncellemede alt kategorilerin tam adları da yenilenir.
     /// </summary>
-    private static ProductCategory KategoriYaz(Veri v, ProductCategoryInput? g, ProductCategory? eski)
+    private static ProductCategory KategoriYaz(Veri v, ServerCallContext baglam, ProductCategoryInput? g, ProductCategory? eski)
     {
         new AlanDenetimi().Var("input", g is not null).Denetle();
         new AlanDenetimi().Dolu("input.name", g!.Name).Denetle();
@@ -107,6 +109,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         if (eski is null) v.Kategoriler.Add(k);
         else v.Kategoriler[v.Kategoriler.IndexOf(eski)] = k;
         TamAdlar(v, k);
+        Denetim.Yaz(v, baglam, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "ProductCategory", k.Uid, eski, k);
         return k;
     }
 
@@ -178,20 +181,22 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
             if (g.ParentId != 0) h.ParentId = g.ParentId;
             if (eski is null) v.Hesaplar.Add(h);
             else v.Hesaplar[v.Hesaplar.IndexOf(eski)] = h;
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "PayAccount", h.Uid, eski, h);
             return new PayAccountSaveResponse { Account = h.Clone() };
         });
     }
 
-    /// <summary>Satışlarda ödeme almış hesap silinmez (FailedPrecondition).</summary>
+    /// <summary>Hareketi (satış ödemesi, dekont, virman, tahsilat) olan hesap silinmez (FailedPrecondition).</summary>
     private PayAccountDeleteResponse HesapSil(ServerCallContext context, int tur, string uid)
     {
         Yetki.Iste(context, "account.write");
         return depo.Yaz(v =>
         {
             var h = v.Hesaplar.FirstOrDefault(h => h.CardType == tur && h.Uid == uid) ?? throw Hata.Yok(tur == Kasa ? "Kasa" : "Banka");
-            if (v.Faturalar.Any(f => f.Fatura.Header.Payments.Any(o => o.PayAccountId == h.Id)))
-                throw Kullanimda($"'{h.Name}' hesabına ödeme alınmış belgeler var.");
+            if (v.Faturalar.Any(f => f.Fatura.Header.Payments.Any(o => o.PayAccountId == h.Id)) || Defter.HesapHareketleri(v).Any(x => x.Id == h.Id))
+                throw Kullanimda($"'{h.Name}' hesabının hareketleri var.");
             v.Hesaplar.Remove(h);
+            Denetim.Yaz(v, context, Denetim.Silme, "PayAccount", h.Uid, h, null);
             return new PayAccountDeleteResponse();
         });
     }
@@ -247,6 +252,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
             if (!v.AnahtarDegerler.TryGetValue(request.Key, out var liste)) v.AnahtarDegerler[request.Key] = liste = [];
             if (liste.Contains(request.Value.Trim(), StringComparer.CurrentCultureIgnoreCase)) throw Hata.Var($"'{request.Value.Trim()}'");
             liste.Add(request.Value.Trim());
+            Denetim.Yaz(v, context, Denetim.Ekleme, "KeyValue", "", null, new KeyValueMutateRequest { Key = request.Key, Value = request.Value.Trim() });
             return new KeyValueListResponse { Values = { liste } };
         }));
     }
@@ -258,6 +264,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         {
             var liste = v.AnahtarDegerler.GetValueOrDefault(request.Key) ?? [];
             if (!liste.Remove(request.Value)) throw Hata.Yok($"'{request.Value}'");
+            Denetim.Yaz(v, context, Denetim.Silme, "KeyValue", "", request, null);
             return new KeyValueListResponse { Values = { liste } };
         }));
     }
@@ -271,7 +278,12 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         denetim.Denetle();
         return Task.FromResult(depo.Yaz(v =>
         {
-            foreach (var s in request.Selections) v.DovizSecimleri[s.CurCode] = s.IsSelected;
+            foreach (var s in request.Selections)
+            {
+                var eski = new CurrencySelection { CurCode = s.CurCode, IsSelected = v.DovizSecimleri.GetValueOrDefault(s.CurCode) };
+                v.DovizSecimleri[s.CurCode] = s.IsSelected;
+                Denetim.Yaz(v, context, Denetim.Guncelleme, "CurrencySelection", "", eski, s);
+            }
             return new CurrencySelectionSaveResponse();
         }));
     }
@@ -293,10 +305,12 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
                 ? v.Kurlar.FirstOrDefault(k => k.Uid == request.Uid) ?? throw Hata.Yok("Kur")
                 : v.Kurlar.FirstOrDefault(k => k.CurCode == request.CurCode);
             if (v.Kurlar.Any(k => k != kur && k.CurCode == request.CurCode)) throw Hata.Var("Bu para biriminin kuru");
+            var eski = kur?.Clone();
             if (kur is null) v.Kurlar.Add(kur = new ExchRate { Uid = Guid.NewGuid().ToString() });
             kur.CurCode = request.CurCode;
             kur.PurchaseRate = Tutar.Oku(request.PurchaseRate)!.Value.ToString(CultureInfo.InvariantCulture);
             kur.SaleRate = Tutar.Oku(request.SaleRate)!.Value.ToString(CultureInfo.InvariantCulture);
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "ExchRate", kur.Uid, eski, kur);
             return new ExchRateSaveResponse { Rate = kur.Clone() };
         }));
     }
@@ -305,7 +319,12 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
     {
         Yetki.Yonetici(context);
         return Task.FromResult(depo.Yaz(v =>
-            v.Kurlar.RemoveAll(k => k.Uid == request.Uid) > 0 ? new ExchRateDeleteResponse() : throw Hata.Yok("Kur")));
+        {
+            var kur = v.Kurlar.FirstOrDefault(k => k.Uid == request.Uid) ?? throw Hata.Yok("Kur");
+            v.Kurlar.Remove(kur);
+            Denetim.Yaz(v, context, Denetim.Silme, "ExchRate", kur.Uid, kur, null);
+            return new ExchRateDeleteResponse();
+        }));
     }
 
     /// <summary>Merkez bankasına buradan ulaşılamaz: kurlar elle girilir.</summary>
@@ -320,6 +339,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         var json = Json(request.DataJson);
         return Task.FromResult(depo.Yaz(v =>
         {
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "SettingData", "", new SettingDataResponse { DataJson = v.FirmaAyarJson }, new SettingDataResponse { DataJson = json });
             v.FirmaAyarJson = json;
             return new SettingDataResponse { DataJson = json };
         }));
@@ -332,7 +352,9 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         var json = Json(request.DataJson);
         return Task.FromResult(depo.Yaz(v =>
         {
-            v.MagazaAyarJson[k.HasStoreId ? k.StoreId : 0] = json;
+            var magaza = k.HasStoreId ? k.StoreId : 0;
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "StoreData", "", new StoreDataResponse { DataJson = v.MagazaAyarJson.GetValueOrDefault(magaza, "") }, new StoreDataResponse { DataJson = json });
+            v.MagazaAyarJson[magaza] = json;
             return new StoreDataResponse { DataJson = json };
         }));
     }
@@ -358,7 +380,12 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
     {
         Yetki.Yonetici(context);
         return Task.FromResult(depo.Yaz(v =>
-            v.SayacTanimlari.RemoveAll(c => c.Uid == request.Uid) > 0 ? new CounterDeleteResponse() : throw Hata.Yok("Sayaç")));
+        {
+            var c = v.SayacTanimlari.FirstOrDefault(c => c.Uid == request.Uid) ?? throw Hata.Yok("Sayaç");
+            v.SayacTanimlari.Remove(c);
+            Denetim.Yaz(v, context, Denetim.Silme, "Counter", c.Uid, c, null);
+            return new CounterDeleteResponse();
+        }));
     }
 
     /// <summary>Sayaç tanımı: ad zorunlu, sıradaki numara en az 1, dolgu 0-12.</summary>
@@ -374,6 +401,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
         {
             var c = uid is null ? new Counter { Id = v.YeniId("sayac"), Uid = Guid.NewGuid().ToString() }
                 : v.SayacTanimlari.FirstOrDefault(c => c.Uid == uid) ?? throw Hata.Yok("Sayaç");
+            var eski = uid is null ? null : c.Clone();
             c.CounterType = g.CounterType;
             c.Name = g.Name.Trim();
             c.Prefix = g.Prefix.Trim();
@@ -382,6 +410,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
             c.PostIncrement = g.PostIncrement;
             c.Active = g.Active;
             if (uid is null) v.SayacTanimlari.Add(c);
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "Counter", c.Uid, eski, c);
             return new CounterSaveResponse { Counter = c.Clone() };
         });
     }
@@ -398,7 +427,9 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
                 : v.SayacTanimlari.FirstOrDefault(c => c.Active && c.CounterType == request.CounterType)
                   ?? throw new RpcException(new Status(StatusCode.FailedPrecondition, "Bu tür için etkin bir sayaç tanımlı değil."));
             if (!c.Active) throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{c.Name}' sayacı etkin değil."));
+            var eski = c.Clone();
             var no = c.PostIncrement ? c.Value++ : ++c.Value;
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "Counter", c.Uid, eski, c);
             return new CounterConsumeResponse { Value = c.Prefix + no.ToString(CultureInfo.InvariantCulture).PadLeft(c.Padding, '0') };
         }));
 

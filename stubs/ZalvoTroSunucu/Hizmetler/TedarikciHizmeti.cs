@@ -14,6 +14,6 @@ public sealed class TedarikciHizmeti(Depo depo) : TedarikciServisi.TedarikciServ
     {
         Yetki.Iste(context, "partner.write");
         return Task.FromResult(depo.Yaz(v =>
-            MusteriHizmeti.CariAktar(v, v.Tedarikciler, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
+            MusteriHizmeti.CariAktar(v, context, v.Tedarikciler, request.Options, request.Rows.Select(r => ((IMessage?)r.Input, r.OpeningBalance)))));
     }
 }

@@ -5,7 +5,7 @@
  * the card's price breakdown: the card's own prices, then every row the saved price lists hold for
  * it with the price it gives. BarkodHavuzuSorgula looks a barcode up in the pool of the firm's
  * saved cards (every barcode they carry) and answers with the card's name, brand, category, VAT
- * rate and unit.
+ * rate and unit. Every change leaves an audit entry.
  */
 using Grpc.Core;
 using ZalvoTro.Sozlesme.V1;
@@ -40,11 +40,13 @@ public sealed class UrunDetayHizmeti(Depo depo) : UrunDetayServisi.UrunDetayServ
             var barkod = request.Barcode.Trim();
             if (barkod.Length > 0 && kayit?.Birim.Barcode != barkod && UrunHizmeti.BarkodSahibi(v, barkod) is not null)
                 throw Hata.Var($"'{barkod}' barkodlu ürün");
+            var eski = kayit?.Birim.Clone();
             kayit ??= new UrunBirimKaydi { UrunId = p.Id, Birim = new ProductUnit { Uid = Guid.NewGuid().ToString() } };
             if (!v.UrunBirimleri.Contains(kayit)) v.UrunBirimleri.Add(kayit);
             kayit.Birim.Unit = birim;
             kayit.Birim.Multiply = Tutar.Oku(request.Multiply)!.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             kayit.Birim.Barcode = barkod;
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "ProductUnit", kayit.Birim.Uid, eski, kayit.Birim);
             return new ProductUnitSaveResponse { Unit = kayit.Birim.Clone() };
         }));
     }
@@ -53,7 +55,12 @@ public sealed class UrunDetayHizmeti(Depo depo) : UrunDetayServisi.UrunDetayServ
     {
         Yetki.Iste(context, "product.write");
         return Task.FromResult(depo.Yaz(v =>
-            v.UrunBirimleri.RemoveAll(b => b.Birim.Uid == request.Uid) > 0 ? new UrunDetayBosYanit() : throw Hata.Yok("Birim")));
+        {
+            var kayit = v.UrunBirimleri.FirstOrDefault(b => b.Birim.Uid == request.Uid) ?? throw Hata.Yok("Birim");
+            v.UrunBirimleri.Remove(kayit);
+            Denetim.Yaz(v, context, Denetim.Silme, "ProductUnit", kayit.Birim.Uid, kayit.Birim, null);
+            return new UrunDetayBosYanit();
+        }));
     }
 
     public override Task<AuxBarcodeListResponse> YardimciBarkodListele(ProductUnitListRequest request, ServerCallContext context) =>
@@ -74,6 +81,7 @@ public sealed class UrunDetayHizmeti(Depo depo) : UrunDetayServisi.UrunDetayServ
             if (UrunHizmeti.BarkodSahibi(v, barkod) is not null) throw Hata.Var($"'{barkod}' barkodlu ürün");
             var kayit = new YardimciBarkodKaydi { UrunId = p.Id, Barkod = new AuxBarcode { Uid = Guid.NewGuid().ToString(), Barcode = barkod } };
             v.YardimciBarkodlar.Add(kayit);
+            Denetim.Yaz(v, context, Denetim.Ekleme, "AuxBarcode", kayit.Barkod.Uid, null, kayit.Barkod);
             return new AuxBarcodeAddResponse { Barcode = kayit.Barkod.Clone() };
         }));
     }
@@ -105,6 +113,7 @@ public sealed class UrunDetayHizmeti(Depo depo) : UrunDetayServisi.UrunDetayServ
                 SortOrder = gorseller.Count == 0 ? 0 : gorseller.Max(g => g.SortOrder) + 1,
             };
             v.UrunGorselleri.Add(gorsel);
+            Denetim.Yaz(v, context, Denetim.Ekleme, "ProductImage", gorsel.Uid, null, gorsel);
             return new ProductImageSaveResponse { Image = gorsel.Clone() };
         }));
     }
@@ -113,7 +122,12 @@ public sealed class UrunDetayHizmeti(Depo depo) : UrunDetayServisi.UrunDetayServ
     {
         Yetki.Iste(context, "product.write");
         return Task.FromResult(depo.Yaz(v =>
-            v.UrunGorselleri.RemoveAll(g => g.Uid == request.Uid) > 0 ? new UrunDetayBosYanit() : throw Hata.Yok("Görsel")));
+        {
+            var gorsel = v.UrunGorselleri.FirstOrDefault(g => g.Uid == request.Uid) ?? throw Hata.Yok("Görsel");
+            v.UrunGorselleri.Remove(gorsel);
+            Denetim.Yaz(v, context, Denetim.Silme, "ProductImage", gorsel.Uid, gorsel, null);
+            return new UrunDetayBosYanit();
+        }));
     }
 
     /// <summary>Verilen uid'ler sırayla 0, 1, 2...; listede olmayan görseller onların ardından eski sırasıyla.</summary>
@@ -126,7 +140,11 @@ public sealed class UrunDetayHizmeti(Depo depo) : UrunDetayServisi.UrunDetayServ
             var sira = 0;
             foreach (var g in v.UrunGorselleri.Where(g => g.ProductId == p.Id)
                          .OrderBy(g => request.Uids.IndexOf(g.Uid) is var i and >= 0 ? i : int.MaxValue).ThenBy(g => g.SortOrder).ToList())
+            {
+                var eski = g.Clone();
                 g.SortOrder = sira++;
+                Denetim.Yaz(v, context, Denetim.Guncelleme, "ProductImage", g.Uid, eski, g);
+            }
             return new UrunDetayBosYanit();
         }));
     }

@@ -5,7 +5,7 @@
  * lists (a repeat is skipped). A salesperson assignment points a customer at a personnel card.
  * Code, barcode, brand-supplier and shelf rows find their card by the match field (a service shelf
  * row by a service card's code) and change it: a new code, an extra barcode, the brand and supplier,
- * the shelf.
+ * the shelf. Changes of cards and partners leave audit entries.
  */
 using Grpc.Core;
 using ZalvoTro.Sozlesme.V1;
@@ -19,7 +19,7 @@ public sealed partial class UrunHizmeti
 
     public override Task<CardImportResponse> StokKartiniAktar(CardImportStockRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
+        Yetki.Iste(context, "product.write");
         var alan = Alan(request.Options);
         return Task.FromResult(depo.Yaz(v => Satirlar(request.Rows, (r, sonuc) =>
         {
@@ -31,14 +31,14 @@ public sealed partial class UrunHizmeti
             }
             var g = KartGirdisi(v, r.Code, r.Name, r.Unit, r.VatRate, r.PurchasePrice, r.SalePrice);
             if (r.Barcode.Trim().Length > 0) g.Barcode = r.Barcode;
-            KartYaz(v, g, 0, cagiran, null);
+            KartYaz(v, g, 0, context, null);
             sonuc.Outcome = "created";
         })));
     }
 
     public override Task<CardImportResponse> HizmetKartiniAktar(CardImportServiceRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
+        Yetki.Iste(context, "product.write");
         return Task.FromResult(depo.Yaz(v => Satirlar(request.Rows, (r, sonuc) =>
         {
             sonuc.Code = r.Code.Trim();
@@ -47,7 +47,7 @@ public sealed partial class UrunHizmeti
                 sonuc.Outcome = "skipped";
                 return;
             }
-            KartYaz(v, KartGirdisi(v, r.Code, r.Name, r.Unit, r.VatRate, "", r.SalePrice), Hizmet, cagiran, null);
+            KartYaz(v, KartGirdisi(v, r.Code, r.Name, r.Unit, r.VatRate, "", r.SalePrice), Hizmet, context, null);
             sonuc.Outcome = "created";
         })));
     }
@@ -75,8 +75,11 @@ public sealed partial class UrunHizmeti
             sonuc.Code = r.PartnerCode.Trim();
             var musteri = v.Musteriler.FirstOrDefault(m => Ayni(m.Code, r.PartnerCode)) ?? throw Hata.Yok($"'{r.PartnerCode.Trim()}' kodlu müşteri");
             var plasiyer = v.Personeller.FirstOrDefault(m => Ayni(m.Code, r.SalespersonCode)) ?? throw Hata.Yok($"'{r.SalespersonCode.Trim()}' kodlu personel");
+            var (eskiMusteri, eskiPlasiyer) = (musteri.Clone(), plasiyer.Clone());
             musteri.ResponsiblePersonnelId = plasiyer.Id;
             plasiyer.IsSalesperson = true;
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "Partner", musteri.Uid, eskiMusteri, musteri);
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "Partner", plasiyer.Uid, eskiPlasiyer, plasiyer);
             sonuc.Outcome = "updated";
         })));
     }
@@ -100,7 +103,7 @@ public sealed partial class UrunHizmeti
 
     public override Task<CardImportResponse> StokKodlariniAktar(CardImportStockCodeRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
+        Yetki.Iste(context, "product.write");
         var alan = Alan(request.Options);
         return Task.FromResult(depo.Yaz(v => Satirlar(request.Rows, (r, sonuc) =>
         {
@@ -108,7 +111,7 @@ public sealed partial class UrunHizmeti
             var p = Eslesen(v, alan, r.MatchValue, stok: true);
             var g = Girdi(p);
             g.Code = r.Code;
-            sonuc.Code = KartYaz(v, g, p.CardType, cagiran, p).Code;
+            sonuc.Code = KartYaz(v, g, p.CardType, context, p).Code;
             sonuc.Outcome = "updated";
         })));
     }
@@ -131,7 +134,9 @@ public sealed partial class UrunHizmeti
                 return;
             }
             if (sahip is not null) throw Hata.Var($"'{barkod}' barkodlu ürün");
-            v.YardimciBarkodlar.Add(new YardimciBarkodKaydi { UrunId = p.Id, Barkod = new AuxBarcode { Uid = Guid.NewGuid().ToString(), Barcode = barkod } });
+            var ek = new AuxBarcode { Uid = Guid.NewGuid().ToString(), Barcode = barkod };
+            v.YardimciBarkodlar.Add(new YardimciBarkodKaydi { UrunId = p.Id, Barkod = ek });
+            Denetim.Yaz(v, context, Denetim.Ekleme, "AuxBarcode", ek.Uid, null, ek);
             sonuc.Outcome = "created";
         })));
     }
@@ -146,7 +151,9 @@ public sealed partial class UrunHizmeti
             var p = Eslesen(v, alan, r.MatchValue, stok: true);
             var tedarikci = r.SupplierCode.Trim().Length == 0 ? null
                 : v.Tedarikciler.FirstOrDefault(t => Ayni(t.Code, r.SupplierCode)) ?? throw Hata.Yok($"'{r.SupplierCode.Trim()}' kodlu tedarikçi");
+            var eski = p.Clone();
             if (r.BrandName.Trim().Length > 0) p.BrandName = r.BrandName.Trim();
+            Denetim.Yaz(v, context, Denetim.Guncelleme, "Product", p.Uid, eski, p);
             if (tedarikci is not null) v.UrunTedarikcileri[p.Id] = tedarikci.Id;
             sonuc.Outcome = "updated";
         })));

@@ -3,13 +3,13 @@
  * checking the required fields, the unique code and barcode (against every card's barcode, extra
  * unit barcodes and extra barcodes), and the category and VAT department it names; the point-of-sale
  * price is the VAT-inclusive sale price. Guncelle rewrites a card from the same input, Sil removes a
- * card that no sale names, with its units, barcodes, images and price-list rows. Getir and
+ * card that no document names, with its units, barcodes, images and price-list rows. Getir and
  * BarkodlaBul find one card (by a unit barcode with that unit's multiplier). Listele, SetListele and
  * MtoListele page through the saved cards of their card types with the status, text, category and
  * brand filters; Ara is the back office's search: text, status, card types and a category with its
  * sub-categories. TopluEkle and TopluGuncelle are the spreadsheet imports: one result per row
  * (created, skipped when the match field finds a card, updated, or error with the reason). The list
- * imports (*Aktar) stand in UrunHizmeti.Aktarim.cs.
+ * imports (*Aktar) stand in UrunHizmeti.Aktarim.cs. Every card change leaves an audit entry.
  */
 using Google.Protobuf.WellKnownTypes;
 using Grpc.Core;
@@ -76,29 +76,29 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
 
     public override Task<ProductSaveResponse> Olustur(ProductCardCreateRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
-        return Task.FromResult(depo.Yaz(v => new ProductSaveResponse { Product = KartYaz(v, request.Input, 0, cagiran, null).Clone() }));
+        Yetki.Iste(context, "product.write");
+        return Task.FromResult(depo.Yaz(v => new ProductSaveResponse { Product = KartYaz(v, request.Input, 0, context, null).Clone() }));
     }
 
     public override Task<ProductSaveResponse> Guncelle(ProductCardUpdateRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
+        Yetki.Iste(context, "product.write");
         return Task.FromResult(depo.Yaz(v =>
         {
             var eski = Bul(v, request.Uid);
-            return new ProductSaveResponse { Product = KartYaz(v, request.Input, eski.CardType, cagiran, eski).Clone() };
+            return new ProductSaveResponse { Product = KartYaz(v, request.Input, eski.CardType, context, eski).Clone() };
         }));
     }
 
-    /// <summary>Satışta geçen kart silinmez (FailedPrecondition); silinen kartın bağlı kayıtları da gider.</summary>
+    /// <summary>Satışta ya da stok hareketinde geçen kart silinmez (FailedPrecondition); silinen kartın bağlı kayıtları da gider.</summary>
     public override Task<ProductDeleteResponse> Sil(ProductDeleteRequest request, ServerCallContext context)
     {
         Yetki.Iste(context, "product.delete");
         return Task.FromResult(depo.Yaz(v =>
         {
             var p = Bul(v, request.Uid);
-            if (v.Faturalar.Any(f => f.Fatura.Lines.Any(s => s.ProductId == p.Id)))
-                throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{p.Code}' kodlu ürün satışlarda geçtiği için silinemez."));
+            if (v.Faturalar.Any(f => f.Fatura.Lines.Any(s => s.ProductId == p.Id)) || Defter.StokHareketleri(v).Any(h => h.UrunId == p.Id))
+                throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{p.Code}' kodlu ürün belgelerde geçtiği için silinemez."));
             v.Urunler.Remove(p);
             v.UrunBirimleri.RemoveAll(b => b.UrunId == p.Id);
             v.YardimciBarkodlar.RemoveAll(b => b.UrunId == p.Id);
@@ -107,6 +107,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
             v.HizliTuslar.RemoveAll(t => t.ProductId == p.Id);
             v.Reyonlar.Remove(p.Id);
             v.UrunTedarikcileri.Remove(p.Id);
+            Denetim.Yaz(v, context, Denetim.Silme, "Product", p.Uid, p, null);
             return new ProductDeleteResponse();
         }));
     }
@@ -114,7 +115,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
     /// <summary>Eşleşme alanı (barkod, kod, üretici kodu) kayıtlı bir kartı bulan satır atlanır.</summary>
     public override Task<CardImportResponse> TopluEkle(ProductImportRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
+        Yetki.Iste(context, "product.write");
         var alan = request.Options?.MatchField is { Length: > 0 } a ? a : "barcode";
         return Task.FromResult(depo.Yaz(v => Satirlar(request.Rows, (r, sonuc) =>
         {
@@ -125,7 +126,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
                 sonuc.Outcome = "skipped";
                 return;
             }
-            KartYaz(v, g, 0, cagiran, null);
+            KartYaz(v, g, 0, context, null);
             sonuc.Outcome = "created";
         })));
     }
@@ -133,7 +134,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
     /// <summary>Satır eşleşme alanıyla bir karta bağlanır; dolu alanları kartı değiştirir.</summary>
     public override Task<CardImportResponse> TopluGuncelle(ProductUpdateImportRequest request, ServerCallContext context)
     {
-        var cagiran = Yetki.Iste(context, "product.write");
+        Yetki.Iste(context, "product.write");
         var alan = request.Options?.MatchField is { Length: > 0 } a ? a : "code";
         return Task.FromResult(depo.Yaz(v => Satirlar(request.Rows, (r, sonuc) =>
         {
@@ -156,7 +157,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
             if (r.HasModelName) g.ModelName = r.ModelName;
             if (r.HasProductionLocation) g.ProductionLocation = r.ProductionLocation;
             if (r.HasDescription) g.Description = r.Description;
-            sonuc.Code = KartYaz(v, g, p.CardType, cagiran, p).Code;
+            sonuc.Code = KartYaz(v, g, p.CardType, context, p).Code;
             sonuc.Outcome = "updated";
         })));
     }
@@ -165,7 +166,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
     /// Kartı girdiden yazar: <paramref name="eski"/> null ise yeni kart ekler, değilse onun kimliğini,
     /// türünü ve oluşturma bilgisini koruyarak yerine yazar. Her ihlal RpcException'dır.
     /// </summary>
-    public static Product KartYaz(Veri v, ProductCardInput? g, int kartTipi, Cagiran cagiran, Product? eski)
+    public static Product KartYaz(Veri v, ProductCardInput? g, int kartTipi, ServerCallContext baglam, Product? eski)
     {
         new AlanDenetimi().Var("input", g is not null).Denetle();
         var denetim = new AlanDenetimi().Dolu("input.code", g!.Code).Dolu("input.name", g.Name);
@@ -187,7 +188,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
 
         // The VAT rate comes from the request, else from the VAT department it names.
         double oran = g.HasVatRate ? g.VatRate : kdv?.VatRate ?? 0;
-        var k = cagiran.Kullanici;
+        var k = Yetki.Cagiran(baglam).Kullanici;
         var p = new Product
         {
             Uid = eski?.Uid ?? Guid.NewGuid().ToString(),
@@ -250,6 +251,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
         if (g.HasMetaDescription) p.MetaDescription = g.MetaDescription;
         if (eski is null) v.Urunler.Add(p);
         else v.Urunler[v.Urunler.IndexOf(eski)] = p;
+        Denetim.Yaz(v, baglam, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "Product", p.Uid, eski, p);
         return p;
     }
 

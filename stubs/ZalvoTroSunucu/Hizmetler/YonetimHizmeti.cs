@@ -677,6 +677,7 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
         PaymentTermUid = k.Uid, PaymentTermId = k.Id, Code = k.Code, Name = k.Name, DueDays = k.DueDays,
         SortOrder = k.SortOrder, IsDefault = k.IsDefault,
         Formula = v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? "",
+        Sample = Fiyatlama.Ornek(v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? ""),
     };
 
     // ---------- Denetim ve hata kayıtları ----------
