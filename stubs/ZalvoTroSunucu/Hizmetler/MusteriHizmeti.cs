@@ -1,6 +1,6 @@
 /*
  * MusteriServisi: customer cards. Olustur and Guncelle write a customer from its input (a code and a
- * name or a company name are required, the code is unique), Sil removes one that no document names;
+ * name or a company name are required, the code is unique), Sil removes one without movements;
  * Listele pages through the saved customers with the status and text filters and Getir gives one
  * card, each with its balance computed from its opening balance and its ledger movements (Defter).
  * TopluEkle is the spreadsheet import. The other partner services (suppliers, personnel, dealers,
