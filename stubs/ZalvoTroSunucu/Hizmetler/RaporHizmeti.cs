@@ -240,7 +240,8 @@ public sealed class RaporHizmeti(Depo depo) : RaporServisi.RaporServisiBase
                 yanit.Entries.Add(new PosDocumentEntry
                 {
                     Uid = b.Uid, DocNum = b.DocNum, Time = Defter.Kayit(f), TransType = b.TransType,
-                    Cashier = Defter.KullaniciAdi(v, f.KullaniciId), PartnerName = b.PartnerName, Amount = Tutar.Yaz(tutar),
+                    Cashier = Defter.KullaniciAdi(v, f.KullaniciId),
+                    PartnerName = b.PartnerName.Length > 0 ? b.PartnerName : Defter.CariAdi(v, b.PartnerId), Amount = Tutar.Yaz(tutar),
                     CashAmount = Tutar.Yaz(Odenen(Defter.Nakit)), CardAmount = Tutar.Yaz(Odenen(Defter.Kart)),
                     WireAmount = Tutar.Yaz(Odenen(Defter.Havale)),
                     OpenAmount = Tutar.Yaz(Math.Max(0, tutar - b.Payments.Sum(o => Tutar.Oku(o.AmountLocal.Length > 0 ? o.AmountLocal : o.Amount) ?? 0))),
