@@ -2,7 +2,8 @@
  * Shared builders for checkout controls: text, brushes and action buttons. Bagla ties a property
  * to a theme resource key so the value follows resource changes, and Metin and EylemDugmesi use it
  * for their colours. Firca trims a colour string and parses it, giving null when the string is
- * blank or invalid, and a fully opaque brush otherwise.
+ * blank or invalid, and a fully opaque brush otherwise. Sec, BosDurum and IkincilNesne give the list
+ * windows their status pills, empty-list notice and bordered secondary buttons.
  */
 using Avalonia;
 using Avalonia.Controls;
