@@ -111,7 +111,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         return base.ShowDialogAsync(owner);
     }
 
-    public EtiketListesiDialog()
+    public EtiketListesiDialog(Kabuk kabuk) : base(kabuk, "Etiket.Title", 1180, 800)
     {
         Title = Loc.Get("Etiket.Title");
         Width = 1180;
@@ -195,7 +195,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         var ara = new Button { Content = Loc.Get("Etiket.UrunAra"), CornerRadius = new CornerRadius(4) };
         ara.Click += async (_, _) => await UrunAraAsync();
 
-        _sablon = new ComboBox { Width = 210 };
+        _sablon = new ComboBox { Width = 210, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(SablonSecenegi.Metin)) };
         _sablon.SelectionChanged += (_, _) => SablonuUygula();
 
         var yeniSablon = new Button
@@ -206,7 +206,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         };
         yeniSablon.Click += async (_, _) => await YeniSablonAsync();
 
-        _yazici = new ComboBox { Width = 210 };
+        _yazici = new ComboBox { Width = 210, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(YaziciSecenegi.Metin)) };
         // An empty string is saved for the viewer, which matches the `(s.Ad ?? "")` comparison
         // used when printers are loaded again.
         _yazici.SelectionChanged += (_, _) =>
@@ -402,10 +402,12 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         govde.Children.Add(serit);
         govde.Children.Add(sutunlar);
 
-        Icerik = govde;
+        Govde.Content = govde;
 
         // The only footer action is Close. Printing and preview live in the top strip.
-        Isler.Add(new DialogAction(Loc.Get("Etiket.Kapat"), DialogActionRole.Close));
+        CancelText = Loc.Get("Etiket.Kapat");
+        // Empty list at first: the guide instead of the grid, and list actions off until rows come.
+        Yenile();
 
         // Loading waits until the window is open. Printers are filled in synchronously so a saved
         // choice is selected before the list arrives. YukleAsync runs without being awaited, so
