@@ -25,7 +25,7 @@ public sealed class YerelDepo : IDisposable
     /// <summary>Veri yeri, her zaman kullanıcının profilinin <b>altında</b>.</summary>
     public static string VarsayilanYol =>
         Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create),
             "NorsaVio", "norsavio.db");
 
     /// <summary>

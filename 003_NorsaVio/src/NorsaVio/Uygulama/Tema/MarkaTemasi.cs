@@ -24,7 +24,7 @@ public static class MarkaTemasi
         var varsayilan = TemaAyari.Varsayilan;
         var ad = typeof(MarkaTemasi).Assembly.GetManifestResourceNames()
             .FirstOrDefault(a => a.EndsWith(KaynakAdi, StringComparison.Ordinal));
-        using var akim = typeof(MarkaTemasi).Assembly.GetManifestResourceStream(ad ?? "");
+        using var akim = ad is null ? null : typeof(MarkaTemasi).Assembly.GetManifestResourceStream(ad);
         if (akim is null) return varsayilan;
 
         using var belge = JsonDocument.Parse(akim);
