@@ -9,7 +9,6 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using BilesenSeti.Controls;
 using BilesenSeti.Controls.Commands;
-using BilesenSeti.Controls.Diagnostics;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Viewer;
 using NorsaVio.Uygulama.Ekstre;
@@ -33,7 +32,7 @@ public sealed class EkstreOnizlemeDialog : TbDialogWindow
     /// <summary>
     /// Every action reports here, and BandMesaji reads the text back only while the banner is open.
     /// </summary>
-    private readonly TbMessageBar _band = new() { Margin = new Avalonia.Thickness(0, 1) };
+    private readonly TbMessageBar _band = new() { IsOpen = false, Margin = new Avalonia.Thickness(0, 1) };
 
     public EkstreOnizlemeDialog(HtmlBelgesi belge, string baslik, string sayfa)
     {
