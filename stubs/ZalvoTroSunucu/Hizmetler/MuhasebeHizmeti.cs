@@ -1,7 +1,8 @@
 /*
  * MuhasebeServisi: a customer's statement and a cash or bank account's statement over a date range
  * (an empty end is open), computed from the sales, payments and vouchers (Defter) in date order,
- * with a running balance (debit minus credit) that starts from zero at the first entry returned.
+ * after a customer's imported opening balance, with a running balance (debit minus credit) that
+ * starts from zero at the first entry returned.
  */
 using Grpc.Core;
 using ZalvoTro.Sozlesme.V1;
@@ -14,7 +15,16 @@ public sealed class MuhasebeHizmeti(Depo depo) : MuhasebeServisi.MuhasebeServisi
     {
         Yetki.Iste(context, "partner.balance");
         new AlanDenetimi().Var("partner_id", request.PartnerId != 0).Denetle();
-        return Task.FromResult(depo.Oku(v => Ekstre(v, Defter.CariHareketleri(v).Where(h => h.Id == request.PartnerId), request.FromDate, request.ToDate)));
+        return Task.FromResult(depo.Oku(v =>
+        {
+            // An imported opening balance stands before every dated entry, so it reaches the
+            // statement as part of the carried-over balance.
+            var satirlar = Defter.CariHareketleri(v).Where(h => h.Id == request.PartnerId);
+            if (MusteriHizmeti.Devir(v, request.PartnerId) is var devir and not 0)
+                satirlar = satirlar.Prepend(new DefterSatiri("", "", "", "", "", 0, "", request.PartnerId,
+                    Math.Max(devir, 0), Math.Max(-devir, 0), "Devir bakiyesi", 0, 0, 0));
+            return Ekstre(v, satirlar, request.FromDate, request.ToDate);
+        }));
     }
 
     public override Task<LedgerResponse> KasaBankaEkstre(PayAccountLedgerRequest request, ServerCallContext context)

@@ -2,12 +2,13 @@
  * SayimServisi: stock counts of one stock place. A count is created as a draft (0); starting it
  * (1, counting) takes a line for every product in its scope (the listed products, the listed
  * brands, or every active card) with the book quantity of that moment. Scans name a product by uid
- * or barcode (the card's barcode or code); each accepted scan is kept once per client scan id and
- * the line's counted quantity is the sum of its scans that are not undone. Review (2) sets each
- * line's book quantity, final quantity (a line never scanned counts as zero when the count says
- * so) and difference; reopening goes back to counting. Approving (3) sets them once more from the
- * book quantity of that moment and posts the differences to stock (Defter reads them as count
- * surplus and shortage movements). A count not yet approved can be cancelled (9).
+ * or barcode (the card's, a unit's with its multiplier, an extra one, or the card code); each
+ * accepted scan is kept once per client scan id and the line's counted quantity is the sum of its
+ * scans (times their multipliers) that are not undone. Review (2) sets each line's book quantity,
+ * final quantity (a line never scanned counts as zero when the count says so) and difference;
+ * reopening goes back to counting. Approving (3) sets them once more from the book quantity of that
+ * moment and posts the differences to stock (Defter reads them as count surplus and shortage
+ * movements). A count not yet approved can be cancelled (9).
  */
 using System.Globalization;
 using Grpc.Core;
@@ -134,8 +135,7 @@ public sealed class SayimHizmeti(Depo depo) : SayimServisi.SayimServisiBase
                     continue;
                 }
                 var barkod = g.Barcode.Trim();
-                var urun = g.ProductUid.Length > 0 ? v.Urunler.FirstOrDefault(p => p.Uid == g.ProductUid)
-                    : v.Urunler.FirstOrDefault(p => barkod.Length > 0 && (p.Barcode == barkod || p.Code == barkod));
+                var (urun, carpan) = g.ProductUid.Length > 0 ? (v.Urunler.FirstOrDefault(p => p.Uid == g.ProductUid), 1m) : Barkodla(v, barkod);
                 if (Tutar.Oku(g.Qty) is not (decimal miktar and >= 0))
                 {
                     yanit.Rejected++;
@@ -156,7 +156,7 @@ public sealed class SayimHizmeti(Depo depo) : SayimServisi.SayimServisiBase
                 }
                 var okutma = new StockCountScan
                 {
-                    Uid = Guid.NewGuid().ToString(), RawBarcode = barkod, Qty = Defter.MiktarYaz(miktar), Multiply = "1",
+                    Uid = Guid.NewGuid().ToString(), RawBarcode = barkod, Qty = Defter.MiktarYaz(miktar), Multiply = Defter.MiktarYaz(carpan),
                     ScannedBy = kullanici.Id, ScannedByName = Defter.KullaniciAdi(v, kullanici.Id),
                     ScannedAt = g.ScannedAt.Length > 0 ? g.ScannedAt : Defter.Simdi(), DeviceId = g.DeviceId,
                 };
@@ -247,6 +247,20 @@ public sealed class SayimHizmeti(Depo depo) : SayimServisi.SayimServisiBase
             Denetim.Yaz(v, context, Denetim.Guncelleme, "StockCount", k.Sayim.Uid, eski, k.Sayim);
             return new StockCountGetResponse { Count = k.Sayim.Clone() };
         }));
+    }
+
+    /// <summary>
+    /// Okutulan barkodun ürünü ve çarpanı: kartın barkodu 1, ek birimin barkodu o birimin çarpanı,
+    /// yardımcı barkod ve kart kodu 1.
+    /// </summary>
+    private static (Product?, decimal) Barkodla(Veri v, string barkod)
+    {
+        if (barkod.Length == 0) return (null, 1);
+        if (v.Urunler.FirstOrDefault(p => p.HasBarcode && p.Barcode == barkod) is { } kart) return (kart, 1);
+        if (v.UrunBirimleri.FirstOrDefault(b => b.Birim.Barcode == barkod) is { } birim)
+            return (v.Urunler.FirstOrDefault(p => p.Id == birim.UrunId), Tutar.Oku(birim.Birim.Multiply) is decimal c and > 0 ? c : 1);
+        var ek = v.YardimciBarkodlar.FirstOrDefault(b => b.Barkod.Barcode == barkod)?.UrunId;
+        return (v.Urunler.FirstOrDefault(p => ek is { } id ? p.Id == id : p.Code == barkod), 1);
     }
 
     /// <summary>Ürün listesi ya da marka listesi verilmemiş sayım bütün kataloğu kapsar.</summary>
