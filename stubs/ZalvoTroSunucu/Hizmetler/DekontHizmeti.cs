@@ -59,6 +59,7 @@ public sealed class DekontHizmeti(Depo depo) : DekontServisi.DekontServisiBase
         return Task.FromResult(depo.Yaz(v =>
         {
             var ilk = v.Dekontlar.FirstOrDefault(k => k.Dekont.TransUid == request.TransUid) ?? throw Hata.Yok("Dekont");
+            Onay.Iste(v, context, Onay.BelgeSilme);
             v.Dekontlar.RemoveAll(k => k.Dekont.TransUid == request.TransUid);
             Denetim.Yaz(v, context, Denetim.Silme, "PayAccountVoucher", request.TransUid, ilk.Dekont, null);
             return new PayAccountVoucherDeleteResponse();

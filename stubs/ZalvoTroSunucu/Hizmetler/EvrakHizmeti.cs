@@ -82,6 +82,7 @@ public sealed class EvrakHizmeti(Depo depo) : EvrakServisi.EvrakServisiBase
             var kayit = Iptalsiz(v, request.Uid);
             var g = request.Input;
             Denetle(v, g);
+            Onay.Iste(v, context, Onay.BelgeDuzeltme);
             var eski = kayit.Fatura.Header;
             var kanal = v.Kanallar.FirstOrDefault(k => k.Id == (g.SalesChannelId != 0 ? g.SalesChannelId : eski.SalesChannelId));
             kayit.Fatura = Kur(v, g, eski.Id, eski.Uid, eski.DocNum, kanal);
@@ -108,6 +109,7 @@ public sealed class EvrakHizmeti(Depo depo) : EvrakServisi.EvrakServisiBase
             var kayit = Iptalsiz(v, uid);
             if (posFisi && kayit.Fatura.Header.TransType is not (Defter.Satis or IadeTuru))
                 throw Defter.Olmaz("Belge bir kasa fişi değil.");
+            Onay.Iste(v, context, posFisi ? Onay.PosFisIptali : Onay.BelgeIptali);
             v.FaturaIptalleri[uid] = new FaturaIptalKaydi
             {
                 Gerekce = gerekce.Trim(), SebepKodu = sebepKodu, PosFisi = posFisi, KullaniciId = kullanici.Id, Kayit = Defter.Simdi(),

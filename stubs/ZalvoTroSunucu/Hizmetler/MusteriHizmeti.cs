@@ -67,6 +67,7 @@ public sealed class MusteriHizmeti(Depo depo) : MusteriServisi.MusteriServisiBas
             var m = Bul(v.Musteriler, request.Uid);
             if (v.Faturalar.Any(f => f.Fatura.Header.PartnerId == m.Id) || Defter.CariHareketleri(v).Any(h => h.Id == m.Id))
                 throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{m.Code}' kodlu müşterinin hareketleri olduğu için silinemez."));
+            Onay.Iste(v, context, Onay.KartSilme);
             v.Musteriler.Remove(m);
             v.CariDevirleri.Remove(m.Id);
             Denetim.Yaz(v, context, Denetim.Silme, "Partner", m.Uid, m, null);

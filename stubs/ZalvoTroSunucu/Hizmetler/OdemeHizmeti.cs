@@ -57,6 +57,7 @@ public sealed class OdemeHizmeti(Depo depo) : OdemeServisi.OdemeServisiBase
         return Task.FromResult(depo.Yaz(v =>
         {
             var k = v.Odemeler.FirstOrDefault(k => k.Odeme.Uid == request.Uid) ?? throw Hata.Yok("Ödeme");
+            Onay.Iste(v, context, Onay.BelgeSilme);
             v.Odemeler.Remove(k);
             Denetim.Yaz(v, context, Denetim.Silme, "Payment", k.Odeme.Uid, k.Odeme, null);
             return new PaymentDeleteResponse();

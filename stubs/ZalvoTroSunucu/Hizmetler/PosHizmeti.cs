@@ -110,6 +110,7 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
         denetim.Denetle();
         return Task.FromResult(depo.Yaz(v =>
         {
+            if (request.Items.Any(g => v.SatirIptalleri.All(s => s.Girdi.ClientUid != g.ClientUid))) Onay.Iste(v, context, Onay.PosSatirSilme);
             var yanit = new PosLineVoidWriteResponse();
             foreach (var g in request.Items)
             {

@@ -88,6 +88,7 @@ public sealed class StokHizmeti(Depo depo) : StokServisi.StokServisiBase
             var kayit = Bul(v, request.Uid);
             var eski = kayit.Fis;
             var fis = Kur(v, request.Input);
+            Onay.Iste(v, context, Onay.BelgeDuzeltme);
             fis.Uid = eski.Uid;
             fis.DocNum = eski.DocNum;
             fis.TransType = eski.TransType;
@@ -104,6 +105,7 @@ public sealed class StokHizmeti(Depo depo) : StokServisi.StokServisiBase
         return Task.FromResult(depo.Yaz(v =>
         {
             var kayit = Bul(v, request.Uid);
+            Onay.Iste(v, context, Onay.BelgeSilme);
             v.StokFisleri.Remove(kayit);
             Denetim.Yaz(v, context, Denetim.Silme, "StockVoucher", kayit.Fis.Uid, kayit.Fis, null);
             return new StockVoucherDeleteResponse();

@@ -195,6 +195,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
             var h = v.Hesaplar.FirstOrDefault(h => h.CardType == tur && h.Uid == uid) ?? throw Hata.Yok(tur == Kasa ? "Kasa" : "Banka");
             if (v.Faturalar.Any(f => f.Fatura.Header.Payments.Any(o => o.PayAccountId == h.Id)) || Defter.HesapHareketleri(v).Any(x => x.Id == h.Id))
                 throw Kullanimda($"'{h.Name}' hesabının hareketleri var.");
+            Onay.Iste(v, context, Onay.KartSilme);
             v.Hesaplar.Remove(h);
             Denetim.Yaz(v, context, Denetim.Silme, "PayAccount", h.Uid, h, null);
             return new PayAccountDeleteResponse();

@@ -99,6 +99,7 @@ public sealed partial class UrunHizmeti(Depo depo) : UrunServisi.UrunServisiBase
             var p = Bul(v, request.Uid);
             if (v.Faturalar.Any(f => f.Fatura.Lines.Any(s => s.ProductId == p.Id)) || Defter.StokHareketleri(v).Any(h => h.UrunId == p.Id))
                 throw new RpcException(new Status(StatusCode.FailedPrecondition, $"'{p.Code}' kodlu ürün belgelerde geçtiği için silinemez."));
+            Onay.Iste(v, context, Onay.KartSilme);
             v.Urunler.Remove(p);
             v.UrunBirimleri.RemoveAll(b => b.UrunId == p.Id);
             v.YardimciBarkodlar.RemoveAll(b => b.UrunId == p.Id);

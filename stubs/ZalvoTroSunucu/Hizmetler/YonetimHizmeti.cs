@@ -647,11 +647,16 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
             };
         }));
 
-    /// <summary>Boş formül, listenin o koşuldaki formülünü kaldırır.</summary>
+    /// <summary>Boş formül, listenin o koşuldaki formülünü kaldırır; hesaplanamayan formül kaydedilmez.</summary>
     public override Task<PriceListTermSaveResponse> ListeOdemeKosuluKaydet(PriceListTermSaveRequest request, ServerCallContext context)
     {
         Yetki.Iste(context, "product.price");
         var formul = request.Formula.Trim();
+        try { if (formul.Length > 0) Formul.Hesapla(formul, new Product { SalePrice = "100", PurchasePrice = "100", PurchaseCost = "100" }); }
+        catch (Exception h) when (h is FormatException or ArithmeticException)
+        {
+            new AlanDenetimi().Ekle("formula", AlanDenetimi.Gecersiz, h.Message).Denetle();
+        }
         return Task.FromResult(depo.Yaz(v =>
         {
             ListeBul(v, request.ListUid);
@@ -672,13 +677,15 @@ public sealed class YonetimHizmeti(Depo depo) : YonetimServisi.YonetimServisiBas
         if (v.FiyatListeleri.All(l => l.Uid != uid)) throw Hata.Yok("Fiyat listesi");
     }
 
-    private static PriceListTerm ListeKosulu(Veri v, string listeUid, PaymentTerm k) => new()
+    private static PriceListTerm ListeKosulu(Veri v, string listeUid, PaymentTerm k)
     {
-        PaymentTermUid = k.Uid, PaymentTermId = k.Id, Code = k.Code, Name = k.Name, DueDays = k.DueDays,
-        SortOrder = k.SortOrder, IsDefault = k.IsDefault,
-        Formula = v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? "",
-        Sample = Fiyatlama.Ornek(v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? ""),
-    };
+        var formul = v.ListeKosullari.FirstOrDefault(x => x.ListeUid == listeUid && x.KosulUid == k.Uid)?.Formul ?? "";
+        return new PriceListTerm
+        {
+            PaymentTermUid = k.Uid, PaymentTermId = k.Id, Code = k.Code, Name = k.Name, DueDays = k.DueDays,
+            SortOrder = k.SortOrder, IsDefault = k.IsDefault, Formula = formul, Sample = Fiyatlama.Ornek(formul),
+        };
+    }
 
     // ---------- Denetim ve hata kayıtları ----------
 
