@@ -71,7 +71,7 @@ public sealed class FiyatListesiKartiDialog : ArkaOfisDialog
         _baslangic = new CalendarDatePicker { HorizontalAlignment = HorizontalAlignment.Stretch };
         _bitis = new CalendarDatePicker { HorizontalAlignment = HorizontalAlignment.Stretch };
         _formul = new TextBox { PlaceholderText = Get("FiyatSatiri.IfadeIpucu") };
-        _durum = new ToggleSwitch();
+        _durum = new ToggleSwitch { OnContent = "", OffContent = "" };
         _norsaVio = new CheckBox { Content = Get("FiyatListesiKarti.NorsaVio"), IsChecked = form.NorsaViotaGoster };
         _norsaVioSira = new TextBlock { FontSize = 11, Opacity = 0.7, VerticalAlignment = VerticalAlignment.Center,
             IsVisible = liste is { NorsaViotaGoster: true },

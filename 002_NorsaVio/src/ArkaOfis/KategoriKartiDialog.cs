@@ -77,8 +77,8 @@ public sealed class KategoriKartiDialog : ArkaOfisDialog
     ustler.AddRange(KategoriAgaci.UstSecenekleri(liste ?? [], kategori).Select(k => new UstSecenegi(k.Id, KategoriAgaci.TamAd(k))));
     _ust = new ComboBox { ItemsSource = ustler, HorizontalAlignment = HorizontalAlignment.Stretch,
         SelectedItem = ustler.FirstOrDefault(s => s.Id == _kart.UstId) };
-    _eksiMuaf = new ToggleSwitch { IsChecked = _kart.EksiStokMuaf };
-    _durum = new ToggleSwitch { IsChecked = _kart.Durum };
+    _eksiMuaf = new ToggleSwitch { IsChecked = _kart.EksiStokMuaf, OnContent = "", OffContent = "" };
+    _durum = new ToggleSwitch { IsChecked = _kart.Durum, OnContent = "", OffContent = "" };
     _alanlar = new StackPanel { Spacing = 8 };
     AlanlariKur();
 
