@@ -72,7 +72,11 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
         }));
     }
 
-    /// <summary>Listenin fiyat demeti; kayıtlı olmayan liste için gerekçeli boş demet.</summary>
+    /// <summary>
+    /// Listenin fiyat demeti: her ürünün bugün geçerli her kademesi için listenin (satır, kademe,
+    /// varsayılan formül, kart fiyatı) fiyatı, fiyatı çıkmayan ürün eksiklerde; kayıtlı olmayan liste
+    /// için gerekçeli boş demet.
+    /// </summary>
     public override Task<PosPriceBundleResponse> FiyatDemetiOku(PosPriceBundleRequest request, ServerCallContext context) =>
         Task.FromResult(depo.Oku(v =>
         {
@@ -84,14 +88,36 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
                     Reason = "not_found",
                     Message = "Fiyat listesi bulunamadı.",
                 };
-            return new PosPriceBundleResponse
+            // Prices are today's (dated rows included), so the bundle holds until the day's end, or
+            // the list's end day if that has passed.
+            var (bugun, gun) = (DateTime.Today, DateOnly.FromDateTime(DateTime.Today));
+            var demet = new PosPriceBundleResponse
             {
                 PriceListUid = liste.Uid,
                 PriceListName = liste.Name,
-                GeneratedAt = DateTime.UtcNow.ToString("O", CultureInfo.InvariantCulture),
-                ValidUntil = liste.EndsAt,
-                Version = Convert.ToHexString(SHA256.HashData(liste.ToByteArray()))[..16],
+                ValidUntil = new DateTimeOffset((Tarih(liste.EndsAt) is { } son && son < bugun ? son : bugun).AddDays(1)).ToString("O", CultureInfo.InvariantCulture),
             };
+            foreach (var urun in v.Urunler)
+                foreach (var esik in v.FiyatSatirlari.Where(s => s.ListeId == liste.Id && s.UrunId == urun.Id && Fiyatlama.Gecerli(s, gun))
+                             .Select(Fiyatlama.Esik).Append(0m).Distinct().Order())
+                {
+                    var f = Fiyatlama.Coz(v, liste, urun, esik, gun);
+                    demet.Segments.Add(new PosPriceBundleSegment
+                    {
+                        ProductId = urun.Id, MinQuantity = esik.ToString(CultureInfo.InvariantCulture), Source = f.Katman,
+                        Price = Tutar.Yaz(Fiyatlama.Dahil(f.Fiyat ?? 0, urun)), PriceExcl = Tutar.Yaz(Fiyatlama.Haric(f.Fiyat ?? 0, urun)),
+                        VatRate = urun.VatRate.ToString(CultureInfo.InvariantCulture),
+                    });
+                    if (f.Fiyat is not > 0)
+                        demet.Missing.Add(new PosPriceBundleMissing
+                        {
+                            ProductId = urun.Id, Reason = f.Fiyat is null ? "FORMULA_ERROR" : "ZERO_PRICE",
+                            Message = f.Fiyat is null ? f.Hata : $"'{urun.Name}' ürününün fiyatı sıfır.",
+                        });
+                }
+            demet.Version = Convert.ToHexString(SHA256.HashData(demet.ToByteArray()))[..16];
+            demet.GeneratedAt = DateTime.UtcNow.ToString("O", CultureInfo.InvariantCulture);
+            return demet;
         }));
 
     public override Task<PosVoidReasonListResponse> IptalSebepListele(PosVoidReasonListRequest request, ServerCallContext context) =>

@@ -2,10 +2,13 @@
  * Cards and pricing against the central server stand-in, started in-process, through the back
  * office's own SunucuIslemleri: a product card saved under a sub-category is found by the product
  * grid's search under its parent category; a basket is priced from a saved price list (a fixed
- * row, its quantity tier, and the list's default formula for a card without a row).
+ * row, its quantity tier, and the list's default formula for a card without a row), and offline
+ * the till prices the same from the list's price bundle it fetched and stored.
  */
 using Microsoft.AspNetCore.Builder;
+using NorsaVio.Tests.Uygulama;
 using NorsaVio.Uygulama.ArkaOfis;
+using NorsaVio.Uygulama.Depo;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
@@ -85,5 +88,37 @@ public sealed class KartFiyatTests
         Assert.Equal(("s1", 3L, "Toptan"), (teklif.SepetAnahtari, teklif.Revizyon, teklif.ListeAdi));
         Assert.Equal([11m, 10m, 4m], teklif.Satirlar.Select(s => s.Fiyat));
         Assert.All(teklif.Satirlar, s => Assert.Equal(KasaSepetFiyati.Liste, s.Kaynak));
+    }
+
+    [Fact]
+    public async Task Offline_the_till_prices_from_the_fetched_bundle_as_the_saved_list_does()
+    {
+        var (sunucu, kanal, islemler) = await YoneticiAsync();
+        await using var _ = sunucu;
+        using var __ = kanal;
+        var kategori = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+        var ayran = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
+        var su = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U2", Ad = "Su", KategoriId = kategori, SatisFiyati = 5m, KdvOrani = 10m });
+        var liste = await islemler.FiyatListesiKaydetAsync("",
+            new FiyatListesiFormu { Ad = "Toptan", NorsaViotaGoster = true, VarsayilanFormul = "Fiyat * 0,8" }.Girdi());
+        await islemler.FiyatSatirKaydetAsync(new FiyatSatirFormu { Deger = "11" }.Istek(liste.Uid, ayran.Id));
+        await islemler.FiyatSatirKaydetAsync(new FiyatSatirFormu { Deger = "10", Kademe = "6" }.Istek(liste.Uid, ayran.Id));
+
+        using var depo = new YerelDepo(Path.Combine(Path.GetTempPath(), $"norsavio-{Guid.NewGuid():N}.db"));
+        var kapsam = FiyatDemetiSenkronu.Kapsam(Firma, 1, "yonetici");
+        Assert.Equal(1, await FiyatDemetiSenkronu.TazeleAsync(depo, kapsam, [liste.Uid], uid => islemler.FiyatDemetiOkuAsync(uid)));
+
+        // No server query: each line is priced from the stored bundle of the open-ended list.
+        var fiyatlayici = new SepetFiyatlayici { DemetOku = l => depo.FiyatDemetiOku(kapsam, l) };
+        var sepet = new SatisSepeti();
+        sepet.FiyatSeciminiYaz(liste.Uid, liste.Ad);
+        var fiyatlar = new List<decimal>();
+        foreach (var (urun, miktar) in new[] { (ayran, 2m), (ayran, 4m), (su, 1m) })
+        {
+            var (kalem, sonuc) = await fiyatlayici.EkleAsync(sepet, SepetTests.Urun(urun.Id, urun.SalePrice, 10), miktar);
+            Assert.True(sonuc.Basarili, sonuc.Mesaj);
+            fiyatlar.Add(kalem!.Fiyat);
+        }
+        Assert.Equal([11m, 10m, 4m], fiyatlar);
     }
 }
