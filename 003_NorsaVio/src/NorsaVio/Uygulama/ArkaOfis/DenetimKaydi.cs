@@ -37,10 +37,10 @@ public static class DenetimKaydi
     /// <summary>İşlemler filtresi — 0 Tümü, 1 Ekleme, 2 Güncelleme, 3 Silme.</summary>
     public static readonly IReadOnlyList<(int Deger, string Ad)> Islemler =
     [
-        (Silme, "Silme"),
         (Tumu, "Tümü"),
         (Ekleme, "Ekleme"),
         (Guncelleme, "Güncelleme"),
+        (Silme, "Silme"),
     ];
 
     /// <summary>
