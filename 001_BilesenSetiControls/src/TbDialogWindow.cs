@@ -94,8 +94,6 @@ public class TbDialogWindow : Window, IDialogFooter
     /// <summary><see cref="Accept"/>, returning whether the dialog closed.</summary>
     public bool TryAccept()
     {
-        if (!IsOKEnabled && Buttons.HasFlag(DialogButtons.OK))
-            return false;
         var args = new CancelEventArgs();
         Accepting?.Invoke(this, args);
         if (args.Cancel)

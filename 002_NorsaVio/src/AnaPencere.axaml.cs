@@ -183,10 +183,10 @@ namespace NorsaVio
             }
 
             // Focus goes back to the barcode input on open, on every activation and when the
-            // drawer closes. Only the open and drawer-close cases ask for high priority.
-            Opened += (_, _) => Satis.BarkodaDon(yuksekOnceligi: true);
+            // drawer closes. Only the open and drawer-close cases force it.
+            Opened += (_, _) => Satis.BarkodaDon(zorla: true);
             Activated += (_, _) => Satis.BarkodaDon();
-            Cekmece.Kapandi += () => Satis.BarkodaDon(yuksekOnceligi: true);
+            Cekmece.Kapandi += () => Satis.BarkodaDon(zorla: true);
 
             // Tunnel routing lets the window see Escape before any focused child does. An open
             // drawer therefore closes first, and the key is marked handled so it goes no further.

@@ -341,7 +341,7 @@ public partial class TahsilatDialog : TbDialogWindow
 
     /// <summary>Satırda seçili döviz kodu; seçim yoksa TL.</summary>
     private static string SatirDovizi(Satir s)
-        => (s.Doviz.SelectedItem as ComboBoxItem)?.Tag as string ?? "TL";
+        => (s.Doviz?.SelectedItem as ComboBoxItem)?.Tag as string ?? "TL";
 
     /// <summary>Satırın TL karşılığı.</summary>
     // Tutar ve döviz satırdaki son çevrimle aynıysa o çevrimin TL tutarı kullanılır.

@@ -1,0 +1,155 @@
+/*
+ * The program's starts. The window start as App runs it, over a temporary store: App's string
+ * table and resources, Kabuk's first-run setup, theme and channel, and the login window in a
+ * headless window (filled from the first-run account; with no server set it asks for one first).
+ * The bridge start (`--kopru --activate KEY --merkez URL`): the web host answers GET / with its
+ * status, and while the licence centre stand-in (stubs/LisansMerkezi, run as its own process)
+ * refuses the key, the status says unlicensed.
+ */
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json;
+using Avalonia.Headless.XUnit;
+using Avalonia.Styling;
+using Avalonia.Threading;
+using BilesenSeti.Controls.Localization;
+using NorsaVio.Kopru;
+using NorsaVio.Uygulama.Depo;
+using Giris = global::NorsaVio.Program;
+
+namespace NorsaVio.Tests.Program;
+
+public sealed class BaslangicTests
+{
+    [AvaloniaFact]
+    public void The_first_start_opens_the_login_window_with_the_first_run_account()
+    {
+        var uygulama = new App();
+        uygulama.Initialize();
+        using var kabuk = Kabuk.Ac(GeciciDepo());
+        Assert.True(kabuk.IlkKurulumuUygula());
+        kabuk.TemayiUygula(uygulama);
+        kabuk.KanaliAc();
+
+        var giris = new GirisPenceresi(kabuk);
+        giris.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        Assert.True(uygulama.TryGetResource("Kasa.Zemin", ThemeVariant.Light, out _));
+        Assert.Equal("Hoş geldiniz", Loc.Get("Giris.HosGeldiniz"));
+        Assert.Equal("demo @ https://api1.sunucu.example", giris.SunucuText.Text);
+        Assert.Equal("Personel", giris.KullaniciKutu.Text);
+        Assert.NotEqual("", giris.SifreKutu.Text);
+        Assert.Empty(giris.OwnedWindows);
+        giris.Close();
+    }
+
+    [AvaloniaFact]
+    public void A_store_without_a_server_asks_for_the_server_settings_when_the_login_window_opens()
+    {
+        using var kabuk = Kabuk.Ac(GeciciDepo());
+        var giris = new GirisPenceresi(kabuk);
+        giris.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        var ayarlar = Assert.IsType<SunucuAyarlariDialog>(Assert.Single(giris.OwnedWindows));
+        Assert.Equal("", ayarlar.AdresKutu.Text);
+        ayarlar.Dismiss();
+        giris.Close();
+    }
+
+    private static string GeciciDepo() =>
+        Path.Combine(Directory.CreateTempSubdirectory("norsavio-").FullName, "norsavio.db");
+
+    [Fact]
+    public async Task The_bridge_status_says_unlicensed_while_the_licence_centre_refuses()
+    {
+        var iptal = TestContext.Current.CancellationToken;
+        using var merkez = await LisansMerkezi.BaslatAsync(iptal);
+        var servisler = AppServices.Create(new YerelDepo(GeciciDepo()));
+        servisler.Config.Port = BosPort();
+        servisler.StartWebHost();
+        try
+        {
+            Giris.Etkinlestir(servisler, ["--kopru", "--activate", "abcd-1234", "--merkez", merkez.Adres]);
+            servisler.Lisans.Baslat();
+
+            using var http = new HttpClient();
+            JsonElement durum;
+            // The first check runs in the background; the status is read until it reports one.
+            do
+            {
+                await Task.Delay(100, iptal);
+                durum = JsonDocument.Parse(await http.GetStringAsync(servisler.Url + "/", iptal)).RootElement;
+            }
+            while (durum.GetProperty("lastCheck").GetString() is not { Length: > 0 });
+
+            Assert.True(durum.GetProperty("running").GetBoolean());
+            Assert.False(durum.GetProperty("licensed").GetBoolean());
+            Assert.Equal("AnahtarGecersiz", durum.GetProperty("state").GetString());
+            Assert.Equal("invalid_key", durum.GetProperty("reason").GetString());
+            Assert.Equal("", durum.GetProperty("okcName").GetString());
+        }
+        finally
+        {
+            await servisler.HostuDurdurAsync();
+            servisler.Kapanis();
+        }
+    }
+
+    private static int BosPort()
+    {
+        using var dinleyici = new TcpListener(IPAddress.Loopback, 0);
+        dinleyici.Start();
+        return ((IPEndPoint)dinleyici.LocalEndpoint).Port;
+    }
+
+    /// <summary>The licence-centre stand-in, started from its build output beside this test's.</summary>
+    private sealed class LisansMerkezi : IDisposable
+    {
+        private readonly Process _surec;
+
+        private LisansMerkezi(Process surec, string adres) { _surec = surec; Adres = adres; }
+
+        public string Adres { get; }
+
+        public static async Task<LisansMerkezi> BaslatAsync(CancellationToken iptal)
+        {
+            // tests/NorsaVio.Tests/bin/<Configuration>/<tfm>/ → stubs/LisansMerkezi/bin/<Configuration>/<tfm>/
+            var cikti = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var kok = cikti.Parent!.Parent!.Parent!.Parent!.Parent!.FullName;
+            var dll = Path.Combine(kok, "stubs", "LisansMerkezi", "bin", cikti.Parent.Name, cikti.Name, "LisansMerkezi.dll");
+            var port = BosPort();
+            var surec = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { dll, "--port", port.ToString() }, RedirectStandardOutput = true })!;
+            var merkez = new LisansMerkezi(surec, $"http://127.0.0.1:{port}");
+            try
+            {
+                for (var deneme = 0; ; deneme++)
+                {
+                    try
+                    {
+                        using var istemci = new TcpClient();
+                        await istemci.ConnectAsync(IPAddress.Loopback, port, iptal);
+                        return merkez;
+                    }
+                    catch (SocketException) when (deneme < 100 && !surec.HasExited)
+                    {
+                        await Task.Delay(200, iptal);
+                    }
+                }
+            }
+            catch
+            {
+                merkez.Dispose();
+                throw;
+            }
+        }
+
+        public void Dispose()
+        {
+            _surec.Kill(entireProcessTree: true);
+            _surec.Dispose();
+        }
+    }
+}
