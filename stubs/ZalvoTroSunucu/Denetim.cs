@@ -5,7 +5,9 @@
  * and the changed fields as {"Field": {"old": ..., "new": ...}} under the contract's property
  * names (camelCase JSON names for baskets and voided basket lines), the form the program's audit
  * log screen reads. YonetimServisi.DenetimKaydiListele and
- * RaporServisi.DenetimKayitlariListele list the entries.
+ * RaporServisi.DenetimKayitlariListele list the entries. The entity name is the key the program's
+ * audit screen knows for the record (CashAccount, BankAccount, ...), a name of its own only where
+ * the screen has none (StockVoucher, Counter, ...).
  */
 using System.Text.Json.Nodes;
 using Google.Protobuf;

@@ -4,6 +4,7 @@
  * resolved to the product card and store, a document number (SGF for in, SCF for out, the issue
  * year and a running number) and trans type 1090 (in) or 1091 (out). BakiyeListele sums the stock
  * movements (Defter: vouchers, sales and returns, approved counts) per product and stock place.
+ * Stock place 0, the program's default depot, is the caller's own store.
  */
 using Grpc.Core;
 using ZalvoTro.Sozlesme.V1;
@@ -68,7 +69,7 @@ public sealed class StokHizmeti(Depo depo) : StokServisi.StokServisiBase
         var kullanici = Yetki.Iste(context, "stock.write").Kullanici;
         return Task.FromResult(depo.Yaz(v =>
         {
-            var fis = Kur(v, request.Input);
+            var fis = Kur(v, request.Input, kullanici.StoreId);
             fis.Uid = Guid.NewGuid().ToString();
             fis.TransType = request.Inbound ? Defter.StokGiris : Defter.StokCikis;
             fis.TransTypeName = Defter.TurAdi(fis.TransType);
@@ -82,12 +83,12 @@ public sealed class StokHizmeti(Depo depo) : StokServisi.StokServisiBase
     /// <summary>Fişin tarihini, notunu ve satırlarını yeniler; numarası ve türü kalır.</summary>
     public override Task<StockVoucherGetResponse> FisGuncelle(StockVoucherUpdateRequest request, ServerCallContext context)
     {
-        Yetki.Iste(context, "stock.write");
+        var kullanici = Yetki.Iste(context, "stock.write").Kullanici;
         return Task.FromResult(depo.Yaz(v =>
         {
             var kayit = Bul(v, request.Uid);
             var eski = kayit.Fis;
-            var fis = Kur(v, request.Input);
+            var fis = Kur(v, request.Input, kullanici.StoreId);
             Onay.Iste(v, context, Onay.BelgeDuzeltme);
             fis.Uid = eski.Uid;
             fis.DocNum = eski.DocNum;
@@ -115,8 +116,8 @@ public sealed class StokHizmeti(Depo depo) : StokServisi.StokServisiBase
     private static StokFisiKaydi Bul(Veri v, string uid) =>
         v.StokFisleri.FirstOrDefault(k => k.Fis.Uid == uid) ?? throw Hata.Yok("Stok fişi");
 
-    /// <summary>Girdiyi denetler ve satırları ürün kartı ile stok yerine çözülmüş fişe çevirir.</summary>
-    private static StockVoucher Kur(Veri v, StockVoucherInput? g)
+    /// <summary>Girdiyi denetler ve satırları ürün kartı ile stok yerine (0: <paramref name="varsayilan"/>) çözülmüş fişe çevirir.</summary>
+    private static StockVoucher Kur(Veri v, StockVoucherInput? g, long varsayilan)
     {
         new AlanDenetimi().Var("input", g is not null).Denetle();
         var d = new AlanDenetimi().Var("input.lines", g!.Lines.Count > 0);
@@ -129,7 +130,7 @@ public sealed class StokHizmeti(Depo depo) : StokServisi.StokServisiBase
             var alan = $"input.lines[{i}]";
             var urun = v.Urunler.FirstOrDefault(p => p.Uid == s.ProductUid);
             if (urun is null) d.Ekle(alan + ".product_uid", s.ProductUid.Length == 0 ? AlanDenetimi.Zorunlu : AlanDenetimi.Gecersiz, "Ürün bulunamadı.");
-            var yerId = s.StockStoreId != 0 ? s.StockStoreId : g.StockStoreId;
+            var yerId = s.StockStoreId != 0 ? s.StockStoreId : g.StockStoreId != 0 ? g.StockStoreId : varsayilan;
             if (v.Magazalar.All(m => m.Id != yerId))
                 d.Ekle(alan + ".stock_store_id", yerId == 0 ? AlanDenetimi.Zorunlu : AlanDenetimi.Gecersiz, "Stok yeri bulunamadı.");
             if (Tutar.Oku(s.Quantity) is not (decimal miktar and > 0))

@@ -181,7 +181,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
             if (g.ParentId != 0) h.ParentId = g.ParentId;
             if (eski is null) v.Hesaplar.Add(h);
             else v.Hesaplar[v.Hesaplar.IndexOf(eski)] = h;
-            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, "PayAccount", h.Uid, eski, h);
+            Denetim.Yaz(v, context, eski is null ? Denetim.Ekleme : Denetim.Guncelleme, tur == Kasa ? "CashAccount" : "BankAccount", h.Uid, eski, h);
             return new PayAccountSaveResponse { Account = h.Clone() };
         });
     }
@@ -197,7 +197,7 @@ public sealed class TanimHizmeti(Depo depo) : TanimServisi.TanimServisiBase
                 throw Kullanimda($"'{h.Name}' hesabının hareketleri var.");
             Onay.Iste(v, context, Onay.KartSilme);
             v.Hesaplar.Remove(h);
-            Denetim.Yaz(v, context, Denetim.Silme, "PayAccount", h.Uid, h, null);
+            Denetim.Yaz(v, context, Denetim.Silme, tur == Kasa ? "CashAccount" : "BankAccount", h.Uid, h, null);
             return new PayAccountDeleteResponse();
         });
     }

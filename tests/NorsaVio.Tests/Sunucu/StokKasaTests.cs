@@ -1,9 +1,11 @@
 /*
  * Stock, counts, shifts and the sales summary against the central server stand-in, started
  * in-process, through the back office's own SunucuIslemleri and the till's SatisGonderici: a stock
- * voucher raises the product's balance and a sale lowers it; an approved count posts its
- * difference; a shift's Z sums the sales sent under it by payment method; the day's sales summary
- * sums the day's sales and leaves out a voided receipt and nets a return.
+ * voucher on the default depot raises the product's balance in the caller's store and a sale
+ * lowers it; an approved count posts its difference; a shift's Z sums the sales sent under it by
+ * payment method; the day's sales summary sums the day's sales and leaves out a voided receipt and
+ * nets a return; account vouchers, a transfer and a customer's collection come back in the
+ * statements.
  */
 using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.ArkaOfis;
@@ -93,10 +95,9 @@ public sealed class StokKasaTests : IAsyncLifetime
     public async Task A_stock_voucher_raises_the_balance_and_a_sale_lowers_it()
     {
         var form = StokFisiFormu.Yeni(DateOnly.FromDateTime(DateTime.Today));
-        form.StokYeriId = _magazaId;
         form.UrunEkle(new StokFisiUrunu(_urun.Uid, _urun.Id, _urun.Kod, _urun.Ad, _urun.Barkod, "", "Adet", 0)).Miktar = 10;
         var fis = await _yonetici.StokFisOlusturAsync(true, form.Girdi());
-        Assert.Equal(10m, await BakiyeAsync());
+        Assert.Equal(("Merkez", 10m), Assert.Single(await _yonetici.StokBakiyeleriAsync(_urun.Id)));
 
         await SatAsync(3, OdemeYontemi.Nakit);
         Assert.Equal(7m, await BakiyeAsync());
@@ -170,5 +171,27 @@ public sealed class StokKasaTests : IAsyncLifetime
         Assert.Equal((12.5m, 12.5m), (ozet.Nakit, ozet.Kart));
         Assert.Equal((1L, 50m), (ozet.IptalFisAdet, ozet.IptalFisTutar));
         Assert.Empty((await _yonetici.SatisOzetiAsync(bugun.AddDays(1), bugun.AddDays(1))).Fisler);
+    }
+
+    [Fact]
+    public async Task Account_vouchers_a_transfer_and_a_collection_come_back_in_the_statements()
+    {
+        var banka = await _yonetici.HesapKaydetAsync(2, "", new HesapKarti { Kod = "B1", Ad = "Banka" }.Girdi());
+        var musteri = await _yonetici.MusteriKaydetAsync(new MusteriKarti { Kod = "C1", Unvan = "Ali Veli" });
+        await _yonetici.HesapDekontuKaydetAsync(new HesapDekontuGirdisi(_nakit.Uid, true, 100m));
+        await _yonetici.HesapDekontuKaydetAsync(new HesapDekontuGirdisi(_nakit.Uid, false, 30m));
+        await _yonetici.VirmanKaydetAsync(new VirmanGirdisi(_nakit.Uid, banka.Uid, 20m));
+        await _yonetici.CariHareketKaydetAsync(new CariHareketGirdisi(musteri!.Id, CariHareketTuru.NakitTahsilat, _nakit.Id, 15m));
+
+        var bugun = DateOnly.FromDateTime(DateTime.Today);
+        var kasa = await _yonetici.KasaBankaEkstreAsync(_nakit.Id, bugun, bugun);
+        Assert.Equal([100m, -30m, -20m, 15m], kasa.Skip(1).Select(s => s.Borc - s.Alacak));
+        Assert.Equal(65m, kasa[^1].Bakiye);
+        Assert.Equal(-15m, (await _yonetici.CariEkstreAsync(musteri.Id, bugun, bugun))[^1].Bakiye);
+        var virman = Assert.Single((await _yonetici.KasaBankaEkstreAsync(banka.Id, bugun, bugun)).Skip(1));
+        Assert.Equal((20m, HareketSilmeTuru.Dekont), (virman.Borc, virman.SilmeTuru));
+
+        await _yonetici.HareketBelgesiSilAsync(virman);
+        Assert.Equal(85m, (await _yonetici.KasaBankaEkstreAsync(_nakit.Id, bugun, bugun))[^1].Bakiye);
     }
 }

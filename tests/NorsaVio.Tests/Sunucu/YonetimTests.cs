@@ -3,7 +3,8 @@
  * own back-office calls: a user the manager creates from a user card logs in with the role and
  * permissions given; a cashier is refused the manager's user call; and a change the approval
  * setting protects goes through once the approval hook has verified the code, as the program's
- * approval dialog does.
+ * approval dialog does; the audit log files cash and bank accounts under the record types the
+ * program's audit screen knows.
  */
 using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.ArkaOfis;
@@ -101,5 +102,19 @@ public sealed class YonetimTests : IAsyncLifetime
 
         Assert.Equal(20, kaydedilen.VatRate);
         Assert.Equal("vatRateChange", Assert.Single(sorulan).Purpose);
+    }
+
+    [Fact]
+    public async Task The_audit_log_files_accounts_under_the_programs_record_types()
+    {
+        var (kanal, _) = await GirAsync("yonetici", "Yonetici.1");
+        var islemler = new SunucuIslemleri(kanal);
+        await islemler.HesapKaydetAsync(1, "", new HesapKarti { Kod = "K1", Ad = "Merkez Kasa" }.Girdi());
+        await islemler.HesapKaydetAsync(2, "", new HesapKarti { Kod = "B1", Ad = "Ziraat" }.Girdi());
+        var bugun = DateOnly.FromDateTime(DateTime.Today);
+
+        var banka = Assert.Single(await islemler.DenetimKayitlariAsync(DenetimKaydi.Tumu, "BankAccount", bugun, bugun));
+        Assert.Equal(("Banka", "Ziraat · B1"), (banka.VarlikAdi, banka.Ozet));
+        Assert.Equal("Kasa", Assert.Single(await islemler.DenetimKayitlariAsync(DenetimKaydi.Tumu, "CashAccount", bugun, bugun)).VarlikAdi);
     }
 }
