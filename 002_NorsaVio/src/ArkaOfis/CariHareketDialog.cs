@@ -46,7 +46,7 @@ public sealed class CariHareketDialog : ArkaOfisDialog
         _tur = tur;
         Title = TurAdi(tur) + " · " + musteri.Ad;
         // Nakit evraklar kasaya, kart ve havale evrakları bankaya yazılır; borç/alacak dekontu hesapsızdır.
-        int? hesapTipi = tur is 1047 or 1049 ? 1 : tur is 1051 or 1052 ? null : 2;
+        int? hesapTipi = CariHareketTuru.HesapTipi(tur) is var t and not 0 ? t : null;
         var hesaplar = hesapTipi is { } tip
             ? (kabuk?.Katalog.Hesaplar() ?? []).Where(h => h.Aktif && h.Tip == tip).ToList()
             : [];
