@@ -2,7 +2,9 @@
  * The program's starts. The window start as App runs it, over a temporary store: App's string
  * table and resources, Kabuk's first-run setup, theme and channel, and the login window in a
  * headless window (filled from the first-run account; with no server set it asks for one first).
- * The bridge start (`--kopru --activate KEY --merkez URL`): the web host answers GET / with its
+ * The sale the main window leads to: logged in to the central-server stand-in (in-process), a
+ * basket paid in cash through the payment dialog is saved by SatisTamamlayici and emptied. The
+ * bridge start (`--kopru --activate KEY --merkez URL`): the web host answers GET / with its
  * status, and while the licence centre stand-in (stubs/LisansMerkezi, run as its own process)
  * refuses the key, the status says unlicensed.
  */
@@ -10,12 +12,20 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json;
+using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Styling;
 using Avalonia.Threading;
 using BilesenSeti.Controls.Localization;
 using NorsaVio.Kopru;
+using NorsaVio.Satis;
+using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Depo;
+using NorsaVio.Uygulama.Satis;
+using NorsaVio.Uygulama.Senkron;
+using NorsaVio.Uygulama.Sunucu;
+using ZalvoTro.Sozlesme.V1;
+using ZalvoTroSunucu;
 using Giris = global::NorsaVio.Program;
 
 namespace NorsaVio.Tests.Program;
@@ -57,6 +67,57 @@ public sealed class BaslangicTests
         Assert.Equal("", ayarlar.AdresKutu.Text);
         ayarlar.Dismiss();
         giris.Close();
+    }
+
+    [AvaloniaFact]
+    public async Task A_basket_paid_in_cash_through_the_payment_dialog_is_saved_and_emptied()
+    {
+        const string firma = "test";
+        await using var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(new SunucuAyarlari
+        {
+            FirmaKodu = firma,
+            Programlar = 2,
+            Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
+            Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
+            Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["invoice.read", "invoice.write"] },
+        }), 0);
+        await sunucu.StartAsync(TestContext.Current.CancellationToken);
+        var adres = sunucu.Urls.Single();
+        var yonetici = new Oturum();
+        using (var kanal = TicariKanal.Ac(adres, yonetici))
+        {
+            await new KimlikIslemleri(kanal, yonetici, GirisAkisi.IstemciDamgasi).GirisYapAsync(firma, "yonetici", "Yonetici.1");
+            var arkaOfis = new SunucuIslemleri(kanal);
+            await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
+            var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+            await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
+        }
+
+        using var kabuk = Kabuk.Ac(GeciciDepo());
+        kabuk.SenkronKapali = true;
+        kabuk.SunucuAyarlariniKaydet(adres, firma);
+        var giris = await kabuk.GirisYapAsync("kasiyer", "Kasiyer.1");
+        await new AnlikGoruntuSenkronu(kabuk.Depo, new GrpcAnlikGoruntuKaynagi(kabuk.Kanal, giris.Kullanici.StoreId)).TazeleAsync();
+        kabuk.Katalog.Yenile();
+        var sepet = new SatisSepeti();
+        sepet.UrunEkle(kabuk.Katalog.UrunBarkodla("8690000000012")!, 2m);
+        var hesaplar = kabuk.Katalog.Hesaplar();
+        var tahsilat = new TahsilatDialog(kabuk, sepet, OdemeYontemi.Nakit,
+            hesaplar.Where(h => h.Tip == 1).ToList(), hesaplar.Where(h => h.Tip == 2).ToList());
+        var sahip = new Window();
+        sahip.Show();
+        var kapandi = tahsilat.ShowDialogAsync(sahip);
+        Dispatcher.UIThread.RunJobs();
+
+        tahsilat.Accept();
+
+        Assert.True(await kapandi.WaitAsync(TimeSpan.FromSeconds(30), TestContext.Current.CancellationToken));
+        var sonuc = tahsilat.Sonuc!;
+        Assert.True(sonuc.Basarili, sonuc.Hata);
+        Assert.True(sepet.Bos);
+        var fatura = await kabuk.Islemler!.FaturaBelgeNoIleAsync(sonuc.BelgeNo!);
+        Assert.Equal(25m, Para.Oku(fatura!.Header.TaxIncAmount));
+        sahip.Close();
     }
 
     private static string GeciciDepo() =>
