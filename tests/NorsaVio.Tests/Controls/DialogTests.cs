@@ -1,7 +1,9 @@
 /*
- * The dialog window and the wizard: accepting, cancelling, a vetoed accept, moving through steps.
+ * The dialog window and the wizard: accepting, cancelling, a vetoed accept, moving through steps;
+ * a dialog's text in the windows' font, and a bare text centred in a tall button.
  */
 using System.ComponentModel;
+using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Interactivity;
@@ -80,5 +82,19 @@ public class DialogTests
         Dispatcher.UIThread.RunJobs();
         Assert.True(shown.IsCompleted);
         Assert.True(shown.Result);
+    }
+
+    [AvaloniaFact]
+    public void Dialog_shows_in_the_windows_font_and_a_tall_button_centres_its_bare_text()
+    {
+        var owner = Ui.Show(new TextBlock());
+        var text = new TextBlock { Text = "İptal" };
+        var button = new Button { Height = 44, Content = text };
+        var dialog = new TbDialogWindow { Content = button };
+        dialog.Show(owner);
+        Dispatcher.UIThread.RunJobs();
+
+        Assert.Equal(owner.FontFamily, text.FontFamily);
+        Assert.Equal(22, text.TranslatePoint(new Point(0, text.DesiredSize.Height / 2), button)!.Value.Y, 0.5);
     }
 }

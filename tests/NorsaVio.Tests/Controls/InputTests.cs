@@ -11,6 +11,7 @@ using Avalonia.Interactivity;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
 using BilesenSeti.Controls;
+using BilesenSeti.Controls.Localization;
 using BilesenSeti.Controls.Primitives;
 
 namespace NorsaVio.Tests.Controls;
@@ -20,8 +21,11 @@ public class InputTests
     [AvaloniaFact]
     public void Money_box_takes_a_typed_amount_and_shows_it_formatted()
     {
+        // The program sets its culture on the localization service; the machine's stays its own.
         var culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("tr-TR");
+        var uiCulture = LocalizationService.Current.Culture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        LocalizationService.Current.Culture = CultureInfo.GetCultureInfo("tr-TR");
         try
         {
             var box = new TbMoneyBox();
@@ -42,6 +46,7 @@ public class InputTests
         finally
         {
             CultureInfo.CurrentCulture = culture;
+            LocalizationService.Current.Culture = uiCulture;
         }
     }
 
