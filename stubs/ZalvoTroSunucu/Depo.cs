@@ -4,8 +4,8 @@
  * Every service reads and writes it through Oku and Yaz, which hold one lock; Yaz also writes the
  * state to the optional JSON data file, from which the next start reads it back. A new state is
  * seeded from the settings file alone: the firm, its store with the store's point-of-sale channel,
- * the manager and cashier, and the payment terms. Sessions live in memory only, so a restart asks
- * for a new login.
+ * the manager and cashier, the payment terms and the numbering counters. Sessions live in memory
+ * only, so a restart asks for a new login.
  */
 using System.Security.Cryptography;
 using System.Text;
@@ -143,6 +143,11 @@ public sealed class Depo
         {
             Id = veri.YeniId("odeme_kosulu"), Uid = Guid.NewGuid().ToString(), Code = k.Kod, Name = k.Ad,
             DueDays = k.VadeGun, SortOrder = i + 1, IsDefault = i == 0, Status = true,
+        }));
+        veri.SayacTanimlari.AddRange(a.Sayaclar.Select(s => new Counter
+        {
+            Id = veri.YeniId("sayac"), Uid = Guid.NewGuid().ToString(), CounterType = s.Tur, Name = s.Ad,
+            Prefix = s.Onek, Value = 1, Padding = s.Dolgu, PostIncrement = true, Active = true,
         }));
         return veri;
     }

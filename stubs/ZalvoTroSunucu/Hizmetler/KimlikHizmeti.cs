@@ -134,6 +134,7 @@ public sealed class KimlikHizmeti(Depo depo) : KimlikServisi.KimlikServisiBase
         if (m.HasEmail) u.Email = m.Email;
         if (m.HasPermissions) u.Permissions = m.Permissions;
         if (m.HasReasonPermissions) u.ReasonPermissions = m.ReasonPermissions;
+        if (m.HasDefaultPayAccountId) u.DefaultPayAccountId = m.DefaultPayAccountId;
         if (m.LastLogin is not null) u.LastLogin = m.LastLogin.Clone();
         return u;
     }

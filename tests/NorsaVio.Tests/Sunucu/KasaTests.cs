@@ -1,0 +1,86 @@
+/*
+ * The till against the central server stand-in, started in-process: a user whose card the manager
+ * gives a default cash account logs in with it, so the payment dialog's rule preselects that till;
+ * and a basket the cashier holds through the program's own held-basket class gets the next number of
+ * the firm's held-basket counter, by which it is found again.
+ */
+using Microsoft.AspNetCore.Builder;
+using NorsaVio.Uygulama.ArkaOfis;
+using NorsaVio.Uygulama.Satis;
+using NorsaVio.Uygulama.Senkron;
+using NorsaVio.Uygulama.Sunucu;
+using ZalvoTro.Sozlesme.V1;
+using ZalvoTroSunucu;
+
+namespace NorsaVio.Tests.Sunucu;
+
+public sealed class KasaTests : IAsyncLifetime
+{
+    private const string Firma = "test";
+
+    private static readonly SunucuAyarlari Ayarlar = new()
+    {
+        FirmaKodu = Firma,
+        Programlar = 2,
+        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
+        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
+        Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["draft.write"] },
+        Sayaclar = [new SayacAyari { Tur = SunucuAski.SayacTuru, Ad = "Askı numarası" }],
+    };
+
+    private readonly WebApplication _sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
+    private readonly List<TicariKanal> _kanallar = [];
+
+    public async ValueTask InitializeAsync() => await _sunucu.StartAsync(TestContext.Current.CancellationToken);
+
+    public async ValueTask DisposeAsync()
+    {
+        foreach (var k in _kanallar) k.Dispose();
+        await _sunucu.DisposeAsync();
+    }
+
+    private async Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre)
+    {
+        var oturum = new Oturum();
+        var kanal = TicariKanal.Ac(_sunucu.Urls.Single(), oturum);
+        _kanallar.Add(kanal);
+        var giris = await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre);
+        return (kanal, giris);
+    }
+
+    [Fact]
+    public async Task A_user_given_a_default_cash_account_logs_in_with_it_and_the_till_preselects_it()
+    {
+        var (yonetici, _) = await GirAsync("yonetici", "Yonetici.1");
+        var islemler = new SunucuIslemleri(yonetici);
+        var kasalar = new List<HesapOzeti>();
+        foreach (var kod in new[] { "K1", "K2" })
+        {
+            var h = await islemler.HesapKaydetAsync(1, "", new HesapKarti { Kod = kod, Ad = kod }.Girdi());
+            kasalar.Add(new HesapOzeti(h.Uid, h.Id, h.Code, h.Name, 1, true));
+        }
+        await islemler.KullaniciOlusturAsync(new KullaniciKarti
+        {
+            KullaniciAdi = "ayse", AdSoyad = "Ayşe Kaya", Email = "ayse@firma.test", Sifre = "Ayse.2024", VarsayilanKasaId = kasalar[1].Id,
+        }.OlusturmaGirdisi());
+
+        var (_, giris) = await GirAsync("ayse", "Ayse.2024");
+
+        Assert.Equal(kasalar[1], Tahsilat.NakitOnSecimi(kasalar, 0, "", giris.User.HasDefaultPayAccountId ? giris.User.DefaultPayAccountId : 0));
+    }
+
+    [Fact]
+    public async Task A_held_basket_takes_the_next_held_basket_number_and_is_found_by_it()
+    {
+        var (kasiyer, _) = await GirAsync("kasiyer", "Kasiyer.1");
+        var askilar = new SunucuAski(kasiyer);
+        var sepet = new Sepet { Satirlar = [new SepetSatiri { UrunId = 1, Ad = "Ayran", Fiyat = 12.5m, Miktar = 2m, KdvOrani = 10m }] };
+
+        var (ilk, no1) = await askilar.AskiyaAlAsync(sepet, null, "", null, "", "", DateTimeOffset.Now);
+        var (_, no2) = await askilar.AskiyaAlAsync(sepet, null, "", null, "", "", DateTimeOffset.Now);
+
+        Assert.Equal(("1", "2"), (no1, no2));
+        var bulunan = await askilar.NoIleBulAsync("1");
+        Assert.Equal((ilk, "Askı 1", 25m), (bulunan?.Uid, bulunan?.Baslik, bulunan?.Tutar));
+    }
+}
