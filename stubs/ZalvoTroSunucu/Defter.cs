@@ -3,7 +3,8 @@
  * at each call; nothing of it is kept apart. Stock movements: stock vouchers, the lines of sales and
  * returns that are not voided (in the sale channel's store), and the differences of approved counts.
  * Money movements, once per cash or bank account and once per customer: sale payments, customer
- * payments and collections, account vouchers and transfers. Also the transaction type codes and
+ * payments and collections, account vouchers and transfers, and (on the cash account) the counted
+ * difference of each closed shift. Also the transaction type codes and
  * names the stand-in gives its own documents (sale 1021 and return 1117 are the program's; the
  * voucher codes are among those the program's statement lets it delete), the unit cost a product
  * is valued at, document numbers, names and dates.
@@ -34,6 +35,8 @@ public static class Defter
     public const int NakitTahsilat = 1047, KartTahsilat = 1048, NakitOdeme = 1049, KartOdeme = 1050,
         HavaleGonder = 1051, HavaleAl = 1052, AlacakDekontu = 1053, BorcDekontu = 1054;
     public const int KasaGiris = 1060, KasaCikis = 1061, BankaGiris = 1062, BankaCikis = 1063, Virman = 1064;
+    /// <summary>Kapanan vardiyanın sayım farkı (programın Z fişindeki 197 açık, 397 fazla).</summary>
+    public const int KasaAcigi = 197, KasaFazlasi = 397;
 
     /// <summary>Ödeme yöntemleri (DocumentPayment.method).</summary>
     public const int Nakit = 1, Kart = 2, Havale = 3;
@@ -59,6 +62,8 @@ public static class Defter
         BankaGiris => "Banka Giriş Dekontu",
         BankaCikis => "Banka Çıkış Dekontu",
         Virman => "Virman",
+        KasaAcigi => "Kasa Açığı",
+        KasaFazlasi => "Kasa Fazlası",
         _ => tur.ToString(CultureInfo.InvariantCulture),
     };
 
@@ -148,6 +153,14 @@ public static class Defter
             var tutar = Tutar.Oku(d.Amount) ?? 0;
             liste.Add(new DefterSatiri(d.TransUid, d.EntryNo, d.IssueDate, "", k.Kayit, k.Tur, d.DocNum, d.PayAccountId,
                 d.Entry ? tutar : 0, d.Entry ? 0 : tutar, d.Description, 0, 0, k.KullaniciId));
+        }
+        // A closed shift's counted cash replaces the expected: the difference goes in or out at closing.
+        foreach (var s in v.PosOturumlari.Where(s => s.Status == PosSessionStatus.Closed && s.ClosedAt.Length >= 19))
+        {
+            var fark = Tutar.Oku(s.CashDiff) ?? 0;
+            if (fark == 0) continue;
+            liste.Add(new DefterSatiri(s.Uid, "", s.ClosedAt[..10], s.ClosedAt[11..19], s.ClosedAt, fark > 0 ? KasaFazlasi : KasaAcigi, "",
+                s.PayAccountId, fark > 0 ? fark : 0, fark > 0 ? 0 : -fark, s.DocNote, 0, 0, s.OpenedBy));
         }
         return Sirala(liste);
     }

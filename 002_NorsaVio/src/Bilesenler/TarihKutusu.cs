@@ -190,7 +190,7 @@ public sealed class TarihKutusu : Border
             // Only changes of focus-within matter. The brush is looked up at change time, and the
             // current brush is kept if the resource is not found.
             if (e.Property != InputElement.IsKeyboardFocusWithinProperty) return;
-            BorderBrush = ((Avalonia.Application.Current?.FindResource(IsKeyboardFocusWithin
+            BorderBrush = ((Avalonia.Application.Current?.FindResource(ActualThemeVariant, IsKeyboardFocusWithin
                 ? "Kasa.Mavi" : "Kasa.Kenar")) as IBrush) ?? BorderBrush;
             BoxShadow = IsKeyboardFocusWithin
                 ? BoxShadows.Parse("0 0 0 2 #332563EB")

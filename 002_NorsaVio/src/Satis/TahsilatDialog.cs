@@ -267,7 +267,7 @@ public partial class TahsilatDialog : TbDialogWindow
         var bakiye = ArkaOfisPara.Oku(m.Bakiye);
         OncekiBakiyeText.Text = CariBakiyesi.Metin(bakiye,
             Loc.Get("Tahsilat.Borc"), Loc.Get("Tahsilat.Alacak"));
-        OncekiBakiyeText.Foreground = this.FindResource(CariBakiyesi.Yon(bakiye) switch
+        OncekiBakiyeText.Foreground = this.FindResource(ActualThemeVariant, CariBakiyesi.Yon(bakiye) switch
         {
             BakiyeYonu.Borclu => "Tb.Brush.Danger",
             BakiyeYonu.Alacakli => "Tb.Brush.Success",

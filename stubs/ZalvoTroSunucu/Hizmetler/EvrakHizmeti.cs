@@ -4,7 +4,8 @@
  * a document number of the sale channel's three-character prefix, the issue year and a nine-digit
  * running number (MRK2025000000001). An input whose client uid was already kept answers with the
  * kept invoice, so a sale replayed from the program's offline queue is stored once. FaturaGetir and
- * FaturaBelgeNoIleGetir return a kept invoice by uid or by document number. FaturaGuncelle checks a
+ * FaturaBelgeNoIleGetir return a kept invoice by uid or by document number, each line with the quantity
+ * returned from it so far. FaturaGuncelle checks a
  * new input for a kept invoice and puts it in place, keeping its uid and number; FaturaIptal and
  * PosFisIptal void one with a reason (a voided document stays readable but no longer counts in
  * stock, ledgers or reports, and can be neither changed nor voided again).
@@ -131,7 +132,7 @@ public sealed class EvrakHizmeti(Depo depo) : EvrakServisi.EvrakServisiBase
         Yetki.Iste(context, "invoice.read");
         return Task.FromResult(depo.Oku(v => new InvoiceGetResponse
         {
-            Invoice = (v.Faturalar.FirstOrDefault(f => f.Fatura.Header.Uid == request.Uid) ?? throw Hata.Yok("Belge")).Fatura.Clone(),
+            Invoice = Iadeleriyle(v, (v.Faturalar.FirstOrDefault(f => f.Fatura.Header.Uid == request.Uid) ?? throw Hata.Yok("Belge")).Fatura),
         }));
     }
 
@@ -148,11 +149,29 @@ public sealed class EvrakHizmeti(Depo depo) : EvrakServisi.EvrakServisiBase
         {
             var tam = v.Faturalar.FirstOrDefault(f => string.Equals(f.Fatura.Header.DocNum, aranan, StringComparison.OrdinalIgnoreCase));
             if (tam is not null)
-                return new InvoiceGetResponse { Invoice = tam.Fatura.Clone(), Candidates = { tam.Fatura.Header.Clone() } };
+                return new InvoiceGetResponse { Invoice = Iadeleriyle(v, tam.Fatura), Candidates = { tam.Fatura.Header.Clone() } };
             var adaylar = v.Faturalar.Where(f => f.Fatura.Header.DocNum.Contains(aranan, StringComparison.OrdinalIgnoreCase)).ToList();
             if (adaylar.Count == 0) throw Hata.Yok($"'{aranan}' numaralı belge");
             return new InvoiceGetResponse { Candidates = { adaylar.Select(f => f.Fatura.Header.Clone()) } };
         }));
+    }
+
+    /// <summary>
+    /// Belgenin kopyası; her satırında iade edilen miktar (iptal edilmemiş iade belgelerinin o satırı
+    /// anan satırlarının taban birimdeki miktarı) yazılı.
+    /// </summary>
+    private static Invoice Iadeleriyle(Veri v, Invoice fatura)
+    {
+        var kopya = fatura.Clone();
+        var iadeler = v.Faturalar.Where(f => f.Fatura.Header.TransType == IadeTuru && !v.FaturaIptalleri.ContainsKey(f.Fatura.Header.Uid))
+            .SelectMany(f => f.Fatura.Lines).Where(s => s.SrcInvoiceLineUid.Length > 0).ToList();
+        foreach (var satir in kopya.Lines)
+        {
+            var iade = iadeler.Where(s => s.SrcInvoiceLineUid == satir.Uid)
+                .Sum(s => (decimal)s.Quantity * (s.Multiply > 0 ? (decimal)s.Multiply : 1m));
+            if (iade > 0) satir.ReturnedQuantity = iade.ToString(CultureInfo.InvariantCulture);
+        }
+        return kopya;
     }
 
     /// <summary>Belge girdisinin zorunlu alanları, tutarları ve andığı kayıtlar.</summary>

@@ -204,7 +204,7 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
     public override Task<QuickKeyProductSaveResponse> HizliTusGuncelle(QuickKeyProductUpdateRequest request, ServerCallContext context) =>
         TusYaz(context, request.Uid, request.Input);
 
-    /// <summary>Tuşu yazar; sayfası değişen (ya da yeni) tuş sayfanın sonuna gelir. Yanıtta ürün kartıyla döner.</summary>
+    /// <summary>Tuşu yazar; sayfası değişen (ya da yeni) tuş sayfanın sonuna gelir (sıra 0'dan sayılır, programın ızgara sırası gibi). Yanıtta ürün kartıyla döner.</summary>
     private Task<QuickKeyProductSaveResponse> TusYaz(ServerCallContext context, string uid, QuickKeyProductInput? g)
     {
         Yetki.Iste(context, "pos.setup");
@@ -226,7 +226,7 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
                 v.HizliTuslar.Add(t);
             }
             if (eski is null || t.CategoryId != g!.CategoryId)
-                t.SortOrder = v.HizliTuslar.Where(x => x.CategoryId == g!.CategoryId && x != t).Select(x => x.SortOrder).DefaultIfEmpty().Max() + 1;
+                t.SortOrder = v.HizliTuslar.Where(x => x.CategoryId == g!.CategoryId && x != t).Select(x => x.SortOrder).DefaultIfEmpty(-1).Max() + 1;
             (t.CategoryId, t.ProductId, t.ProductName, t.TextColor, t.BgColor, t.FontSize, t.IsBold, t.ImagePath,
                 t.DetailText, t.DetailColor, t.DetailSize, t.DetailBold) =
                 (g!.CategoryId, g.ProductId, g.ProductName.Trim().Length > 0 ? g.ProductName.Trim() : urun!.Name, g.TextColor, g.BgColor,
@@ -262,7 +262,7 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
             for (var i = 0; i < tuslar.Count; i++)
             {
                 var eski = tuslar[i].Clone();
-                tuslar[i].SortOrder = i + 1;
+                tuslar[i].SortOrder = i;
                 Denetim.Yaz(v, context, Denetim.Guncelleme, "QuickKeyProduct", tuslar[i].Uid, eski, tuslar[i]);
             }
             return new QuickKeyProductReorderResponse();

@@ -219,9 +219,10 @@ public sealed class RaporHizmeti(Depo depo) : RaporServisi.RaporServisiBase
     }
 
     /// <summary>Kasa belgeleri (satış ve iade), iptal edilenler de; belge numarası verilirse onu içerenler.</summary>
+    /// <summary>Kasanın fişleri satış belgeleridir: listelemek, belgeyi okumak gibi invoice.read ister.</summary>
     public override Task<PosDocumentListResponse> PosEvrakListele(PosDocumentListRequest request, ServerCallContext context)
     {
-        Yetki.Iste(context, Okuma);
+        Yetki.Iste(context, "invoice.read");
         var belgeNo = request.DocNum.Trim();
         return Task.FromResult(depo.Oku(v =>
         {

@@ -1,9 +1,12 @@
 /*
- * The device settings window: the register address typed in is saved to the local store.
+ * The device settings window: the register address typed in is saved to the local store, and the
+ * save button on its card reads in the accent colour on the card's surface.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.Media;
 using Avalonia.Threading;
+using BilesenSeti.Controls;
 using NorsaVio.Cihaz;
 using NorsaVio.Kopru;
 using NorsaVio.Uygulama.Depo;
@@ -27,6 +30,24 @@ public class CihazAyarlariPenceresiTests
 
         var ayar = DeviceConfig.Yukle(depo);
         Assert.Equal(("127.0.0.1", 9200), (ayar.YazarkasaIp, ayar.YazarkasaPort));
+        pencere.Close();
+        depo.Dispose();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        File.Delete(yol);
+    }
+
+    [AvaloniaFact]
+    public void The_save_button_stays_flat_with_its_label_in_the_accent_colour()
+    {
+        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
+        using var depo = new YerelDepo(yol);
+        var pencere = new CihazAyarlariPenceresi(AppServices.Create(depo), kopruKipi: true);
+        pencere.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        var kaydet = pencere.FindControl<TbToolBarButton>("KaydetDugme")!;
+        Assert.Equal(Colors.Transparent, Assert.IsAssignableFrom<ISolidColorBrush>(kaydet.Background).Color);
+        Assert.Equal(pencere.FindResource(pencere.ActualThemeVariant, "Tb.Brush.Accent"), kaydet.Foreground);
         pencere.Close();
         depo.Dispose();
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();

@@ -1,0 +1,87 @@
+/*
+ * The sales screen's jobs as a cashier works them: a sale on a customer's account shows the
+ * customer's earlier balance in the colour of its direction; a receipt returned in part through
+ * the payment dialog (against the central-server stand-in, in-process) offers only the rest for
+ * the next return.
+ */
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Threading;
+using NorsaVio.Satis;
+using NorsaVio.Uygulama.ArkaOfis;
+using NorsaVio.Uygulama.Satis;
+using NorsaVio.Uygulama.Senkron;
+using NorsaVio.Uygulama.Sunucu;
+using ZalvoTro.Sozlesme.V1;
+using ZalvoTroSunucu;
+
+namespace NorsaVio.Tests.Program;
+
+public class SatisTests
+{
+    [AvaloniaFact]
+    public void A_sale_on_account_shows_the_customers_debt_in_the_danger_colour()
+    {
+        var sepet = new SatisSepeti { Musteri = new MusteriOzeti("m1", 1, "M001", "Ahmet Yılmaz", "", "", "60") };
+        var d = new TahsilatDialog(null, sepet, OdemeYontemi.Nakit, [], [], carili: true);
+
+        Assert.StartsWith("₺ 60,00", d.OncekiBakiyeText.Text);
+        Assert.NotNull(d.OncekiBakiyeText.Foreground);
+        Assert.Equal(d.FindResource(d.ActualThemeVariant, "Tb.Brush.Danger"), d.OncekiBakiyeText.Foreground);
+    }
+
+    [AvaloniaFact]
+    public async Task A_receipt_returned_in_part_offers_only_the_rest_for_the_next_return()
+    {
+        const string firma = "test";
+        await using var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(new SunucuAyarlari
+        {
+            FirmaKodu = firma,
+            Programlar = 2,
+            Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
+            Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
+            Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["invoice.read", "invoice.write"] },
+        }), 0);
+        await sunucu.StartAsync(TestContext.Current.CancellationToken);
+        var adres = sunucu.Urls.Single();
+        var yonetici = new Oturum();
+        using (var kanal = TicariKanal.Ac(adres, yonetici))
+        {
+            await new KimlikIslemleri(kanal, yonetici, GirisAkisi.IstemciDamgasi).GirisYapAsync(firma, "yonetici", "Yonetici.1");
+            var arkaOfis = new SunucuIslemleri(kanal);
+            await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
+            var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "Gıda" });
+            await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Çikolata", Barkod = "8690000000035", KategoriId = kategori, SatisFiyati = 35m, KdvOrani = 20m });
+        }
+        using var kabuk = Kabuk.Ac(Path.Combine(Directory.CreateTempSubdirectory("norsavio-").FullName, "norsavio.db"));
+        kabuk.SenkronKapali = true;
+        kabuk.SunucuAyarlariniKaydet(adres, firma);
+        var giris = await kabuk.GirisYapAsync("kasiyer", "Kasiyer.1");
+        await new AnlikGoruntuSenkronu(kabuk.Depo, new GrpcAnlikGoruntuKaynagi(kabuk.Kanal, giris.Kullanici.StoreId)).TazeleAsync();
+        kabuk.Katalog.Yenile();
+        var sahip = new Window();
+        sahip.Show();
+        async Task<string> OdeAsync(SatisSepeti sepet)
+        {
+            var kasalar = kabuk.Katalog.Hesaplar().Where(h => h.Tip == 1).ToList();
+            var tahsilat = new TahsilatDialog(kabuk, sepet, OdemeYontemi.Nakit, kasalar, []);
+            var kapandi = tahsilat.ShowDialogAsync(sahip);
+            Dispatcher.UIThread.RunJobs();
+            tahsilat.Accept();
+            Assert.True(await kapandi.WaitAsync(TimeSpan.FromSeconds(30), TestContext.Current.CancellationToken));
+            Assert.True(tahsilat.Sonuc!.Basarili, tahsilat.Sonuc.Hata);
+            return tahsilat.Sonuc.BelgeNo!;
+        }
+        var satis = new SatisSepeti();
+        satis.UrunEkle(kabuk.Katalog.UrunBarkodla("8690000000035")!, 2m);
+        var belgeNo = await OdeAsync(satis);
+
+        var iade = new SepetKumesi().IadeSepeti();
+        iade.KalemEkle(Assert.Single(FistenIade.Satirlar((await kabuk.Islemler!.FaturaBelgeNoIleAsync(belgeNo))!)) with { Miktar = 1m });
+        await OdeAsync(iade);
+
+        var kalan = Assert.Single(FistenIade.Satirlar((await kabuk.Islemler.FaturaBelgeNoIleAsync(belgeNo))!));
+        Assert.Equal(1m, kalan.Miktar);
+        sahip.Close();
+    }
+}
