@@ -25,6 +25,11 @@ internal sealed class HapSecici : Border
     /// without raising Degisti.
     /// </summary>
     private int _secili;
+    /// <summary>
+    /// The selected large button's brush bindings. ClearValue leaves such a resource binding alive,
+    /// and it writes the gradient back when the button is shown again, so Boya disposes them.
+    /// </summary>
+    private readonly List<IDisposable> _vurgu = [];
 
     public HapSecici(IReadOnlyList<string> secenekler, bool buyuk = false)
     {
@@ -99,6 +104,8 @@ internal sealed class HapSecici : Border
 
     private void Boya()
     {
+        _vurgu.ForEach(v => v.Dispose());
+        _vurgu.Clear();
         for (var i = 0; i < _dugmeler.Count; i++)
         {
             var dugme = _dugmeler[i];
@@ -115,8 +122,8 @@ internal sealed class HapSecici : Border
             {
                 // The selected large button takes its brushes from resources, so they follow theme
                 // updates.
-                dugme[!Button.BackgroundProperty] = new DynamicResourceExtension("Kasa.DegradeMaviKoyu");
-                dugme[!Button.ForegroundProperty] = new DynamicResourceExtension("Kasa.Beyaz");
+                _vurgu.Add(dugme.Bind(Button.BackgroundProperty, new DynamicResourceExtension("Kasa.DegradeMaviKoyu")));
+                _vurgu.Add(dugme.Bind(Button.ForegroundProperty, new DynamicResourceExtension("Kasa.Beyaz")));
                 continue;
             }
 

@@ -576,6 +576,8 @@ public sealed class MusterilerDialog : ListePenceresi
             Loc.Format("Ekstre.Cari", m.Ad),
             (bas, son) => Islemler.CariEkstreAsync(m.Id, bas, son, default),
             m).ShowDialogAsync(this);
+        // A document deleted in the statement has already been synced; the balances are re-read.
+        Yenile();
     }
 
     private async Task HareketAsync(int tur)

@@ -481,13 +481,13 @@ public sealed class UrunlerDialog : ListePenceresi
         if (!await dialog.ShowDialogAsync(this)) return;
         Band.Show(Loc.Format("Urunler.Kaydedildi", dialog.Sonuc?.Name ?? ""), MessageSeverity.Success);
         await (Kabuk.Senkron?.SimdiAsync() ?? Task.CompletedTask);
-        // When editing from the detail view, the panel is closed and reopened on the same row
-        // object after the reload.
+        // When editing from the detail view, the panel is closed and reopened after the reload on
+        // a row read from the saved product, so its name, code and category are the new ones.
         if (_detay is not null && secili is not null)
         {
             ListeyeDon();
             Yenile();
-            DetayAc(secili);
+            DetayAc(dialog.Sonuc is { } kayitli ? UrunListesi.Coz(kayitli, _sozluk) : secili);
             return;
         }
         Yenile();

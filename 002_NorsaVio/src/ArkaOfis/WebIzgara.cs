@@ -1,10 +1,11 @@
 /*
  * Wraps a TbDataGrid in a bordered panel with a toolbar below it. The toolbar's left side has an
- * export menu, a table-options flyout and a column chooser; its right side has page buttons and a
- * record and selection count. The panel never loads data: the host passes in the export callback
- * and pushes paging state through SayfalamaYaz, and page clicks only raise SayfaIstendi with a
- * clamped page number. DurumuYaz rebuilds the count text, DurumMetni and the page controls, and it
- * runs on every selection change, every ItemsSource change and every SayfalamaYaz call.
+ * export menu, a table-options flyout, a column chooser and the host's SecimEylemleri; its right
+ * side has page buttons and a record and selection count. The panel never loads data: the host
+ * passes in the export callback and pushes paging state through SayfalamaYaz, and page clicks only
+ * raise SayfaIstendi with a clamped page number. DurumuYaz rebuilds the count text, DurumMetni and
+ * the page controls, and it runs on every selection change, every ItemsSource change and every
+ * SayfalamaYaz call.
  */
 using System.Globalization;
 using System.Runtime.CompilerServices;
@@ -78,8 +79,8 @@ public sealed class WebIzgara : Border
         // because the delegate is used as an Action.
         sol.Children.Add(Menulu(SimgeliMetin("DotshareVariant", BilesenSeti.Controls.Localization.Loc.Get("WebIzgara.Isle")),
         [
-            ("SendOutline", () => disaAktar(false)),
-            ("ClipboardMultipleOutline", () => disaAktar(true)),
+            (Loc.Get("Rapor.Csv"), () => disaAktar(false)),
+            (Loc.Get("Rapor.Excel"), () => disaAktar(true)),
         ]));
         sol.Children.Add(new Button
         {
@@ -92,6 +93,8 @@ public sealed class WebIzgara : Border
         // The chooser is anchored to the button that opened it.
         sutunlar.Click += (_, _) => Izgara.ShowColumnChooser(sutunlar);
         sol.Children.Add(sutunlar);
+        // The host's own buttons (a selection's delete and edit, a date range) follow the tools.
+        sol.Children.Add(SecimEylemleri);
 
         // The left tools take the remaining width and the paging and count area is sized to its
         // content.

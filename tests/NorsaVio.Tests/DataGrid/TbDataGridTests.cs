@@ -206,4 +206,27 @@ public class TbDataGridTests
         Assert.Equal(1, sales[2].Qty);
         Assert.False(committed[^1].Committed);
     }
+
+    [AvaloniaFact]
+    public void An_edited_cell_leaves_the_header_and_rows_the_grid_width()
+    {
+        var sales = Sales();
+        var grid = new TbDataGrid { ItemsSource = sales, Columns = Columns() };
+        var window = Show(grid);
+        var header = grid.GetVisualDescendants().OfType<TbDataGridHeader>().Single();
+        var width = header.ViewportWidth;
+
+        var row = Rows(grid)[0];
+        Click(window, row, new Point(340, row.Bounds.Height / 2));
+        window.KeyTextInput("5");
+        Settle(window);
+        window.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, null);
+        Settle(window);
+
+        // The cell editor's own scroll viewer is not the list's: the strips keep the list's width.
+        Assert.Equal(5, sales[0].Qty);
+        Assert.True(width > 400);
+        Assert.Equal(width, header.ViewportWidth);
+        Assert.All(Rows(grid), r => Assert.Equal(width, r.ViewportWidth));
+    }
 }

@@ -1,0 +1,58 @@
+/*
+ * The back office's shared list parts as a manager meets them: the status pill of the product and
+ * category lists keeps only its choice highlighted when the list is shown again after a detail
+ * view, and the grid panel under every list shows the list's own selection buttons and names its
+ * two exports.
+ */
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Media;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
+using BilesenSeti.Controls.Localization;
+using NorsaVio.ArkaOfis;
+
+namespace NorsaVio.Tests.Program;
+
+public class ArkaOfisTests
+{
+    [AvaloniaFact]
+    public void A_status_pill_shown_again_highlights_only_its_choice()
+    {
+        var hap = new HapSecici(["Tümü", "Aktif", "Pasif"], true);
+        var pencere = new Window { Content = hap };
+        pencere.Resources["Kasa.DegradeMaviKoyu"] = Brushes.Red;
+        pencere.Show();
+        hap.Secili = 2;
+        hap.Secili = 1;
+        hap.Secili = 0;
+        Dispatcher.UIThread.RunJobs();
+
+        // The list swaps its tool bar out for a detail view and back in.
+        pencere.Content = null;
+        Dispatcher.UIThread.RunJobs();
+        pencere.Content = hap;
+        Dispatcher.UIThread.RunJobs();
+
+        var dugmeler = hap.GetVisualDescendants().OfType<Button>().ToList();
+        Assert.Equal([true, false, false], dugmeler.Select(d => d.Background == Brushes.Red));
+        pencere.Close();
+    }
+
+    [AvaloniaFact]
+    public void The_grid_panel_shows_the_lists_selection_buttons_and_names_its_exports()
+    {
+        var izgara = new WebIzgara(_ => Task.CompletedTask);
+        var sil = new Button { Content = "Sil (1)" };
+        izgara.SecimEylemleri.Children.Add(sil);
+        var pencere = new Window { Content = izgara };
+        pencere.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        Assert.Contains(sil, pencere.GetVisualDescendants());
+        var disaAktar = izgara.GetVisualDescendants().OfType<Button>().Select(b => b.Flyout).OfType<MenuFlyout>()
+            .First(m => m.Items.Count == 2);
+        Assert.Equal([Loc.Get("Rapor.Csv"), Loc.Get("Rapor.Excel")], disaAktar.Items.Cast<MenuItem>().Select(m => m.Header));
+        pencere.Close();
+    }
+}
