@@ -1,10 +1,11 @@
 /*
  * Draws one icon by key. The path data comes from the Material.Icons package: a key is either a
  * Material Design name ("BarcodeScan") or the library's kebab-case form ("chevron-down"), and the
- * library's own keys with no Material name of their own ("zoom-fit-width", "print-quick") map to
- * the Material icon that shows them. The icon fills a Size × Size box in its Foreground, which
- * inherits like text, so an icon in a button takes the button's text colour. An unknown key draws
- * nothing.
+ * library's own keys with no Material name of their own ("zoom-fit-width", "print-quick"), the few
+ * non-Material names the program uses ("Copy", "ShowColumn") and a Material name whose picture the
+ * package has since changed ("ReceiptOutline") map to the Material icon that shows them. The icon
+ * fills a Size × Size box in its Foreground, which inherits like text, so an icon in a button takes
+ * the button's text colour. An unknown key draws nothing.
  */
 using System.Collections.Concurrent;
 using Avalonia;
@@ -55,6 +56,10 @@ public class TbIcon : Control
 		["chat-new"] = MaterialIconKind.ChatPlusOutline,
 		["theme-dark"] = MaterialIconKind.ThemeLightDark,
 		["search"] = MaterialIconKind.Magnify,
+		["Copy"] = MaterialIconKind.ContentCopy,
+		["DotshareVariant"] = MaterialIconKind.ShareVariant,
+		["ShowColumn"] = MaterialIconKind.ViewColumnOutline,
+		["ReceiptOutline"] = MaterialIconKind.ReceiptTextOutline,
 	};
 
 	private static readonly ConcurrentDictionary<string, Geometry?> Cache = new(StringComparer.OrdinalIgnoreCase);

@@ -317,7 +317,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         _panelBasligi = new TextBlock { Margin = new Thickness(16, 16, 16, 8), FontSize = 12 };
         _panelBasligi.Bind(TextBlock.ForegroundProperty, new DynamicResourceExtension("Tb.Brush.TextSecondary"));
 
-        _ozellik = new TbPropertyGrid();
+        _ozellik = new TbPropertyGrid { Host = new EtiketOzellikHostu(_m) };
         // Initial panel state, set before the first Degisti and PaneliTazele run: no element
         // buttons, and the label-level note for the model's starting design.
         _elemanDugmeleri.IsVisible = false;

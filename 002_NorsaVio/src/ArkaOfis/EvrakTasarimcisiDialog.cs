@@ -257,7 +257,7 @@ public sealed class EvrakTasarimcisiDialog : ArkaOfisDialog
                 },
             },
         };
-        _ozellik = new TbPropertyGrid();
+        _ozellik = new TbPropertyGrid { Host = new EvrakOzellikHostu(tasarimci) };
         var ust = new StackPanel { Spacing = 8, Margin = new Thickness(0, 0, 0, 8), Children = { _panelBasligi, _elemanDugmeleri, _notKutusu, _kolonBolumu } };
         Grid.SetRow(_ozellik, 1);
         var sag = new Grid { RowDefinitions = new RowDefinitions("Auto,*"), Margin = new Thickness(12, 0, 0, 0), Children = { ust, _ozellik } };

@@ -256,7 +256,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         Grid.SetColumn(metinSil, 1);
         _metinDugmeleri = new Grid { ColumnDefinitions = new ColumnDefinitions("*,*"), ColumnSpacing = 6, Children = { kopyala, metinSil } };
         _satiriSil = SimgeliDugme("TrashCanOutline", "FisTasarim.SatiriSil", SeciliSatiriSilTiklandi, sinif: "danger");
-        _ozellik = new TbPropertyGrid();
+        _ozellik = new TbPropertyGrid { Host = new FisOzellikHostu() };
         _palet = new WrapPanel();
         _paletKutusu = new StackPanel
         {

@@ -226,7 +226,7 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
                 v.HizliTuslar.Add(t);
             }
             if (eski is null || t.CategoryId != g!.CategoryId)
-                t.SortOrder = v.HizliTuslar.Where(x => x.CategoryId == g!.CategoryId && x != t).Select(x => x.SortOrder).DefaultIfEmpty().Max() + 1;
+                t.SortOrder = v.HizliTuslar.Where(x => x.CategoryId == g!.CategoryId && x != t).Select(x => x.SortOrder).DefaultIfEmpty(-1).Max() + 1;
             (t.CategoryId, t.ProductId, t.ProductName, t.TextColor, t.BgColor, t.FontSize, t.IsBold, t.ImagePath,
                 t.DetailText, t.DetailColor, t.DetailSize, t.DetailBold) =
                 (g!.CategoryId, g.ProductId, g.ProductName.Trim().Length > 0 ? g.ProductName.Trim() : urun!.Name, g.TextColor, g.BgColor,
@@ -262,7 +262,7 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
             for (var i = 0; i < tuslar.Count; i++)
             {
                 var eski = tuslar[i].Clone();
-                tuslar[i].SortOrder = i + 1;
+                tuslar[i].SortOrder = i;
                 Denetim.Yaz(v, context, Denetim.Guncelleme, "QuickKeyProduct", tuslar[i].Uid, eski, tuslar[i]);
             }
             return new QuickKeyProductReorderResponse();
@@ -411,12 +411,13 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
 
     /// <summary>
     /// Vardiyanın Z'si: altında gönderilen satış ve iadeler, ödeme yöntemlerine göre (iadeler düşülür),
-    /// belge türü başına hareketler ve bu belgelerin satış özeti; beklenen nakit açılıştaki kasa
-    /// bakiyesi ile nakit tahsilatın toplamıdır (kapanmış vardiyada kapanışta yazılan).
+    /// belge türü başına nakit hareketleri (iadeler eksi) ve bu belgelerin satış özeti; beklenen nakit
+    /// açılıştaki kasa bakiyesi ile nakit tahsilatın toplamıdır (kapanmış vardiyada kapanışta yazılan).
     /// </summary>
     internal static PosSessionZ Z(Veri v, PosSession oturum)
     {
         var rapor = RaporHizmeti.Ozet(v, "", "", 0, oturum);
+        var belgeler = v.Faturalar.Where(f => f.Fatura.Header.PosSessionId == oturum.Id).Select(f => f.Fatura.Header.Uid).ToHashSet();
         var z = new PosSessionZ
         {
             Session = oturum.Clone(), SalesCount = rapor.SalesCount, ReturnCount = rapor.ReturnCount, GrossSales = rapor.Revenue,
@@ -424,7 +425,12 @@ public sealed class PosHizmeti(Depo depo) : PosServisi.PosServisiBase
             WireTotal = rapor.WireTotal, Report = rapor,
             Movements =
             {
-                rapor.RevenueByDocType.Select(t => new PosSessionMovement { TransType = t.TransType, Name = t.Name, Count = t.Count, Amount = t.Amount }),
+                Defter.HesapHareketleri(v).Where(h => belgeler.Contains(h.TransUid) && h.Yontem == Defter.Nakit).GroupBy(h => h.Tur).OrderBy(g => g.Key)
+                    .Select(g => new PosSessionMovement
+                    {
+                        TransType = g.Key, Name = Defter.TurAdi(g.Key), Count = g.Select(h => h.TransUid).Distinct().Count(),
+                        Amount = Tutar.Yaz(g.Sum(h => h.Borc - h.Alacak)),
+                    }),
             },
         };
         z.ExpectedCash = oturum.Status == PosSessionStatus.Open

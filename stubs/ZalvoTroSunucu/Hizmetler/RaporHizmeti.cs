@@ -115,7 +115,7 @@ public sealed class RaporHizmeti(Depo depo) : RaporServisi.RaporServisiBase
             DocNum = f.Fatura.Header.DocNum, Time = Defter.Kayit(f), Cashier = Defter.KullaniciAdi(v, f.KullaniciId),
             Amount = Tutar.Yaz(Tutari(f)), IsReturn = IadeMi(f),
             PaymentSummary = string.Join(" + ", f.Fatura.Header.Payments.GroupBy(o => o.Method).Select(o =>
-                $"{YontemAdi(o.Key)} {Tutar.Yaz(o.Sum(p => Tutar.Oku(p.AmountLocal.Length > 0 ? p.AmountLocal : p.Amount) ?? 0))}")),
+                $"{YontemAdi(o.Key)} {o.Sum(p => Tutar.Oku(p.AmountLocal.Length > 0 ? p.AmountLocal : p.Amount) ?? 0).ToString("N2", CultureInfo.GetCultureInfo("tr-TR"))}")),
         }));
 
         var vardiyalar = vardiya is not null ? [vardiya]

@@ -1,12 +1,15 @@
 /*
  * The dialog window and the wizard: accepting, cancelling, a vetoed accept, moving through steps;
- * a dialog's text in the windows' font, and a bare text centred in a tall button.
+ * a dialog's text in the windows' font, and a bare text centred in a tall button; a disabled
+ * primary or danger button loses its fill.
  */
 using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.Controls.Presenters;
 using Avalonia.Interactivity;
+using Avalonia.Media;
 using Avalonia.Threading;
 using BilesenSeti.Controls;
 
@@ -96,5 +99,18 @@ public class DialogTests
 
         Assert.Equal(owner.FontFamily, text.FontFamily);
         Assert.Equal(22, text.TranslatePoint(new Point(0, text.DesiredSize.Height / 2), button)!.Value.Y, 0.5);
+    }
+
+    [AvaloniaFact]
+    public void A_disabled_primary_or_danger_button_loses_its_fill()
+    {
+        static Color? Fill(Button b) => (Ui.Part<ContentPresenter>(b, "PART_ContentPresenter").Background as ISolidColorBrush)?.Color;
+        foreach (var sinif in new[] { "primary", "danger" })
+        {
+            var etkin = new Button { Content = "Kaydet", Classes = { sinif } };
+            var kapali = new Button { Content = "Kaydet", Classes = { sinif }, IsEnabled = false };
+            Ui.Show(new StackPanel { Children = { etkin, kapali } });
+            Assert.NotEqual(Fill(etkin), Fill(kapali));
+        }
     }
 }

@@ -1,8 +1,9 @@
 /*
  * The designers and the settings pages of the program, as a user works them: a receipt design
  * edited from the tool strip and the paper choice reaches the paper preview, a document design
- * follows its type and its table columns, and a settings page writes only its own section of the
- * shared settings bundle, refusing an incomplete form before writing anything.
+ * follows its type and its table columns and its property list offers the designer's own choices,
+ * and a settings page writes only its own section of the shared settings bundle, refusing an
+ * incomplete form before writing anything.
  */
 using System.Text.Json.Nodes;
 using Avalonia.Controls;
@@ -10,6 +11,7 @@ using Avalonia.Headless.XUnit;
 using Avalonia.Interactivity;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
+using BilesenSeti.Controls.Properties;
 using BilesenSeti.Theme;
 using NorsaVio.ArkaOfis;
 using NorsaVio.Ayarlar;
@@ -78,6 +80,18 @@ public class TasarimTests
         Dispatcher.UIThread.RunJobs();
         Assert.Equal(kolonlar + 1, d.KolonSatirlari.Count);
         Assert.Equal(kolonlar + 1, d.Tasarimci.Tasarim.Tablo.Kolonlar.Count);
+        d.Close();
+    }
+
+    [AvaloniaFact]
+    public void A_document_designs_property_list_offers_the_designers_page_sizes()
+    {
+        var d = new EvrakTasarimcisiDialog(null!);
+        d.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        var sayfa = d.Ozellikler.GetVisualDescendants().OfType<ComboBox>().Single(c => c.SelectedItem is ValueChoice { Value: "A4" });
+        Assert.Equal(["A4", "A5"], sayfa.Items.Cast<ValueChoice>().Select(c => c.Value));
         d.Close();
     }
 

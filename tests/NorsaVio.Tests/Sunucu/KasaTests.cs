@@ -2,7 +2,8 @@
  * The till against the central server stand-in, started in-process: a user whose card the manager
  * gives a default cash account logs in with it, so the payment dialog's rule preselects that till;
  * and a basket the cashier holds through the program's own held-basket class gets the next number of
- * the firm's held-basket counter, by which it is found again.
+ * the firm's held-basket counter, by which it is found again; quick keys saved and reordered in the
+ * back office reach the till's sync numbered from the page's first cell.
  */
 using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.ArkaOfis;
@@ -82,5 +83,28 @@ public sealed class KasaTests : IAsyncLifetime
         Assert.Equal(("1", "2"), (no1, no2));
         var bulunan = await askilar.NoIleBulAsync("1");
         Assert.Equal((ilk, "Askı 1", 25m), (bulunan?.Uid, bulunan?.Baslik, bulunan?.Tutar));
+    }
+
+    [Fact]
+    public async Task Quick_keys_reach_the_till_numbered_from_the_first_cell_in_their_saved_order()
+    {
+        var (yonetici, giris) = await GirAsync("yonetici", "Yonetici.1");
+        var islemler = new SunucuIslemleri(yonetici);
+        var kategori = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+        var sayfa = await islemler.HizliTusKategoriKaydetAsync("", new QuickKeyCategoryInput { Name = "İçecekler" });
+        var tuslar = new List<QuickKeyProduct>();
+        foreach (var (kod, barkod) in new[] { ("U1", "8690000000012"), ("U2", "8690000000029") })
+        {
+            var urun = await islemler.UrunKaydetAsync(new UrunKarti { Kod = kod, Ad = kod, Barkod = barkod, KategoriId = kategori, SatisFiyati = 10m, KdvOrani = 10m });
+            tuslar.Add(await islemler.HizliTusKaydetAsync("", new QuickKeyProductInput { CategoryId = sayfa.Id, ProductId = urun.Id }));
+        }
+
+        var kaynak = new GrpcAnlikGoruntuKaynagi(yonetici, giris.User.StoreId);
+        var ilk = await kaynak.HizliTuslarAsync(TestContext.Current.CancellationToken);
+        Assert.Equal([(tuslar[0].Uid, 0), (tuslar[1].Uid, 1)], ilk.Tuslar.OrderBy(t => t.Sira).Select(t => (t.Uid, t.Sira)));
+
+        await islemler.HizliTusSiralaAsync(sayfa.Id, [tuslar[1].Uid, tuslar[0].Uid]);
+        var sonra = await kaynak.HizliTuslarAsync(TestContext.Current.CancellationToken);
+        Assert.Equal([(tuslar[1].Uid, 0), (tuslar[0].Uid, 1)], sonra.Tuslar.OrderBy(t => t.Sira).Select(t => (t.Uid, t.Sira)));
     }
 }

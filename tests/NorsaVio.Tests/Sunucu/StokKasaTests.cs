@@ -3,7 +3,7 @@
  * in-process, through the back office's own SunucuIslemleri and the till's SatisGonderici: a stock
  * voucher on the default depot raises the product's balance in the caller's store and a sale
  * lowers it; an approved count posts its difference; a shift's Z sums the sales sent under it by
- * payment method; the day's sales summary sums the day's sales and leaves out a voided receipt and
+ * payment method and lists its cash movements, which make up the expected cash; the day's sales summary sums the day's sales and leaves out a voided receipt and
  * nets a return; account vouchers, a transfer and a customer's collection come back in the
  * statements.
  */
@@ -148,6 +148,8 @@ public sealed class StokKasaTests : IAsyncLifetime
         Assert.Equal((2L, 1L), (z.SatisAdedi, z.IadeAdedi));
         Assert.Equal((37.5m, 12.5m, 25m), (z.BrutSatis, z.Iadeler, z.Net));
         Assert.Equal((12.5m, 12.5m, 12.5m), (z.Nakit, z.Kart, z.BeklenenNakit));
+        Assert.Equal([-12.5m, 25m], z.Hareketler.Select(h => h.Tutar).Order());
+        Assert.Equal(z.BeklenenNakit - z.AcilisNakit, z.Hareketler.Sum(h => h.Tutar));
 
         var kapanis = await _kasiyer.VardiyaKapatAsync(vardiya.Uid, 10m, "");
         Assert.False(kapanis.Acik);
