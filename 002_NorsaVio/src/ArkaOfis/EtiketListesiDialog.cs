@@ -195,7 +195,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         var ara = new Button { Content = Loc.Get("Etiket.UrunAra"), CornerRadius = new CornerRadius(4) };
         ara.Click += async (_, _) => await UrunAraAsync();
 
-        _sablon = new ComboBox { Width = 210, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(SablonSecenegi.Metin)) };
+        _sablon = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(SablonSecenegi.Metin)) };
         _sablon.SelectionChanged += (_, _) => SablonuUygula();
 
         var yeniSablon = new Button
@@ -206,7 +206,7 @@ public sealed class EtiketListesiDialog : ArkaOfisDialog
         };
         yeniSablon.Click += async (_, _) => await YeniSablonAsync();
 
-        _yazici = new ComboBox { Width = 210, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(YaziciSecenegi.Metin)) };
+        _yazici = new ComboBox { HorizontalAlignment = HorizontalAlignment.Stretch, DisplayMemberBinding = new Avalonia.Data.Binding(nameof(YaziciSecenegi.Metin)) };
         // An empty string is saved for the viewer, which matches the `(s.Ad ?? "")` comparison
         // used when printers are loaded again.
         _yazici.SelectionChanged += (_, _) =>

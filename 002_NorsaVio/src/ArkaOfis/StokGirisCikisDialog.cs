@@ -73,7 +73,7 @@ public sealed class StokGirisCikisDialog : ArkaOfisDialog
                         : v.TransType.ToString(System.Globalization.CultureInfo.InvariantCulture),
                     width: 160, decimals: 2, conditional: v => new CellFormat
                     {
-                        Tone = v.TransType == 1090 ? CellTone.Danger : CellTone.Success,
+                        Tone = v.TransType == 1090 ? CellTone.Success : CellTone.Danger,
                         FillBackground = true
                     }),
                 GridColumnFactory.For<StockVoucher>("tarih", Loc.Get("StokFis.Sutun.Tarih"),

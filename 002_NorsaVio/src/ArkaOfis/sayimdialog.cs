@@ -330,9 +330,17 @@ public sealed class SayimDialog : ArkaOfisDialog
             Children = { ustKart, altCubuk, govde }
         };
 
-        // Esc = kapat.
+        // Esc = kapat; Ctrl+Z = son okutmayı geri al.
         AddHandler(KeyDownEvent, (_, e) =>
         {
+            // Ctrl+Z, as the bottom bar's hint says, undoes the newest scan not yet undone.
+            if (e.Key == Key.Z && e.KeyModifiers == KeyModifiers.Control)
+            {
+                e.Handled = true;
+                _okutmalar.SelectedItem = (_okutmalar.ItemsSource as IEnumerable<OkutmaSatiri>)?.FirstOrDefault(o => !o.Okutma.Cancelled);
+                _ = OkutmaGeriAlAsync();
+                return;
+            }
             // The handler is added with tunnel routing, so the window sees Esc before a focused
             // text box does; Esc pressed with any modifier is left alone.
             if (e.Key != Key.Escape || e.KeyModifiers != KeyModifiers.None)
