@@ -1,6 +1,7 @@
 /*
  * The dialog window and the wizard: accepting, cancelling, a vetoed accept, moving through steps;
- * a dialog's text in the windows' font, and a bare text centred in a tall button; a disabled
+ * a dialog's text in the windows' font, and a bare text centred in a tall button; an OK caption
+ * and a description set while the dialog is open widen the OK button; a disabled
  * primary or danger button loses its fill.
  */
 using System.ComponentModel;
@@ -48,6 +49,22 @@ public class DialogTests
         Dispatcher.UIThread.RunJobs();
         Assert.True(cancelled.IsCompleted);
         Assert.False(cancelled.Result);
+    }
+
+    [AvaloniaFact]
+    public void An_ok_caption_and_description_set_while_open_widen_the_ok_button()
+    {
+        var owner = Ui.Show(new TextBlock());
+        var dialog = new TbDialogWindow { Width = 560, Height = 640, Buttons = DialogButtons.OKCancel, OKText = "Vardiya aç" };
+        _ = dialog.ShowDialogAsync(owner);
+        Dispatcher.UIThread.RunJobs();
+        var ok = Ui.Part<Button>(dialog, "PART_OK");
+
+        dialog.OKText = "Vardiyayı kapat ve Z raporunu al";
+        dialog.Description = "Kasadaki nakdi sayıp vardiyayı kapatın; Z raporu alınır.";
+        Dispatcher.UIThread.RunJobs();
+
+        Assert.True(ok.Bounds.Width >= ok.DesiredSize.Width);
     }
 
     [AvaloniaFact]
