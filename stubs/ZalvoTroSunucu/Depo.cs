@@ -149,6 +149,10 @@ public sealed class Depo
             Id = veri.YeniId("sayac"), Uid = Guid.NewGuid().ToString(), CounterType = s.Tur, Name = s.Ad,
             Prefix = s.Onek, Value = 1, Padding = s.Dolgu, PostIncrement = true, Active = true,
         }));
+        veri.IptalSebepleri.AddRange(a.IptalSebepleri.Select(s => new PosVoidReason
+        {
+            Code = s.Kod, Label = s.Ad, NoteRequired = s.NotZorunlu,
+        }));
         return veri;
     }
 
