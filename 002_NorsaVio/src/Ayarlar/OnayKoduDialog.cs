@@ -378,7 +378,9 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
                 new TextBlock { Text = Loc.Get("OnayKodu.Aciklama"), FontSize = 12, Opacity = 0.7, TextWrapping = TextWrapping.Wrap },
             },
         };
-        return new StackPanel { Orientation = Orientation.Horizontal, Spacing = 12, Children = { rozet, yazi } };
+        // A grid rather than a horizontal stack, so the description gets the row's width and wraps.
+        Grid.SetColumn(yazi, 1);
+        return new Grid { ColumnDefinitions = new ColumnDefinitions("Auto,*"), ColumnSpacing = 12, Children = { rozet, yazi } };
     }
 
     private static ComboBox Secici() => new() { HorizontalAlignment = HorizontalAlignment.Stretch };
