@@ -86,7 +86,7 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         // The original card is kept so Kart() copies the fields this dialog does not show, such as
         // Uid, into the result.
         var m = _kart = mevcut ?? new MusteriKarti { Unvan = "" };
-        var baslik = Loc.Get(mevcut is null ? "MusteriKarti.YeniBaslik" : "MusteriKarti.DuzenleBaslik");
+        var baslik = Loc.Get(m.Uid.Length == 0 ? "MusteriKarti.YeniBaslik" : "MusteriKarti.DuzenleBaslik");
         Title = baslik;
 
         // Yeni kartta kod, seçilen sayaçtan üretilebilir.

@@ -1,8 +1,8 @@
 /*
  * The back office's shared list parts as a manager meets them: the status pill of the product and
  * category lists keeps only its choice highlighted when the list is shown again after a detail
- * view, and the grid panel under every list shows the list's own selection buttons and names its
- * two exports.
+ * view, the grid panel under every list shows the list's own selection buttons and names its
+ * two exports, and a customer card opened empty from the list is titled as a new customer.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -11,6 +11,7 @@ using Avalonia.Threading;
 using Avalonia.VisualTree;
 using BilesenSeti.Controls.Localization;
 using NorsaVio.ArkaOfis;
+using NorsaVio.Uygulama.ArkaOfis;
 
 namespace NorsaVio.Tests.Program;
 
@@ -54,5 +55,16 @@ public class ArkaOfisTests
             .First(m => m.Items.Count == 2);
         Assert.Equal([Loc.Get("Rapor.Csv"), Loc.Get("Rapor.Excel")], disaAktar.Items.Cast<MenuItem>().Select(m => m.Header));
         pencere.Close();
+    }
+
+    [AvaloniaFact]
+    public void An_empty_customer_card_is_titled_as_a_new_customer()
+    {
+        // The customer list and the till both open a new card with an empty card, never with none.
+        var yeni = new MusteriKartiDialog(null!, new MusteriKarti { Unvan = "" });
+        var mevcut = new MusteriKartiDialog(null!, new MusteriKarti { Uid = "c1", Unvan = "Ahmet" });
+
+        Assert.Equal(Loc.Get("MusteriKarti.YeniBaslik"), yeni.Title);
+        Assert.Equal(Loc.Get("MusteriKarti.DuzenleBaslik"), mevcut.Title);
     }
 }
