@@ -120,7 +120,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
             Columns =
             [
                 BilesenSeti.DataGrid.Columns.GridColumnFactory.For<NorsaVio.Uygulama.Ayarlar.OkcSayaci>(
-                    "yil", BilesenSeti.Controls.Localization.Loc.Get("EBelge.Yil"), s => (decimal)s.Yil,
+                    "yil", BilesenSeti.Controls.Localization.Loc.Get("EBelge.Yil"), s => s.Yil.ToString(System.Globalization.CultureInfo.InvariantCulture),
                     BilesenSeti.DataGrid.Columns.ColumnKind.Number, 70, default, default, 0),
                 BilesenSeti.DataGrid.Columns.GridColumnFactory.For<NorsaVio.Uygulama.Ayarlar.OkcSayaci>(
                     "arsivOnek", BilesenSeti.Controls.Localization.Loc.Get("EBelge.EArsivOnek"), s => s.EArsivOnek, width: 100),
