@@ -190,7 +190,7 @@ public sealed class POSCommunication
         foreach (var item in basket.Items!)
         {
             long amount = (long) item.Price * item.Quantity / 1000L;
-            vat += item.TaxPercent > 0 ? amount * item.TaxPercent / (10000 + item.TaxPercent) : 0;
+            vat += item.TaxPercent > 0 ? (amount * item.TaxPercent + (10000 + item.TaxPercent) / 2) / (10000 + item.TaxPercent) : 0;
             Line($"{item.Name} x{item.Quantity / 1000m:0.###} {item.Unit}", amount);
         }
         Line("TOPKDV", vat);

@@ -53,6 +53,7 @@ public sealed class OkcHub : Hub
             Context.Abort();
             return Task.CompletedTask;
         }
+        Context.Items["kabul"] = true;
         _monitor.ClientConnected();
         _monitor.Log("Yazarkasa (/okc): istemci bağlandı");
         return base.OnConnectedAsync();
@@ -60,8 +61,12 @@ public sealed class OkcHub : Hub
 
     public override Task OnDisconnectedAsync(Exception? exception)
     {
-        _monitor.ClientDisconnected();
-        _monitor.Log("Yazarkasa (/okc): istemci ayrıldı");
+        // Only a counted connection is uncounted, as on /hardware: a refused one never was.
+        if (Context.Items.Remove("kabul"))
+        {
+            _monitor.ClientDisconnected();
+            _monitor.Log("Yazarkasa (/okc): istemci ayrıldı");
+        }
         return base.OnDisconnectedAsync(exception);
     }
 
