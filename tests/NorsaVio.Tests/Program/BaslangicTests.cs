@@ -6,7 +6,8 @@
  * basket paid in cash through the payment dialog is saved by SatisTamamlayici and emptied. The
  * bridge start (`--kopru --activate KEY --merkez URL`): the web host answers GET / with its
  * status, and while the licence centre stand-in (stubs/LisansMerkezi, run as its own process)
- * refuses the key, the status says unlicensed.
+ * refuses the key, the status says unlicensed; without a licence both hubs refuse a client and
+ * count none.
  */
 using System.Diagnostics;
 using System.Net;
@@ -151,6 +152,39 @@ public sealed class BaslangicTests
             Assert.Equal("AnahtarGecersiz", durum.GetProperty("state").GetString());
             Assert.Equal("invalid_key", durum.GetProperty("reason").GetString());
             Assert.Equal("", durum.GetProperty("okcName").GetString());
+        }
+        finally
+        {
+            await servisler.HostuDurdurAsync();
+            servisler.Kapanis();
+        }
+    }
+
+    [Fact]
+    public async Task The_bridge_hubs_refuse_clients_without_a_licence_and_count_none()
+    {
+        var iptal = TestContext.Current.CancellationToken;
+        var servisler = AppServices.Create(new YerelDepo(GeciciDepo()));
+        servisler.Config.Port = BosPort();
+        servisler.StartWebHost();
+        try
+        {
+            using var http = new HttpClient();
+            foreach (var hub in new[] { "/okc", "/hardware" })
+            {
+                // A SignalR client's start over long polling: negotiate, handshake, then poll
+                // until the hub has dropped the connection (404 once it is gone).
+                var muzakere = await http.PostAsync(servisler.Url + hub + "/negotiate?negotiateVersion=1", null, iptal);
+                var jeton = JsonDocument.Parse(await muzakere.Content.ReadAsStringAsync(iptal))
+                    .RootElement.GetProperty("connectionToken").GetString();
+                var adres = $"{servisler.Url}{hub}?id={jeton}";
+                await http.PostAsync(adres, new StringContent("{\"protocol\":\"json\",\"version\":1}\u001e"), iptal);
+                while ((await http.GetAsync(adres, iptal)).StatusCode != HttpStatusCode.NotFound)
+                    await Task.Delay(50, iptal);
+            }
+
+            Assert.Equal(0, servisler.Monitor.ClientCount);
+            Assert.Equal(2, servisler.Monitor.GecmisKayitlar().Count(k => k.Mesaj.Contains("REDDEDİLDİ")));
         }
         finally
         {
