@@ -47,7 +47,7 @@ public sealed class HesapHareketDialog : ArkaOfisDialog
         _tutar = new TbMoneyBox();
         _tarih = new TarihKutusu { Tarih = DateOnly.FromDateTime(DateTime.Today) };
         _aciklama = new TextBox();
-        // Virmanın hedefi, aynı türden (kasa ya da banka) öteki etkin hesaplardır.
+        // Virmanın hedefi, öteki etkin kasa ve banka hesaplarıdır (kasadan bankaya da geçilir).
         _hedef = new ComboBox
         {
             HorizontalAlignment = Avalonia.Layout.HorizontalAlignment.Stretch,
