@@ -378,7 +378,9 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
                 new TextBlock { Text = Loc.Get("OnayKodu.Aciklama"), FontSize = 12, Opacity = 0.7, TextWrapping = TextWrapping.Wrap },
             },
         };
-        return new StackPanel { Orientation = Orientation.Horizontal, Spacing = 12, Children = { rozet, yazi } };
+        // The text takes the width the badge leaves, so the description wraps inside the dialog.
+        Grid.SetColumn(yazi, 1);
+        return new Grid { ColumnDefinitions = new ColumnDefinitions("Auto,*"), ColumnSpacing = 12, Children = { rozet, yazi } };
     }
 
     private static ComboBox Secici() => new() { HorizontalAlignment = HorizontalAlignment.Stretch };
