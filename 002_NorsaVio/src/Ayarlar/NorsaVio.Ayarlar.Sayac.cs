@@ -90,5 +90,6 @@ public sealed class SayacSatiri {
     }
 
     /// <summary>Bir sıradaki numara (önizleme).</summary>
+    [GridProperty(DisplayNameKey = "Terazi.Ornek", Order = 6)]
     public string Ornek => Onek.Trim() + Sonraki.ToString(CultureInfo.InvariantCulture).PadLeft(System.Math.Clamp(Dolgu, 0, 12), '0');
 }
