@@ -543,9 +543,9 @@ public partial class CihazAyarlariPenceresi : Window
             TextBlock.TextProperty, "Cevre.EkranNot");
 
         // Column 1 stretches but never drops below 150 pixels, while the COM and baud columns are
-        // fixed at 90 and 100. This keeps the rows aligned under the header labels. The drawer has
-        // no baud setting, so its COM box spans columns 2 and 3 and its kick code box sits in the
-        // protocol column.
+        // fixed at 90 and 150 (room for a rate such as 115200 beside the spin buttons). This keeps
+        // the rows aligned under the header labels. The drawer has no baud setting, so its COM box
+        // spans columns 2 and 3 and its kick code box sits in the protocol column.
         var izgara = new Grid
         {
             RowDefinitions = new RowDefinitions("Auto,Auto,Auto,Auto"),
@@ -556,7 +556,7 @@ public partial class CihazAyarlariPenceresi : Window
                 new ColumnDefinition(GridLength.Auto),
                 new ColumnDefinition(1, GridUnitType.Star) { MinWidth = 150 },
                 new ColumnDefinition(90, GridUnitType.Pixel),
-                new ColumnDefinition(100, GridUnitType.Pixel),
+                new ColumnDefinition(150, GridUnitType.Pixel),
                 new ColumnDefinition(GridLength.Auto)
             },
             Children =
