@@ -55,6 +55,8 @@ public partial class CihazAyarlariPenceresi : Window
     private static TbCommand K(string id, string anahtar, Func<Task> calistir, string? key = null, string? gesture = null, bool dugme = false) =>
         KomutAsync(id, anahtar, calistir, key, gesture);
 
-    /// <summary>m, verilen sozcuklerden birini iceriyor mu?</summary>
-    internal static bool IcerirMi(string m, params string[] sozcukler) => System.Linq.Enumerable.Any(sozcukler, s => m.Contains(s, StringComparison.OrdinalIgnoreCase));
+    /// <summary>m, verilen sozcuklerden birini iceriyor mu? Büyük/küçük harf Türkçe kuralıyla
+    /// eşlenir ("REDDEDİLDİ" "reddedildi" sözcüğünü içerir).</summary>
+    internal static bool IcerirMi(string m, params string[] sozcukler) => System.Linq.Enumerable.Any(sozcukler,
+        s => System.Globalization.CultureInfo.GetCultureInfo("tr-TR").CompareInfo.IndexOf(m, s, System.Globalization.CompareOptions.IgnoreCase) >= 0);
 }

@@ -1,11 +1,13 @@
 /*
- * The device settings window: the register address typed in is saved to the local store, and the
- * save button on its card reads in the accent colour on the card's surface.
+ * The device settings window: the register address typed in is saved to the local store, the
+ * save button on its card reads in the accent colour on the card's surface, and a client the bridge
+ * refuses shows in the log as an error.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Media;
 using Avalonia.Threading;
+using Avalonia.VisualTree;
 using BilesenSeti.Controls;
 using NorsaVio.Cihaz;
 using NorsaVio.Kopru;
@@ -48,6 +50,28 @@ public class CihazAyarlariPenceresiTests
         var kaydet = pencere.FindControl<TbToolBarButton>("KaydetDugme")!;
         Assert.Equal(Colors.Transparent, Assert.IsAssignableFrom<ISolidColorBrush>(kaydet.Background).Color);
         Assert.Equal(pencere.FindResource(pencere.ActualThemeVariant, "Tb.Brush.Accent"), kaydet.Foreground);
+        pencere.Close();
+        depo.Dispose();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        File.Delete(yol);
+    }
+
+    [AvaloniaFact]
+    public void A_client_the_bridge_refuses_shows_in_the_log_as_an_error()
+    {
+        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
+        using var depo = new YerelDepo(yol);
+        var servisler = AppServices.Create(depo);
+        var pencere = new CihazAyarlariPenceresi(servisler, kopruKipi: true);
+        pencere.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        servisler.Monitor.Log("Yazarkasa (/okc): bağlantı REDDEDİLDİ — lisans AnahtarYok");
+        Dispatcher.UIThread.RunJobs();
+
+        var kayit = pencere.GetVisualDescendants().OfType<ListBox>()
+            .SelectMany(l => l.Items.OfType<LogEntry>()).Single(k => k.Message.Contains("REDDEDİLDİ"));
+        Assert.Equal(DiagnosticSeverity.Error, kayit.Severity);
         pencere.Close();
         depo.Dispose();
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
