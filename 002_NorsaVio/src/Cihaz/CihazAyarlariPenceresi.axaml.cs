@@ -77,9 +77,9 @@ public partial class CihazAyarlariPenceresi : Window
         KomutlariKur();
         GunlukPaneliniKur();
 
-        // The history is reversed before it is added, so the log receives it in the opposite order
-        // to the one the monitor returns.
-        _gunluk.AddRange(_svc.Monitor.GecmisKayitlar(100).Reverse()
+        // The monitor returns the history oldest first, the order in which live lines are added
+        // after it.
+        _gunluk.AddRange(_svc.Monitor.GecmisKayitlar(100)
             .Select(k => GunlukSatiri(k.Zaman, k.Mesaj)));
 
         UrlText.Text = _kopruKipi ? _svc.Url : "";

@@ -1,7 +1,7 @@
 /*
  * The device settings window: the register address typed in is saved to the local store, the
  * save button on its card reads in the accent colour on the card's surface, and a client the bridge
- * refuses shows in the log as an error.
+ * refuses shows in the log as an error; the log lists earlier lines oldest first, then new ones.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -72,6 +72,30 @@ public class CihazAyarlariPenceresiTests
         var kayit = pencere.GetVisualDescendants().OfType<ListBox>()
             .SelectMany(l => l.Items.OfType<LogEntry>()).Single(k => k.Message.Contains("REDDEDİLDİ"));
         Assert.Equal(DiagnosticSeverity.Error, kayit.Severity);
+        pencere.Close();
+        depo.Dispose();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        File.Delete(yol);
+    }
+
+    [AvaloniaFact]
+    public void The_log_lists_earlier_lines_oldest_first_and_new_lines_after_them()
+    {
+        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
+        using var depo = new YerelDepo(yol);
+        var servisler = AppServices.Create(depo);
+        servisler.Monitor.Log("bir");
+        servisler.Monitor.Log("iki");
+        var pencere = new CihazAyarlariPenceresi(servisler, kopruKipi: true);
+        pencere.Show();
+        Dispatcher.UIThread.RunJobs();
+
+        servisler.Monitor.Log("üç");
+        Dispatcher.UIThread.RunJobs();
+
+        var satirlar = pencere.GetVisualDescendants().OfType<ListBox>()
+            .SelectMany(l => l.Items.OfType<LogEntry>()).Select(k => k.Message).ToList();
+        Assert.Equal(["bir", "iki", "üç"], satirlar);
         pencere.Close();
         depo.Dispose();
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
