@@ -2,7 +2,8 @@
  * The back office's shared list parts as a manager meets them: the status pill of the product and
  * category lists keeps only its choice highlighted when the list is shown again after a detail
  * view, the grid panel under every list shows the list's own selection buttons and names its
- * two exports, and a customer card opened empty from the list is titled as a new customer.
+ * two exports, a customer card opened empty from the list is titled as a new customer, and the
+ * import wizard names every kind it offers.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -11,6 +12,8 @@ using Avalonia.Threading;
 using Avalonia.VisualTree;
 using BilesenSeti.Controls.Localization;
 using NorsaVio.ArkaOfis;
+using NorsaVio.Ayarlar;
+using NorsaVio.Uygulama.Aktarim;
 using NorsaVio.Uygulama.ArkaOfis;
 
 namespace NorsaVio.Tests.Program;
@@ -66,5 +69,15 @@ public class ArkaOfisTests
 
         Assert.Equal(Loc.Get("MusteriKarti.YeniBaslik"), yeni.Title);
         Assert.Equal(Loc.Get("MusteriKarti.DuzenleBaslik"), mevcut.Title);
+    }
+
+    [AvaloniaFact]
+    public void The_import_wizard_names_every_kind_it_offers()
+    {
+        new App().Initialize();
+        var sihirbaz = new DosyadanAktarSihirbazi(null!);
+
+        Assert.Equal(Enum.GetValues<AktarimTuru>().Length, sihirbaz.Turler.Count);
+        Assert.All(sihirbaz.Turler, t => Assert.NotNull(Loc.TryGet("Aktar.Tur." + t)));
     }
 }
