@@ -378,7 +378,7 @@ public sealed class OnayKoduDialog : ArkaOfisDialog
                 new TextBlock { Text = Loc.Get("OnayKodu.Aciklama"), FontSize = 12, Opacity = 0.7, TextWrapping = TextWrapping.Wrap },
             },
         };
-        // A grid rather than a horizontal stack, so the description gets the row's width and wraps.
+        // The text takes the width the badge leaves, so the description wraps inside the dialog.
         Grid.SetColumn(yazi, 1);
         return new Grid { ColumnDefinitions = new ColumnDefinitions("Auto,*"), ColumnSpacing = 12, Children = { rozet, yazi } };
     }
