@@ -145,9 +145,10 @@ public sealed class LisansYoneticisi : IDisposable
             // time.
             var sonuc = await new LisansIstemcisi(_http, _config.EtkinMerkezUrl, Surum)
                 .BaglanAsync(_config.SocketKey, Donanim, ct);
-            // Set only when the server call returns a result, not when it throws.
-            SonKontrol = DateTime.Now;
             Uygula(sonuc);
+            // Set only when the server call returns a result, not when it throws, and after the
+            // result is applied, so a status read that sees this check also sees its state.
+            SonKontrol = DateTime.Now;
             return sonuc;
         }
         finally
