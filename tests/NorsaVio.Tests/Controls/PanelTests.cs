@@ -1,5 +1,6 @@
 /*
- * The chat panel, drag and drop, the dock layout and the string table's culture switch.
+ * The chat panel, drag and drop, the dock layout, the string table's culture switch and a log
+ * filled before it is shown.
  */
 using System.Globalization;
 using System.Resources;
@@ -10,6 +11,8 @@ using Avalonia.Headless.XUnit;
 using Avalonia.Input;
 using Avalonia.LogicalTree;
 using Avalonia.Threading;
+using Avalonia.VisualTree;
+using BilesenSeti.Controls;
 using BilesenSeti.Controls.Chat;
 using BilesenSeti.Controls.Docking;
 using BilesenSeti.Controls.Input;
@@ -147,5 +150,18 @@ public class PanelTests
         {
             service.Culture = before;
         }
+    }
+
+    [AvaloniaFact]
+    public void A_log_filled_before_it_is_shown_opens_on_its_newest_entry()
+    {
+        var log = new TbLogView();
+        log.AddRange(Enumerable.Range(1, 100).Select(i => new LogEntry(DateTime.Today, DiagnosticSeverity.Info, $"satır {i}")));
+        var window = Ui.Show(log, height: 200);
+        Dispatcher.UIThread.RunJobs();
+
+        var liste = log.GetVisualDescendants().OfType<ListBox>().Single();
+        Assert.Contains(liste.GetRealizedContainers(), c => c.DataContext is LogEntry { Message: "satır 100" });
+        window.Close();
     }
 }
