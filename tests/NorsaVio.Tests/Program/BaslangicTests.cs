@@ -20,13 +20,13 @@ using Avalonia.Threading;
 using BilesenSeti.Controls.Localization;
 using NorsaVio.Kopru;
 using NorsaVio.Satis;
+using NorsaVio.Tests.Sunucu;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Depo;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using ZalvoTroSunucu;
 using Giris = global::NorsaVio.Program;
 
 namespace NorsaVio.Tests.Program;
@@ -73,26 +73,13 @@ public sealed class BaslangicTests
     [AvaloniaFact]
     public async Task A_basket_paid_in_cash_through_the_payment_dialog_is_saved_and_emptied()
     {
-        const string firma = "test";
-        await using var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(new SunucuAyarlari
-        {
-            FirmaKodu = firma,
-            Programlar = 2,
-            Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-            Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-            Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["invoice.read", "invoice.write"] },
-        }), 0);
-        await sunucu.StartAsync(TestContext.Current.CancellationToken);
-        var adres = sunucu.Urls.Single();
-        var yonetici = new Oturum();
-        using (var kanal = TicariKanal.Ac(adres, yonetici))
-        {
-            await new KimlikIslemleri(kanal, yonetici, GirisAkisi.IstemciDamgasi).GirisYapAsync(firma, "yonetici", "Yonetici.1");
-            var arkaOfis = new SunucuIslemleri(kanal);
-            await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
-            var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
-            await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
-        }
+        const string firma = TestSunucusu.Firma;
+        await using var sunucu = await TestSunucusu.BaslatAsync("invoice.read", "invoice.write");
+        var adres = sunucu.Adres;
+        var arkaOfis = new SunucuIslemleri((await sunucu.GirAsync("yonetici", "Yonetici.1")).Kanal);
+        await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
+        var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+        await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
 
         using var kabuk = Kabuk.Ac(GeciciDepo());
         kabuk.SenkronKapali = true;

@@ -8,12 +8,12 @@ using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Threading;
 using NorsaVio.Satis;
+using NorsaVio.Tests.Sunucu;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using ZalvoTroSunucu;
 
 namespace NorsaVio.Tests.Program;
 
@@ -33,26 +33,13 @@ public class SatisTests
     [AvaloniaFact]
     public async Task A_receipt_returned_in_part_offers_only_the_rest_for_the_next_return()
     {
-        const string firma = "test";
-        await using var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(new SunucuAyarlari
-        {
-            FirmaKodu = firma,
-            Programlar = 2,
-            Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-            Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-            Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["invoice.read", "invoice.write"] },
-        }), 0);
-        await sunucu.StartAsync(TestContext.Current.CancellationToken);
-        var adres = sunucu.Urls.Single();
-        var yonetici = new Oturum();
-        using (var kanal = TicariKanal.Ac(adres, yonetici))
-        {
-            await new KimlikIslemleri(kanal, yonetici, GirisAkisi.IstemciDamgasi).GirisYapAsync(firma, "yonetici", "Yonetici.1");
-            var arkaOfis = new SunucuIslemleri(kanal);
-            await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
-            var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "Gıda" });
-            await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Çikolata", Barkod = "8690000000035", KategoriId = kategori, SatisFiyati = 35m, KdvOrani = 20m });
-        }
+        const string firma = TestSunucusu.Firma;
+        await using var sunucu = await TestSunucusu.BaslatAsync("invoice.read", "invoice.write");
+        var adres = sunucu.Adres;
+        var arkaOfis = new SunucuIslemleri((await sunucu.GirAsync("yonetici", "Yonetici.1")).Kanal);
+        await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
+        var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "Gıda" });
+        await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Çikolata", Barkod = "8690000000035", KategoriId = kategori, SatisFiyati = 35m, KdvOrani = 20m });
         using var kabuk = Kabuk.Ac(Path.Combine(Directory.CreateTempSubdirectory("norsavio-").FullName, "norsavio.db"));
         kabuk.SenkronKapali = true;
         kabuk.SunucuAyarlariniKaydet(adres, firma);

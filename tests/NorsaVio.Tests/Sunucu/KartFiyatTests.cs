@@ -5,47 +5,30 @@
  * row, its quantity tier, and the list's default formula for a card without a row), and offline
  * the till prices the same from the list's price bundle it fetched and stored.
  */
-using Microsoft.AspNetCore.Builder;
 using NorsaVio.Tests.Uygulama;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Depo;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using ZalvoTroSunucu;
 
 namespace NorsaVio.Tests.Sunucu;
 
 public sealed class KartFiyatTests
 {
-    private const string Firma = "test";
-
-    private static readonly SunucuAyarlari Ayarlar = new()
-    {
-        FirmaKodu = Firma,
-        Programlar = 2,
-        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-        Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1" },
-    };
-
     /// <summary>Sunucuyu başlatır, yönetici olarak girer ve arka ofis işlemlerini verir.</summary>
-    private static async Task<(WebApplication Sunucu, TicariKanal Kanal, SunucuIslemleri Islemler)> YoneticiAsync()
+    private static async Task<(TestSunucusu Sunucu, SunucuIslemleri Islemler)> YoneticiAsync()
     {
-        var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
-        await sunucu.StartAsync(TestContext.Current.CancellationToken);
-        var oturum = new Oturum();
-        var kanal = TicariKanal.Ac(sunucu.Urls.Single(), oturum);
-        await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, "yonetici", "Yonetici.1");
-        return (sunucu, kanal, new SunucuIslemleri(kanal));
+        var sunucu = await TestSunucusu.BaslatAsync();
+        var (kanal, _) = await sunucu.GirAsync("yonetici", "Yonetici.1");
+        return (sunucu, new SunucuIslemleri(kanal));
     }
 
     [Fact]
     public async Task A_product_card_saved_is_found_by_the_grid_search_under_its_parent_category()
     {
-        var (sunucu, kanal, islemler) = await YoneticiAsync();
+        var (sunucu, islemler) = await YoneticiAsync();
         await using var _ = sunucu;
-        using var __ = kanal;
         var icecek = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
         var sut = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "Süt ürünleri", ParentId = icecek });
         await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran 300 ml", Barkod = "8690000000012", KategoriId = sut, SatisFiyati = 12.5m });
@@ -62,9 +45,8 @@ public sealed class KartFiyatTests
     [Fact]
     public async Task A_basket_is_priced_from_the_saved_list_by_row_tier_and_default_formula()
     {
-        var (sunucu, kanal, islemler) = await YoneticiAsync();
+        var (sunucu, islemler) = await YoneticiAsync();
         await using var _ = sunucu;
-        using var __ = kanal;
         var kategori = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
         var ayran = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
         var su = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U2", Ad = "Su", KategoriId = kategori, SatisFiyati = 5m, KdvOrani = 10m });
@@ -93,9 +75,8 @@ public sealed class KartFiyatTests
     [Fact]
     public async Task Offline_the_till_prices_from_the_fetched_bundle_as_the_saved_list_does()
     {
-        var (sunucu, kanal, islemler) = await YoneticiAsync();
+        var (sunucu, islemler) = await YoneticiAsync();
         await using var _ = sunucu;
-        using var __ = kanal;
         var kategori = await islemler.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
         var ayran = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
         var su = await islemler.UrunKaydetAsync(new UrunKarti { Kod = "U2", Ad = "Su", KategoriId = kategori, SatisFiyati = 5m, KdvOrani = 10m });
@@ -105,7 +86,7 @@ public sealed class KartFiyatTests
         await islemler.FiyatSatirKaydetAsync(new FiyatSatirFormu { Deger = "10", Kademe = "6" }.Istek(liste.Uid, ayran.Id));
 
         using var depo = new YerelDepo(Path.Combine(Path.GetTempPath(), $"norsavio-{Guid.NewGuid():N}.db"));
-        var kapsam = FiyatDemetiSenkronu.Kapsam(Firma, 1, "yonetici");
+        var kapsam = FiyatDemetiSenkronu.Kapsam(TestSunucusu.Firma, 1, "yonetici");
         Assert.Equal(1, await FiyatDemetiSenkronu.TazeleAsync(depo, kapsam, [liste.Uid], uid => islemler.FiyatDemetiOkuAsync(uid)));
 
         // No server query: each line is priced from the stored bundle of the open-ended list.

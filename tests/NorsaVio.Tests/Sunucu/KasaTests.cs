@@ -5,7 +5,6 @@
  * the firm's held-basket counter, by which it is found again; quick keys saved and reordered in the
  * back office reach the till's sync numbered from the page's first cell.
  */
-using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
@@ -17,37 +16,13 @@ namespace NorsaVio.Tests.Sunucu;
 
 public sealed class KasaTests : IAsyncLifetime
 {
-    private const string Firma = "test";
+    private readonly TestSunucusu _sunucu = new(["draft.write"], [new SayacAyari { Tur = SunucuAski.SayacTuru, Ad = "Askı numarası" }]);
 
-    private static readonly SunucuAyarlari Ayarlar = new()
-    {
-        FirmaKodu = Firma,
-        Programlar = 2,
-        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-        Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["draft.write"] },
-        Sayaclar = [new SayacAyari { Tur = SunucuAski.SayacTuru, Ad = "Askı numarası" }],
-    };
+    public async ValueTask InitializeAsync() => await _sunucu.BaslatAsync();
 
-    private readonly WebApplication _sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
-    private readonly List<TicariKanal> _kanallar = [];
+    public ValueTask DisposeAsync() => _sunucu.DisposeAsync();
 
-    public async ValueTask InitializeAsync() => await _sunucu.StartAsync(TestContext.Current.CancellationToken);
-
-    public async ValueTask DisposeAsync()
-    {
-        foreach (var k in _kanallar) k.Dispose();
-        await _sunucu.DisposeAsync();
-    }
-
-    private async Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre)
-    {
-        var oturum = new Oturum();
-        var kanal = TicariKanal.Ac(_sunucu.Urls.Single(), oturum);
-        _kanallar.Add(kanal);
-        var giris = await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre);
-        return (kanal, giris);
-    }
+    private Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre) => _sunucu.GirAsync(kullanici, sifre);
 
     [Fact]
     public async Task A_user_given_a_default_cash_account_logs_in_with_it_and_the_till_preselects_it()

@@ -7,36 +7,18 @@
  * nets a return; account vouchers, a transfer and a customer's collection come back in the
  * statements.
  */
-using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Kuyruk;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using ZalvoTroSunucu;
 
 namespace NorsaVio.Tests.Sunucu;
 
 public sealed class StokKasaTests : IAsyncLifetime
 {
-    private const string Firma = "test";
-
-    private static readonly SunucuAyarlari Ayarlar = new()
-    {
-        FirmaKodu = Firma,
-        Programlar = 2,
-        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-        Kasiyer = new KullaniciAyari
-        {
-            KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1",
-            Yetkiler = ["invoice.read", "invoice.write", "pos.session"],
-        },
-    };
-
-    private WebApplication _sunucu = null!;
-    private readonly List<TicariKanal> _kanallar = [];
+    private readonly TestSunucusu _sunucu = new(["invoice.read", "invoice.write", "pos.session"]);
     private SunucuIslemleri _yonetici = null!;
     private SunucuIslemleri _kasiyer = null!;
     private TicariKanal _kasa = null!;
@@ -46,8 +28,7 @@ public sealed class StokKasaTests : IAsyncLifetime
 
     public async ValueTask InitializeAsync()
     {
-        _sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
-        await _sunucu.StartAsync(TestContext.Current.CancellationToken);
+        await _sunucu.BaslatAsync();
         (var kanal, var giris) = await GirAsync("yonetici", "Yonetici.1");
         _magazaId = giris.User.StoreId;
         _yonetici = new SunucuIslemleri(kanal);
@@ -62,19 +43,9 @@ public sealed class StokKasaTests : IAsyncLifetime
         _kasiyer = new SunucuIslemleri(_kasa);
     }
 
-    public async ValueTask DisposeAsync()
-    {
-        foreach (var k in _kanallar) k.Dispose();
-        await _sunucu.DisposeAsync();
-    }
+    public ValueTask DisposeAsync() => _sunucu.DisposeAsync();
 
-    private async Task<(TicariKanal, LoginResponse)> GirAsync(string kullanici, string sifre)
-    {
-        var oturum = new Oturum();
-        var kanal = TicariKanal.Ac(_sunucu.Urls.Single(), oturum);
-        _kanallar.Add(kanal);
-        return (kanal, await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre));
-    }
+    private Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre) => _sunucu.GirAsync(kullanici, sifre);
 
     /// <summary>Kasiyerin sattığı (ya da iade aldığı) <paramref name="miktar"/> adet ürün, tek ödemeyle.</summary>
     private async Task<GonderimSonucu> SatAsync(decimal miktar, OdemeYontemi yontem, long vardiyaId = 0, bool iade = false)

@@ -10,47 +10,27 @@ using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using ZalvoTroSunucu;
 
 namespace NorsaVio.Tests.Sunucu;
 
 public sealed class SunucuTests
 {
-    private const string Firma = "test";
-
-    private static readonly SunucuAyarlari Ayarlar = new()
-    {
-        FirmaKodu = Firma,
-        Programlar = 2,
-        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-        Kasiyer = new KullaniciAyari
-        {
-            KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1",
-            Yetkiler = ["invoice.read", "invoice.write", "pos.delete"],
-        },
-    };
+    private const string Firma = TestSunucusu.Firma;
 
     [Fact]
     public async Task A_product_saved_on_the_server_is_synced_sold_and_found_by_document_number()
     {
-        await using var sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
-        await sunucu.StartAsync(TestContext.Current.CancellationToken);
-        var adres = sunucu.Urls.Single();
+        await using var sunucu = await TestSunucusu.BaslatAsync("invoice.read", "invoice.write", "pos.delete");
+        var adres = sunucu.Adres;
 
         // The manager saves the cards through the back office's calls.
-        var yonetici = new Oturum();
-        using (var kanal = TicariKanal.Ac(adres, yonetici))
+        var arkaOfis = new SunucuIslemleri((await sunucu.GirAsync("yonetici", "Yonetici.1")).Kanal);
+        var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
+        await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
+        await arkaOfis.UrunKaydetAsync(new UrunKarti
         {
-            await new KimlikIslemleri(kanal, yonetici, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, "yonetici", "Yonetici.1");
-            var arkaOfis = new SunucuIslemleri(kanal);
-            var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
-            await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
-            await arkaOfis.UrunKaydetAsync(new UrunKarti
-            {
-                Kod = "U1", Ad = "Ayran 300 ml", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m,
-            });
-        }
+            Kod = "U1", Ad = "Ayran 300 ml", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m,
+        });
 
         var yol = Path.Combine(Path.GetTempPath(), $"norsavio-{Guid.NewGuid():N}.db");
         using var depo = new YerelDepo(yol);

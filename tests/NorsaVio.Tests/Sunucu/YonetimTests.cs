@@ -6,47 +6,21 @@
  * approval dialog does; the audit log files cash and bank accounts under the record types the
  * program's audit screen knows.
  */
-using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using ZalvoTroSunucu;
 
 namespace NorsaVio.Tests.Sunucu;
 
 public sealed class YonetimTests : IAsyncLifetime
 {
-    private const string Firma = "test";
+    private readonly TestSunucusu _sunucu = new(["invoice.write"]);
 
-    private static readonly SunucuAyarlari Ayarlar = new()
-    {
-        FirmaKodu = Firma,
-        Programlar = 2,
-        Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
-        Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
-        Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = ["invoice.write"] },
-    };
+    public async ValueTask InitializeAsync() => await _sunucu.BaslatAsync();
 
-    private readonly WebApplication _sunucu = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(Ayarlar), 0);
-    private readonly List<TicariKanal> _kanallar = [];
+    public ValueTask DisposeAsync() => _sunucu.DisposeAsync();
 
-    public async ValueTask InitializeAsync() => await _sunucu.StartAsync(TestContext.Current.CancellationToken);
-
-    public async ValueTask DisposeAsync()
-    {
-        foreach (var k in _kanallar) k.Dispose();
-        await _sunucu.DisposeAsync();
-    }
-
-    /// <summary>Programın kimlik işlemleriyle giriş yapar; oturumun kanalını ve giriş yanıtını verir.</summary>
-    private async Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre)
-    {
-        var oturum = new Oturum();
-        var kanal = TicariKanal.Ac(_sunucu.Urls.Single(), oturum);
-        _kanallar.Add(kanal);
-        var giris = await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre);
-        return (kanal, giris);
-    }
+    private Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre) => _sunucu.GirAsync(kullanici, sifre);
 
     private static UserCreateRequest Kart(string ad) => new KullaniciKarti
     {

@@ -1,0 +1,60 @@
+/*
+ * The central server stand-in as the tests start it in-process: firm "test" with one store, a
+ * manager (yonetici / Yonetici.1) and a cashier (kasiyer / Kasiyer.1) holding the permissions a test
+ * gives. Logins go through the program's own identity calls; the channels they open are closed with
+ * the server.
+ */
+using Microsoft.AspNetCore.Builder;
+using NorsaVio.Uygulama.Sunucu;
+using ZalvoTro.Sozlesme.V1;
+using ZalvoTroSunucu;
+
+namespace NorsaVio.Tests.Sunucu;
+
+internal sealed class TestSunucusu : IAsyncDisposable
+{
+    public const string Firma = "test";
+
+    private readonly WebApplication _uygulama;
+    private readonly List<TicariKanal> _kanallar = [];
+
+    public TestSunucusu(string[] kasiyerYetkileri, List<SayacAyari>? sayaclar = null)
+        => _uygulama = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(new SunucuAyarlari
+        {
+            FirmaKodu = Firma,
+            Programlar = 2,
+            Magaza = new MagazaAyari { Kod = "MRK", Ad = "Merkez" },
+            Yonetici = new KullaniciAyari { KullaniciAdi = "yonetici", AdSoyad = "Yönetici", Sifre = "Yonetici.1" },
+            Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = [.. kasiyerYetkileri] },
+            Sayaclar = sayaclar ?? [],
+        }), 0);
+
+    /// <summary>Sunucunun dinlediği adres.</summary>
+    public string Adres => _uygulama.Urls.Single();
+
+    public Task BaslatAsync() => _uygulama.StartAsync(TestContext.Current.CancellationToken);
+
+    /// <summary>Sunucuyu kurar ve başlatır.</summary>
+    public static async Task<TestSunucusu> BaslatAsync(params string[] kasiyerYetkileri)
+    {
+        var sunucu = new TestSunucusu(kasiyerYetkileri);
+        await sunucu.BaslatAsync();
+        return sunucu;
+    }
+
+    /// <summary>Programın kimlik işlemleriyle giriş yapar; oturumun kanalını ve giriş yanıtını verir.</summary>
+    public async Task<(TicariKanal Kanal, LoginResponse Giris)> GirAsync(string kullanici, string sifre)
+    {
+        var oturum = new Oturum();
+        var kanal = TicariKanal.Ac(Adres, oturum);
+        _kanallar.Add(kanal);
+        var giris = await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre);
+        return (kanal, giris);
+    }
+
+    public async ValueTask DisposeAsync()
+    {
+        foreach (var k in _kanallar) k.Dispose();
+        await _uygulama.DisposeAsync();
+    }
+}
