@@ -56,6 +56,7 @@ public class TbIcon : Control
 		["chat-new"] = MaterialIconKind.ChatPlusOutline,
 		["theme-dark"] = MaterialIconKind.ThemeLightDark,
 		["search"] = MaterialIconKind.Magnify,
+		["unlock"] = MaterialIconKind.LockOpen,
 		["Copy"] = MaterialIconKind.ContentCopy,
 		["DotshareVariant"] = MaterialIconKind.ShareVariant,
 		["ShowColumn"] = MaterialIconKind.ViewColumnOutline,

@@ -194,8 +194,9 @@ internal static class InposSelfTest
         }
 
         FaturaBilgisi? fatura = null;
-        // Invoice data is built only for invoice and waybill types; Fis and Iade finish with null.
-        if (belge is BelgeTipi.Faturali or BelgeTipi.CariHesap)
+        // Invoice data is built for the types the driver ends with it (Faturali, CariHesap, Iade);
+        // Fis and Avans finish with null.
+        if (belge is BelgeTipi.Faturali or BelgeTipi.CariHesap or BelgeTipi.Iade)
         {
             // Both results are ignored, so unrecognised text leaves default(FaturaTipi) or
             // default(MusteriNoTipi).
