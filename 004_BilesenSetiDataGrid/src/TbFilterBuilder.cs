@@ -272,7 +272,7 @@ public class TbFilterBuilder : TemplatedControl {
             FilterOperator.StartsWith, FilterOperator.EndsWith,
             FilterOperator.IsEmpty, FilterOperator.IsNotEmpty
         },
-        ColumnKind.Number or ColumnKind.Date or ColumnKind.Time => new List<FilterOperator> {
+        ColumnKind.Number or ColumnKind.Money or ColumnKind.Rate or ColumnKind.Date or ColumnKind.Time => new List<FilterOperator> {
             FilterOperator.Equals, FilterOperator.NotEquals,
             FilterOperator.Greater, FilterOperator.GreaterOrEqual,
             FilterOperator.Less, FilterOperator.LessOrEqual,

@@ -120,6 +120,31 @@ public class TbDataGridTests
     }
 
     [AvaloniaFact]
+    public void The_filter_builder_compares_a_money_column_and_the_summary_joins_with_ve()
+    {
+        var columns = Columns();
+        var grid = new TbDataGrid { ItemsSource = Sales(), Columns = columns };
+        var window = Show(grid);
+        var tree = new FilterGroup();
+        tree.Children.Add(new FilterCondition { Column = "amount", Value = "15" });
+        tree.Children.Add(new FilterCondition { Column = "name", Operator = FilterOperator.Equals, Value = "Çilek" });
+        grid.Source!.FilterTree = tree;
+
+        // The builder on the grid's tree, as the column menu's Filtre oluşturucu… opens it.
+        var builder = new Window { Content = new TbFilterBuilder { Columns = columns, Root = tree } };
+        builder.Show();
+        Settle(builder);
+        // The Tutar row's operator box: after its column box.
+        builder.GetVisualDescendants().OfType<ComboBox>().ElementAt(1).SelectedItem = "Büyüktür";
+        Assert.Equal(FilterOperator.Greater, ((FilterCondition)tree.Children[0]).Operator);
+
+        grid.Refresh();
+        Settle(window);
+        Assert.Equal(["Çilek"], Names(grid));
+        Assert.Equal(["Tutar Büyüktür “15” ve Ürün Eşittir “Çilek”"], grid.Describe().Filters);
+    }
+
+    [AvaloniaFact]
     public void Groups_rows_with_their_totals_and_the_footer_total()
     {
         var grid = new TbDataGrid { ItemsSource = Sales(), Columns = Columns() };
