@@ -226,9 +226,10 @@ public sealed class DefaultPropertyEditorFactory : IPropertyEditorFactory {
 			// A FormatException, OverflowException or InvalidCastException from SetValue is not
 			// rethrown; item.Refresh() is called instead.
 			try {
-				// An empty box clears a nullable property to null, while a non-nullable one
-				// receives the empty string.
-				item.SetValue(text.Length == 0 && item.IsNullable ? null : text);
+				// An empty box clears a nullable property to null, while a string property receives
+				// the empty string (an appearance string clears to null and inherits, as in ResetValue).
+				item.SetValue(text.Length == 0 && item.IsNullable
+					&& (item.PropertyType != typeof(string) || item.Descriptor.IsAppearance) ? null : text);
 			} catch (FormatException) {
 				item.Refresh();
 			} catch (OverflowException) {

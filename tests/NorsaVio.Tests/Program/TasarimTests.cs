@@ -3,11 +3,12 @@
  * edited from the tool strip and the paper choice reaches the paper preview, a document design
  * follows its type and its table columns and its property list offers the designer's own choices,
  * and a settings page writes only its own section of the shared settings bundle, refusing an
- * incomplete form before writing anything.
+ * incomplete form before writing anything, also when a field was emptied in its property grid.
  */
 using System.Text.Json.Nodes;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
@@ -15,6 +16,7 @@ using BilesenSeti.Controls.Properties;
 using BilesenSeti.Theme;
 using NorsaVio.ArkaOfis;
 using NorsaVio.Ayarlar;
+using NorsaVio.Tests.Controls;
 using NorsaVio.Uygulama.Ayarlar;
 using NorsaVio.Uygulama.Evrak;
 using NorsaVio.Uygulama.Fis;
@@ -114,5 +116,26 @@ public class TasarimTests
         Assert.Equal("Norsa Gıda", Demet.Metin(Demet.Bolum(yazilan, "Temel"), "FirmaAdi"));
         Assert.Equal("kalir", Demet.Metin(Demet.Bolum(yazilan, "Temel"), "Ozel"));
         Assert.Equal(3m, Demet.Sayi(Demet.Bolum(yazilan, "Magaza"), "VarsayilanKdvDepartmani"));
+    }
+
+    [AvaloniaFact]
+    public void A_settings_field_emptied_in_the_grid_gets_the_forms_own_message_then_saves_when_filled()
+    {
+        var kok = new JsonObject();
+        var barkod = BarkodKarakterleri.Oku(kok);
+        var grid = new TbPropertyGrid { SelectedObject = barkod };
+        Ui.Show(grid);
+        var kutu = Assert.IsAssignableFrom<TextBox>(grid.Rows.OfType<PropertyRow>().Single(r => r.Item.Name == "Carpim").Editor);
+        void Yazdir(string metin)
+        {
+            kutu.Text = metin;
+            kutu.RaiseEvent(new KeyEventArgs { RoutedEvent = InputElement.KeyDownEvent, Key = Key.Enter });
+        }
+
+        Yazdir("");
+        Assert.Equal("carpim: tek karakter olmalı.", Assert.Throws<ArgumentException>(() => barkod.Yaz(kok)).Message);
+        Yazdir("x");
+        barkod.Yaz(kok);
+        Assert.Equal("x", kok["posBarkodKarakterleri"]!["carpim"]!["karakter"]!.GetValue<string>());
     }
 }
