@@ -8,7 +8,8 @@
  * are active, in their period, for the channel, within their usage limit and met by the basket's
  * subtotal and quantity, the one giving the largest discount: automatic ones, or the one whose
  * code is the coupon entered. Discount type 1 is a percentage of the subtotal, 2 an amount, 3 free
- * shipping; the discount is shared over the lines by their gross amounts.
+ * shipping; the discount is shared over the lines by their gross amounts, and each line's share is
+ * sent net of the line's VAT, which the till adds back.
  */
 using System.Globalization;
 using Grpc.Core;
@@ -112,7 +113,9 @@ public sealed class FiyatHizmeti(Depo depo) : FiyatServisi.FiyatServisiBase
                 var pay = i == request.Lines.Count - 1 ? kalan
                     : Math.Round(indirim * (Tutar.Oku(l.Gross) ?? 0) / araToplam, 2, MidpointRounding.AwayFromZero);
                 kalan -= pay;
-                yanit.Shares.Add(new PosPromotionShare { Key = l.Key, Discount = Tutar.Yaz(pay) });
+                // Four decimals, so the till's gross of the net share rounds back to the share.
+                var net = Math.Round(pay / (1 + (Tutar.Oku(l.VatRate) ?? 0) / 100), 4, MidpointRounding.AwayFromZero);
+                yanit.Shares.Add(new PosPromotionShare { Key = l.Key, Discount = net.ToString(CultureInfo.InvariantCulture) });
             }
             return yanit;
         }));

@@ -246,7 +246,8 @@ public sealed class RaporHizmeti(Depo depo) : RaporServisi.RaporServisiBase
                     CashAmount = Tutar.Yaz(Odenen(Defter.Nakit)), CardAmount = Tutar.Yaz(Odenen(Defter.Kart)),
                     WireAmount = Tutar.Yaz(Odenen(Defter.Havale)),
                     OpenAmount = Tutar.Yaz(Math.Max(0, tutar - b.Payments.Sum(o => Tutar.Oku(o.AmountLocal.Length > 0 ? o.AmountLocal : o.Amount) ?? 0))),
-                    IsVoid = iptal, SessionClosed = kapali, Editable = !iptal, BlockReason = iptal ? "Belge iptal edilmiş." : "",
+                    IsVoid = iptal, SessionClosed = kapali, Editable = !iptal && !kapali,
+                    BlockReason = iptal ? "Belge iptal edilmiş." : kapali ? "Vardiya kapanmış." : "",
                 });
             }
             yanit.TotalCount = yanit.Entries.Count;
@@ -334,7 +335,7 @@ public sealed class RaporHizmeti(Depo depo) : RaporServisi.RaporServisiBase
         }));
     }
 
-    /// <summary>Stok defteri: aralıktaki hareketler, en çok <c>limit</c> satır.</summary>
+    /// <summary>Stok defteri: aralıktaki hareketler en yeniden başlayarak, en çok <c>limit</c> satır.</summary>
     public override Task<StockLedgerListResponse> StokDefteriListele(StockLedgerListRequest request, ServerCallContext context)
     {
         var kullanici = Yetki.Iste(context, Okuma).Kullanici;
@@ -347,6 +348,7 @@ public sealed class RaporHizmeti(Depo depo) : RaporServisi.RaporServisiBase
                     .Where(h => Defter.Aralikta(h.Tarih, request.FromDate, request.ToDate)
                                 && (request.ProductId == 0 || h.UrunId == request.ProductId)
                                 && (request.StockStoreId == 0 || h.StokYeriId == request.StockStoreId))
+                    .Reverse()
                     .Take(request.Limit > 0 ? request.Limit : Sayfa.EnBuyuk)
                     .Select(h =>
                     {

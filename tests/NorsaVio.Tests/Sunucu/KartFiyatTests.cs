@@ -3,7 +3,8 @@
  * office's own SunucuIslemleri: a product card saved under a sub-category is found by the product
  * grid's search under its parent category; a basket is priced from a saved price list (a fixed
  * row, its quantity tier, and the list's default formula for a card without a row), and offline
- * the till prices the same from the list's price bundle it fetched and stored.
+ * the till prices the same from the list's price bundle it fetched and stored; a coupon's
+ * percentage comes off the till's basket as the promotion's amount, VAT included.
  */
 using NorsaVio.Tests.Uygulama;
 using NorsaVio.Uygulama.ArkaOfis;
@@ -101,5 +102,26 @@ public sealed class KartFiyatTests
             fiyatlar.Add(kalem!.Fiyat);
         }
         Assert.Equal([11m, 10m, 4m], fiyatlar);
+    }
+
+    [Fact]
+    public async Task A_coupon_takes_its_percentage_of_the_basket_off_with_the_vat_counted_once()
+    {
+        var (sunucu, islemler) = await YoneticiAsync();
+        await using var _ = sunucu;
+        sunucu.Depo.Yaz(v =>
+        {
+            v.Promosyonlar.Add(new Promotion { Uid = "p1", Name = "Yüzde 10", Status = true, Code = "INDIRIM10", DiscountType = 1, Value = "10" });
+            return 0;
+        });
+        var sepet = new SatisSepeti();
+        sepet.UrunEkle(SepetTests.Urun(1, "45.50", 20));
+        sepet.KuponKod = "INDIRIM10";
+
+        // As the till resolves it: the basket's request, the server's shares, the basket applies them.
+        var yanit = await islemler.SepetPromosyonCozAsync(SepetKampanyasi.Istek(sepet.Goruntu(), 0, 0));
+        sepet.KampanyaUygula(SepetKampanyasi.Paylar(yanit), SepetKampanyasi.Promosyon(yanit)!);
+
+        Assert.Equal((4.55m, 40.95m), (sepet.ToplamIndirim, sepet.Toplam));
     }
 }

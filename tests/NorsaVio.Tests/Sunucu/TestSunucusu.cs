@@ -2,7 +2,7 @@
  * The central server stand-in as the tests start it in-process: firm "test" with one store, a
  * manager (yonetici / Yonetici.1) and a cashier (kasiyer / Kasiyer.1) holding the permissions a test
  * gives. Logins go through the program's own identity calls; the channels they open are closed with
- * the server.
+ * the server. Records the program has no call to save (promotions) are written into its data store.
  */
 using Microsoft.AspNetCore.Builder;
 using NorsaVio.Uygulama.Sunucu;
@@ -19,7 +19,7 @@ internal sealed class TestSunucusu : IAsyncDisposable
     private readonly List<TicariKanal> _kanallar = [];
 
     public TestSunucusu(string[] kasiyerYetkileri, List<SayacAyari>? sayaclar = null)
-        => _uygulama = SunucuUygulamasi.Kur(new ZalvoTroSunucu.Depo(new SunucuAyarlari
+        => _uygulama = SunucuUygulamasi.Kur(Depo = new ZalvoTroSunucu.Depo(new SunucuAyarlari
         {
             FirmaKodu = Firma,
             Programlar = 2,
@@ -28,6 +28,9 @@ internal sealed class TestSunucusu : IAsyncDisposable
             Kasiyer = new KullaniciAyari { KullaniciAdi = "kasiyer", AdSoyad = "Kasiyer", Sifre = "Kasiyer.1", Yetkiler = [.. kasiyerYetkileri] },
             Sayaclar = sayaclar ?? [],
         }), 0);
+
+    /// <summary>Sunucunun verisi: programın kaydetmediği kayıtlar (kampanyalar gibi) veri dosyasındaki gibi buraya yazılır.</summary>
+    public ZalvoTroSunucu.Depo Depo { get; }
 
     /// <summary>Sunucunun dinlediği adres.</summary>
     public string Adres => _uygulama.Urls.Single();
