@@ -15,14 +15,24 @@ using NorsaVio.Uygulama.Depo;
 
 namespace NorsaVio.Tests.Cihaz;
 
-public class CihazAyarlariPenceresiTests
+public class CihazAyarlariPenceresiTests : IDisposable
 {
+    private readonly string _yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
+    private readonly YerelDepo _depo;
+
+    public CihazAyarlariPenceresiTests() => _depo = new YerelDepo(_yol);
+
+    public void Dispose()
+    {
+        _depo.Dispose();
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        File.Delete(_yol);
+    }
+
     [AvaloniaFact]
     public void Saves_the_register_settings_typed_in()
     {
-        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
-        using var depo = new YerelDepo(yol);
-        var pencere = new CihazAyarlariPenceresi(AppServices.Create(depo), kopruKipi: false);
+        var pencere = new CihazAyarlariPenceresi(AppServices.Create(_depo), kopruKipi: false);
         pencere.Show();
         Dispatcher.UIThread.RunJobs();
 
@@ -30,20 +40,15 @@ public class CihazAyarlariPenceresiTests
         pencere.FindControl<NumericUpDown>("OkcPortBox")!.Value = 9200;
         pencere.FindControl<Button>("KaydetDugme")!.Command!.Execute(null);
 
-        var ayar = DeviceConfig.Yukle(depo);
+        var ayar = DeviceConfig.Yukle(_depo);
         Assert.Equal(("127.0.0.1", 9200), (ayar.YazarkasaIp, ayar.YazarkasaPort));
         pencere.Close();
-        depo.Dispose();
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        File.Delete(yol);
     }
 
     [AvaloniaFact]
     public void The_save_button_stays_flat_with_its_label_in_the_accent_colour()
     {
-        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
-        using var depo = new YerelDepo(yol);
-        var pencere = new CihazAyarlariPenceresi(AppServices.Create(depo), kopruKipi: true);
+        var pencere = new CihazAyarlariPenceresi(AppServices.Create(_depo), kopruKipi: true);
         pencere.Show();
         Dispatcher.UIThread.RunJobs();
 
@@ -51,17 +56,12 @@ public class CihazAyarlariPenceresiTests
         Assert.Equal(Colors.Transparent, Assert.IsAssignableFrom<ISolidColorBrush>(kaydet.Background).Color);
         Assert.Equal(pencere.FindResource(pencere.ActualThemeVariant, "Tb.Brush.Accent"), kaydet.Foreground);
         pencere.Close();
-        depo.Dispose();
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        File.Delete(yol);
     }
 
     [AvaloniaFact]
     public void A_client_the_bridge_refuses_shows_in_the_log_as_an_error()
     {
-        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
-        using var depo = new YerelDepo(yol);
-        var servisler = AppServices.Create(depo);
+        var servisler = AppServices.Create(_depo);
         var pencere = new CihazAyarlariPenceresi(servisler, kopruKipi: true);
         pencere.Show();
         Dispatcher.UIThread.RunJobs();
@@ -73,17 +73,12 @@ public class CihazAyarlariPenceresiTests
             .SelectMany(l => l.Items.OfType<LogEntry>()).Single(k => k.Message.Contains("REDDEDİLDİ"));
         Assert.Equal(DiagnosticSeverity.Error, kayit.Severity);
         pencere.Close();
-        depo.Dispose();
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        File.Delete(yol);
     }
 
     [AvaloniaFact]
     public void The_log_lists_earlier_lines_oldest_first_and_new_lines_after_them()
     {
-        var yol = Path.Combine(Path.GetTempPath(), $"norsavio-cihaz-{Guid.NewGuid():N}.db");
-        using var depo = new YerelDepo(yol);
-        var servisler = AppServices.Create(depo);
+        var servisler = AppServices.Create(_depo);
         servisler.Monitor.Log("bir");
         servisler.Monitor.Log("iki");
         var pencere = new CihazAyarlariPenceresi(servisler, kopruKipi: true);
@@ -97,8 +92,5 @@ public class CihazAyarlariPenceresiTests
             .SelectMany(l => l.Items.OfType<LogEntry>()).Select(k => k.Message).ToList();
         Assert.Equal(["bir", "iki", "üç"], satirlar);
         pencere.Close();
-        depo.Dispose();
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        File.Delete(yol);
     }
 }

@@ -24,9 +24,7 @@ using NorsaVio.Tests.Sunucu;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Depo;
 using NorsaVio.Uygulama.Satis;
-using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
-using ZalvoTro.Sozlesme.V1;
 using Giris = global::NorsaVio.Program;
 
 namespace NorsaVio.Tests.Program;
@@ -73,20 +71,9 @@ public sealed class BaslangicTests
     [AvaloniaFact]
     public async Task A_basket_paid_in_cash_through_the_payment_dialog_is_saved_and_emptied()
     {
-        const string firma = TestSunucusu.Firma;
         await using var sunucu = await TestSunucusu.BaslatAsync("invoice.read", "invoice.write");
-        var adres = sunucu.Adres;
-        var arkaOfis = new SunucuIslemleri((await sunucu.GirAsync("yonetici", "Yonetici.1")).Kanal);
-        await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
-        var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "İçecek" });
-        await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Ayran", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
-
-        using var kabuk = Kabuk.Ac(GeciciDepo());
-        kabuk.SenkronKapali = true;
-        kabuk.SunucuAyarlariniKaydet(adres, firma);
-        var giris = await kabuk.GirisYapAsync("kasiyer", "Kasiyer.1");
-        await new AnlikGoruntuSenkronu(kabuk.Depo, new GrpcAnlikGoruntuKaynagi(kabuk.Kanal, giris.Kullanici.StoreId)).TazeleAsync();
-        kabuk.Katalog.Yenile();
+        using var kabuk = await sunucu.KasiyerKabuguAsync("İçecek", kategori =>
+            new UrunKarti { Kod = "U1", Ad = "Ayran", Barkod = "8690000000012", KategoriId = kategori, SatisFiyati = 12.5m, KdvOrani = 10m });
         var sepet = new SatisSepeti();
         sepet.UrunEkle(kabuk.Katalog.UrunBarkodla("8690000000012")!, 2m);
         var hesaplar = kabuk.Katalog.Hesaplar();

@@ -12,8 +12,6 @@ using NorsaVio.Tests.Sunucu;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
-using NorsaVio.Uygulama.Sunucu;
-using ZalvoTro.Sozlesme.V1;
 
 namespace NorsaVio.Tests.Program;
 
@@ -33,19 +31,9 @@ public class SatisTests
     [AvaloniaFact]
     public async Task A_receipt_returned_in_part_offers_only_the_rest_for_the_next_return()
     {
-        const string firma = TestSunucusu.Firma;
         await using var sunucu = await TestSunucusu.BaslatAsync("invoice.read", "invoice.write");
-        var adres = sunucu.Adres;
-        var arkaOfis = new SunucuIslemleri((await sunucu.GirAsync("yonetici", "Yonetici.1")).Kanal);
-        await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
-        var kategori = await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = "Gıda" });
-        await arkaOfis.UrunKaydetAsync(new UrunKarti { Kod = "U1", Ad = "Çikolata", Barkod = "8690000000035", KategoriId = kategori, SatisFiyati = 35m, KdvOrani = 20m });
-        using var kabuk = Kabuk.Ac(Path.Combine(Directory.CreateTempSubdirectory("norsavio-").FullName, "norsavio.db"));
-        kabuk.SenkronKapali = true;
-        kabuk.SunucuAyarlariniKaydet(adres, firma);
-        var giris = await kabuk.GirisYapAsync("kasiyer", "Kasiyer.1");
-        await new AnlikGoruntuSenkronu(kabuk.Depo, new GrpcAnlikGoruntuKaynagi(kabuk.Kanal, giris.Kullanici.StoreId)).TazeleAsync();
-        kabuk.Katalog.Yenile();
+        using var kabuk = await sunucu.KasiyerKabuguAsync("Gıda", kategori =>
+            new UrunKarti { Kod = "U1", Ad = "Çikolata", Barkod = "8690000000035", KategoriId = kategori, SatisFiyati = 35m, KdvOrani = 20m });
         var sahip = new Window();
         sahip.Show();
         async Task<string> OdeAsync(SatisSepeti sepet)

@@ -3,8 +3,11 @@
  * manager (yonetici / Yonetici.1) and a cashier (kasiyer / Kasiyer.1) holding the permissions a test
  * gives. Logins go through the program's own identity calls; the channels they open are closed with
  * the server. Records the program has no call to save (promotions) are written into its data store.
+ * A till test opens the program on it as the cashier, after the manager saved a cash till and a product.
  */
 using Microsoft.AspNetCore.Builder;
+using NorsaVio.Uygulama.ArkaOfis;
+using NorsaVio.Uygulama.Senkron;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
 using ZalvoTroSunucu;
@@ -53,6 +56,22 @@ internal sealed class TestSunucusu : IAsyncDisposable
         _kanallar.Add(kanal);
         var giris = await new KimlikIslemleri(kanal, oturum, GirisAkisi.IstemciDamgasi).GirisYapAsync(Firma, kullanici, sifre);
         return (kanal, giris);
+    }
+
+    /// <summary>Yönetici olarak bir nakit kasası ve verilen kategoride bir ürün kaydeder; programı geçici bir
+    /// depoyla bu sunucuya kasiyer olarak açar ve kataloğunu sunucunun anlık görüntüsünden doldurur.</summary>
+    public async Task<Kabuk> KasiyerKabuguAsync(string kategori, Func<long, UrunKarti> urun)
+    {
+        var arkaOfis = new SunucuIslemleri((await GirAsync("yonetici", "Yonetici.1")).Kanal);
+        await arkaOfis.HesapKaydetAsync(1, "", new PayAccountInput { Code = "K1", Name = "Merkez Kasa", Status = true, CurCode = 1 });
+        await arkaOfis.UrunKaydetAsync(urun(await arkaOfis.KategoriOlusturAsync(new ProductCategoryInput { Name = kategori })));
+        var kabuk = Kabuk.Ac(Path.Combine(Directory.CreateTempSubdirectory("norsavio-").FullName, "norsavio.db"));
+        kabuk.SenkronKapali = true;
+        kabuk.SunucuAyarlariniKaydet(Adres, Firma);
+        var giris = await kabuk.GirisYapAsync("kasiyer", "Kasiyer.1");
+        await new AnlikGoruntuSenkronu(kabuk.Depo, new GrpcAnlikGoruntuKaynagi(kabuk.Kanal, giris.Kullanici.StoreId)).TazeleAsync();
+        kabuk.Katalog.Yenile();
+        return kabuk;
     }
 
     public async ValueTask DisposeAsync()
