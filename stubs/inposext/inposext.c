@@ -510,18 +510,21 @@ EXPORT int inposext_end_sale_with_invoice(InposInvoiceData *invoiceData)
     int r = can_end();
     if (r) return r;
     if (!invoiceData) return fail(NullArgumentError, 0);
-    if (s.ecr != EcrSaleWithInvoice) return fail(InvalidEcrStateError, s.ecr);
+    /* An on-account sale starts as a plain sale of the delayed-payment type and ends here too. */
+    int cari = s.ecr == EcrSale && s.sale_type == DelayedPaymentType;
+    if (s.ecr != EcrSaleWithInvoice && !cari) return fail(InvalidEcrStateError, s.ecr);
     size_t no = strnlen((const char *) invoiceData->customerNo, sizeof invoiceData->customerNo);
     if (no != (invoiceData->noType == TaxNo ? 10u : 11u)
         || strnlen((const char *) invoiceData->invoiceNo, sizeof invoiceData->invoiceNo) == 0
         || invoiceData->slipCount < 1 || invoiceData->slipCount > 2)
         return fail(InvalidArgumentError, SaleWaitingForCustomerId);
     uint64_t rest = remaining();
-    if (rest) record_payment(CashPayment, rest, 0);
+    if (rest) record_payment(cari ? OpenAccount : CashPayment, rest, 0);
     char title[64];
-    snprintf(title, sizeof title, "FATURA BILGI FISI %.16s / %.11s", (const char *) invoiceData->invoiceNo,
-             (const char *) invoiceData->customerNo);
-    finish_receipt(title, CashPayment);
+    if (cari) snprintf(title, sizeof title, "CARI HESAP TAHSILAT FISI %.11s", (const char *) invoiceData->customerNo);
+    else snprintf(title, sizeof title, "FATURA BILGI FISI %.16s / %.11s", (const char *) invoiceData->invoiceNo,
+                  (const char *) invoiceData->customerNo);
+    finish_receipt(title, cari ? OpenAccount : CashPayment);
     return fail(NoError, 0);
 }
 
