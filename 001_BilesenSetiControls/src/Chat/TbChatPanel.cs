@@ -249,7 +249,7 @@ public sealed class TbChatPanel : UserControl
             _isRunning = value;
             _stop.IsVisible = value;
             // Send also checks _isRunning itself, so a disabled button is not its only guard.
-            _send.IsEnabled = !value;
+            _send.IsEnabled = !value && _composer.IsEnabled;
 
             // Settling here keeps the steps group's writers from having to know about the ends of a run.
             if (!value) SettleSteps();
@@ -333,6 +333,8 @@ public sealed class TbChatPanel : UserControl
         // Queued attachments stay queued and SendRequested is not raised.
         if (pending is not null)
         {
+            if (string.IsNullOrWhiteSpace(_composer.Text)) return;
+
             _composer.Text = string.Empty;
             AddUserMessage(text);
             pending.TrySetResult(text);
