@@ -40,12 +40,19 @@ public sealed class DockLayoutState
     public DockRegionState Right { get; set; } = new() { Size = 280 };
     public DockRegionState Bottom { get; set; } = new() { Size = 200 };
 
+    private Dictionary<string, DockPanelState> _panels = new(StringComparer.OrdinalIgnoreCase);
+
     /// <summary>
     /// Keys compare case-insensitively, so "Explorer" and "explorer" address the same entry.
     /// </summary>
     [JsonInclude]
-    public Dictionary<string, DockPanelState> Panels { get; set; } =
-        new(StringComparer.OrdinalIgnoreCase);
+    public Dictionary<string, DockPanelState> Panels
+    {
+        get => _panels;
+        set => _panels = value is null || value.Comparer == StringComparer.OrdinalIgnoreCase
+            ? value!
+            : new Dictionary<string, DockPanelState>(value, StringComparer.OrdinalIgnoreCase);
+    }
 
     /// <summary>
     /// Returns the region's state object itself, so changes made through it change this layout;
