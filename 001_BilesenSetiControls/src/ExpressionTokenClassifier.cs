@@ -106,7 +106,7 @@ public sealed record ExpressionVocabulary(IReadOnlySet<string> Names, IReadOnlyS
     {
         ArgumentNullException.ThrowIfNull(token);
 
-        // For 'Parameters.Year.Value', Year is looked up in Names. Any 'Arguments.' reference
+        // For 'Parameters.Year.Value', the whole reference or Parameters.Year is looked up in Names. Any 'Arguments.' reference
         // counts as known without a lookup. Other names, such as 'Fields.Amount', resolve through
         // their first segment, Fields.
         var name = token.Trim('[', ']');
@@ -116,7 +116,7 @@ public sealed record ExpressionVocabulary(IReadOnlySet<string> Names, IReadOnlyS
             {
                 return scope == "Arguments."
                     ? true
-                    : Names.Contains(name[scope.Length..].Split('.')[0]);
+                    : Names.Contains(name) || Names.Contains(scope + name[scope.Length..].Split('.')[0]);
             }
         }
 
