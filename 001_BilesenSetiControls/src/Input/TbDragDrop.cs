@@ -335,7 +335,7 @@ public sealed class TbDragManager
 
             if (ReferenceEquals(_pointer?.Captured, _source)) _pointer.Capture(null);
             if (_ghost is not null && _layer is not null) _layer.Children.Remove(_ghost);
-            _topLevel.Cursor = _originalCursor;
+            if (IsActive) _topLevel.Cursor = _originalCursor;
 
             var wasActive = IsActive;
             IsActive = false;
