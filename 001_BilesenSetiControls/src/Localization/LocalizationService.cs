@@ -119,7 +119,16 @@ public sealed class LocalizationService : ILocalizationService, INotifyPropertyC
         {
             // Keys come from the invariant resource set, which lists what exists; the values still
             // come from TryGet at the selected culture.
-            ResourceSet? set = manager.GetResourceSet(CultureInfo.InvariantCulture, createIfNotExists: true, tryParents: true);
+            ResourceSet? set;
+            try
+            {
+                set = manager.GetResourceSet(CultureInfo.InvariantCulture, createIfNotExists: true, tryParents: true);
+            }
+            catch (MissingManifestResourceException)
+            {
+                // A manager without resources is skipped, as in TryGet.
+                continue;
+            }
 
             if (set is null) continue;
 
