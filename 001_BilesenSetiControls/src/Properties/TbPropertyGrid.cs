@@ -234,6 +234,7 @@ namespace BilesenSeti.Controls.Properties {
             // binding on SearchText in place.
             if (!_rows.Contains(row)) {
                 SetCurrentValue(SearchTextProperty, null);
+                _categoryStates[row.IsFavorite ? FavoritesCategory : row.Item.Category] = true;
                 RebuildRows();
             }
 
@@ -367,6 +368,15 @@ namespace BilesenSeti.Controls.Properties {
                 // with null as the old value.
                 RaisePropertyChanged(SelectedTitleProperty, null, SelectedTitle);
                 RaisePropertyChanged(SelectedDescriptionProperty, null, SelectedDescription);
+            }
+        }
+
+        protected override void OnAttachedToVisualTree(VisualTreeAttachmentEventArgs e) {
+            base.OnAttachedToVisualTree(e);
+            // Subscriptions dropped on detach are restored; removing first avoids a double handler.
+            foreach (var target in _targets.OfType<INotifyPropertyChanged>()) {
+                target.PropertyChanged -= OnTargetPropertyChanged;
+                target.PropertyChanged += OnTargetPropertyChanged;
             }
         }
 
