@@ -42,7 +42,7 @@ internal sealed class Debouncer
     private Debouncer(Action commit)
     {
         _commit = commit;
-        _timer = new DispatcherTimer { Interval = Delay };
+        _timer = new DispatcherTimer { Interval = Delay < TimeSpan.Zero ? TimeSpan.Zero : Delay };
         // Stopping inside Tick makes each Schedule produce at most one commit instead of a
         // repeating timer.
         _timer.Tick += (_, _) => { _timer.Stop(); _commit(); };
