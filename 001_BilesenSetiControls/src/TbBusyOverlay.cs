@@ -43,6 +43,13 @@ public sealed class TbBusyOverlay : TemplatedControl
         remove => RemoveHandler(CancelRequestedEvent, value);
     }
 
+    public TbBusyOverlay()
+    {
+        // Property-change notifications only fire on change, so bring the defaults into step here.
+        IsVisible = IsBusy;
+        PseudoClasses.Set(":indeterminate", Progress is null);
+    }
+
     protected override void OnApplyTemplate(TemplateAppliedEventArgs e)
     {
         base.OnApplyTemplate(e);
