@@ -286,7 +286,7 @@ public sealed class TbMaskedBox : TemplatedControl
                 // An outside value replaces the one that was judged, so its message goes. fromUser
                 // is false, so the caret and Completed are left alone.
                 SetError(null);
-                ApplyRaw(change.GetNewValue<string?>() ?? string.Empty, false);
+                ApplyRaw(ExtractRaw(_slots, change.GetNewValue<string?>() ?? string.Empty), false);
             }
         }
         else if (change.Property == PlaceholderTextProperty)
