@@ -55,6 +55,14 @@ public class TbWizardDialog : Window, IDialogFooter
         {
             // If step 0 is disabled, GoTo does nothing and _currentIndex stays -1, so the next
             // collection change tries to enter step 0 again.
+            // The index follows the current step to its new position; if that step is gone, no
+            // step is current and step 0 is entered again.
+            if (_currentStep is not null)
+            {
+                var found = Steps.IndexOf(_currentStep);
+                if (found >= 0) CurrentIndex = found;
+                else { _currentStep.PropertyChanged -= OnStepPropertyChanged; CurrentIndex = -1; CurrentStep = null; }
+            }
             RebuildStepItems(); if (_currentIndex < 0 && Steps.Count > 0) GoTo(0); RaiseNavigationChanged();
         };
     }
