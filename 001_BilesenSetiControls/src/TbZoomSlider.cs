@@ -203,6 +203,10 @@ public sealed class TbZoomSlider : TemplatedControl
 		base.OnPropertyChanged(change);
 		if (change.Property == ZoomProperty || change.Property == MinimumProperty || change.Property == MaximumProperty)
 		{
+			if (change.Property != ZoomProperty && Minimum <= Maximum)
+			{
+				CoerceValue(ZoomProperty);
+			}
 			UpdateDerived();
 		}
 	}
