@@ -124,8 +124,8 @@ namespace BilesenSeti.Controls.Viewer
         public event EventHandler? ViewChanged;
 
         /// <summary>
-        /// Raised whenever the extent, viewport or offset changes outside the Offset setter, so a
-        /// hosting scroll container reads the new values again.
+        /// Raised whenever the extent, viewport or offset changes, so a hosting scroll container
+        /// reads the new values again.
         /// </summary>
         public event EventHandler? ScrollInvalidated;
 
@@ -235,6 +235,7 @@ namespace BilesenSeti.Controls.Viewer
                 _offset = clamped;
                 // In continuous mode the current page follows the scroll position.
                 UpdateCurrentPageFromOffset();
+                RaiseScrollInvalidated(System.EventArgs.Empty);
                 InvalidateVisual();
                 ViewChanged?.Invoke(this, System.EventArgs.Empty);
             }
@@ -395,6 +396,7 @@ namespace BilesenSeti.Controls.Viewer
                 // Changing to FitWidth or WholePage recomputes zoom at once. Changing to Custom
                 // keeps the current zoom.
                 ApplyZoomMode();
+                _offset = _layout.ClampOffset(_offset);
                 RaiseScrollInvalidated(System.EventArgs.Empty);
                 InvalidateVisual();
             }
@@ -404,8 +406,8 @@ namespace BilesenSeti.Controls.Viewer
                 // because the fit zoom is computed from the engine's state.
                 _layout.ViewMode = change.GetNewValue<ViewMode>();
                 _layout.CurrentPage = CurrentPageIndex;
-                _offset = _layout.ClampOffset(_offset);
                 ApplyZoomMode();
+                _offset = _layout.ClampOffset(_offset);
                 RaiseScrollInvalidated(System.EventArgs.Empty);
                 InvalidateVisual();
             }
@@ -469,7 +471,7 @@ namespace BilesenSeti.Controls.Viewer
 
         protected override void OnPointerWheelChanged(PointerWheelEventArgs e)
         {
-            if (e.KeyModifiers.HasFlag(KeyModifiers.Control))
+            if (e.KeyModifiers.HasFlag(KeyModifiers.Control) && e.Delta.Y != 0)
             {
                 // Each wheel event is one 10% step, whatever the size of the delta. Dividing by
                 // 1.1 means one step in followed by one step out returns to the same zoom.
