@@ -69,7 +69,7 @@ namespace NorsaVio.AnaEkran
             {
                 _yeniSurum = value;
                 YeniSurumText.IsVisible = value is not null;
-                YeniSurumText.Text = value is null ? "" : Loc.Format("Bant.YeniSurum", value.ToString(3));
+                YeniSurumText.Text = value is null ? "" : Loc.Format("Bant.YeniSurum", value.ToString(value.Build < 0 ? 2 : 3));
             }
         }
 
