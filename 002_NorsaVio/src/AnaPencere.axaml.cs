@@ -1030,10 +1030,13 @@ namespace NorsaVio
                 {
                     return bekleyen;
                 }
-                // The task is stored under its Purpose and stays there until OnayPenceresiAsync's
-                // finally removes it.
+                // A task still running is stored under its Purpose and stays there until
+                // OnayPenceresiAsync's finally removes it.
                 var gorev = OnayPenceresiAsync(detay);
-                _bekleyenOnaylar[detay.Purpose] = gorev;
+                if (!gorev.IsCompleted)
+                {
+                    _bekleyenOnaylar[detay.Purpose] = gorev;
+                }
                 return gorev;
             });
 
