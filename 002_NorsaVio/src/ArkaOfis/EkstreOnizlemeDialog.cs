@@ -124,9 +124,17 @@ public sealed class EkstreOnizlemeDialog : TbDialogWindow
         // A null result means the picker was dismissed, so nothing is written and the banner stays
         // as it was.
         if (secim is null) return;
-        await using var akis = await secim.OpenWriteAsync();
-        // Unlike Yazdir, this path neither sets SonDosya nor opens the written file.
-        Kaynak.Belge.PdfYaz(akis, _baslik);
-        _band.Show(Loc.Format("Ekstre.PdfYazildi", secim.Name), MessageSeverity.Success);
+        try
+        {
+            await using var akis = await secim.OpenWriteAsync();
+            // Unlike Yazdir, this path neither sets SonDosya nor opens the written file.
+            Kaynak.Belge.PdfYaz(akis, _baslik);
+            _band.Show(Loc.Format("Ekstre.PdfYazildi", secim.Name), MessageSeverity.Success);
+        }
+        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or InvalidOperationException)
+        {
+            HataKaydi.Yakala(ex);
+            _band.Show(ex.Message, MessageSeverity.Error);
+        }
     }
 }
