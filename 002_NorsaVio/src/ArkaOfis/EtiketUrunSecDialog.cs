@@ -332,7 +332,13 @@ public sealed class EtiketUrunSecDialog : TbDialogWindow
 
         // With nothing marked, the first row is highlighted so that a following Enter has a row to
         // add. Existing marks keep their selection.
-        if (_isaretli.Count == 0) _izgara.SelectedItem = _liste[0];
+        if (_isaretli.Count == 0)
+        {
+            _dolduruluyor = true;
+            _izgara.SelectedItem = _liste[0];
+            _dolduruluyor = false;
+            SayaciYaz();
+        }
         _izgara.FocusRows();
         return true;
     }
