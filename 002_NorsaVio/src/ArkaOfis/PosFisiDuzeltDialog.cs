@@ -169,9 +169,9 @@ public sealed class PosFisiDuzeltDialog : ArkaOfisDialog
         // The difference is sale minus paid. For example, a sale of 120.00 with payments of 100.00
         // shows 20.00.
         _toplam.Text = Loc.Format("PosDuzelt.Toplam", Para(kdvDahil), Para(toplamOdeme), Para(kdvDahil - toplamOdeme));
-        // When the sale total is zero, no payment check runs and OK stays enabled whatever the
-        // payments are.
-        string? tahsilatHatasi = kdvDahil > 0 ? FaturaDuzeltme.TahsilatHatasi(kdvDahil, toplamOdeme) : null;
+        // When both the sale total and the payments are zero, no payment check runs and OK stays
+        // enabled.
+        string? tahsilatHatasi = kdvDahil > 0 || toplamOdeme != 0 ? FaturaDuzeltme.TahsilatHatasi(kdvDahil, toplamOdeme) : null;
         IsOKEnabled = tahsilatHatasi == null;
         if (tahsilatHatasi != null)
         {
