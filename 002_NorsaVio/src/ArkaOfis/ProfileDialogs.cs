@@ -168,7 +168,10 @@ public sealed class FisBulDialog : ArkaOfisDialog
             }
             if (fatura is null)
             {
+                _adaylar.IsVisible = false;
+                _adaylar.ItemsSource = null;
                 _izgara.ItemsSource = null;
+                _izgara.IsVisible = true;
                 IsOKEnabled = false;
                 Band.Show(Loc.Format("FisBul.Yok", no), MessageSeverity.Warning);
                 return;
