@@ -490,8 +490,8 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
         // Every field is read fresh at call time, so KaydetAsync always saves what is on screen.
         // Empty texts become "", empty money boxes become 0, and no selected category or
         // department becomes id 0. FiyatKdvDahil is false only when the second option (index 1) is
-        // chosen, so no selection counts as VAT-included. If no unit item is selected, "Adet" is
-        // used.
+        // chosen, so no selection counts as VAT-included. If no unit is typed or selected, "Adet"
+        // is used.
         return _kart with
         {
             Kod = _kod.Text ?? "",
@@ -501,7 +501,7 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
             // KDV oranı seçili departmandan gelir; departman yoksa kartın oranı kalır.
             KdvOrani = departman?.Oran is int onay ? onay : _kart.KdvOrani,
             KdvDepartmani = (int)(departman?.Id ?? 0),
-            Birim = _birim.SelectedItem as string ?? "Adet",
+            Birim = string.IsNullOrWhiteSpace(_birim.Text) ? _birim.SelectedItem as string ?? "Adet" : _birim.Text.Trim(),
             AlisFiyati = _alis.Value ?? 0m,
             SatisFiyati = _satis.Value ?? 0m,
             FiyatKdvDahil = _kdvDurumu.SelectedIndex != 1,
