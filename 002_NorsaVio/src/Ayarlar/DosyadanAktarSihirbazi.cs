@@ -663,7 +663,6 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
 
         Sonuc = null;
 
-        _dosyaAdi = dosyaAdi;
         _kaynakBandi.IsOpen = false;
         // The choice between Excel and text is made by file name only.
         if (ExcelOkuyucu.ExcelMi(dosyaAdi))
@@ -671,9 +670,10 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
             // Okunamayan dosya pencereyi kapatmaz; hata kaynak bandında gösterilir
             try
             {
-                // If reading fails, _matris, _baytlar and _ham keep the previous source; the
-                // controls are still refreshed and the error is shown in the band.
+                // If reading fails, _matris, _baytlar, _ham and _dosyaAdi keep the previous source;
+                // the controls are still refreshed and the error is shown in the band.
                 _matris = ExcelOkuyucu.Oku(icerik);
+                _dosyaAdi = dosyaAdi;
                 _baytlar = null;
                 _ham = "";
             }
@@ -688,6 +688,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         }
         // Text files keep their bytes for re-decoding, and the delimiter is guessed from the
         // decoded text.
+        _dosyaAdi = dosyaAdi;
         _baytlar = icerik;
         _matris = null;
         _ham = CsvOkuyucu.Coz(icerik, _kodlamaDegeri);
@@ -1559,6 +1560,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         if (hata is not null) { _band.Show(hata, MessageSeverity.Warning); return; }
         // The mapping is saved before sending, so it is remembered even if the run later fails.
         EslemeyiSakla();
+        var tur = Tur;
 
         // The run state starts before the queue is built, which disables the button during the
         // awaits that read definitions.
@@ -1575,8 +1577,8 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
             return;
         }
         // Kuyruk gönderimden önce yerel depoya yazılır; yarıda kalan aktarım oradan sürdürülür.
-        Aynala(() => _kuyruk.Yaz(Kiraci, TipAdi, kuyruk));
-        await KosturAsync(islemler, kuyruk);
+        Aynala(() => _kuyruk.Yaz(Kiraci, KartAktarimi.TipAdi(tur), kuyruk));
+        await KosturAsync(islemler, kuyruk, tur);
     }
 
     /// <summary>
@@ -1661,7 +1663,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         // Moves to the send step so the progress row is visible.
         GoTo(2);
         KosumBasladi();
-        await KosturAsync(islemler, kuyruk);
+        await KosturAsync(islemler, kuyruk, Tur);
     }
 
     internal void KuyruktanVazgec()
@@ -1705,9 +1707,9 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         AktarDugmesiniKur(GonderilecekSatirlar().Count);
     }
 
-    private async ST.Task KosturAsync(SunucuIslemleri islemler, IReadOnlyList<KuyrukSatiri> kuyruk)
+    private async ST.Task KosturAsync(SunucuIslemleri islemler, IReadOnlyList<KuyrukSatiri> kuyruk, AktarimTuru tur)
     {
-        var tur = Tur;
+        var tipAdi = KartAktarimi.TipAdi(tur);
         // Progress<T> posts reports to the context captured here on the UI thread; Maximum is at
         // least 1 so that a total of 0 still gives a valid range.
         var ilerleme = new Progress<(int biten, int toplam)>(p =>
@@ -1727,7 +1729,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         // The stored queue is cleared only after a full run; a stopped run keeps the rest for
         // resuming.
         if (!sonuc.Kesildi)
-            Aynala(() => _kuyruk.Temizle(Kiraci, TipAdi));
+            Aynala(() => _kuyruk.Temizle(Kiraci, tipAdi));
         Sonuc = sonuc;
         KosumBitti();
         SonucuKur(sonuc);
