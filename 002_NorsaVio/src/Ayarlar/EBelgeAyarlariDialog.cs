@@ -314,9 +314,16 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
 
         await CalistirAsync(async () =>
         {
-            _seriler.ItemsSource = await Islemler.SeriListeleAsync(k.Uid);
-            _sayaclar.ItemsSource = (await Islemler.OkcSayacListeleAsync(k.Uid))
+            var seriler = await Islemler.SeriListeleAsync(k.Uid);
+            var sayaclar = (await Islemler.OkcSayacListeleAsync(k.Uid))
                 .Select(NorsaVio.Uygulama.Ayarlar.OkcSayaci.Coz).ToList();
+            if (SeciliUid != k.Uid)
+            {
+                return;
+            }
+
+            _seriler.ItemsSource = seriler;
+            _sayaclar.ItemsSource = sayaclar;
         });
     }
 
@@ -452,7 +459,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
     {
         // Only an OkcSayacNesnesi in the form can be sent; the pattern also binds it for building
         // the request.
-        if (!CevrimiciMi()
+        if (SeciliUid.Length == 0 || !CevrimiciMi()
             || _sayacFormu.SelectedObject is not OkcSayacNesnesi n)
         {
             return;
