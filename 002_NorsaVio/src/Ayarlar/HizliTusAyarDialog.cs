@@ -62,7 +62,7 @@ public sealed class HizliTusAyarDialog : ArkaOfisDialog
         var palet = Satir(
             Alan("HizliTus.Palet", _palet),
             Dugme("HizliTus.PaletEkle", () => PaletAdAsync(null)),
-            Dugme("HizliTus.PaletAdlandir", () => PaletAdAsync(SeciliPalet)),
+            Dugme("HizliTus.PaletAdlandir", () => SeciliPalet is { } secili ? PaletAdAsync(secili) : Task.CompletedTask),
             Dugme("HizliTus.PaletSil", PaletSilAsync, "danger"),
             Dugme("HizliTus.VarsayilanYap", VarsayilanAsync),
             _varsayilan);
@@ -133,7 +133,7 @@ public sealed class HizliTusAyarDialog : ArkaOfisDialog
     {
         // Captured before the lists are replaced, so the same palette and category can be selected
         // again afterwards.
-        var oncekiPalet = SeciliPaletId;
+        var oncekiPalet = (_palet.SelectedItem as PaletSecimi)?.Id;
         var oncekiKategori = SeciliKategori?.Id;
 
         var paletler = new List<PaletSecimi> { new(0, "", Loc.Get("HizliTus.Genel")) };
