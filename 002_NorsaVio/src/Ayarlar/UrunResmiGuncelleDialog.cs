@@ -181,6 +181,11 @@ public sealed class UrunResmiGuncelleDialog : ArkaOfisDialog
 
     internal void DosyalariAl(IEnumerable<string> yollar)
     {
+        // A selection made during a run would replace the list that the upload still relies on.
+        if (_kosuyor)
+        {
+            return;
+        }
         // A new pick replaces the previous selection instead of adding to it, and it discards old
         // results.
         _dosyalar = UrunResmiAktarimi.Hazirla(yollar);
