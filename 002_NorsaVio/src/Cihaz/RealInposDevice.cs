@@ -459,13 +459,17 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
             BelgeTipi.CariHesap => InposNative.InposSaleType.DelayedPaymentType,
             _ => (InposNative.InposSaleType?) null, // Fiş, Faturalı, Iade
         };
-        // The flag is set before the native call, and also set when no type needs sending (Fis,
-        // Faturali, Iade). Later payments in the same sale skip this step either way.
-        _saleTypeUygulandi = true;
-        if (type is null) return OkcResult.Basari();
+        // The flag is set once the native call succeeds, and also when no type needs sending (Fis,
+        // Faturali, Iade). Later payments in the same sale then skip this step.
+        if (type is null)
+        {
+            _saleTypeUygulandi = true;
+            return OkcResult.Basari();
+        }
 
         var r = InposNative.inposext_set_sale_type(DefaultTimeoutMs, type.Value);
         if (r != InposNative.InposExtError.InposNoError) return Fail($"Satış Tipi ({_belge})", r);
+        _saleTypeUygulandi = true;
         return OkcResult.Basari();
     }
 
@@ -951,10 +955,12 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
     public void Dispose()
     {
         // The worker finishes the actions already queued, then leaves its loop. The join waits at
-        // most 2 s. Dispose does not call Kapat or remove the native callback.
+        // most 2 s; the queue is disposed only if the worker has left its loop. Dispose does not
+        // call Kapat or remove the native callback.
         _queue.CompleteAdding();
-        try { _worker.Join(TimeSpan.FromSeconds(2)); }
+        var bitti = false;
+        try { bitti = _worker.Join(TimeSpan.FromSeconds(2)); }
         catch { }
-        _queue.Dispose();
+        if (bitti) _queue.Dispose();
     }
 }
