@@ -232,6 +232,7 @@ public sealed class AppServices
         var h = _host;
         if (h is null) return;
         _host = null;
+        _okcHub = null;
         await h.StopAsync().ConfigureAwait(false);
         await h.DisposeAsync().ConfigureAwait(false);
         Running = false;
@@ -241,6 +242,12 @@ public sealed class AppServices
     /// Set by StartWebHost and cleared by HostuDurdurAsync; null means no host is running.
     /// </summary>
     private WebApplication? _host;
+
+    /// <summary>
+    /// Hub context of the running host; the single state-change handler sends through it.
+    /// </summary>
+    private IHubContext<OkcHub>? _okcHub;
+    private bool _durumAbone;
 
     /// <summary>
     /// Uygulama kapanışında yazarkasa kasiyer oturumunu ve bağlantısını kapatır.
@@ -315,11 +322,16 @@ public sealed class AppServices
         // current state.
         app.MapGet("/", () => Results.Json(Lisans.Ozet(Running, Url, Okc.Marka)));
 
-        var okcHub = app.Services.GetRequiredService<IHubContext<OkcHub>>();
+        _okcHub = app.Services.GetRequiredService<IHubContext<OkcHub>>();
         // Every register state change is sent as a string to all /okc clients under the
         // "DurumDegisti" method.
-        Okc.DurumDegisti += durum => okcHub.Clients.All.SendAsync("DurumDegisti", durum.ToString());
+        if (!_durumAbone)
+        {
+            _durumAbone = true;
+            Okc.DurumDegisti += durum => _okcHub?.Clients.All.SendAsync("DurumDegisti", durum.ToString());
+        }
 
+        Running = true;
         // RunAsync is not awaited, so StartWebHost returns while the host keeps running.
         var bitis = app.RunAsync();
         HostBitis = bitis;
@@ -331,7 +343,6 @@ public sealed class AppServices
             Monitor.Log("Köprü DURDU — " + (t.Exception?.GetBaseException().Message ?? "bilinmeyen hata"));
         }, TaskContinuationOptions.OnlyOnFaulted);
 
-        Running = true;
         Monitor.Log($"Köprü başladı — {Url} · yazarkasa: {Okc.Marka}");
     }
 
