@@ -81,9 +81,11 @@ public sealed class HardwareHub : Hub
 
     public bool OpenDrawer()
     {
-        // Logged before Open, whatever Open returns.
-        _monitor.Log("Çekmece açıldı");
-        return _drawer.Open();
+        // Logged after Open, only when Open succeeds.
+        var acildi = _drawer.Open();
+        if (acildi)
+            _monitor.Log("Çekmece açıldı");
+        return acildi;
     }
 
     public bool DrawerOpen() => _drawer.IsOpen;
