@@ -58,8 +58,14 @@ public sealed class OkcYuvasi : IOkcDevice
         // Any exception it throws is ignored, and the new device stays in place.
         try
         {
-            eski.Kapat();
-            eski.Dispose();
+            try
+            {
+                eski.Kapat();
+            }
+            finally
+            {
+                eski.Dispose();
+            }
         }
         catch
         {
