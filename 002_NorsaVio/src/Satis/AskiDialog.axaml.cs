@@ -160,6 +160,7 @@ public partial class AskiDialog : TbDialogWindow
                 a.No, a.Zaman, a.Musteri, a.Baslik, a.Tutar, a.AcikMi, a.Uid)));
             // Cached details are dropped because the reloaded sales may differ.
             _detaylar.Clear();
+            _yukleniyor = false;
             Goster();
         }
         catch (Exception hata) when (hata is not OutOfMemoryException)
