@@ -27,8 +27,8 @@ public sealed class MusteriEkraniPenceresi : Window
 {
     private static readonly IBrush Zemin = new LinearGradientBrush
     {
-        StartPoint = new RelativePoint(0, 0, RelativeUnit.Absolute),
-        EndPoint = new RelativePoint(1, 1, RelativeUnit.Absolute),
+        StartPoint = new RelativePoint(0, 0, RelativeUnit.Relative),
+        EndPoint = new RelativePoint(1, 1, RelativeUnit.Relative),
         GradientStops =
         {
             new GradientStop(Color.Parse("#0F172A"), 0),
