@@ -150,7 +150,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
                 satir.PersonelIstendi += s => _ = PersonelAsync(s.Kalem);
                 satir.SilIstendi += s => _ = SatirSilAsync(s.Kalem);
                 // İmleçle basınca klavye odağı vurgusu kalkar.
-                satir.PointerPressed += (_, _) => _klavyeOdagi = false;
+                satir.PointerPressed += (_, _) => { _klavyeOdagi = false; OdagiGoster(); };
             }
             // The index is refreshed on every pass, because removals shift later lines up.
             satir.Sira = i;
