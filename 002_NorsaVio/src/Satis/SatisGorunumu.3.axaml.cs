@@ -177,6 +177,8 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         catch (Exception ex) when (ex is not OutOfMemoryException)
         {
             HataKaydi.Yakala(ex);
+            if (!ReferenceEquals(sepet, Sepet)
+                || SepetKampanyasi.Imza(sepet.Goruntu(), CariId) != imza) return;
             sepet.KampanyaUygula(new Dictionary<string, decimal>(), null);
             Uyar(Loc.Get("Kupon.Cozulemedi"), MessageSeverity.Warning);
         }
