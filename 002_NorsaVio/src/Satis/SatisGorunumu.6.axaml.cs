@@ -52,10 +52,17 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var sepet = Sepet;
         var urunler = _gozler.Where(g => g.Urun is not null).Select(g => g.Urun.Id).ToList();
         FiyatlayiciyiHazirla();
-        var fiyatlar = await ListeFiyatlariAsync(sepet, urunler);
-        // Clears the pending marker only if it still names this key, so a newer request's marker
-        // stays in place.
-        if (_bekleyenEtiket == anahtar) _bekleyenEtiket = null;
+        IReadOnlyDictionary<long, decimal?> fiyatlar;
+        try
+        {
+            fiyatlar = await ListeFiyatlariAsync(sepet, urunler);
+        }
+        finally
+        {
+            // Clears the pending marker only if it still names this key, so a newer request's marker
+            // stays in place.
+            if (_bekleyenEtiket == anahtar) _bekleyenEtiket = null;
+        }
         // If the basket key changed during the await, this result is stale and is discarded. The
         // newer request fills the cache instead.
         if (anahtar != EtiketAnahtari()) return;
