@@ -62,6 +62,8 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
     /// attached to the visual tree more than once.
     /// </summary>
     private bool _kurtarmaSoruldu;
+    /// <summary>True while the restore prompt is open; open baskets are not written meanwhile.</summary>
+    private bool _kurtarmaAcik;
     private IReadOnlyList<PersonelSatiri>? _personeller;
 
     // --- Sol panelin genişlik yüzdesi.
@@ -388,6 +390,8 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
     /// <summary>Açık sepetleri cihaz depoya yazar; yazamazsa günlüğe kaydeder.</summary>
     private void AcikSepetleriYaz()
     {
+        // Nothing is written before the stored baskets are read or while the restore prompt is open.
+        if (!_kurtarmaSoruldu || _kurtarmaAcik) return;
         var kullanici = _kabuk?.Kullanici?.Username;
         // Without a logged-in user there is no key to store under, so nothing is written.
         if (string.IsNullOrEmpty(kullanici)) return;
@@ -439,15 +443,23 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
         var kalem = sepetler.Sum(x => x.Satirlar.Count);
         // Without a window the method returns and deletes nothing, so the stored baskets are kept.
         if (Pencere is not { } sahip) return;
-        if (await TbMessageBox.ConfirmAsync(sahip, Loc.Get("Kurtarma.Baslik"), Loc.Format("Kurtarma.Soru", sepetler.Count, kalem), MessageSeverity.Warning))
+        _kurtarmaAcik = true;
+        try
         {
-            // Restores the baskets in place of the current set, then shows an info message.
-            Kume.Kurtar(sepetler);
-            Uyar(Loc.Get("Kurtarma.Yuklendi"), MessageSeverity.Info);
+            if (await TbMessageBox.ConfirmAsync(sahip, Loc.Get("Kurtarma.Baslik"), Loc.Format("Kurtarma.Soru", sepetler.Count, kalem), MessageSeverity.Warning))
+            {
+                // Restores the baskets in place of the current set, then shows an info message.
+                Kume.Kurtar(sepetler);
+                Uyar(Loc.Get("Kurtarma.Yuklendi"), MessageSeverity.Info);
+            }
+            else if (await KurtarmadanVazgecAsync(sepetler))
+            {
+                _kabuk.Depo.AcikSepetleriSil(firma, kullanici);
+            }
         }
-        else if (await KurtarmadanVazgecAsync(sepetler))
+        finally
         {
-            _kabuk.Depo.AcikSepetleriSil(firma, kullanici);
+            _kurtarmaAcik = false;
         }
         BarkodKutu.Focus();
     }
