@@ -391,6 +391,7 @@ public partial class SatisGorunumu : UserControl, ISurfaceDescriptor
     {
         // Boş sepet Ctrl+Sil ile defalarca tetiklenince de diyalog açılmaz.
         if (Sepet.Bos) return;
+        if (KilitliyseUyar() || SepetKilidindeyseUyar()) return;
 
         SatisSepeti s = Sepet;
 
