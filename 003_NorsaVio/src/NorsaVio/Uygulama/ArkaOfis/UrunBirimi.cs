@@ -35,12 +35,12 @@ public sealed record UrunBirimi(string Uid, string Birim, decimal Carpan, string
         string b = birim.Trim();
 
         // Ek birim, ürünün taban birimiyle aynı adı taşıyamaz.
-        if (tabanBirim.Length > 0 && string.Equals(b, tabanBirim.Trim(), StringComparison.OrdinalIgnoreCase))
+        if (tabanBirim.Length > 0 && string.Compare(b, tabanBirim.Trim(), CultureInfo.GetCultureInfo("tr-TR"), CompareOptions.IgnoreCase) == 0)
             throw new ArgumentException($"Ek birim taban birimle ({tabanBirim.Trim()}) aynı olamaz.");
 
         // Null entries in mevcutBirimler never match. Name checks run before the multiplier is
         // parsed, so a duplicate name is reported even when the multiplier is also invalid.
-        if (mevcutBirimler != null && mevcutBirimler.Any(m => string.Equals(m?.Trim(), b, StringComparison.OrdinalIgnoreCase)))
+        if (mevcutBirimler != null && mevcutBirimler.Any(m => string.Compare(m?.Trim(), b, CultureInfo.GetCultureInfo("tr-TR"), CompareOptions.IgnoreCase) == 0))
             throw new ArgumentException($"\"{b}\" birimi bu üründe zaten tanımlı.");
 
         // "12" de, "12,5" de, "1.250,50" de kabul — "," ondalık ayırıcı sayılır. Hem virgül
