@@ -74,14 +74,22 @@ public sealed class YerelDepo : IDisposable
     private SqliteConnection Ac()
     {
         var c = new SqliteConnection(_cs);
-        c.Open();
-        // Her bağlantıya yazılır; SQLite bunları bağlantı başına ayarlar.
-        using var p = c.CreateCommand();
-        // busy_timeout makes a connection wait up to 5000 ms for another connection's lock instead
-        // of failing at once. Under WAL, synchronous=NORMAL syncs at checkpoints rather than on
-        // every commit.
-        p.CommandText = "PRAGMA journal_mode=WAL; PRAGMA busy_timeout=5000; PRAGMA synchronous=NORMAL;";
-        p.ExecuteNonQuery();
+        try
+        {
+            c.Open();
+            // Her bağlantıya yazılır; SQLite bunları bağlantı başına ayarlar.
+            using var p = c.CreateCommand();
+            // busy_timeout makes a connection wait up to 5000 ms for another connection's lock instead
+            // of failing at once. Under WAL, synchronous=NORMAL syncs at checkpoints rather than on
+            // every commit.
+            p.CommandText = "PRAGMA journal_mode=WAL; PRAGMA busy_timeout=5000; PRAGMA synchronous=NORMAL;";
+            p.ExecuteNonQuery();
+        }
+        catch
+        {
+            c.Dispose();
+            throw;
+        }
         return c;
     }
 
