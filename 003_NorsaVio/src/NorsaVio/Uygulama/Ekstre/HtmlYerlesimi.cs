@@ -1092,9 +1092,8 @@ internal sealed class HtmlYerlesimi
         double y = cy + aralik;
         HtmlDugum grup = null;
         YerlesikKutu govde = null;
-        // Row and group boxes span the content width, recomputed from k.G because k.G may have
-        // been widened above.
-        double ic = k.G - YatayEk(d.Stil, cg);
+        // Row and group boxes span the content width, including any widening applied above.
+        double ic = kullanilabilir + aralik * (duzen.Sutun + 1);
         foreach ((HtmlDugum satir, HtmlDugum g) in duzen.Satirlar)
         {
             // When the group changes, the previous group box is closed at the bottom of its last
