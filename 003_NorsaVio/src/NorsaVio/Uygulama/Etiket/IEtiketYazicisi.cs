@@ -54,7 +54,7 @@ public sealed class SistemGoruntuleyici : IEtiketYazicisi
     {
         var psi = AcmaKomutu(yol);
         try
-        { _ = _baslat(psi); }
+        { _baslat(psi)?.Dispose(); }
         catch (System.ComponentModel.Win32Exception e)
         {
             throw new InvalidOperationException(
@@ -173,10 +173,13 @@ public sealed class CupsEtiketYazicisi : IEtiketYazicisi
                 ArgumentList = { "-e" },
             });
             if (p == null) return Array.Empty<string>();
-            var cikti = p.StandardOutput.ReadToEnd();
-            // ReadToEnd returns once lpstat closes its output; WaitForExit then waits at most 3000
-            // ms for the exit code.
-            if (!p.WaitForExit(3000)) return Array.Empty<string>();
+            var sure = Stopwatch.StartNew();
+            var okuma = p.StandardOutput.ReadToEndAsync();
+            // The read and WaitForExit share one 3000 ms limit: the read completes once lpstat
+            // closes its output, and WaitForExit then waits for the exit code in the time left.
+            if (!okuma.Wait(3000)) return Array.Empty<string>();
+            var cikti = okuma.Result;
+            if (!p.WaitForExit(Math.Max(0, 3000 - (int)sure.ElapsedMilliseconds))) return Array.Empty<string>();
             if (p.ExitCode != 0) return new List<string>();
             // Each line is one name: lines are trimmed, blanks are dropped and ordinal duplicates
             // are removed in first-seen order. For example, "a\n\n a \nb" gives ["a", "b"].
