@@ -186,9 +186,9 @@ public sealed class EvrakTasarimcisi
     {
         var e = Eleman(bant, id);
         if (e == null || !Duzenlenebilir(e)) return false;
-        // Selection is cleared before Uygula, so the Degisti that Uygula raises already sees no
-        // selected element.
-        SeciliId = null;
+        // A selection of the deleted element is cleared before Uygula, so the Degisti that Uygula
+        // raises never sees a removed element selected.
+        if (SeciliBant == bant && SeciliId == id) SeciliId = null;
         Uygula(t => t.Bant(bant).Elemanlar.RemoveAll(x => x.Id == id));
         return true;
     }
