@@ -23,17 +23,20 @@ public static class EscPos
     private const byte Code128 = 73;
 
     /// <summary>
-    /// Barkod değeri ESC/POS'un uzunluk tabanlı kodlamasına sığmıyorsa (boş, 255 bayttan uzun,
-    /// basılamayan karakter) düz metin olarak basılır, fiş bozulmaz. Trim uygulanmaz.
+    /// Barkod değeri ESC/POS'un uzunluk tabanlı kodlamasına sığmıyorsa (boş, "{B" ile birlikte
+    /// 255 bayttan uzun, basılamayan karakter) düz metin olarak basılır, fiş bozulmaz. Trim
+    /// uygulanmaz.
     /// </summary>
     private static void Barkod(MemoryStream ms, string veri)
     {
         // Barcodes are always sent as ASCII, even when CP857 is available, because the code set
         // only takes printable ASCII.
         var ham = Encoding.ASCII.GetBytes(Aksansiz(veri));
-        // GS k carries the length in a single byte, so 1 to 255 bytes fit. For example, "ABC-123"
-        // is 7 printable bytes and becomes GS k 73 7 followed by the data.
-        if (ham.Length is > 255 or 0 || Array.Exists(ham, b => b is < 32 or > 126))
+        // The data starts with the code set selector "{B", and a "{" in the value is sent as "{{".
+        var kod = Encoding.ASCII.GetBytes("{B" + Aksansiz(veri).Replace("{", "{{", StringComparison.Ordinal));
+        // GS k carries the length in a single byte, so up to 255 bytes fit. For example, "ABC-123"
+        // is 7 printable bytes and becomes GS k 73 9 "{B" followed by the data.
+        if (kod.Length > 255 || ham.Length == 0 || Array.Exists(ham, b => b is < 32 or > 126))
         {
             // Values that cannot be a barcode are printed as plain bytes on their own line, so the
             // receipt continues instead of the printer misreading the command.
@@ -47,8 +50,8 @@ public static class EscPos
         ms.Write(new byte[] { GsB, 0x77, 0x02 }); // GS w 2: modül genişliği 2
         ms.Write(new byte[] { GsB, 0x48, 0x02 }); // GS H 2: okunur metin altta
         ms.Write(new byte[] { Esc, 0x61, 0x01 });      // ESC a 1: ortala
-        ms.Write(new byte[] { GsB, 0x6B, Code128, (byte)ham.Length }); // GS k m n + veri
-        ms.Write(ham);
+        ms.Write(new byte[] { GsB, 0x6B, Code128, (byte)kod.Length }); // GS k m n + veri
+        ms.Write(kod);                                  // {B: CODE128 kod kümesi B, sonra veri
         ms.Write(new byte[] { Esc, 0x61, 0x00 });      // sola dön (sonraki satırlar etkilenmesin)
         ms.WriteByte(0x0A);
     }
