@@ -101,7 +101,7 @@ public sealed class ProgramGuncelleme
             }
             // IndirAsync treats boyut as the exact expected byte count and divides by it for
             // progress, so it must be present and above zero.
-            if (!kok.TryGetProperty("boyut", out var boyutJ) || !boyutJ.TryGetInt64(out var boyut) || boyut <= 0)
+            if (!kok.TryGetProperty("boyut", out var boyutJ) || boyutJ.ValueKind != JsonValueKind.Number || !boyutJ.TryGetInt64(out var boyut) || boyut <= 0)
             {
                 throw new GuncellemeHatasi("Bilgi dosyasında boyut yok.");
             }
