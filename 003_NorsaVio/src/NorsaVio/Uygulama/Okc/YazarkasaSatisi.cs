@@ -3,7 +3,7 @@
  * refund invoices, checks the device link, and blocks VAT lines the device cannot sell and lines
  * with no department. Only then does it add the note, open the sale, write the items and payments,
  * close the sale and read the last receipt. Every refusal happens before the sale is opened. Once
- * items are being written, a failed item or payment cancels the sale.
+ * items are being written, a failed item, payment or close cancels the sale.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -134,7 +134,8 @@ public static class YazarkasaSatisi
         OkcSonuc satisSonuc = okc.SatisSonlandir(kart, sepet.Iade);
         if (!satisSonuc.Ok)
         {
-            // Unlike item and payment failures, a failed close returns without calling SatisIptal.
+            // Like item and payment failures, a failed close cancels the sale before returning.
+            okc.SatisIptal();
             return new YazarkasaSonucu(false, false, null, null, satisSonuc.Mesaj);
         }
 
