@@ -55,7 +55,8 @@ public static class BarkodAyarlariOkuyucu
             }
 
             using JsonDocument doc = JsonDocument.Parse(firmaDemeti);
-            if (!doc.RootElement.TryGetProperty("posBarkodKarakterleri", out JsonElement kok)
+            if (doc.RootElement.ValueKind != JsonValueKind.Object
+                || !doc.RootElement.TryGetProperty("posBarkodKarakterleri", out JsonElement kok)
                 || kok.ValueKind != JsonValueKind.Object)
             {
                 return null;
@@ -120,7 +121,8 @@ public static class BarkodAyarlariOkuyucu
 
             using JsonDocument doc = JsonDocument.Parse(magazaDemeti);
             // A missing key or a non-array value yields an empty list rather than null.
-            if (!doc.RootElement.TryGetProperty("scaleBarcodeDefs", out JsonElement dizi)
+            if (doc.RootElement.ValueKind != JsonValueKind.Object
+                || !doc.RootElement.TryGetProperty("scaleBarcodeDefs", out JsonElement dizi)
                 || dizi.ValueKind != JsonValueKind.Array)
             {
                 return [];
