@@ -32,10 +32,10 @@ public static partial class Gs1Ayristirici
     };
 
     /// <summary> Dort haneli AI'lerin ilk iki hanesi. </summary>
-    private static readonly HashSet<string> DortHaneli = ["31", "32", "33", "34", "35", "36", "39", "40", "42", "43", "80", "81", "82", "90", "91", "92", "93", "94", "95", "96", "97", "98", "99"];
+    private static readonly HashSet<string> DortHaneli = ["31", "32", "33", "34", "35", "36", "39", "43", "80", "81", "82"];
 
     /// <summary> Uc haneli AI'lerin ilk iki hanesi. </summary>
-    private static readonly HashSet<string> UcHaneli = ["24", "25", "41"];
+    private static readonly HashSet<string> UcHaneli = ["24", "25", "40", "41", "42"];
 
     /// <summary> Barkod okuyucunun sembol oneki (<c>]d2</c>, <c>]C1</c>, <c>]e0</c>, <c>]Q3</c>). </summary>
     [GeneratedRegex("^\\](d2|C1|e0|Q3)", RegexOptions.IgnoreCase)]
