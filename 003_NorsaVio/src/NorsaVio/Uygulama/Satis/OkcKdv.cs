@@ -46,17 +46,16 @@ public static class OkcKdv
         {
             return satir;
         }
-        // A line with a product id asks the card first. Without a card department, it uses the
-        // rate only when the rate is positive, otherwise 0. A line without a product id goes
-        // straight to the rate, so a Uid alone never reaches the card lookup.
-        if (satir.UrunId > 0)
+        // A line with a product id or a Uid asks the card first. Without a card department, it
+        // uses the rate. A line with neither goes straight to the rate.
+        if (satir.UrunId > 0 || satir.Uid.Length > 0)
         {
             int? kart = kartDepartmani(satir);
             if (kart is > 0)
             {
                 return satir with { KdvDepartmani = kart.Value };
             }
-            return satir with { KdvDepartmani = satir.KdvOrani > 0 ? OranaGore(departmanlar) : 0 };
+            return satir with { KdvDepartmani = OranaGore(departmanlar) };
         }
         return satir with { KdvDepartmani = OranaGore(departmanlar) };
 
