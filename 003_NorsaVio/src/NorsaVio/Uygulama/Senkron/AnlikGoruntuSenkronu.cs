@@ -192,7 +192,7 @@ namespace NorsaVio.Uygulama.Senkron
             // Sorting by barcode and then Uid makes the index hash independent of the order in
             // which the server sent the products.
             var indeks = urunler
-                .Where(u => u.Barkod.Length > 0)
+                .Where(u => u.Barkod.Trim().Length > 0)
                 .Select(u => (Barkod: u.Barkod.Trim(), u.Uid))
                 .OrderBy(b => b.Barkod, System.StringComparer.Ordinal)
                 .ThenBy(b => b.Uid, System.StringComparer.Ordinal)
