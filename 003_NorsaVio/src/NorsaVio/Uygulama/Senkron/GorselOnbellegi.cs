@@ -67,7 +67,22 @@ public sealed class GorselOnbellegi : IDisposable
         if (File.Exists(yol))
             return Task.FromResult<string?>(yol);
 
-        return _suren.GetOrAdd(yol, _ => IndirAsync(adres, yol, iptal));
+        var gorev = _suren.GetOrAdd(yol, _ => IndirAsync(adres, yol, CancellationToken.None));
+        if (gorev.IsCompleted)
+            _suren.TryRemove(new KeyValuePair<string, Task<string?>>(yol, gorev));
+        return BekleAsync(gorev, iptal);
+    }
+
+    private static async Task<string?> BekleAsync(Task<string?> gorev, CancellationToken iptal)
+    {
+        try
+        {
+            return await gorev.WaitAsync(iptal).ConfigureAwait(false);
+        }
+        catch (OperationCanceledException) when (iptal.IsCancellationRequested)
+        {
+            return null;
+        }
     }
 
     private async Task<string?> IndirAsync(string adres, string yol, CancellationToken iptal)
