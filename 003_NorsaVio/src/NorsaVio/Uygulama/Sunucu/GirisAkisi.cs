@@ -61,8 +61,9 @@ public sealed class GirisAkisi
         ArgumentException.ThrowIfNullOrWhiteSpace(kullanici);
         ArgumentNullException.ThrowIfNull(sifre);
         // Cleared first, so a new sign-in attempt never leaves an earlier user's pending retry
-        // behind.
+        // or last online response behind.
         _bekleyen = null;
+        _sonCevrimici = null;
         try
         {
             var yanit = await _cevrimiciGiris(kullanici, sifre, iptal).ConfigureAwait(false);
@@ -134,8 +135,8 @@ public sealed class GirisAkisi
     public void SifreDegisti(string yeniSifre)
     {
         ArgumentNullException.ThrowIfNull(yeniSifre);
-        // Does nothing if no online login has succeeded since construction or `Unut`, for example
-        // after an offline-only sign-in.
+        // Does nothing if no online login has succeeded since construction, `Unut` or the latest
+        // sign-in attempt, for example after an offline-only sign-in.
         if (_sonCevrimici is not { } son)
             return;
         var (kullanici, yanit) = son;
