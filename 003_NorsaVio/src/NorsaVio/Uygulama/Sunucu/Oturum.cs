@@ -58,8 +58,11 @@ public sealed class Oturum
     }
 
     /// <summary>Şimdi bitişe bir saatten az mı kaldı?</summary>
-    internal bool YenilemeZamani(DateTimeOffset simdi) =>
-        _bitis != DateTimeOffset.MinValue && simdi >= _bitis - TimeSpan.FromHours(1);
+    internal bool YenilemeZamani(DateTimeOffset simdi)
+    {
+        DateTimeOffset bitis; lock (_kilit) { bitis = _bitis; }
+        return bitis != DateTimeOffset.MinValue && simdi >= bitis - TimeSpan.FromHours(1);
+    }
 
     internal DateTimeOffset Bitis { get { lock (_kilit) { return _bitis; } } }
 }
