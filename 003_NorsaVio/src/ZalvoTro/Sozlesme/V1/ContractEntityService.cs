@@ -226,10 +226,10 @@ namespace ZalvoTro.Sozlesme.V1 {
       // Hands the same four pairs of descriptor and handler to a binder supplied by the caller
       // instead of building a definition. The binder decides what each registration does, which
       // lets hosting code apply its own binding steps.
-      serviceBinder.AddMethod(__Method_TicariContractGet, serviceImpl.TicariContractGet);
-      serviceBinder.AddMethod(__Method_TicariContractCreate, serviceImpl.TicariContractCreate);
-      serviceBinder.AddMethod(__Method_TicariContractUpdate, serviceImpl.TicariContractUpdate);
-      serviceBinder.AddMethod(__Method_TicariContractDelete, serviceImpl.TicariContractDelete);
+      serviceBinder.AddMethod(__Method_TicariContractGet, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.EmptyRequest, global::ZalvoTro.Sozlesme.V1.TicariContractGetResponse>(serviceImpl.TicariContractGet));
+      serviceBinder.AddMethod(__Method_TicariContractCreate, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.TicariContractCreateRequest, global::ZalvoTro.Sozlesme.V1.TicariContractSaveResponse>(serviceImpl.TicariContractCreate));
+      serviceBinder.AddMethod(__Method_TicariContractUpdate, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.TicariContractUpdateRequest, global::ZalvoTro.Sozlesme.V1.TicariContractSaveResponse>(serviceImpl.TicariContractUpdate));
+      serviceBinder.AddMethod(__Method_TicariContractDelete, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.TicariContractUpdateRequest, global::ZalvoTro.Sozlesme.V1.TicariContractDeleteResponse>(serviceImpl.TicariContractDelete));
     }
   }
 }
