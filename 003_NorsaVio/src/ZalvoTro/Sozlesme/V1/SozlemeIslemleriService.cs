@@ -280,12 +280,12 @@ namespace ZalvoTro.Sozlesme.V1 {
     {
       // Hands the same six pairs of descriptor and handler to a binder supplied by the caller, in
       // the order listed. The binder then decides how each one is registered.
-      serviceBinder.AddMethod(__Method_BasketGet, serviceImpl.BasketGet);
-      serviceBinder.AddMethod(__Method_BasketCreate, serviceImpl.BasketCreate);
-      serviceBinder.AddMethod(__Method_BasketUpdate, serviceImpl.BasketUpdate);
-      serviceBinder.AddMethod(__Method_AddItemToBasket, serviceImpl.AddItemToBasket);
-      serviceBinder.AddMethod(__Method_SaveItemCount, serviceImpl.SaveItemCount);
-      serviceBinder.AddMethod(__Method_DeleteItemCount, serviceImpl.DeleteItemCount);
+      serviceBinder.AddMethod(__Method_BasketGet, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.EmptyRequest, global::ZalvoTro.Sozlesme.V1.BasketGetResponse>(serviceImpl.BasketGet));
+      serviceBinder.AddMethod(__Method_BasketCreate, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.BasketCreateRequest, global::ZalvoTro.Sozlesme.V1.BasketSaveResponse>(serviceImpl.BasketCreate));
+      serviceBinder.AddMethod(__Method_BasketUpdate, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.BasketUpdateRequest, global::ZalvoTro.Sozlesme.V1.BasketSaveResponse>(serviceImpl.BasketUpdate));
+      serviceBinder.AddMethod(__Method_AddItemToBasket, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.BasketAddToBasketRequest, global::ZalvoTro.Sozlesme.V1.BasketSaveResponse>(serviceImpl.AddItemToBasket));
+      serviceBinder.AddMethod(__Method_SaveItemCount, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.BasketCreateRequest, global::ZalvoTro.Sozlesme.V1.BasketSaveResponse>(serviceImpl.SaveItemCount));
+      serviceBinder.AddMethod(__Method_DeleteItemCount, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::ZalvoTro.Sozlesme.V1.BasketAddToBasketRequest, global::ZalvoTro.Sozlesme.V1.BasketSaveResponse>(serviceImpl.DeleteItemCount));
     }
   }
 }
