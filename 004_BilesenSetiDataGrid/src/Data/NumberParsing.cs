@@ -3,7 +3,7 @@
  * MoneyParsing so every grid feature reads numbers the same way. Canonical rewrites parseable text
  * with the tr-TR culture and returns unparseable text unchanged. ToDecimal converts integral types
  * exactly, maps true and false to 1 and 0, sends strings through Parse, and gives null for NaN,
- * infinities and unknown types.
+ * infinities, magnitudes beyond the decimal range and unknown types.
  */
 using System.Globalization;
 using BilesenSeti.Controls;
@@ -47,8 +47,8 @@ public static class NumberParsing
 		uint ui => ui,
 		ulong ul => ul,
 		ushort us => us,
-		double db => double.IsFinite(db) ? (decimal?) (decimal) db : null,
-		float fl => float.IsFinite(fl) ? (decimal?) fl : null,
+		double db => double.IsFinite(db) && db < (double) decimal.MaxValue && db > (double) decimal.MinValue ? (decimal?) (decimal) db : null,
+		float fl => float.IsFinite(fl) && fl < (float) decimal.MaxValue && fl > (float) decimal.MinValue ? (decimal?) fl : null,
 		bool bo => bo ? 1m : 0m,
 		string str => Parse(str),
 		_ => null
