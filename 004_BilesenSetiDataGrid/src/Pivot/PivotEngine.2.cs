@@ -797,8 +797,18 @@ public static class PivotEngine
         // Paydalar ve önceki değer karşılaştırmaları yalnızca toplam olmayan yapraklar
         // üzerinden hesaplanır.
         var baseRows = Enumerable.Range(0, result.RowLeaves.Count).Where(i => !result.RowLeaves[i].IsTotal).ToList();
+        if (baseRows.Count == 0)
+        {
+            // An axis without fields has only its total leaf, which then serves as the base.
+            baseRows = Enumerable.Range(0, result.RowLeaves.Count).ToList();
+        }
+
         var baseColumns = Enumerable.Range(0, result.ColumnLeaves.Count)
             .Where(i => !result.ColumnLeaves[i].IsTotal).ToList();
+        if (baseColumns.Count == 0)
+        {
+            baseColumns = Enumerable.Range(0, result.ColumnLeaves.Count).ToList();
+        }
         for (var k = 0; k < valueCount; k++)
         {
             var mode = result.DataFields[k].Display;
