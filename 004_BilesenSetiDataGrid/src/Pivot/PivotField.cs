@@ -59,13 +59,13 @@ public sealed class PivotField
             case PivotValueDisplay.PercentDifferenceFromPrevious:
                 return v.ToString("N1", Locale) + "%";
         }
-        // Counts are whole numbers, so Count drops decimals: with Decimals=2, a count of 7 shows
-        // as "7", not "7,00". This override only reaches the plain-number branch below.
+        // Counts are whole numbers, so Count drops decimals and the lira sign: with Decimals=2, a
+        // count of 7 shows as "7", not "7,00".
         var decimals = Aggregate == ColumnAggregate.Count ? 0 : Decimals;
         // Money puts a lira sign after the number and uses tr-TR separators, so 1234.5 with
         // Decimals=2 gives "1.234,50 ₺".
-        return Kind == ColumnKind.Money ? v.ToString("N" + Decimals.ToString(Invariant), Locale) + " ₺"
-            : Kind == ColumnKind.Rate ? v.ToString("N" + Decimals.ToString(Invariant), Locale)
+        return Kind == ColumnKind.Money && Aggregate != ColumnAggregate.Count ? v.ToString("N" + Decimals.ToString(Invariant), Locale) + " ₺"
+            : Kind == ColumnKind.Rate ? v.ToString("N" + decimals.ToString(Invariant), Locale)
             : v.ToString("N" + decimals.ToString(Invariant), Locale);
     }
 
