@@ -62,7 +62,7 @@ public abstract class StripBase : Control
     {
         // Column changes can resize or reparent the pool, so they need a measure; offset and
         // viewport changes only move cells, so an arrange is enough.
-        AffectsMeasure<StripBase>(ColumnsProperty);
+        AffectsMeasure<StripBase>(ColumnsProperty, RowHeightProperty);
         AffectsArrange<StripBase>(HorizontalOffsetProperty, ViewportWidthProperty);
         AffectsRender<StripBase>(HorizontalOffsetProperty, ColumnsProperty, ViewportWidthProperty);
     }
@@ -194,9 +194,9 @@ public abstract class StripBase : Control
     /// </summary>
     internal GridColumn? ColumnAt(double x)
     {
-        // Tests spans in display order using arranged positions, which are not clipped to the
-        // scrolling container, so among overlapping spans the earlier column wins.
-        foreach (var column in VisibleColumns)
+        // Tests spans using arranged positions, which are not clipped to the scrolling container,
+        // so frozen columns are tested before unfrozen ones and win among overlapping spans.
+        foreach (var column in VisibleColumns.OrderBy(c => c.Freeze == ColumnFreeze.None))
         {
             var left = LeftEdgeOf(column);
             if (x >= left && x < left + column.Width)
