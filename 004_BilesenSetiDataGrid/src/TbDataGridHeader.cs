@@ -297,6 +297,14 @@ public sealed class TbDataGridHeader : PaintedStrip
         base.OnPointerMoved(e);
         var position = e.GetPosition(this);
 
+        // A resize whose button was released where this strip could not see it ends here.
+        if (_resizing is not null && !e.GetCurrentPoint(this).Properties.IsLeftButtonPressed)
+        {
+            _resizing = null;
+            e.Pointer.Capture(null);
+            ColumnResized?.Invoke(this, EventArgs.Empty);
+        }
+
         if (_resizing is { } resizing)
         {
             // Start width 120, press at 300, pointer at 260 gives 80; a pointer at 200 gives 20,
