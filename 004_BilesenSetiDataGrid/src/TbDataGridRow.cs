@@ -103,9 +103,9 @@ namespace BilesenSeti.DataGrid
             // A change of item, selection or current item re-measures the row, because cell text,
             // tones and the indicator's marker all depend on them.
             AffectsMeasure<TbDataGridRow>(ItemProperty, IsSelectedProperty, CurrentItemProperty);
-            // The current column and the selection also decide whether `Render` draws the focus
-            // ring and how it draws the selection box, so they repaint the row.
-            AffectsRender<TbDataGridRow>(CurrentColumnProperty, IsSelectedProperty);
+            // The current column, item and current item also decide whether `Render` draws the
+            // focus ring, and the selection how it draws the selection box, so they repaint the row.
+            AffectsRender<TbDataGridRow>(CurrentColumnProperty, IsSelectedProperty, ItemProperty, CurrentItemProperty);
             // A new editing column means the editor has to be placed over a different cell, which
             // only `ArrangeOverride` does.
             AffectsArrange<TbDataGridRow>(EditingColumnProperty);
@@ -707,8 +707,8 @@ namespace BilesenSeti.DataGrid
                 DrawSelectionBox(context, new Rect(LeftEdgeOf(indicator), 0, indicator.Width, Bounds.Height), IsSelected);
             }
 
-            // The ring marks the current cell only on a selected row.
-            if (IsSelected && CurrentColumn is { } column && FocusBrush is { } ring)
+            // The ring marks the current cell only on the current row.
+            if (Item is not null && ReferenceEquals(Item, CurrentItem) && CurrentColumn is { } column && FocusBrush is { } ring)
             {
                 var left = LeftEdgeOf(column);
                 // It is inset by 1 on every side so that the 2-wide pen stays inside the cell. For
