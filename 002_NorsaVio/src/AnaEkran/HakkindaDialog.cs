@@ -187,7 +187,7 @@ public sealed class HakkindaDialog : TbDialogWindow
             GuncellemeDurumu.Guncel => Loc.Format("Hakkinda.GuncelMetni", _denetim!.Kurulu.ToString(3)),
             GuncellemeDurumu.GuncelleVar when _denetim!.Yayindaki is { } u =>
                 Loc.Format("Hakkinda.YeniSurumMetni",
-                    u.Surum.ToString(3),
+                    u.Surum.ToString(u.Surum.Build < 0 ? 2 : 3),
                     (u.Boyut / 1024d / 1024d).ToString("0.#", System.Globalization.CultureInfo.GetCultureInfo("tr-TR"))) +
                 (string.IsNullOrWhiteSpace(u.Notlar) ? "" : Environment.NewLine + u.Notlar),
             not null => Loc.Format("Hakkinda.DenetlenemediMetni", _denetim!.Hata ?? ""),
@@ -229,7 +229,7 @@ public sealed class HakkindaDialog : TbDialogWindow
         _denetle.IsEnabled = false;
         _ilerleme.IsVisible = true;
         _ilerleme.Value = 0;
-        _durum.Text = Loc.Format("Hakkinda.Indiriliyor", yayin.Surum.ToString(3));
+        _durum.Text = Loc.Format("Hakkinda.Indiriliyor", yayin.Surum.ToString(yayin.Surum.Build < 0 ? 2 : 3));
         try
         {
             var hedef = Path.Combine(Path.GetTempPath(), "NorsaVioGuncelleme");
