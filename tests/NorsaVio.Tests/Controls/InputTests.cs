@@ -78,6 +78,16 @@ public class InputTests
     }
 
     [AvaloniaFact]
+    public void Masked_box_reduces_a_formatted_outside_value_to_its_digits()
+    {
+        var box = new TbMaskedBox { Mask = "(000) 000 00 00" };
+        Ui.Show(box);
+        box.Value = "(532) 123 45 67";
+        Assert.Equal("5321234567", box.Value);
+        Assert.Equal("(532) 123 45 67", box.Text);
+    }
+
+    [AvaloniaFact]
     public void Colour_button_and_unit_text_box_give_their_value()
     {
         var colour = new TbColorButton { AllowNull = true };

@@ -47,6 +47,24 @@ public class PanelTests
         Assert.Single(chat.Transcript.Children);
     }
 
+    [AvaloniaFact]
+    public void Chat_panel_stays_closed_to_sending_after_a_run_when_the_host_turned_sending_off()
+    {
+        var chat = new TbChatPanel();
+        Ui.Show(chat);
+        ChatSendEventArgs? sent = null;
+        chat.SendRequested += (_, e) => sent = e;
+
+        chat.CanSend = false;
+        chat.IsRunning = true;
+        chat.IsRunning = false;
+        chat.Composer.Text = "merhaba";
+        chat.Send();
+
+        Assert.Null(sent);
+        Assert.Empty(chat.Transcript.Children);
+    }
+
     private sealed class Target(Control control) : IDragDropTarget
     {
         public List<DragPayload> Dropped { get; } = new();
