@@ -367,13 +367,15 @@ public sealed class TbDataGridHeader : PaintedStrip
 
     /// <summary>
     /// Returns the first visible column whose right edge is within EdgeTolerance of x; if that
-    /// column is the indicator, the search stops with null, so that edge never resizes.
+    /// column is the indicator, the search stops with null, so that edge never resizes. An
+    /// unfrozen edge scrolled under a frozen column is hidden and skipped.
     /// </summary>
     private GridColumn? ColumnAtEdge(double x)
     {
         foreach (var column in VisibleColumns)
         {
             var right = LeftEdgeOf(column) + column.Width;
+            if (column.Freeze == ColumnFreeze.None && ColumnAt(right - 1) != column) continue;
             if (Math.Abs(x - right) <= EdgeTolerance)
                 return column.IsIndicator ? null : column;
         }
