@@ -63,6 +63,21 @@ public class GridDataTests
     }
 
     [Fact]
+    public void Pivot_without_column_fields_shows_a_percent_of_the_total()
+    {
+        var source = new PivotSource();
+        source.SetFields(
+        [
+            new PivotField { Name = "city", Header = "Şehir", Value = r => ((Sold)r).City, Role = PivotRole.Row },
+            new PivotField { Name = "amount", Header = "Tutar", Value = r => ((Sold)r).Amount, Kind = ColumnKind.Money, Role = PivotRole.Value, Display = PivotValueDisplay.PercentOfTotal },
+        ]);
+        source.Items = [new Sold("Ankara", new DateTime(2025, 1, 3), 30m), new Sold("İzmir", new DateTime(2025, 1, 9), 10m)];
+
+        Assert.Equal("75,0%", source.Result.Cell(0, 0, 0)!.Text);
+        Assert.Equal("25,0%", source.Result.Cell(1, 0, 0)!.Text);
+    }
+
+    [Fact]
     public void Filter_conditions_compare_by_the_column_kind()
     {
         var columns = Columns();
