@@ -2,8 +2,9 @@
  * The back office's shared list parts as a manager meets them: the status pill of the product and
  * category lists keeps only its choice highlighted when the list is shown again after a detail
  * view, the grid panel under every list shows the list's own selection buttons and names its
- * two exports, a customer card opened empty from the list is titled as a new customer, and the
- * import wizard names every kind it offers.
+ * two exports, a customer card opened empty from the list is titled as a new customer, the
+ * import wizard names every kind it offers, and a user card whose lists did not load keeps the
+ * user's personnel and till.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -15,6 +16,7 @@ using NorsaVio.ArkaOfis;
 using NorsaVio.Ayarlar;
 using NorsaVio.Uygulama.Aktarim;
 using NorsaVio.Uygulama.ArkaOfis;
+using ZalvoTro.Sozlesme.V1;
 
 namespace NorsaVio.Tests.Program;
 
@@ -79,5 +81,18 @@ public class ArkaOfisTests
 
         Assert.Equal(Enum.GetValues<AktarimTuru>().Length, sihirbaz.Turler.Count);
         Assert.All(sihirbaz.Turler, t => Assert.NotNull(Loc.TryGet("Aktar.Tur." + t)));
+    }
+
+    [AvaloniaFact]
+    public void A_user_card_whose_lists_did_not_load_keeps_the_users_personnel_and_till()
+    {
+        var kart = new KullaniciKartiDialog(null!, new ManagedUser
+        {
+            Uid = "u1", Id = 5, FullName = "Ayşe Kaya", RoleType = 3, DefaultPayAccountId = 7,
+            DataJson = "{\"personelId\":42}",
+        }).Kart();
+
+        Assert.Equal(42, kart.PersonelId);
+        Assert.Equal(7, kart.VarsayilanKasaId);
     }
 }

@@ -2,11 +2,12 @@
  * The sales screen's jobs as a cashier works them: a sale on a customer's account shows the
  * customer's earlier balance in the colour of its direction; a receipt returned in part through
  * the payment dialog (against the central-server stand-in, in-process) offers only the rest for
- * the next return.
+ * the next return; the top bar names a published version of two parts.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Threading;
+using NorsaVio.AnaEkran;
 using NorsaVio.Satis;
 using NorsaVio.Tests.Sunucu;
 using NorsaVio.Uygulama.ArkaOfis;
@@ -58,5 +59,14 @@ public class SatisTests
         var kalan = Assert.Single(FistenIade.Satirlar((await kabuk.Islemler.FaturaBelgeNoIleAsync(belgeNo))!));
         Assert.Equal(1m, kalan.Miktar);
         sahip.Close();
+    }
+
+    [AvaloniaFact]
+    public void The_top_bar_names_a_published_version_of_two_parts()
+    {
+        new App().Initialize();
+        var bant = new UstBant { YeniSurum = new Version(2, 5) };
+
+        Assert.Equal("Yeni sürüm: v2.5", bant.YeniSurumText.Text);
     }
 }
