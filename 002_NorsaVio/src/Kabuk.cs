@@ -490,7 +490,7 @@ public sealed class Kabuk : IDisposable
             // A failed move is logged and written to the local journal, and login goes on with the
             // new key.
             HataKaydi.Yakala(x);
-            Depo.GunlukYaz(DateTime.UtcNow, $"yerel anahtar taşınamadı: {x.Message}");
+            Depo.GunlukYaz(DateTime.Now, $"yerel anahtar taşınamadı: {x.Message}");
         }
     }
 
