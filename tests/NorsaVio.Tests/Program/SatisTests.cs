@@ -2,7 +2,8 @@
  * The sales screen's jobs as a cashier works them: a sale on a customer's account shows the
  * customer's earlier balance in the colour of its direction; a receipt returned in part through
  * the payment dialog (against the central-server stand-in, in-process) offers only the rest for
- * the next return; the top bar names a published version of two parts.
+ * the next return; the top bar names a published version of two parts; baskets left from the
+ * last session stay stored while the restore question is open.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -68,5 +69,25 @@ public class SatisTests
         var bant = new UstBant { YeniSurum = new Version(2, 5) };
 
         Assert.Equal("Yeni sürüm: v2.5", bant.YeniSurumText.Text);
+    }
+
+    [AvaloniaFact]
+    public async Task Baskets_left_from_the_last_session_stay_stored_while_the_restore_question_is_open()
+    {
+        await using var sunucu = await TestSunucusu.BaslatAsync();
+        using var kabuk = await sunucu.KasiyerKabuguAsync("Gıda", kategori =>
+            new UrunKarti { Kod = "U1", Ad = "Çikolata", Barkod = "8690000000035", KategoriId = kategori, SatisFiyati = 35m, KdvOrani = 20m });
+        var onceki = new SatisSepeti();
+        onceki.UrunEkle(kabuk.Katalog.UrunBarkodla("8690000000035")!, 2m);
+        kabuk.Depo.AcikSepetleriYaz(kabuk.YerelAnahtar, "kasiyer", [SepetJson.Yaz(onceki.Goruntu())]);
+
+        var gorunum = new SatisGorunumu(kabuk);
+        var pencere = new Window { Content = gorunum };
+        pencere.Show();
+        Dispatcher.UIThread.RunJobs();
+        gorunum.AcikSepetleriYazTest();
+
+        Assert.Single(kabuk.Depo.AcikSepetler(kabuk.YerelAnahtar, "kasiyer"));
+        pencere.Close();
     }
 }
