@@ -155,10 +155,9 @@ public sealed class EtiketTasarimcisi
     {
         var eleman = Eleman(id);
         if (eleman is null || !Duzenlenebilir(eleman)) return false;
-        // Selection is cleared quietly, even when a different element is deleted, so Uygula's
-        // single Bildir covers both; unknown or BilinmeyenEleman ids return false with no history
-        // entry.
-        _seciliId = null;
+        // A selection of the deleted element is cleared quietly, so Uygula's single Bildir covers
+        // both; unknown or BilinmeyenEleman ids return false with no history entry.
+        if (_seciliId == id) _seciliId = null;
         Uygula(t => t.Elemanlar.RemoveAll(x => x.Id == id));
         return true;
     }
