@@ -41,4 +41,13 @@ public class FisTests
         Assert.Contains("Köşe Market", Encoding.GetEncoding(857).GetString(bayt));
         Assert.DoesNotContain((byte)0x56, EscPos.Kodla(satirlar, kes: false)[^4..]);
     }
+
+    [Fact]
+    public void A_barcode_line_is_sent_as_code128_with_its_code_set()
+    {
+        var bayt = EscPos.Kodla([new FisCiktiSatiri("ABC-123", false, false, Barkod: true)], kes: false);
+        // GS k 73 n: CODE128 data opens with the code set selector "{B".
+        byte[] beklenen = [0x1D, 0x6B, 73, 9, .. "{BABC-123"u8];
+        Assert.Contains(Convert.ToHexString(beklenen), Convert.ToHexString(bayt));
+    }
 }

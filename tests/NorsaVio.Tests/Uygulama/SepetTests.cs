@@ -1,8 +1,10 @@
 /*
  * The sales basket: totals with line and receipt discounts, the VAT breakdown the receipt and the
- * invoice are built from, and offline pricing from a stored price bundle.
+ * invoice are built from, offline pricing from a stored price bundle, and a register sale whose
+ * close is refused.
  */
 using NorsaVio.Uygulama.Depo;
+using NorsaVio.Uygulama.Okc;
 using NorsaVio.Uygulama.Satis;
 using NorsaVio.Uygulama.Senkron;
 using ZalvoTro.Sozlesme.V1;
@@ -41,6 +43,35 @@ public class SepetTests
         // goes to its own line.
         sepet.UrunEkle(Urun(1, "100.00"));
         Assert.Equal(3, sepet.Kalemler.Count);
+    }
+
+    [Fact]
+    public void A_register_that_refuses_to_close_the_sale_has_the_sale_cancelled()
+    {
+        var okc = new KapatmayanYazarkasa();
+        var sepet = new Sepet
+        {
+            Satirlar = [new SepetSatiri { UrunId = 1, Ad = "Çay", Fiyat = 10m, Miktar = 1, KdvOrani = 20, KdvDepartmani = 1 }],
+        };
+        var kisimlar = new OkcKisimTablosu([new OkcKisimEslemesi("e1", 2, "S1", 1, 1, 20)], []);
+
+        var sonuc = YazarkasaSatisi.Calistir(okc, sepet, [new OdemeSatiri(OdemeYontemi.Nakit, 10m, 1)], kisimlar);
+
+        Assert.False(sonuc.Ok);
+        Assert.True(okc.Iptal);   // the register is not left in an open sale
+    }
+
+    private sealed class KapatmayanYazarkasa : IYazarkasa
+    {
+        public bool Iptal { get; private set; }
+        public bool Bagli => true;
+        public string SicilNo => "S1";
+        public OkcSonuc SatisBaslat(bool iade, OkcFaturaBasligi? fatura = null) => OkcSonuc.Basari;
+        public OkcSonuc KalemEkle(string ad, decimal miktar, decimal birimFiyat, int kdvBolumu, decimal indirim) => OkcSonuc.Basari;
+        public OkcSonuc OdemeEkle(bool kart, decimal tutar) => OkcSonuc.Basari;
+        public OkcSonuc SatisSonlandir(bool kart, bool iade) => OkcSonuc.Hata("Kağıt bitti");
+        public OkcSonuc SatisIptal() { Iptal = true; return OkcSonuc.Basari; }
+        public OkcFisBilgisi SonFis() => new(1, 1);
     }
 
     [Fact]
