@@ -3,6 +3,7 @@
  * and the express prefixes.
  */
 using NorsaVio.Uygulama.Satis;
+using NorsaVio.Uygulama.Senkron;
 
 namespace NorsaVio.Tests.Uygulama;
 
@@ -18,6 +19,23 @@ public class BarkodTests
         Assert.Equal(12, v.Adet);
         Assert.Equal("2026-06-30", v.Skt);
         Assert.Null(Gs1Ayristirici.Ayristir("0108699211111112")); // one AI, no prefix: not GS1
+    }
+
+    [Fact]
+    public void Gs1_reads_three_digit_order_number_and_two_digit_internal_ai()
+    {
+        var v = Gs1Ayristirici.Ayristir("]C10108699211111112400PO123\u001D91XYZ");
+        Assert.NotNull(v);
+        Assert.Equal("PO123", v!.Tumu["400"]);
+        Assert.Equal("XYZ", v.Tumu["91"]);
+    }
+
+    [Fact]
+    public void Barcode_settings_whose_json_root_is_null_fall_back()
+    {
+        var ayar = BarkodAyarlariOkuyucu.Oku(new MagazaAyarDemeti("null", "[]", 0, 0));
+        Assert.Null(ayar.Ekspres);
+        Assert.Empty(ayar.TeraziTanimlar);
     }
 
     [Fact]
