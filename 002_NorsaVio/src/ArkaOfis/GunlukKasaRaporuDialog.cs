@@ -224,13 +224,13 @@ public sealed class GunlukKasaRaporuDialog : RaporDialog
         _not.PlaceholderText = Loc.Get("GunlukKasa.AciklamaIpucu");
         _posSayimi.TextChanged += (_, _) => FarkiYaz();
         var sistemKutu = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8, VerticalAlignment = VerticalAlignment.Center };
-        sistemKutu.Children.Add(SoluketiKet("GunlukKasa.Sistem"));
+        sistemKutu.Children.Add(SolukEtiket("GunlukKasa.Sistem"));
         sistemKutu.Children.Add(_sistemKart);
         // Columns are: system amount (0), POS label (1), count box in the star column (2),
         // difference label (3), difference value (4).
         var mutabakat = new Grid { ColumnDefinitions = new ColumnDefinitions("Auto,Auto,*,Auto,Auto"), ColumnSpacing = 10 };
-        var posSolu = SoluketiKet("Rapor.PosGunSonu");
-        var farkSolu = SoluketiKet("GunlukKasa.Fark");
+        var posSolu = SolukEtiket("Rapor.PosGunSonu");
+        var farkSolu = SolukEtiket("GunlukKasa.Fark");
         // NaN clears the fixed 130 width so the box stretches across the star column.
         _posSayimi.Width = double.NaN;
         _posSayimi.HorizontalAlignment = HorizontalAlignment.Stretch;
@@ -440,7 +440,7 @@ public sealed class GunlukKasaRaporuDialog : RaporDialog
         VerticalAlignment = VerticalAlignment.Center,
     };
 
-    private static TextBlock SoluketiKet(string anahtar) => new()
+    private static TextBlock SolukEtiket(string anahtar) => new()
     {
         Text = Loc.Get(anahtar),
         FontSize = 14,
