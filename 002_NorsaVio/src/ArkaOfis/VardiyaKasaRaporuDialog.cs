@@ -93,9 +93,9 @@ public sealed class VardiyaKasaRaporuDialog : RaporDialog
 
         // ── Üst şerit: önceki / vardiya / sonraki ──
         var geri = CubukDugmesi(null, "ChevronLeft");
-        geri.Click += CekmeliyeTikla;
+        geri.Click += GeriTikla;
         var ileri = CubukDugmesi(null, "ChevronRight");
-        ileri.Click += DevrayaTikla;
+        ileri.Click += IleriTikla;
         var cubuk = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8, Margin = new Thickness(0, 0, 0, 16), Children = { geri, _vardiya, ileri } };
         DockPanel.SetDock(cubuk, Dock.Top);
 
@@ -385,11 +385,11 @@ public sealed class VardiyaKasaRaporuDialog : RaporDialog
     /// <summary>
     /// Steps one position forward in the shift list.
     /// </summary>
-    private void DevrayaTikla(object? sender, RoutedEventArgs e) => Kaydir(1);
+    private void IleriTikla(object? sender, RoutedEventArgs e) => Kaydir(1);
     /// <summary>
     /// Steps one position back in the shift list.
     /// </summary>
-    private void CekmeliyeTikla(object? sender, RoutedEventArgs e) => Kaydir(-1);
+    private void GeriTikla(object? sender, RoutedEventArgs e) => Kaydir(-1);
 
     private async void ExceleTikla(object? sender, RoutedEventArgs e) => await DisaAktarAsync(false);
     private async void PdfeTikla(object? sender, RoutedEventArgs e) => await DisaAktarAsync(true);
