@@ -2,7 +2,7 @@
  * Posts a single customer account transaction of a fixed document type for one customer. Girdi
  * collects the selected account, amount, trimmed description and date. KaydetAsync commits the
  * typed amount, sends the entry through the base class's single-write guard, stores the returned
- * document number, marks the dialog as saved and accepts it. Until that succeeds, Degistir cancels
+ * document number, marks the dialog as saved and accepts it. Until that succeeds, Kapaniyor cancels
  * its event and starts a save instead.
  */
 using Avalonia.Controls;
@@ -34,7 +34,7 @@ public sealed class CariHareketDialog : ArkaOfisDialog
     private readonly TextBox _aciklama;
     private readonly Button _kaydet;
     /// <summary>
-    /// Becomes true only after a successful server write. It stops repeat saves and lets Degistir
+    /// Becomes true only after a successful server write. It stops repeat saves and lets Kapaniyor
     /// pass.
     /// </summary>
     private bool _kaydedildi;
@@ -75,8 +75,8 @@ public sealed class CariHareketDialog : ArkaOfisDialog
         Buttons = DialogButtons.None;
         FooterContent = Satir(iptal, _kaydet);
         _tutar.KeyDown += Tusla;
-        KeyDown += HmrTusla;
-        Accepting += Degistir;
+        KeyDown += EscIleKapat;
+        Accepting += Kapaniyor;
         Opened += Acildi;
     }
 
@@ -127,7 +127,7 @@ public sealed class CariHareketDialog : ArkaOfisDialog
             var belge = await Islemler.CariHareketKaydetAsync(Girdi());
             BelgeNo = belge;
         })) return;
-        // Set before Accept, so from here on Degistir no longer cancels.
+        // Set before Accept, so from here on Kapaniyor no longer cancels.
         _kaydedildi = true;
         Accept();
     }
@@ -157,7 +157,7 @@ public sealed class CariHareketDialog : ArkaOfisDialog
 
     private void Kaydet(object? sender, RoutedEventArgs e) => TryAccept();
 
-    private void HmrTusla(object? sender, KeyEventArgs e)
+    private void EscIleKapat(object? sender, KeyEventArgs e)
     {
         // Değiştiricisiz Esc pencereyi kapatır.
         if (e.Key != Key.Escape || e.KeyModifiers != KeyModifiers.None) return;
@@ -165,7 +165,7 @@ public sealed class CariHareketDialog : ArkaOfisDialog
         Dismiss();
     }
 
-    private void Degistir(object? sender, CancelEventArgs e)
+    private void Kapaniyor(object? sender, CancelEventArgs e)
     {
         // Kaydedilmemişse kapatma durdurulur ve kaydetme denenir.
         if (_kaydedildi) return;
