@@ -93,7 +93,7 @@ public sealed class FisBulDialog : ArkaOfisDialog
         ust.Margin = new Avalonia.Thickness(0, 0, 0, 8);
         DockPanel.SetDock(ust, Dock.Top);
         Govde.Content = new DockPanel { Children = { ust, new Panel { Children = { _izgara, _adaylar } } } };
-        _belgeNo.KeyDown += KutuTakip;
+        _belgeNo.KeyDown += EnterIleBul;
         Accepting += Tamam;
         Opened += Acik;
     }
@@ -203,7 +203,7 @@ public sealed class FisBulDialog : ArkaOfisDialog
         Secilenler = secili;
     }
 
-    private void KutuTakip(object? _, KeyEventArgs e)
+    private void EnterIleBul(object? _, KeyEventArgs e)
     {
         if (e.Key == Key.Enter)
             _ = BulAsync();
