@@ -457,7 +457,7 @@ public partial class Cekmece : UserControl
         Olustur("Cekmece.Vardiya", "Calculator", () => VardiyaKomutu);
         Olustur("Cekmece.Hakkinda", "InformationOutline", () => HakkindaKomutu);
 
-        KullaniciMenuPaneli.Children.Add(Kuculen());
+        KullaniciMenuPaneli.Children.Add(AyiriciCizgi());
 
         var temaBaslik = KasaKaynak.Metin(Loc.Get("Cekmece.Gorunum"), 10, FontWeight.Bold, "Kasa.Beyaz30");
         temaBaslik.LetterSpacing = 1.2;
@@ -493,7 +493,7 @@ public partial class Cekmece : UserControl
             Child = temaGrid
         }.Bagla(Border.BackgroundProperty, "Kasa.Beyaz05"));
 
-        KullaniciMenuPaneli.Children.Add(Kuculen());
+        KullaniciMenuPaneli.Children.Add(AyiriciCizgi());
         // Logout is added last, below the theme section, and uses the danger style.
         Olustur("Cekmece.Cikis", "Logout", () => CikisKomutu, tehlike: true);
     }
@@ -509,7 +509,7 @@ public partial class Cekmece : UserControl
     }
 
     // Üyelik menüsündeki ayırıcı (çizgi).
-    internal static Border Kuculen()
+    internal static Border AyiriciCizgi()
     {
         // Draws a 1px horizontal rule with margin on every side, used to separate the sections of
         // the user menu.
