@@ -58,7 +58,7 @@ public sealed class Kabuk : IDisposable
     private IReadOnlyList<IptalSebebi> _iptalSebepleri = Array.Empty<IptalSebebi>();
     /// <summary>
     /// Holds the load in progress so concurrent callers await the same task; it is reset in the
-    /// finally block of YuklaAsync.
+    /// finally block of SebepleriYukleAsync.
     /// </summary>
     private Task<IReadOnlyList<IptalSebebi>> _iptalSebepYuklemesi;
 
@@ -144,9 +144,9 @@ public sealed class Kabuk : IDisposable
         if (_iptalSebepleri.Count > 0 || Islemler is null)
             return Task.FromResult(_iptalSebepleri);
 
-        return _iptalSebepYuklemesi ??= YuklaAsync();
+        return _iptalSebepYuklemesi ??= SebepleriYukleAsync();
 
-        async Task<IReadOnlyList<IptalSebebi>> YuklaAsync()
+        async Task<IReadOnlyList<IptalSebebi>> SebepleriYukleAsync()
         {
             try
             {
