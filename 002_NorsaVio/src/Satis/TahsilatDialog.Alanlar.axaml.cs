@@ -83,7 +83,7 @@ public partial class TahsilatDialog : TbDialogWindow
     }
 
     /// <summary>Bir satırın tutarı değişince ödenen ve kalan yeniden yazılır.</summary>
-    private void KutuMatrakla(object? sender, AvaloniaPropertyChangedEventArgs e)
+    private void TutarDegisti(object? sender, AvaloniaPropertyChangedEventArgs e)
     {
         if (e.Property == TbMoneyBox.ValueProperty) ToplamlariGoster();
     }

@@ -107,7 +107,7 @@ public partial class TahsilatDialog : TbDialogWindow
         // otherwise.
         var gosterim = kur is null ? tamTutar : ParaGosterimi.Cevir(tamTutar, kur);
         var tutarKutu = new TbMoneyBox { Value = gosterim, HorizontalAlignment = HorizontalAlignment.Stretch };
-        tutarKutu.PropertyChanged += KutuMatrakla;
+        tutarKutu.PropertyChanged += TutarDegisti;
         foreach (Control c in new Control[] { hesap, tutarKutu })
             c.Bind(HeightProperty, new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("Tb.Size.ControlXL"));
         hesap.FontSize = 16; tutarKutu.FontSize = 20; tutarKutu.FontWeight = FontWeight.SemiBold;
