@@ -1,7 +1,7 @@
 /*
  * The view's entry point for the payment dialog. InitializeComponent runs the code-built view
  * (Doldur) and then reads every named control back from the window's name scope into the fields
- * the rest of the dialog uses. XamlClosure_4 hands Doldur its deferred pieces: the three green
+ * the rest of the dialog uses. ErtelenmisParcalar hands Doldur its deferred pieces: the three green
  * brushes of the complete button (normal, hover, pressed) and the window template. Amount edits
  * and new rows keep the totals and the settings button in step.
  */
@@ -95,12 +95,12 @@ public partial class TahsilatDialog : TbDialogWindow
             + Loc.Get(yontem == OdemeYontemi.Nakit ? "TahsilatFormAyari.Kasalar" : "TahsilatFormAyari.Bankalar"));
 
     /// <summary>Görünümün ertelenmiş parçaları: tamamla düğmesinin fırçaları ve pencere şablonu.</summary>
-    private static class XamlClosure_4
+    private static class ErtelenmisParcalar
     {
-        public static object Build_1(IServiceProvider _) => YesilFirca;
-        public static object Build_2(IServiceProvider _) => KoyuYesilFirca;
-        public static object Build_3(IServiceProvider _) => EnKoyuYesilFirca;
-        public static object Build_4(IServiceProvider _) => PencereSablonuOlustur().Build(null!);
+        public static object TamamlaFircasi(IServiceProvider _) => YesilFirca;
+        public static object TamamlaUzerindeFircasi(IServiceProvider _) => KoyuYesilFirca;
+        public static object TamamlaBasiliFircasi(IServiceProvider _) => EnKoyuYesilFirca;
+        public static object PencereSablonu(IServiceProvider _) => PencereSablonuOlustur().Build(null!);
     }
 
     /// <summary>Kod içinden kurulan görünümün işaretleme uzantılarına verilen boş hizmet sağlayıcı.</summary>

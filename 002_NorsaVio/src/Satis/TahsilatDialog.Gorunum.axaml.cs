@@ -80,15 +80,15 @@ public partial class TahsilatDialog : TbDialogWindow
         // Deferred entries run their factory only when the key is first looked up. These three
         // keys are requested by the "tamamla" button styles below for the normal, hover and
         // pressed states.
-        kaynaklar.AddDeferred("Tahsilat.Tamamla", _ => XamlClosure_4.Build_1(hizmetler));
-        kaynaklar.AddDeferred("Tahsilat.TamamlaHover", _ => XamlClosure_4.Build_2(hizmetler));
-        kaynaklar.AddDeferred("Tahsilat.TamamlaPressed", _ => XamlClosure_4.Build_3(hizmetler));
+        kaynaklar.AddDeferred("Tahsilat.Tamamla", _ => ErtelenmisParcalar.TamamlaFircasi(hizmetler));
+        kaynaklar.AddDeferred("Tahsilat.TamamlaHover", _ => ErtelenmisParcalar.TamamlaUzerindeFircasi(hizmetler));
+        kaynaklar.AddDeferred("Tahsilat.TamamlaPressed", _ => ErtelenmisParcalar.TamamlaBasiliFircasi(hizmetler));
 
         // Replaces the window's control template; its visual tree comes from
-        // XamlClosure_4.Build_4, given the same service provider as the rest of the build.
+        // ErtelenmisParcalar.PencereSablonu, given the same service provider as the rest of the build.
         pencere.Template = new ControlTemplate
         {
-            Content = (Func<IServiceProvider?, object?>)(_ => XamlClosure_4.Build_4(hizmetler))
+            Content = (Func<IServiceProvider?, object?>)(_ => ErtelenmisParcalar.PencereSablonu(hizmetler))
         };
 
         // Stiller
