@@ -670,7 +670,7 @@ namespace NorsaVio
                     : tur is AktarimTuru.YeniUrun or AktarimTuru.UrunGuncelleme ? "PackageVariantClosed"
                     : "Barcode",
                 new TbCommand("aktar." + id, "Cmd.Ayar.DosyadanAktar", _ => AktarAc(tur), _ => Yonetici));
-            // Every Ayr call indexes the registry, so each referenced command id must already be
+            // Every KomutOgesi call indexes the registry, so each referenced command id must already be
             // registered by KomutlariKur. Some items share a command, e.g. temelAyarlar and
             // firmaBilgileri both run ayar.temel.
             Cekmece.GruplariKur(
@@ -678,15 +678,15 @@ namespace NorsaVio
                 new CekmeceGrubu(
                     "islemler", Loc.Get("Cekmece.Grup.Islemler"), Loc.Get("Cekmece.Bolum.Yonetim"), "Calculator",
                     [
-                        Ayr("urunler", "islem.urunler", "PackageVariantClosed"),
-                        Ayr("kategoriler", "islem.kategoriler", "FileTreeOutline"),
-                        Ayr("fiyatListeleri", "islem.fiyatListeleri", "SaleOutline"),
-                        Ayr("etiketListesi", "islem.etiketListesi", "TagMultipleOutline"),
-                        Ayr("stokGirisCikis", "islem.stokGirisCikis", "SwapVertical"),
-                        Ayr("sayim", "islem.sayim", "ClipboardCheckOutline"),
-                        Ayr("musteriler", "islem.musteriler", "AccountMultipleOutline"),
-                        Ayr("kasalar", "islem.kasalar", "WalletOutline"),
-                        Ayr("bankalar", "islem.bankalar", "Bank"),
+                        KomutOgesi("urunler", "islem.urunler", "PackageVariantClosed"),
+                        KomutOgesi("kategoriler", "islem.kategoriler", "FileTreeOutline"),
+                        KomutOgesi("fiyatListeleri", "islem.fiyatListeleri", "SaleOutline"),
+                        KomutOgesi("etiketListesi", "islem.etiketListesi", "TagMultipleOutline"),
+                        KomutOgesi("stokGirisCikis", "islem.stokGirisCikis", "SwapVertical"),
+                        KomutOgesi("sayim", "islem.sayim", "ClipboardCheckOutline"),
+                        KomutOgesi("musteriler", "islem.musteriler", "AccountMultipleOutline"),
+                        KomutOgesi("kasalar", "islem.kasalar", "WalletOutline"),
+                        KomutOgesi("bankalar", "islem.bankalar", "Bank"),
                         new("dosyadanAktar", Loc.Get("Cekmece.Oge.dosyadanAktar"), "FileUploadOutline", Gorunur: Yon, Cocuklar:
                         [
                             Aktar("aktarMusteri", AktarimTuru.Musteri),
@@ -695,54 +695,54 @@ namespace NorsaVio
                             Aktar("aktarUrunKodu", AktarimTuru.UrunKodu),
                             Aktar("aktarBarkod", AktarimTuru.Barkod),
                             Aktar("aktarUreticiKodu", AktarimTuru.UreticiKodu),
-                            Ayr("aktarUrunResmi", "ayar.urunResmi", "PackageVariantClosed")
+                            KomutOgesi("aktarUrunResmi", "ayar.urunResmi", "PackageVariantClosed")
                         ])
                     ]),
                 new CekmeceGrubu(
                     "raporlar", Loc.Get("Cekmece.Grup.Raporlar"), Loc.Get("Cekmece.Bolum.Raporlar"), "ChartBar",
                     [
-                        Ayr("gunlukKasaRaporu", "rapor.gunlukKasa", "ChartBar"),
-                        Ayr("vardiyaKasaRaporu", "rapor.vardiyaKasa", "ChartBar"),
-                        Ayr("posEvraki", "islem.posEvraki", "ReceiptTextOutline"),
-                        Ayr("urunHareketRaporu", "rapor.urunHareket", "PackageVariantClosed"),
-                        Ayr("urunHareketGenelRaporu", "rapor.urunHareketGenel", "PackageVariantClosed"),
-                        Ayr("kasaRaporuArsivi", "rapor.kasaArsivi", "ChartBar"),
-                        Ayr("vardiyaGecmisi", "rapor.vardiyaGecmisi", "ClockOutline"),
-                        Ayr("sayimlar", "rapor.sayimlar", "ClipboardCheckOutline", Gorunur: Yon),
-                        Ayr("silinenler", "rapor.silinenler", "ShieldAlertOutline", Gorunur: Yon),
-                        Ayr("denetimKayitlari", "rapor.denetimKayitlari", "History", Gorunur: Yon),
-                        Ayr("karZarar", "rapor.karZarar", "TrendingUp", Gorunur: Yon),
-                        Ayr("stokDegerleme", "rapor.stokDegerleme", "PackageVariant", Gorunur: Yon),
+                        KomutOgesi("gunlukKasaRaporu", "rapor.gunlukKasa", "ChartBar"),
+                        KomutOgesi("vardiyaKasaRaporu", "rapor.vardiyaKasa", "ChartBar"),
+                        KomutOgesi("posEvraki", "islem.posEvraki", "ReceiptTextOutline"),
+                        KomutOgesi("urunHareketRaporu", "rapor.urunHareket", "PackageVariantClosed"),
+                        KomutOgesi("urunHareketGenelRaporu", "rapor.urunHareketGenel", "PackageVariantClosed"),
+                        KomutOgesi("kasaRaporuArsivi", "rapor.kasaArsivi", "ChartBar"),
+                        KomutOgesi("vardiyaGecmisi", "rapor.vardiyaGecmisi", "ClockOutline"),
+                        KomutOgesi("sayimlar", "rapor.sayimlar", "ClipboardCheckOutline", gorunur: Yon),
+                        KomutOgesi("silinenler", "rapor.silinenler", "ShieldAlertOutline", gorunur: Yon),
+                        KomutOgesi("denetimKayitlari", "rapor.denetimKayitlari", "History", gorunur: Yon),
+                        KomutOgesi("karZarar", "rapor.karZarar", "TrendingUp", gorunur: Yon),
+                        KomutOgesi("stokDegerleme", "rapor.stokDegerleme", "PackageVariant", gorunur: Yon),
                     ]),
                 new CekmeceGrubu(
                     "ayarlar", Loc.Get("Cekmece.Grup.Ayarlar"), Loc.Get("Cekmece.Bolum.Ayarlar"), "CogOutline",
                     [
-                        Ayr("musteriEkrani", "gorunum.musteriEkrani", "Monitor"),
-                        Ayr("hizliTusListesi", "ayar.hizliTus", "ViewGridOutline", Gorunur: Yon),
+                        KomutOgesi("musteriEkrani", "gorunum.musteriEkrani", "Monitor"),
+                        KomutOgesi("hizliTusListesi", "ayar.hizliTus", "ViewGridOutline", gorunur: Yon),
                         new("dizaynlar", Loc.Get("Cekmece.Oge.dizaynlar"), "PrinterOutline", Cocuklar:
                         [
-                            Ayr("fisDizayn", "ayar.fisDizayn", "ReceiptOutline"),
-                            Ayr("iadeFisiDizayn", "ayar.iadeFisiDizayn", "ReceiptOutline"),
-                            Ayr("askiFisiDizayn", "ayar.askiFisiDizayn", "ReceiptOutline"),
-                            Ayr("etiketTasarimcisi", "ayar.etiketTasarimcisi", "TagMultipleOutline"),
-                            Ayr("evrakTasarimcisi", "ayar.evrakTasarimcisi", "FileDocumentOutline"),
-                            Ayr("ekstreSablonlari", "ayar.ekstreSablonlari", "ReceiptOutline"),
+                            KomutOgesi("fisDizayn", "ayar.fisDizayn", "ReceiptOutline"),
+                            KomutOgesi("iadeFisiDizayn", "ayar.iadeFisiDizayn", "ReceiptOutline"),
+                            KomutOgesi("askiFisiDizayn", "ayar.askiFisiDizayn", "ReceiptOutline"),
+                            KomutOgesi("etiketTasarimcisi", "ayar.etiketTasarimcisi", "TagMultipleOutline"),
+                            KomutOgesi("evrakTasarimcisi", "ayar.evrakTasarimcisi", "FileDocumentOutline"),
+                            KomutOgesi("ekstreSablonlari", "ayar.ekstreSablonlari", "ReceiptOutline"),
                         ]),
-                        Ayr("temelAyarlar", "ayar.temel", "CogOutline", Gorunur: Yon),
-                        Ayr("magazaAyarlari", "ayar.magaza", "StorefrontOutline", Gorunur: Yon),
-                        Ayr("kullanicilar", "islem.kullanicilar", "AccountMultipleOutline", Gorunur: Yon),
-                        Ayr("onayKodu", "ayar.onayKodu", "ShieldCheckOutline", Gorunur: Yon),
-                        Ayr("eBelge", "ayar.ebelge", "FileCheckOutline", Gorunur: Yon),
-                        Ayr("firmaBilgileri", "ayar.temel", "StorefrontOutline", Gorunur: Yon),
-                        Ayr("yerelAyarlar", "ayar.yerel", "CogOutline"),
-                        Ayr("kdvDepartmanlari", "ayar.kdvDepartmanlari", "Percent"),
-                        Ayr("dovizBirimleri", "ayar.dovizBirimleri", "WalletOutline"),
-                        Ayr("dovizKurlari", "ayar.dovizKurlari", "WalletOutline"),
-                        Ayr("kartSayaclari", "ayar.sayaclar", "Grid", Gorunur: Yon),
-                        Ayr("evrakSayaclari", "ayar.sayaclar", "ReceiptOutline", Gorunur: Yon),
-                        Ayr("teraziBarkodu", "ayar.terazi", "ScaleBalance", Gorunur: Yon),
-                        Ayr("barkodKarakterleri", "ayar.barkodKarakterleri", "Barcode", Gorunur: Yon),
-                        new("yazarKasa", Loc.Get("Cekmece.Oge.yazarKasa"), "Chip", Cocuklar: [Ayr("inpos", "ayar.cihaz", "Chip")])
+                        KomutOgesi("temelAyarlar", "ayar.temel", "CogOutline", gorunur: Yon),
+                        KomutOgesi("magazaAyarlari", "ayar.magaza", "StorefrontOutline", gorunur: Yon),
+                        KomutOgesi("kullanicilar", "islem.kullanicilar", "AccountMultipleOutline", gorunur: Yon),
+                        KomutOgesi("onayKodu", "ayar.onayKodu", "ShieldCheckOutline", gorunur: Yon),
+                        KomutOgesi("eBelge", "ayar.ebelge", "FileCheckOutline", gorunur: Yon),
+                        KomutOgesi("firmaBilgileri", "ayar.temel", "StorefrontOutline", gorunur: Yon),
+                        KomutOgesi("yerelAyarlar", "ayar.yerel", "CogOutline"),
+                        KomutOgesi("kdvDepartmanlari", "ayar.kdvDepartmanlari", "Percent"),
+                        KomutOgesi("dovizBirimleri", "ayar.dovizBirimleri", "WalletOutline"),
+                        KomutOgesi("dovizKurlari", "ayar.dovizKurlari", "WalletOutline"),
+                        KomutOgesi("kartSayaclari", "ayar.sayaclar", "Grid", gorunur: Yon),
+                        KomutOgesi("evrakSayaclari", "ayar.sayaclar", "ReceiptOutline", gorunur: Yon),
+                        KomutOgesi("teraziBarkodu", "ayar.terazi", "ScaleBalance", gorunur: Yon),
+                        KomutOgesi("barkodKarakterleri", "ayar.barkodKarakterleri", "Barcode", gorunur: Yon),
+                        new("yazarKasa", Loc.Get("Cekmece.Oge.yazarKasa"), "Chip", Cocuklar: [KomutOgesi("inpos", "ayar.cihaz", "Chip")])
                     ]),
             ]);
             // The drawer's fixed buttons are bound to commands from the same registry, so they
@@ -766,12 +766,12 @@ namespace NorsaVio
         }
 
         /// <summary>Kayıtlı bir komuta bağlı çekmece ögesi kurar.</summary>
-        private CekmeceOgesi Ayr(string id, string komut, string ikon, Func<bool>? Gorunur = null) => new(
+        private CekmeceOgesi KomutOgesi(string id, string komut, string ikon, Func<bool>? gorunur = null) => new(
             id,
             Loc.Get("Cekmece.Oge." + id),
             ikon,
             _komutlar[komut],
-            Gorunur);
+            gorunur);
 
         /// <summary>
         /// These read-only views of the drawer's groups, items, item commands and titles pass
