@@ -35,10 +35,10 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
     /// line up.
     /// </summary>
     private const double EtiketGenisligi = 112;
-    private readonly TextBox _kod = Uzay(new TextBox());
-    private readonly TextBox _ad = Uzay(new TextBox());
-    private readonly TextBox _barkod = Uzay(new TextBox());
-    private readonly ComboBox _kategori = Uzay(new ComboBox
+    private readonly TextBox _kod = Yay(new TextBox());
+    private readonly TextBox _ad = Yay(new TextBox());
+    private readonly TextBox _barkod = Yay(new TextBox());
+    private readonly ComboBox _kategori = Yay(new ComboBox
     {
         ItemTemplate = KategoriAgaci.Sablonu(),
         ItemContainerTheme = KategoriAgaci.Seridi(),
@@ -63,8 +63,8 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
         IsEditable = true,
         IsTextSearchEnabled = true,
     };
-    private readonly TbMoneyBox _alis = PaMetinKutusu();
-    private readonly TbMoneyBox _satis = PaMetinKutusu();
+    private readonly TbMoneyBox _alis = TutarKutusu();
+    private readonly TbMoneyBox _satis = TutarKutusu();
     private readonly ComboBox _kdvDurumu = new()
     {
         ItemsSource = LocalizedText.Values("UrunKarti.KdvSecenekleri"),
@@ -80,7 +80,7 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
         IsVisible = false,
         [!TextBlock.ForegroundProperty] = Kaynak("Tb.Brush.Text.Secondary"),
     };
-    private readonly TextBox _kar = Uzay(new TextBox { IsReadOnly = true, Width = 78 });
+    private readonly TextBox _kar = Yay(new TextBox { IsReadOnly = true, Width = 78 });
     private readonly Button _barkodUret = IconButton("Plus", "UrunKarti.KodUret");
     private readonly Button _kodUret = IconButton("Plus", "UrunKarti.KodUret");
     /// <summary>
@@ -93,13 +93,13 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
     /// of type UrunSayacTuru.
     /// </summary>
     private List<SayacSecenegi> _sayaclar = [];
-    private readonly TextBox _marka = Uzay(new TextBox());
-    private readonly TextBox _model = Uzay(new TextBox());
-    private readonly TextBox _ureticiKodu = Uzay(new TextBox());
-    private readonly TextBox _uretimYeri = Uzay(new TextBox());
-    private readonly TbMoneyBox _kritikSeviye = PaMetinKutusu();
-    private readonly TextBox _gorselAdresi = Uzay(new TextBox());
-    private readonly TextBox _aciklama = Uzay(new TextBox { AcceptsReturn = true, Height = 64, TextWrapping = TextWrapping.Wrap });
+    private readonly TextBox _marka = Yay(new TextBox());
+    private readonly TextBox _model = Yay(new TextBox());
+    private readonly TextBox _ureticiKodu = Yay(new TextBox());
+    private readonly TextBox _uretimYeri = Yay(new TextBox());
+    private readonly TbMoneyBox _kritikSeviye = TutarKutusu();
+    private readonly TextBox _gorselAdresi = Yay(new TextBox());
+    private readonly TextBox _aciklama = Yay(new TextBox { AcceptsReturn = true, Height = 64, TextWrapping = TextWrapping.Wrap });
     private readonly ComboBox _doviz = new() { Width = 110, ItemTemplate = DovizSablonu() };
     private readonly TextBlock _mevcutStok = new() { FontWeight = FontWeight.SemiBold, VerticalAlignment = VerticalAlignment.Center };
     private readonly TextBlock _kritikBirimi = new() { Opacity = 0.7, VerticalAlignment = VerticalAlignment.Center };
@@ -228,14 +228,14 @@ public sealed class UrunKartiDialog : ArkaOfisDialog
     }
 
     /// <summary>Denetimi satırın kalan genişliğine yayar.</summary>
-    private static T Uzay<T>(T denetim) where T : Control
+    private static T Yay<T>(T denetim) where T : Control
     {
         denetim.HorizontalAlignment = HorizontalAlignment.Stretch;
         return denetim;
     }
 
     /// <summary>Sağa yaslı tutar kutusu.</summary>
-    private static TbMoneyBox PaMetinKutusu() => new() { Width = 130 };
+    private static TbMoneyBox TutarKutusu() => new() { Width = 130 };
 
     /// <summary>Departmanı "Ad %Oran" etiketiyle gösterir.</summary>
     private static Avalonia.Controls.Templates.IDataTemplate KdvSablonu()
