@@ -1577,7 +1577,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
             return;
         }
         // Kuyruk gönderimden önce yerel depoya yazılır; yarıda kalan aktarım oradan sürdürülür.
-        Aynala(() => _kuyruk.Yaz(Kiraci, KartAktarimi.TipAdi(tur), kuyruk));
+        KuyrugaSessizYaz(() => _kuyruk.Yaz(Kiraci, KartAktarimi.TipAdi(tur), kuyruk));
         await KosturAsync(islemler, kuyruk, tur);
     }
 
@@ -1722,14 +1722,14 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         // local queue. The only way to end early is the stop flag, since the token is None.
         var sonuc = await AktarimKosumu.KosturAsync(kuyruk,
             (paket, alan, ct) => islemler.AktarimPaketiGonderAsync(tur, paket.Select(p => p.Girdi).ToList(), alan, ct),
-            paket => Aynala(() => _kuyruk.Guncelle(Kiraci, paket)),
+            paket => KuyrugaSessizYaz(() => _kuyruk.Guncelle(Kiraci, paket)),
             () => _durdurIstendi,
             ilerleme,
             CancellationToken.None);
         // The stored queue is cleared only after a full run; a stopped run keeps the rest for
         // resuming.
         if (!sonuc.Kesildi)
-            Aynala(() => _kuyruk.Temizle(Kiraci, tipAdi));
+            KuyrugaSessizYaz(() => _kuyruk.Temizle(Kiraci, tipAdi));
         Sonuc = sonuc;
         KosumBitti();
         SonucuKur(sonuc);
@@ -1740,7 +1740,7 @@ public sealed class DosyadanAktarSihirbazi : TbWizardDialog, ISurfaceDescriptor
         GoTo(3);
     }
 
-    private void Aynala(Action yaz)
+    private void KuyrugaSessizYaz(Action yaz)
     {
         try
         {
