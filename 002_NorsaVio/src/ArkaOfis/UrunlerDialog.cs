@@ -122,10 +122,10 @@ public sealed class UrunlerDialog : ListePenceresi
         var arac = new Grid { ColumnDefinitions = new ColumnDefinitions("*,Auto,Auto,Auto"), ColumnSpacing = 8 };
         // The search box takes the star column and stretches; the other controls size to their
         // content.
-        foreach (var (ogeh, s) in new (Control, int)[] { (_arama, 0), (_durum, 1), (_kategori, 2), (listele, 3) })
+        foreach (var (kontrol, sutun) in new (Control, int)[] { (_arama, 0), (_durum, 1), (_kategori, 2), (listele, 3) })
         {
-            Grid.SetColumn(ogeh, s);
-            arac.Children.Add(ogeh);
+            Grid.SetColumn(kontrol, sutun);
+            arac.Children.Add(kontrol);
         }
         _aracIcerik = arac;
         AracCubugu = _aracIcerik;
