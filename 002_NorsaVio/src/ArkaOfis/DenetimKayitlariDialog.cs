@@ -172,7 +172,7 @@ public sealed class DenetimKayitlariDialog : ListePenceresi
         csv.Click += async (_, _) => await IzgarayiDisaAktarAsync(_izgara, false, "denetim-kayitlari");
         Button xlsx = CubukDugmesi(Loc.Get("Rapor.Excel"), "MicrosoftExcel");
         xlsx.Click += async (_, _) => await IzgarayiDisaAktarAsync(_izgara, true, "denetim-kayitlari");
-        StackPanel kaba = new()
+        StackPanel disaAktarCubugu = new()
         {
             Orientation = Orientation.Horizontal,
             Spacing = 8,
@@ -184,7 +184,7 @@ public sealed class DenetimKayitlariDialog : ListePenceresi
         };
         // Left card: the export buttons form the header bar, and the grid and the empty panel are
         // overlaid in the body.
-        Border sol = Kart(kaba, new Panel
+        Border sol = Kart(disaAktarCubugu, new Panel
         {
             Children =
             {
