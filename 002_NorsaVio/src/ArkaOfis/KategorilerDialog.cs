@@ -175,9 +175,9 @@ public sealed class KategorilerDialog : ArkaOfisDialog
     {
         // With no rows, for example when a search matches nothing, it returns false and focus
         // stays in the search box.
-        if (_izgara.ItemsSource is not IEnumerable<NorsaVio.Uygulama.ArkaOfis.KategoriSatiri> sıra || !sıra.Any()) return false;
+        if (_izgara.ItemsSource is not IEnumerable<NorsaVio.Uygulama.ArkaOfis.KategoriSatiri> satirlar || !satirlar.Any()) return false;
         // An existing selection is kept; only when none exists is the first row selected.
-        if (_izgara.SelectedItem is null) _izgara.SelectedItem = sıra.First();
+        if (_izgara.SelectedItem is null) _izgara.SelectedItem = satirlar.First();
         _izgara.FocusRows();
         return true;
     }
@@ -249,15 +249,15 @@ public sealed class KategorilerDialog : ArkaOfisDialog
         // A negative pill index is clamped to 0, so -1 becomes the first option, Tumu.
         var durum = (KategoriDurumSuzgeci)Math.Max(0, _durum.Secili);
         var arama = _arama.Text ?? "";
-        var sıra = Teg.Satirlar(_liste, arama, durum);
-        _izgara.ItemsSource = sıra;
+        var satirlar = Teg.Satirlar(_liste, arama, durum);
+        _izgara.ItemsSource = satirlar;
         Description = Loc.Format("Kategoriler.Aciklama", _liste.Count);
 
         // The text depends on whether the server list itself is empty or only the filter removed
         // every row; for example 5 categories with a search matching none gives AramaBos.
         _bosMetin.Text = _liste.Count == 0 ? Loc.Get("Kategoriler.Bos") : Loc.Get("Kategoriler.AramaBos");
         // The grid and the empty panel are shown exclusively: exactly one of the two is visible.
-        _bos.IsVisible = sıra.Count == 0 && _yuklendi;
+        _bos.IsVisible = satirlar.Count == 0 && _yuklendi;
         _izgara.IsVisible = !_bos.IsVisible;
     }
 
