@@ -27,7 +27,6 @@ using BilesenSeti.Theme;
 using NorsaVio.AnaEkran;
 using NorsaVio.Uygulama.ArkaOfis;
 using ZalvoTro.Sozlesme.V1;
-using Teg = NorsaVio.Uygulama.ArkaOfis.KategoriAgaci;
 using Loc = BilesenSeti.Controls.Localization.Loc;
 
 namespace NorsaVio.ArkaOfis;
@@ -249,7 +248,7 @@ public sealed class KategorilerDialog : ArkaOfisDialog
         // A negative pill index is clamped to 0, so -1 becomes the first option, Tumu.
         var durum = (KategoriDurumSuzgeci)Math.Max(0, _durum.Secili);
         var arama = _arama.Text ?? "";
-        var satirlar = Teg.Satirlar(_liste, arama, durum);
+        var satirlar = KategoriAgaci.Satirlar(_liste, arama, durum);
         _izgara.ItemsSource = satirlar;
         Description = Loc.Format("Kategoriler.Aciklama", _liste.Count);
 
