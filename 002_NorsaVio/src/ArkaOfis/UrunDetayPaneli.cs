@@ -22,11 +22,11 @@ using BilesenSeti.Controls;
 using BilesenSeti.Controls.Localization;
 using BilesenSeti.DataGrid;
 using BilesenSeti.DataGrid.Columns;
+using BilesenSeti.Theme;
 using NorsaVio.AnaEkran;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Ortak;
 using NorsaVio.Uygulama.Sunucu;
-using KasaSimgeleri = BilesenSeti.Theme.TbIcon;
 using CultureInfo = System.Globalization.CultureInfo;
 using TicariUrun = ZalvoTro.Sozlesme.V1.Product;
 using UrunOzeti = NorsaVio.Uygulama.Senkron.UrunOzeti;
@@ -218,11 +218,11 @@ public sealed class UrunDetayPaneli : DockPanel
             Height = 44,
             [!Border.BackgroundProperty] = Kaynak("Tb.Brush.AccentSubtle"),
             CornerRadius = new CornerRadius(10),
-            Child = new KasaSimgeleri
+            Child = new TbIcon
             {
                 IconKey = "PackageVariantClosed",
                 Size = 22,
-                [!KasaSimgeleri.ForegroundProperty] = Kaynak("Tb.Brush.Accent"),
+                [!TbIcon.ForegroundProperty] = Kaynak("Tb.Brush.Accent"),
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center
             }
@@ -880,7 +880,7 @@ public sealed class UrunDetayPaneli : DockPanel
                     HorizontalAlignment = HorizontalAlignment.Center,
                     Children =
                     {
-                        new KasaSimgeleri { IconKey = "ImageOffOutline", Size = 24, [!KasaSimgeleri.ForegroundProperty] = Kaynak("Tb.Brush.Text.Secondary"), HorizontalAlignment = HorizontalAlignment.Center },
+                        new TbIcon { IconKey = "ImageOffOutline", Size = 24, [!TbIcon.ForegroundProperty] = Kaynak("Tb.Brush.Text.Secondary"), HorizontalAlignment = HorizontalAlignment.Center },
                         Not(Loc.Get("UrunDetayPaneli.GaleriBos"))
                     }
                 }
@@ -956,7 +956,7 @@ public sealed class UrunDetayPaneli : DockPanel
     {
         var d = new Button
         {
-            Content = new KasaSimgeleri { IconKey = simge, Size = 14 },
+            Content = new TbIcon { IconKey = simge, Size = 14 },
             Padding = new Thickness(4),
             IsEnabled = etkin,
             MinWidth = 0
@@ -1411,7 +1411,7 @@ public sealed class UrunDetayPaneli : DockPanel
         {
             Orientation = Orientation.Horizontal,
             Spacing = 6,
-            Children = { new KasaSimgeleri { IconKey = KasaSimgeleri_Cop, Size = 16, VerticalAlignment = VerticalAlignment.Center } }
+            Children = { new TbIcon { IconKey = KasaSimgeleri_Cop, Size = 16, VerticalAlignment = VerticalAlignment.Center } }
         };
         if (onayMetni is not null)
         {
