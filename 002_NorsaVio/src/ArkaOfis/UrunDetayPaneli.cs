@@ -117,8 +117,6 @@ public sealed class UrunDetayPaneli : DockPanel
     /// </summary>
     private bool _gorselMesgul;
 
-    private const string KasaSimgeleri_Cop = "TrashCanOutline";
-
     public UrunDetayPaneli(ArkaOfisDialog pencere, UrunOzeti urun, string kategoriAdi, bool baslikDisarida = false)
     {
         ArgumentNullException.ThrowIfNull(pencere);
@@ -910,7 +908,7 @@ public sealed class UrunDetayPaneli : DockPanel
         // Move-left is disabled on the first tile and move-right on the last; the delete button in
         // the middle is always enabled.
         Button sol = KaroDugmesi("ArrowLeft", "UrunDetayPaneli.SolaTasi", i > 0, () => GorselKaydirAsync(i, -1));
-        Button sag = KaroDugmesi(KasaSimgeleri_Cop, "UrunDetayPaneli.GorseliSil", true, () => GorselSilAsync(g.Uid));
+        Button sag = KaroDugmesi(KasaSimgeleri.Cop, "UrunDetayPaneli.GorseliSil", true, () => GorselSilAsync(g.Uid));
         sag[!TemplatedControl.ForegroundProperty] = Kaynak("Tb.Brush.Danger");
         Button sonrak = KaroDugmesi("ArrowRight", "UrunDetayPaneli.SagaTasi", i < _gorseller.Count - 1, () => GorselKaydirAsync(i, 1));
         Grid.SetColumn(sag, 1);
@@ -1411,7 +1409,7 @@ public sealed class UrunDetayPaneli : DockPanel
         {
             Orientation = Orientation.Horizontal,
             Spacing = 6,
-            Children = { new TbIcon { IconKey = KasaSimgeleri_Cop, Size = 16, VerticalAlignment = VerticalAlignment.Center } }
+            Children = { new TbIcon { IconKey = KasaSimgeleri.Cop, Size = 16, VerticalAlignment = VerticalAlignment.Center } }
         };
         if (onayMetni is not null)
         {
