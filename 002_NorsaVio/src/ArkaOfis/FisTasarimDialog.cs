@@ -24,7 +24,6 @@ using BilesenSeti.Theme;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Fis;
 using NorsaVio.Uygulama.Sunucu;
-using Icon = BilesenSeti.Theme.TbIcon;
 
 namespace NorsaVio.ArkaOfis;
 
@@ -299,7 +298,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         // applied only when given. The click handler awaits the passed task, so exceptions from it
         // surface in that async handler.
         var icerik = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 6 };
-        icerik.Children.Add(new Icon { IconKey = simge, Size = 16, VerticalAlignment = VerticalAlignment.Center });
+        icerik.Children.Add(new TbIcon { IconKey = simge, Size = 16, VerticalAlignment = VerticalAlignment.Center });
         if (metin is not null)
         {
             icerik.Children.Add(new TextBlock { Text = Loc.Get(metin), VerticalAlignment = VerticalAlignment.Center });
@@ -317,7 +316,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         // at the ends of a band.
         var btn = new Button
         {
-            Content = new Icon { IconKey = simge, Size = 14 },
+            Content = new TbIcon { IconKey = simge, Size = 14 },
             Padding = new Thickness(4),
             MinWidth = 0,
             MinHeight = 0,
@@ -440,7 +439,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
             var ekle = new Button { Padding = new Thickness(6, 2), MinHeight = 0, VerticalAlignment = VerticalAlignment.Center };
             ekle.Content = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4, Children =
             {
-                new Icon { IconKey = "Plus", Size = 12, VerticalAlignment = VerticalAlignment.Center },
+                new TbIcon { IconKey = "Plus", Size = 12, VerticalAlignment = VerticalAlignment.Center },
                 new TextBlock { Text = Loc.Get("FisTasarim.Arac.Metin"), FontSize = 11 },
             } };
             ekle.Classes.Add("subtle");
@@ -532,7 +531,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         // a Sag value is not shown with a single alignment.
         if (s.Tip == FisSatirTipi.Metin && s.Sag.Length == 0)
         {
-            var hiza = new Icon { IconKey = HizaSimgesi(s.Hizalama), Size = 12, VerticalAlignment = VerticalAlignment.Center, Opacity = 0.6 };
+            var hiza = new TbIcon { IconKey = HizaSimgesi(s.Hizalama), Size = 12, VerticalAlignment = VerticalAlignment.Center, Opacity = 0.6 };
             Grid.SetColumn(hiza, 2);
             grid.Children.Add(hiza);
         }
