@@ -14,7 +14,7 @@ using BilesenSeti.DataGrid.Columns;
 
 using NorsaVio.Uygulama.ArkaOfis;
 
-using GmmUser = ZalvoTro.Sozlesme.V1.ManagedUser;
+using ZalvoTro.Sozlesme.V1;
 
 namespace NorsaVio.ArkaOfis;
 
@@ -37,15 +37,15 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
         // than a default value.
         _izgara.Columns = new GridColumn[]
         {
-            GridColumnFactory.For<GmmUser>("ad", Loc.Get("Giris.Kullanici"),
+            GridColumnFactory.For<ManagedUser>("ad", Loc.Get("Giris.Kullanici"),
                 u => u.HasUsername ? u.Username : "", width: 140),
-            GridColumnFactory.For<GmmUser>("adsoyad", Loc.Get("Kullanici.AdSoyad"),
+            GridColumnFactory.For<ManagedUser>("adsoyad", Loc.Get("Kullanici.AdSoyad"),
                 u => u.FullName, width: 220),
-            GridColumnFactory.For<GmmUser>("rol", Loc.Get("Kullanici.Rol"),
+            GridColumnFactory.For<ManagedUser>("rol", Loc.Get("Kullanici.Rol"),
                 u => Rol.Ad(u.RoleType), width: 150),
-            GridColumnFactory.For<GmmUser>("email", Loc.Get("Musteri.Email"),
+            GridColumnFactory.For<ManagedUser>("email", Loc.Get("Musteri.Email"),
                 u => u.HasEmail ? u.Email : "", width: 180),
-            GridColumnFactory.For<GmmUser>("aktif", Loc.Get("Urun.Aktif"), u => u.Status,
+            GridColumnFactory.For<ManagedUser>("aktif", Loc.Get("Urun.Aktif"), u => u.Status,
                 kind: ColumnKind.Boolean, width: 60),
         };
         Govde.Content = _izgara;
@@ -54,11 +54,11 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
             Dugme("Kullanicilar.Yeni", () => KartAsync(null), "accent"),
             Dugme("Kullanicilar.Duzenle",
                 () => SecimVarMi(_izgara.SelectedItem)
-                    ? KartAsync(_izgara.SelectedItem as GmmUser)
+                    ? KartAsync(_izgara.SelectedItem as ManagedUser)
                     : System.Threading.Tasks.Task.CompletedTask),
             Dugme("Kullanicilar.SifreSifirla", SifreAsync),
             Dugme("Kullanicilar.Sil", SilAsync, "danger"));
-        _izgara.RowActivated += (_, r) => _ = KartAsync(r as GmmUser);
+        _izgara.RowActivated += (_, r) => _ = KartAsync(r as ManagedUser);
         // The list loads every time the window opens, not in the constructor.
         Opened += (_, _) => _ = YukleAsync();
     }
@@ -69,7 +69,7 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
         {
             return;
         }
-        if (_izgara.SelectedItem is not GmmUser u)
+        if (_izgara.SelectedItem is not ManagedUser u)
         {
             return;
         }
@@ -114,7 +114,7 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
         });
     }
 
-    async System.Threading.Tasks.Task KartAsync(GmmUser? u)
+    async System.Threading.Tasks.Task KartAsync(ManagedUser? u)
     {
         if (!CevrimiciMi())
         {
@@ -137,7 +137,7 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
         {
             return;
         }
-        if (_izgara.SelectedItem is not GmmUser u)
+        if (_izgara.SelectedItem is not ManagedUser u)
         {
             return;
         }
@@ -160,7 +160,7 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
             Loc.Get("Kullanicilar.SifreDegisti"));
     }
 
-    bool KendiSatiri(GmmUser u)
+    bool KendiSatiri(ManagedUser u)
     {
         var ben = Kabuk?.Kullanici;
         // An own row needs a signed-in user with a non-empty Uid, compared ordinally. For example,
@@ -171,8 +171,8 @@ public sealed class KullanicilarDialog : ArkaOfisDialog
 
     // --- Test kancası (UI iş mantığı) ---
 
-    internal void TestSatirlari(System.Collections.Generic.IReadOnlyList<GmmUser> satirlar,
-        GmmUser? secili)
+    internal void TestSatirlari(System.Collections.Generic.IReadOnlyList<ManagedUser> satirlar,
+        ManagedUser? secili)
     {
         // Fills the grid and selection directly, skipping the online check and server load, so
         // tests can drive SifreAsync.
