@@ -26,7 +26,6 @@ using NorsaVio.Uygulama;
 using NorsaVio.Uygulama.ArkaOfis;
 using ZalvoTro.Sozlesme.V1;
 using static BilesenSeti.DataGrid.Columns.GridColumnFactory;
-using GridCv = BilesenSeti.DataGrid.Columns.GridColumn;
 
 namespace NorsaVio.ArkaOfis;
 
