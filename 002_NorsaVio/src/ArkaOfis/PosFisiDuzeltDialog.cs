@@ -13,7 +13,7 @@ using BilesenSeti.Controls.Localization;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using Para_ = NorsaVio.Uygulama.Sunucu.Para;
+using ArkaOfisPara = NorsaVio.Uygulama.Sunucu.Para;
 
 namespace NorsaVio.ArkaOfis;
 
@@ -105,7 +105,7 @@ public sealed class PosFisiDuzeltDialog : ArkaOfisDialog
             var sil = new Button { Content = "✕" };
             var govde = new Grid { ColumnDefinitions = new("*,110,120,Auto"), ColumnSpacing = 6 };
             var ad = new TextBlock { Text = l.ProductName, VerticalAlignment = Avalonia.Layout.VerticalAlignment.Center, TextTrimming = Avalonia.Media.TextTrimming.CharacterEllipsis };
-            var fiyat = new TextBlock { Text = Para(Para_.Oku(l.VatIncPrice)), VerticalAlignment = Avalonia.Layout.VerticalAlignment.Center, HorizontalAlignment = Avalonia.Layout.HorizontalAlignment.Right };
+            var fiyat = new TextBlock { Text = Para(ArkaOfisPara.Oku(l.VatIncPrice)), VerticalAlignment = Avalonia.Layout.VerticalAlignment.Center, HorizontalAlignment = Avalonia.Layout.HorizontalAlignment.Right };
             Grid.SetColumn(fiyat, 1);
             Grid.SetColumn(kutu, 2);
             Grid.SetColumn(sil, 3);
@@ -141,7 +141,7 @@ public sealed class PosFisiDuzeltDialog : ArkaOfisDialog
             };
             // The local amount is used when it is present; Amount is read only when AmountLocal is
             // empty.
-            var kutu = new TbMoneyBox { Value = Para_.Oku(o.AmountLocal.Length > 0 ? o.AmountLocal : o.Amount), MinWidth = 120 };
+            var kutu = new TbMoneyBox { Value = ArkaOfisPara.Oku(o.AmountLocal.Length > 0 ? o.AmountLocal : o.Amount), MinWidth = 120 };
             var govde = new Grid { ColumnDefinitions = new("*,140"), ColumnSpacing = 6 };
             govde.Children.Add(new TextBlock { Text = Loc.Get(yontem), VerticalAlignment = Avalonia.Layout.VerticalAlignment.Center });
             Grid.SetColumn(kutu, 1);
