@@ -193,7 +193,7 @@ public sealed class AlanSecimliKutu : Border
             if (e.Property != IsKeyboardFocusWithinProperty) return;
             this[!BorderBrushProperty] = new DynamicResourceExtension(IsKeyboardFocusWithin ? "Kasa.Mavi" : "Kasa.Kenar");
             // A default value removes the focus ring when focus leaves the control.
-            BoxShadow = IsKeyboardFocusWithin ? BoxShadows.Parse("0 0 0 2 #33" + "2563EB") : default;
+            BoxShadow = IsKeyboardFocusWithin ? BoxShadows.Parse("0 0 0 2 #332563EB") : default;
         };
     }
 
