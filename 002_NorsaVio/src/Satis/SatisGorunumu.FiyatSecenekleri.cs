@@ -16,7 +16,6 @@ using Avalonia.Markup.Xaml;
 using NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Depo;
 using NorsaVio.Uygulama.Satis;
-using ZalvoTro;
 using NorsaVio.Uygulama.Senkron;
 
 namespace NorsaVio.Satis
