@@ -145,7 +145,7 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
         };
     }
 
-    // ----- Adım 1: Ömür döngüsü, bağlantı, durum -----------------------------------
+    // ----- Ömür döngüsü, bağlantı, durum -------------------------------------------
 
     public OkcResult Baglan(OkcBaglantiParam p)
         => Invoke(() =>
@@ -206,7 +206,7 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
             SetState(0, 0);
         });
 
-    // ----- Adım 1a: Ham cihaz durumu ---------------------------------------------
+    // ----- Ham cihaz durumu ------------------------------------------------------
 
     public OkcResult HamDurumTazele()
         => Invoke(() =>
@@ -250,7 +250,7 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
     public OkcResult EftPosAc() => Basit("EFT-POS Aç", () => InposNative.inposext_open_eftpos_application(DefaultTimeoutMs));
     public OkcResult YemekKartiAc() => Basit("Yemek Kartı Aç", () => InposNative.inposext_open_mealcard_application(DefaultTimeoutMs));
 
-    // ----- Adım 2: Satışın kendisi — başlat, kalem, ödeme --------------------------
+    // ----- Satışın kendisi — başlat, kalem, ödeme ----------------------------------
 
     public OkcResult SatisBaslat(BelgeTipi belge)
         => Invoke(() =>
@@ -473,7 +473,7 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
         return OkcResult.Basari();
     }
 
-    // ----- Adım 4: Sonlandırma çeşitleri, fiş notu ---------------------------------
+    // ----- Sonlandırma çeşitleri, fiş notu -----------------------------------------
 
     public OkcResult FisNotuEkle(string not)
         => Invoke(() =>
@@ -500,7 +500,7 @@ public sealed class RealInposDevice : IOkcDevice, IDisposable, IOkcKasiyerOturum
         return OkcResult.Basari();
     }
 
-    // ----- Adım 5: Fiş ID'si --------------------------------------------------------
+    // ----- Fiş ID'si ----------------------------------------------------------------
 
     public FisBilgisi? SonFisBilgisi() => Invoke<FisBilgisi?>(() =>
     {
