@@ -107,11 +107,11 @@ public static class EtiketOzellikNesneleri
 /// </summary>
 public sealed class EtiketOzellikHostu : DefaultPropertyGridHost
 {
-    private readonly ET.EtiketTasarimcisi _m;
+    private readonly ET.EtiketTasarimcisi _tasarimci;
 
     public EtiketOzellikHostu(ET.EtiketTasarimcisi m)
     {
-        _m = m ?? throw new ArgumentNullException(nameof(m));
+        _tasarimci = m ?? throw new ArgumentNullException(nameof(m));
         // Grid values are in millimetres, matching the design's Mm fields.
         Unit = ReportUnit.Millimeter;
     }
@@ -120,6 +120,6 @@ public sealed class EtiketOzellikHostu : DefaultPropertyGridHost
     /// The description is not passed on. Only the coalesce key reaches DuzenlemeBaslat, and its
     /// result is returned as the edit scope.
     /// </summary>
-    public override IDisposable BeginEdit(string description, string? coalesceKey = null) => _m.DuzenlemeBaslat(coalesceKey);
+    public override IDisposable BeginEdit(string description, string? coalesceKey = null) => _tasarimci.DuzenlemeBaslat(coalesceKey);
     public override IReadOnlyList<ValueChoice> GetChoices(string? providerKey, PropertyItem item) => EtiketOzellikNesneleri.Secenekler(providerKey);
 }

@@ -40,7 +40,7 @@ public sealed class EtiketTasarimYuzeyi : Control
     public static readonly StyledProperty<double> YakinlikProperty =
         AvaloniaProperty.Register<EtiketTasarimYuzeyi, double>(nameof(Yakinlik), 3.0);
 
-    private readonly EtiketTasarimcisi _m;
+    private readonly EtiketTasarimcisi _tasarimci;
     private Point _baslangic;
     /// <summary>
     /// Id of the item under the pointer, used only for the hover outline.
@@ -49,7 +49,7 @@ public sealed class EtiketTasarimYuzeyi : Control
 
     public EtiketTasarimYuzeyi(EtiketTasarimcisi m)
     {
-        _m = m ?? throw new ArgumentNullException(nameof(m));
+        _tasarimci = m ?? throw new ArgumentNullException(nameof(m));
         // Lets the paper outline, which is inflated by half a pixel, and the edge handles draw
         // past the control's bounds.
         ClipToBounds = false;
@@ -71,7 +71,7 @@ public sealed class EtiketTasarimYuzeyi : Control
     }
 
     public double Olcek => PxMm * Yakinlik;
-    private EtiketTasarimi T => _m.Tasarim;
+    private EtiketTasarimi T => _tasarimci.Tasarim;
 
     /// <summary>
     /// Must be called after the design's size or items change, because measure and render read them
@@ -107,7 +107,7 @@ public sealed class EtiketTasarimYuzeyi : Control
     /// <summary>Seçili öğenin tutamacını bul (yoksa null).</summary>
     public string? TutamacBul(Point p)
     {
-        var s = _m.Secili;
+        var s = _tasarimci.Secili;
         if (s == null || !EtiketTasarimcisi.Duzenlenebilir(s)) return null;
         var k = ElemanKutusu(s);
         foreach (var t in Tutamaclar)
@@ -122,7 +122,7 @@ public sealed class EtiketTasarimYuzeyi : Control
     /// <summary>Önce seçili öğe, sonra en üstteki (son çizilen) öğe.</summary>
     public EtiketElemani? ElemanBul(Point p)
     {
-        var s = _m.Secili;
+        var s = _tasarimci.Secili;
         // The selected item is checked first so it keeps the hit even when another item is drawn
         // over it. After that the list is walked backwards, so the topmost item wins.
         if (s != null && EtiketTasarimcisi.Duzenlenebilir(s) && ElemanKutusu(s).Contains(p)) return s;
@@ -140,27 +140,27 @@ public sealed class EtiketTasarimYuzeyi : Control
         _baslangic = p;
         var t = TutamacBul(p);
         // Resizing needs the selected id as well as a handle, because the drag is started by id.
-        if (t != null && _m.SeciliId is { } sid)
+        if (t != null && _tasarimci.SeciliId is { } sid)
         {
-            _m.SurukleBasla(sid, EtiketSurukleme.Boyutla, t);
+            _tasarimci.SurukleBasla(sid, EtiketSurukleme.Boyutla, t);
             return;
         }
         var e = ElemanBul(p);
-        if (e != null) _m.SurukleBasla(e.Id, EtiketSurukleme.Tasi, "");
-        else _m.SeciliId = null;
+        if (e != null) _tasarimci.SurukleBasla(e.Id, EtiketSurukleme.Tasi, "");
+        else _tasarimci.SeciliId = null;
     }
 
     /// <summary>Sürükle: bas noktasından itibaren mm'ye çevir.</summary>
     public void Surukle(Point p)
     {
-        if (!_m.Surukleniyor) return;
+        if (!_tasarimci.Surukleniyor) return;
         var o = Olcek;
         // The offset is always measured from the press point, not from the last move. For example,
         // 34 px at a scale of 11.34 gives 3 mm.
-        _m.SurukleHareket((p.X - _baslangic.X) / o, (p.Y - _baslangic.Y) / o);
+        _tasarimci.SurukleHareket((p.X - _baslangic.X) / o, (p.Y - _baslangic.Y) / o);
     }
 
-    public void Birak() => _m.SurukleBitir();
+    public void Birak() => _tasarimci.SurukleBitir();
 
     protected override void OnPointerPressed(PointerPressedEventArgs e)
     {
@@ -172,7 +172,7 @@ public sealed class EtiketTasarimYuzeyi : Control
         Bas(e.GetPosition(this));
         // The pointer is captured only when a drag started, so moves outside the control still
         // reach the drag.
-        if (_m.Surukleniyor) e.Pointer.Capture(this);
+        if (_tasarimci.Surukleniyor) e.Pointer.Capture(this);
         e.Handled = true;
     }
 
@@ -182,7 +182,7 @@ public sealed class EtiketTasarimYuzeyi : Control
         base.OnPointerMoved(e);
         var p = e.GetPosition(this);
         // While dragging, the cursor and hover state are left unchanged.
-        if (_m.Surukleniyor) { Surukle(p); return; }
+        if (_tasarimci.Surukleniyor) { Surukle(p); return; }
         var t = TutamacBul(p);
         var over = t == null ? ElemanBul(p) : null;
         Cursor = t != null ? new Cursor(ImlecTuru(t))
@@ -196,7 +196,7 @@ public sealed class EtiketTasarimYuzeyi : Control
     {
         ArgumentNullException.ThrowIfNull(e);
         base.OnPointerReleased(e);
-        if (!_m.Surukleniyor) return;
+        if (!_tasarimci.Surukleniyor) return;
         Birak();
         e.Pointer.Capture(null);
     }
@@ -267,12 +267,12 @@ public sealed class EtiketTasarimYuzeyi : Control
         var uzerindeki = _uzerindeki;
         // The half-opacity hover outline is skipped for the selected item and for an id the model
         // no longer finds.
-        if (uzerindeki != null && uzerindeki != _m.SeciliId && _m.Eleman(uzerindeki) is { } e)
+        if (uzerindeki != null && uzerindeki != _tasarimci.SeciliId && _tasarimci.Eleman(uzerindeki) is { } e)
         {
             using (context.PushOpacity(0.5))
                 context.DrawRectangle(null, new Pen(accent), ElemanKutusu(e));
         }
-        if (_m.Secili is { } s && EtiketTasarimcisi.Duzenlenebilir(s))
+        if (_tasarimci.Secili is { } s && EtiketTasarimcisi.Duzenlenebilir(s))
         {
             var k = ElemanKutusu(s);
             context.DrawRectangle(null, new Pen(accent), k);
@@ -285,7 +285,7 @@ public sealed class EtiketTasarimYuzeyi : Control
             }
         }
         var pembe = new Pen(new SolidColorBrush(Color.FromRgb(236, 72, 153)));
-        foreach (var r in _m.Kilavuzlar)
+        foreach (var r in _tasarimci.Kilavuzlar)
         {
             // Rounding and then adding 0.5 puts the 1 px line on a pixel centre so it stays crisp;
             // 10 mm at 11.34 gives 113.4, then 113, then 113.5.

@@ -2,7 +2,7 @@
  * Builds and runs the label template designer window. The constructor lays out a file strip
  * (template picker, name, save, default, delete), a tool strip that adds elements, an edit strip
  * with undo, redo and zoom, a design surface framed by rulers, and a property panel. All editing
- * goes through the shared model _m, and its Degisti event lands in Degisti, which syncs the
+ * goes through the shared model _tasarimci, and its Degisti event lands in Degisti, which syncs the
  * rulers, zoom text, summary and button states, then queues one deferred property-panel refresh.
  * Templates come from the server into _sablonlar, SablonlariDoldur rebuilds the picker, and
  * SablonSec or YeniSablon loads a design into the model. Save, delete and set-default go through
@@ -76,7 +76,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     {
         // The model must exist before the surface is created and before Degisti is subscribed,
         // because both use this same instance.
-        _m = new EtiketTasarimcisi();
+        _tasarimci = new EtiketTasarimcisi();
 
         Title = Loc.Get("EtiketTasarim.Baslik");
 
@@ -179,23 +179,23 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         // happens; Tus<T> discards the result.
         eleman.Children.Add(SimgeliDugme("Copy", "Etiket.Kopyala", () => Tus(() =>
         {
-            string? id = _m.SeciliId;
-            return id is null ? null : _m.ElemanKopyala(id);
+            string? id = _tasarimci.SeciliId;
+            return id is null ? null : _tasarimci.ElemanKopyala(id);
         }), ipucu: "EtiketTasarim.Kopyala.Ipucu"));
 
         // Deletes the selected element only when there is a selection; the && short-circuits
         // before ElemanSil when id is null.
         eleman.Children.Add(SimgeliDugme("Delete", "Etiket.Sil", () => Tus(() =>
         {
-            string? id = _m.SeciliId;
-            return id is not null && _m.ElemanSil(id);
+            string? id = _tasarimci.SeciliId;
+            return id is not null && _tasarimci.ElemanSil(id);
         }), ipucu: "EtiketTasarim.ElemanSil.Ipucu"));
 
         // Undo and redo are icon-only buttons. Degisti sets their IsEnabled from GeriAlinabilir
         // and Yinelenebilir after every change.
-        _geriAl = SimgeliDugme("ArrowLeft", null, () => Tus(() => _m.GeriAl()),
+        _geriAl = SimgeliDugme("ArrowLeft", null, () => Tus(() => _tasarimci.GeriAl()),
             sinif: "command-pill", ipucu: "EtiketTasarim.GeriAl.Ipucu");
-        _yinele = SimgeliDugme("ArrowRight", null, () => Tus(() => _m.Yinele()),
+        _yinele = SimgeliDugme("ArrowRight", null, () => Tus(() => _tasarimci.Yinele()),
             sinif: "command-pill", ipucu: "EtiketTasarim.Yinele.Ipucu");
 
         duzen.Children.Add(_geriAl);
@@ -300,7 +300,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
 
         // The surface is given the same model instance as the dialog, so both read and edit one
         // design.
-        _yuzey = new EtiketTasarimYuzeyi(_m);
+        _yuzey = new EtiketTasarimYuzeyi(_tasarimci);
         _yuzey.HorizontalAlignment = HorizontalAlignment.Left;
         _yuzey.VerticalAlignment = VerticalAlignment.Top;
 
@@ -317,11 +317,11 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         _panelBasligi = new TextBlock { Margin = new Thickness(16, 16, 16, 8), FontSize = 12 };
         _panelBasligi.Bind(TextBlock.ForegroundProperty, new DynamicResourceExtension("Tb.Brush.TextSecondary"));
 
-        _ozellik = new TbPropertyGrid { Host = new EtiketOzellikHostu(_m) };
+        _ozellik = new TbPropertyGrid { Host = new EtiketOzellikHostu(_tasarimci) };
         // Initial panel state, set before the first Degisti and PaneliTazele run: no element
         // buttons, and the label-level note for the model's starting design.
         _elemanDugmeleri.IsVisible = false;
-        _not.Text = EtiketTasarimcisi.EtiketNotu(_m.Tasarim);
+        _not.Text = EtiketTasarimcisi.EtiketNotu(_tasarimci.Tasarim);
         _notKutusu.IsVisible = _not.Text.Length > 0;
         ozellikKabugu.Children.Add(_panelBasligi);
         ozellikKabugu.Children.Add(_elemanDugmeleri);
@@ -401,7 +401,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
 
         // Every model change, including those triggered from the surface or the property grid,
         // ends up in Degisti.
-        _m.Degisti += Degisti;
+        _tasarimci.Degisti += Degisti;
 
         // Templates are loaded only once the window opens. The returned task is discarded rather
         // than awaited.
@@ -418,7 +418,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     /// </summary>
     private readonly List<Avalonia.Controls.Button> _araclar = [];
 
-    private readonly EtiketTasarimcisi _m;
+    private readonly EtiketTasarimcisi _tasarimci;
 
     /// <summary>
     /// Last list read from the server, replaced as a whole on each successful read. It is empty
@@ -483,7 +483,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     private readonly Avalonia.Controls.StackPanel _elemanDugmeleri;
 
 
-    public NorsaVio.Uygulama.Etiket.EtiketTasarimcisi Tasarimci => _m;
+    public NorsaVio.Uygulama.Etiket.EtiketTasarimcisi Tasarimci => _tasarimci;
 
     public EtiketTasarimYuzeyi Yuzey => _yuzey;
 
@@ -641,8 +641,8 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     /// </summary>
     private void Degisti()
     {
-        NorsaVio.Uygulama.Etiket.EtiketTasarimi t = _m.Tasarim;
-        bool liste = _m.ListeDuzeni;
+        NorsaVio.Uygulama.Etiket.EtiketTasarimi t = _tasarimci.Tasarim;
+        bool liste = _tasarimci.ListeDuzeni;
         _yuzey.Tazele();
         // List layout hides the canvas, shows the info panel, and disables adding elements from
         // the tool buttons.
@@ -676,9 +676,9 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         _yakinlik.Text = "%" + Math.Round(_yuzey.Yakinlik * 100d).ToString(CultureInfo.InvariantCulture);
 
         _ozet.Text = NorsaVio.Uygulama.Etiket.EtiketTasarimcisi.Ozet(t);
-        _geriAl.IsEnabled = _m.GeriAlinabilir;
+        _geriAl.IsEnabled = _tasarimci.GeriAlinabilir;
 
-        _yinele.IsEnabled = _m.Yinelenebilir;
+        _yinele.IsEnabled = _tasarimci.Yinelenebilir;
 
         // May be null when _sablonUid is null or no longer appears in the list that was last read.
         NorsaVio.Uygulama.Etiket.EtiketSablonu? secili = _sablonlar.FirstOrDefault(
@@ -707,10 +707,10 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         // The flag is cleared first, so any change made while the panel is being rebuilt posts a
         // new refresh instead of being skipped.
         _panelBekliyor = false;
-        object? nesne = EtiketOzellikNesneleri.Kur(_m);
+        object? nesne = EtiketOzellikNesneleri.Kur(_tasarimci);
         // Nesne türü, seçim ya da tasarım değiştiyse ızgara yeniden kurulur; değilse yalnız değerler tazelenir
         string anahtar =
-            $"{nesne?.GetType().Name}|{_m.SeciliId}|{RuntimeHelpers.GetHashCode(_m.Tasarim)}";
+            $"{nesne?.GetType().Name}|{_tasarimci.SeciliId}|{RuntimeHelpers.GetHashCode(_tasarimci.Tasarim)}";
         if (anahtar != _nesneAnahtari)
         {
             _nesneAnahtari = anahtar;
@@ -721,7 +721,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
             _ozellik.RefreshValues();
         }
 
-        EtiketElemani? secili = _m.Secili;
+        EtiketElemani? secili = _tasarimci.Secili;
         // With no selection the title names label properties, otherwise element properties.
         // Upper-casing uses the Turkish culture.
         _panelBasligi.Text =
@@ -732,7 +732,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         // Three cases: no selection shows the label-level note from the model; a selected EAN13
         // barcode shows a warning; anything else gives empty text, which hides the note box.
         _not.Text = secili is null
-            ? EtiketTasarimcisi.EtiketNotu(_m.Tasarim)
+            ? EtiketTasarimcisi.EtiketNotu(_tasarimci.Tasarim)
             : secili is BarkodElemani { Format: "EAN13" }
                 ? Loc.Get("EtiketTasarim.Ean13Uyari")
                 : "";
@@ -755,7 +755,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
     {
         // A null result from the model means nothing was added. The user gets an information band,
         // and the caller receives null.
-        NorsaVio.Uygulama.Etiket.EtiketElemani? eleman = _m.ElemanEkle(tur);
+        NorsaVio.Uygulama.Etiket.EtiketElemani? eleman = _tasarimci.ElemanEkle(tur);
         if (eleman is null)
         {
             Band.Show(Loc.Get("EtiketTasarim.ListeEklenmez"), MessageSeverity.Info);
@@ -801,7 +801,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
 
         // The model receives the command-modifier and Shift states, and its return value decides
         // whether the key counts as handled.
-        return _m.Tus(hedef, etiket, ek.HasFlag(KeyModifiers.Shift));
+        return _tasarimci.Tus(hedef, etiket, ek.HasFlag(KeyModifiers.Shift));
     }
 
     private void TusTuneli(object? sender, Avalonia.Input.KeyEventArgs e)
@@ -931,7 +931,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         // the design string stored with the template.
         _sablonUid = sablon.Uid;
         _ad.Text = sablon.Ad;
-        _m.Yukle(NorsaVio.Uygulama.Etiket.EtiketTasarimi.Coz(sablon.Tasarim));
+        _tasarimci.Yukle(NorsaVio.Uygulama.Etiket.EtiketTasarimi.Coz(sablon.Tasarim));
         SablonlariDoldur();
     }
 
@@ -941,7 +941,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         // selects the "new template" entry in the picker.
         _sablonUid = null;
         _ad.Text = Loc.Get("EtiketTasarim.YeniSablonAdi");
-        _m.Yukle(NorsaVio.Uygulama.Etiket.EtiketTasarimi.Varsayilan());
+        _tasarimci.Yukle(NorsaVio.Uygulama.Etiket.EtiketTasarimi.Varsayilan());
         SablonlariDoldur();
     }
 
@@ -958,7 +958,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
             // Girdi builds the name, default flag and design text to send. An ArgumentException
             // from it is reported as a missing name.
             girdi = NorsaVio.Uygulama.Etiket.EtiketSablonKaydi.Girdi(
-                _ad.Text, _m.Tasarim, secili, _sablonlar.Count);
+                _ad.Text, _tasarimci.Tasarim, secili, _sablonlar.Count);
         }
         catch (System.ArgumentException)
         {
@@ -1096,7 +1096,7 @@ public sealed class EtiketTasarimcisiDialog : ArkaOfisDialog
         // The preview is built from a sample print of the current design, not from real product
         // data.
         EtiketBasimi basim =
-            NorsaVio.Uygulama.Etiket.EtiketTasarimcisi.OrnekBasim(_m.Tasarim);
+            NorsaVio.Uygulama.Etiket.EtiketTasarimcisi.OrnekBasim(_tasarimci.Tasarim);
         // Declared as null first so the PDF callback can capture the preview dialog itself. That
         // callback runs only after the assignment below.
         EtiketOnizlemeDialog? d = null;

@@ -85,11 +85,11 @@ public static class EvrakOzellikNesneleri
 public sealed class EvrakOzellikHostu
     : BilesenSeti.Controls.Properties.DefaultPropertyGridHost
 {
-    private readonly EvrakTasarimcisi _m;
+    private readonly EvrakTasarimcisi _tasarimci;
 
     public EvrakOzellikHostu(EvrakTasarimcisi m)
     {
-        _m = m ?? throw new ArgumentNullException(nameof(m));
+        _tasarimci = m ?? throw new ArgumentNullException(nameof(m));
         // The grid shows and edits lengths in millimetres, matching the Mm-suffixed fields the
         // wrappers read and write.
         Unit = ReportUnit.Millimeter; // tek birim mm — belge ekranıyla uyumlu.
@@ -99,11 +99,11 @@ public sealed class EvrakOzellikHostu
     /// Only the coalesce key reaches the designer; the description text is not passed on.
     /// </summary>
     public override IDisposable BeginEdit(string description, string? coalesceKey = null)
-        => _m.DuzenlemeBaslat(coalesceKey);
+        => _tasarimci.DuzenlemeBaslat(coalesceKey);
 
     // Seçenekler şeridi — GetChoices, provider-key ile değer listesi döndürür.
     public override IReadOnlyList<ValueChoice> GetChoices(string providerKey, PropertyItem item)
-        => EvrakOzellikNesneleri.Secenekler(providerKey, _m.Tip);
+        => EvrakOzellikNesneleri.Secenekler(providerKey, _tasarimci.Tip);
 }
 
 /// <summary>

@@ -46,7 +46,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     /// Holds the template being edited, the current row selection, the placeholder palette and the
     /// computed preview lines; the dialog only reads these and forwards user actions to it.
     /// </summary>
-    private readonly FisTasarimcisi _m;
+    private readonly FisTasarimcisi _tasarimci;
     private readonly FisTuru _tur;
     /// <summary>
     /// Uid of the opened saved design; null when the list is empty or loading failed before
@@ -88,7 +88,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     private readonly Border _kagitKutusu;
 
     public FisTuru Tur => _tur;
-    public FisTasarimcisi Tasarimci => _m;
+    public FisTasarimcisi Tasarimci => _tasarimci;
 
     public TbPropertyGrid Ozellikler => _ozellik;
     public IReadOnlyList<FisDizayn> Tasarimlar => _tasarimlar;
@@ -178,7 +178,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     {
         _tur = tur;
         // The model exists before any control, because every builder below reads it.
-        _m = new FisTasarimcisi(tur);
+        _tasarimci = new FisTasarimcisi(tur);
 
         // Dosya şeridi: kayıtlı tasarımlar, ad ve kayıt işlemleri
         _tasarim = new ComboBox { MinWidth = 220, DisplayMemberBinding = new Binding(nameof(TasarimSecenegi.Metin)) };
@@ -198,7 +198,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
 
         // Araç şeridi: her satır tipi için bir düğme, kâğıt genişliği, varsayılan şablon, test fişi
         _araclar = Enum.GetValues<FisSatirTipi>()
-            .Select(tip => SimgeliDugme(TipSimgesi(tip), $"FisTasarim.Arac.{tip}", () => Tus(() => _m.AracEkle(tip))))
+            .Select(tip => SimgeliDugme(TipSimgesi(tip), $"FisTasarim.Arac.{tip}", () => Tus(() => _tasarimci.AracEkle(tip))))
             .ToList();
         _kagit = new ComboBox
         {
@@ -284,7 +284,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         _kagit.SelectionChanged += KagitSecildi;
         _ozellik.PropertyChanged += OzellikDegisti;
         _ozellik.GotFocus += OdakDegisti;
-        _m.Degisti += Degisti;
+        _tasarimci.Degisti += Degisti;
         Opened += Acildi;
         // İlk görünüm: tasarım açılmadan önce düğme ve panel durumları
         Degisti();
@@ -383,7 +383,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     private void Degisti()
     {
         // Read once because every later step depends on whether a template is open.
-        var sablon = _m.Sablon;
+        var sablon = _tasarimci.Sablon;
         var acik = sablon is not null;
         _bantlar.IsVisible = acik;
         _bosBilgi.IsVisible = !acik;
@@ -410,7 +410,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         _dolduruluyor = true;
         _kagit.SelectedItem = _kagit.ItemsSource?.OfType<KagitSecenegi>().FirstOrDefault(k => k.Mm == genislikMm);
         _dolduruluyor = false;
-        _sutunNotu.Text = Loc.Format("FisTasarim.SutunNotu", _m.Sutun, genislikMm);
+        _sutunNotu.Text = Loc.Format("FisTasarim.SutunNotu", _tasarimci.Sutun, genislikMm);
 
         BantlariCiz();
         OnizlemeyiCiz();
@@ -429,12 +429,12 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         // Rebuilds all band controls from scratch, so row indexes captured in handlers always
         // match the current row order.
         _bantlar.Children.Clear();
-        if (_m.Sablon is null) return;
+        if (_tasarimci.Sablon is null) return;
 
         // One bordered box per band, added in enum order; BantEtiketleri relies on this order.
         foreach (var bant in Enum.GetValues<FisBantTuru>())
         {
-            var satirlar = _m.Satirlar(bant);
+            var satirlar = _tasarimci.Satirlar(bant);
 
             var ekle = new Button { Padding = new Thickness(6, 2), MinHeight = 0, VerticalAlignment = VerticalAlignment.Center };
             ekle.Content = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4, Children =
@@ -446,7 +446,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
             ToolTip.SetTip(ekle, Loc.Get("FisTasarim.BanttaMetinEkle"));
             // Adds an empty text row to this band; the visual update depends on Degisti running
             // afterwards.
-            ekle.Click += (_, _) => _m.SatirEkle(bant, FisSatirTipi.Metin);
+            ekle.Click += (_, _) => _tasarimci.SatirEkle(bant, FisSatirTipi.Metin);
 
             var baslik = new DockPanel { Margin = new Thickness(10, 4) };
             DockPanel.SetDock(ekle, Dock.Right);
@@ -493,7 +493,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     {
         // A row counts as selected only when both the band and the index match the designer's
         // selection.
-        var secili = _m.Secim is { } sec && sec.Bant == bant && sec.Satir == i;
+        var secili = _tasarimci.Secim is { } sec && sec.Bant == bant && sec.Satir == i;
 
         var grid = new Grid
         {
@@ -542,9 +542,9 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
             Spacing = 2,
             Children =
             {
-                KucukDugme("ArrowUp", "FisTasarim.Yukari", () => _m.SatirTasi(bant, i, -1), i > 0),
-                KucukDugme("ArrowDown", "FisTasarim.Asagi", () => _m.SatirTasi(bant, i, 1), i < adet - 1),
-                KucukDugme("TrashCanOutline", "FisTasarim.SatiriSil", () => _m.SatirSil(bant, i), true, true),
+                KucukDugme("ArrowUp", "FisTasarim.Yukari", () => _tasarimci.SatirTasi(bant, i, -1), i > 0),
+                KucukDugme("ArrowDown", "FisTasarim.Asagi", () => _tasarimci.SatirTasi(bant, i, 1), i < adet - 1),
+                KucukDugme("TrashCanOutline", "FisTasarim.SatiriSil", () => _tasarimci.SatirSil(bant, i), true, true),
             },
         };
         Grid.SetColumn(eylemler, 3);
@@ -569,7 +569,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         kutu.PointerPressed += (_, e) =>
         {
             if (e.Handled) return;
-            _m.Sec(bant, i);
+            _tasarimci.Sec(bant, i);
         };
         return kutu;
     }
@@ -579,11 +579,11 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     {
         // Preview is rebuilt in full from the designer's computed lines on every change.
         _kagitSatirlari.Children.Clear();
-        var satirlar = _m.Onizleme;
+        var satirlar = _tasarimci.Onizleme;
 
         // Width follows the column count at 0.62 of the 10-unit font per character plus 24; for
         // example, 48 columns give ceil(297.6) + 24 = 322.
-        _kagitKutusu.Width = Math.Ceiling(_m.Sutun * 10 * 0.62) + 24;
+        _kagitKutusu.Width = Math.Ceiling(_tasarimci.Sutun * 10 * 0.62) + 24;
 
         if (satirlar.Count == 0)
         {
@@ -623,12 +623,12 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     {
         // Cleared first, so a Degisti during this refresh can schedule another one.
         _panelBekliyor = false;
-        var secimli = _m.SeciliSatir;
+        var secimli = _tasarimci.SeciliSatir;
 
-        var nesne = FisOzellikNesneleri.Kur(_m);
+        var nesne = FisOzellikNesneleri.Kur(_tasarimci);
         // The key changes when the kind of object or the selected row changes. Selecting another
         // row of the same type still rebinds the grid, because the selection is part of the key.
-        var anahtar = $"{nesne?.GetType().Name}|{_m.Secim}";
+        var anahtar = $"{nesne?.GetType().Name}|{_tasarimci.Secim}";
         if (anahtar != _nesneAnahtari)
         {
             _nesneAnahtari = anahtar;
@@ -674,7 +674,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         // gets no buttons.
         if (!_paletKutusu.IsVisible) return;
 
-        foreach (var token in _m.Palet)
+        foreach (var token in _tasarimci.Palet)
         {
             // The placeholder token is both the tooltip in brackets and the argument of the click,
             // while the button shows the label.
@@ -719,7 +719,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     {
         // A field passed in explicitly also becomes the remembered focus for later palette clicks.
         if (alan is { } a) _odak = a;
-        if (_m.YerTutucuEkle(belirtec, _odak)) return true;
+        if (_tasarimci.YerTutucuEkle(belirtec, _odak)) return true;
 
         // The designer refused the insertion, so the user is told a text row must be chosen first.
         Band.Show(Loc.Get("FisTasarim.OnceMetinSatiri"), MessageSeverity.Info);
@@ -728,7 +728,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
 
     private void SeciliSatiriSil()
     {
-        if (_m.Secim is { } s) _m.SatirSil(s.Bant, s.Satir);
+        if (_tasarimci.Secim is { } s) _tasarimci.SatirSil(s.Bant, s.Satir);
     }
 
     // --------------------------------------------------------------- depo eylemleri
@@ -771,7 +771,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
         _ad.Text = d?.Ad ?? "";
         // Uses the saved layout JSON; if that yields no template, a standard one is built from the
         // record's width and header and footer texts. A null design loads null into the designer.
-        _m.Yukle(d is null ? null : FisSablonJson.Oku(d.LayoutJson) ?? VarsayilanSablon.Uret(_tur, d.GenislikMm, d.UstYazi, d.AltYazi));
+        _tasarimci.Yukle(d is null ? null : FisSablonJson.Oku(d.LayoutJson) ?? VarsayilanSablon.Uret(_tur, d.GenislikMm, d.UstYazi, d.AltYazi));
         TasarimlariDoldur();
     }
 
@@ -813,7 +813,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
 
     public async Task<bool> KaydetAsync()
     {
-        if (Cur is not { } cur || _m.Sablon is not { } sablon)
+        if (Cur is not { } cur || _tasarimci.Sablon is not { } sablon)
         {
             Band.Show(Loc.Get("FisTasarim.OnceTasarimSec"), MessageSeverity.Info);
             return false;
@@ -893,14 +893,14 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
 
         // Loads the standard template only into the designer, using the open template's width or
         // the record's; nothing is stored until the design is saved.
-        _m.Yukle(VarsayilanSablon.Uret(_tur, _m.Sablon?.GenislikMm ?? cur.GenislikMm, cur.UstYazi, cur.AltYazi));
+        _tasarimci.Yukle(VarsayilanSablon.Uret(_tur, _tasarimci.Sablon?.GenislikMm ?? cur.GenislikMm, cur.UstYazi, cur.AltYazi));
         Band.Show(Loc.Get("FisTasarim.VarsayilanSablonYuklendi"), MessageSeverity.Info);
         return true;
     }
 
     public async Task<bool> TestYazdirAsync()
     {
-        if (_m.Sablon is not { } sablon)
+        if (_tasarimci.Sablon is not { } sablon)
         {
             Band.Show(Loc.Get("FisTasarim.OnceTasarimSec"), MessageSeverity.Info);
             return false;
@@ -916,7 +916,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
 
         // Renders the open template with the designer's sample data and encodes it as ESC/POS
         // bytes before sending.
-        var bayt = EscPos.Kodla(FisCizici.Ciz(sablon, _m.Ornek), true);
+        var bayt = EscPos.Kodla(FisCizici.Ciz(sablon, _tasarimci.Ornek), true);
         // Printer failures use the same busy and error-band path as server calls.
         if (!await SunucuAsync(() => yazici.YazAsync(bayt), "FisTasarim.YazdirilamadiOnek")) return false;
 
@@ -991,7 +991,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     {
         // Only a user choice changes the template width; syncs done in Degisti are skipped by the
         // fill flag.
-        if (!_dolduruluyor && _kagit.SelectedItem is KagitSecenegi secim) _m.GenislikAyarla(secim.Mm);
+        if (!_dolduruluyor && _kagit.SelectedItem is KagitSecenegi secim) _tasarimci.GenislikAyarla(secim.Mm);
     }
 
     private async Task VarsayilanSablonTiklandi() => await VarsayilanSablonaDonAsync();
@@ -1014,7 +1014,7 @@ public sealed class FisTasarimDialog : ArkaOfisDialog
     /// <summary>
     /// Copies the selected row; does nothing when no row is selected.
     /// </summary>
-    private Task KopyalaTiklandi() => Tus(() => { if (_m.Secim is { } s) _m.SatirKopyala(s.Bant, s.Satir); });
+    private Task KopyalaTiklandi() => Tus(() => { if (_tasarimci.Secim is { } s) _tasarimci.SatirKopyala(s.Bant, s.Satir); });
 
     private Task SatiriSilTiklandi() => Tus(SeciliSatiriSil);
 
