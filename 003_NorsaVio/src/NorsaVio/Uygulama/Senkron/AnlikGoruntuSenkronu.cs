@@ -128,11 +128,11 @@ namespace NorsaVio.Uygulama.Senkron
                 // All three writes run because each result is stored before they are combined. The
                 // step counts as refreshed if any table changed, but only TabloHizliTus is
                 // recorded in the summary.
-                bool db = Yaz(TabloHizliTusKategori, kume.Kategoriler.Select(x => (x.Uid, (object)x)));
-                bool db1 = Yaz(TabloHizliTus,         kume.Tuslar.Select(x => (x.Uid, (object)x)));
-                bool db2 = Yaz(TabloHizliTusPalet,    kume.Paletler.Select(x => (x.Uid, (object)x)));
+                bool kategoriDegisti = Yaz(TabloHizliTusKategori, kume.Kategoriler.Select(x => (x.Uid, (object)x)));
+                bool tusDegisti = Yaz(TabloHizliTus,         kume.Tuslar.Select(x => (x.Uid, (object)x)));
+                bool paletDegisti = Yaz(TabloHizliTusPalet,    kume.Paletler.Select(x => (x.Uid, (object)x)));
                 _depo.AyarYaz(AyarVarsayilanPalet, kume.VarsayilanPaletId.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                return db | db1 | db2;
+                return kategoriDegisti | tusDegisti | paletDegisti;
             }).ConfigureAwait(false);
 
             // Ürünler — hızlı tuş kümesindeki gömülü ürünler de eklenir
@@ -187,7 +187,7 @@ namespace NorsaVio.Uygulama.Senkron
         {
             // The step's result depends only on the product rows. The barcode index never affects
             // it.
-            var ekranDegistiREn = Yaz(TabloUrun, urunler.Select(u => (u.Uid, (object)u)));
+            var urunlerDegisti = Yaz(TabloUrun, urunler.Select(u => (u.Uid, (object)u)));
 
             // Sorting by barcode and then Uid makes the index hash independent of the order in
             // which the server sent the products.
@@ -201,14 +201,14 @@ namespace NorsaVio.Uygulama.Senkron
 
             // The index is rewritten when the products changed, or when the saved index hash
             // differs from the new one.
-            if (ekranDegistiREn || _depo.AyarOku(BarkodIndeksiSurumu) != indeksOzet)
+            if (urunlerDegisti || _depo.AyarOku(BarkodIndeksiSurumu) != indeksOzet)
             {
                 // The index is written before its hash is saved. If the write fails, the old hash
                 // remains, so the next run retries even though the product hash already matches.
                 _depo.BarkodIndeksiYaz(indeks);
                 _depo.AyarYaz(BarkodIndeksiSurumu, indeksOzet);
             }
-            return ekranDegistiREn;
+            return urunlerDegisti;
         }
 
         /// <summary>
