@@ -110,7 +110,7 @@ public sealed class TbValueFilterPanel : StackPanel
             // Only ticked choices are returned, in the order of Values, whether or not the current
             // search hides them.
             list.AddRange(_all.Where(c => c.IsChecked).Select(c => c.Value));
-            return new NoNullAllList<string>(list);
+            return new NonNullList<string>(list);
         }
     }
 

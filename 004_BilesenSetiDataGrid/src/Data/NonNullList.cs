@@ -7,5 +7,5 @@ using System.Collections.ObjectModel;
 namespace BilesenSeti.DataGrid.Data;
 
 /// <summary>Boş (null) öğe taşımayan salt okunur liste.</summary>
-public sealed class NoNullAllList<T>(IEnumerable<T?> items) : ReadOnlyCollection<T>(items.Where(i => i is not null).Select(i => i!).ToList())
+public sealed class NonNullList<T>(IEnumerable<T?> items) : ReadOnlyCollection<T>(items.Where(i => i is not null).Select(i => i!).ToList())
     where T : class;
