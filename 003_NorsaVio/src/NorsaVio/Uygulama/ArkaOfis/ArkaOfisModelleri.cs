@@ -9,9 +9,7 @@
 using System.Globalization;
 using NorsaVio.Uygulama.Fis;
 using NorsaVio.Uygulama.Sunucu;
-using KdyIstek = ZalvoTro.Sozlesme.V1.KeyValueListRequest;
-using Kmi = ZalvoTro.Sozlesme.V1.KeyValueMutateRequest;
-using Kni = ZalvoTro.Sozlesme.V1.TanimServisi;
+using ZalvoTro.Sozlesme.V1;
 
 namespace NorsaVio.Uygulama.ArkaOfis;
 
@@ -99,12 +97,12 @@ public sealed record VardiyaOzeti(
 /// <summary>Anahtar/değer listelerini sunucudaki tanım servisiyle okuyan/yazan depo.</summary>
 public sealed class GrpcAnahtarDegerDepo : IAnahtarDegerDepo
 {
-    private readonly Kni.TanimServisiClient _tanim;
+    private readonly TanimServisi.TanimServisiClient _tanim;
 
     public GrpcAnahtarDegerDepo(TicariKanal kanal)
     {
         ArgumentNullException.ThrowIfNull(kanal);
-        _tanim = new Kni.TanimServisiClient(kanal.Invoker);
+        _tanim = new TanimServisi.TanimServisiClient(kanal.Invoker);
     }
 
     /// <summary>
@@ -117,7 +115,7 @@ public sealed class GrpcAnahtarDegerDepo : IAnahtarDegerDepo
         try
         {
             var yanit = await _tanim.KeyValueListeleAsync(
-                new KdyIstek { Key = tip }, deadline: Sure(), cancellationToken: iptal);
+                new KeyValueListRequest { Key = tip }, deadline: Sure(), cancellationToken: iptal);
             // Copies the repeated field into a new list for the caller.
             return yanit.Values.ToList();
         }
@@ -136,7 +134,7 @@ public sealed class GrpcAnahtarDegerDepo : IAnahtarDegerDepo
             // The server's reply is awaited but its content is ignored; success is the absence of
             // an exception.
             await _tanim.KeyValueEkleAsync(
-                new Kmi { Key = tip, Value = hamValue }, deadline: Sure(), cancellationToken: iptal);
+                new KeyValueMutateRequest { Key = tip, Value = hamValue }, deadline: Sure(), cancellationToken: iptal);
         }
         catch (Grpc.Core.RpcException hata)
         {
@@ -151,7 +149,7 @@ public sealed class GrpcAnahtarDegerDepo : IAnahtarDegerDepo
             // Removal sends the same key/value shape as adding, so the value must match the stored
             // text.
             await _tanim.KeyValueSilAsync(
-                new Kmi { Key = tip, Value = hamValue }, deadline: Sure(), cancellationToken: iptal);
+                new KeyValueMutateRequest { Key = tip, Value = hamValue }, deadline: Sure(), cancellationToken: iptal);
         }
         catch (Grpc.Core.RpcException hata)
         {
