@@ -11,7 +11,7 @@ namespace NorsaVio.Uygulama.Senkron;
 using ArkaOfis = NorsaVio.Uygulama.ArkaOfis;
 using NorsaVio.Uygulama.Okc;
 using ZalvoTro.Sozlesme.V1;
-using Ort = ZalvoTro.Sozlesme.V1;
+using Sozlesme = ZalvoTro.Sozlesme.V1;
 
 /// <summary>Ticari sunucudan gRPC ile anlık görüntü verilerini çeker; listeler sayfa sayfa okunur.</summary>
 public sealed class GrpcAnlikGoruntuKaynagi : IAnlikGoruntuKaynagi
@@ -22,11 +22,11 @@ public sealed class GrpcAnlikGoruntuKaynagi : IAnlikGoruntuKaynagi
     /// </summary>
     private const int SayfaBoyu = 1_000;
 
-    private readonly Ort.UrunServisi.UrunServisiClient _urun;
-    private readonly Ort.MusteriServisi.MusteriServisiClient _musteri;
-    private readonly Ort.PosServisi.PosServisiClient _pos;
-    private readonly Ort.TanimServisi.TanimServisiClient _tanim;
-    private readonly Ort.YonetimServisi.YonetimServisiClient _yonetim;
+    private readonly Sozlesme.UrunServisi.UrunServisiClient _urun;
+    private readonly Sozlesme.MusteriServisi.MusteriServisiClient _musteri;
+    private readonly Sozlesme.PosServisi.PosServisiClient _pos;
+    private readonly Sozlesme.TanimServisi.TanimServisiClient _tanim;
+    private readonly Sozlesme.YonetimServisi.YonetimServisiClient _yonetim;
     /// <summary>
     /// Used only by MagazaAyarlariAsync, to choose the sales channel.
     /// </summary>
@@ -36,11 +36,11 @@ public sealed class GrpcAnlikGoruntuKaynagi : IAnlikGoruntuKaynagi
     public GrpcAnlikGoruntuKaynagi(Sunucu.TicariKanal kanal, long magazaId)
     {
         ArgumentNullException.ThrowIfNull(kanal);
-        _urun = new Ort.UrunServisi.UrunServisiClient(kanal.Invoker);
-        _musteri = new Ort.MusteriServisi.MusteriServisiClient(kanal.Invoker);
-        _pos = new Ort.PosServisi.PosServisiClient(kanal.Invoker);
-        _tanim = new Ort.TanimServisi.TanimServisiClient(kanal.Invoker);
-        _yonetim = new Ort.YonetimServisi.YonetimServisiClient(kanal.Invoker);
+        _urun = new Sozlesme.UrunServisi.UrunServisiClient(kanal.Invoker);
+        _musteri = new Sozlesme.MusteriServisi.MusteriServisiClient(kanal.Invoker);
+        _pos = new Sozlesme.PosServisi.PosServisiClient(kanal.Invoker);
+        _tanim = new Sozlesme.TanimServisi.TanimServisiClient(kanal.Invoker);
+        _yonetim = new Sozlesme.YonetimServisi.YonetimServisiClient(kanal.Invoker);
         _magazaId = magazaId;
     }
 
@@ -89,7 +89,7 @@ public sealed class GrpcAnlikGoruntuKaynagi : IAnlikGoruntuKaynagi
     /// costs one call.
     /// </summary>
     private static async Task Sayfalar(
-        Func<int, CancellationToken, Task<IEnumerable<Ort.Product>>> sayfaGetir,
+        Func<int, CancellationToken, Task<IEnumerable<Sozlesme.Product>>> sayfaGetir,
         List<UrunOzeti> hedef, CancellationToken iptal)
     {
         for (int sayfa = 1; ; sayfa++)
@@ -108,7 +108,7 @@ public sealed class GrpcAnlikGoruntuKaynagi : IAnlikGoruntuKaynagi
     /// the same way. A missing or empty unit becomes "Adet", and missing numeric fields become
     /// zero.
     /// </summary>
-    public static UrunOzeti Ozet(Ort.Product p)
+    public static UrunOzeti Ozet(Sozlesme.Product p)
     {
         ArgumentNullException.ThrowIfNull(p);
         return new UrunOzeti(
