@@ -19,7 +19,7 @@ using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
 using ZalvoTro.Sozlesme.V1;
-using TaslakServisi = ZalvoTro.Sozlesme.V1.TaslakServisi.TaslakServisiClient;
+using TaslakIstemcisi = ZalvoTro.Sozlesme.V1.TaslakServisi.TaslakServisiClient;
 using TanimRpc = ZalvoTro.Sozlesme.V1.TanimServisi.TanimServisiClient;
 
 namespace NorsaVio.Uygulama.ArkaOfis
@@ -46,7 +46,7 @@ namespace NorsaVio.Uygulama.ArkaOfis
             /// Both clients wrap the same channel invoker from the constructor, so they share its
             /// connection and settings.
             /// </summary>
-            private readonly TaslakServisi _taslak;
+            private readonly TaslakIstemcisi _taslak;
             private readonly TanimRpc _tanim;
 
                 public SunucuAski(TicariKanal kanal)
@@ -54,7 +54,7 @@ namespace NorsaVio.Uygulama.ArkaOfis
                             // The null check runs before kanal is used on the next line, so a null
                             // channel fails with ArgumentNullException instead of
                             // NullReferenceException.
-                            _taslak = new TaslakServisi((kanal ?? throw new ArgumentNullException(nameof(kanal))).Invoker);
+                            _taslak = new TaslakIstemcisi((kanal ?? throw new ArgumentNullException(nameof(kanal))).Invoker);
                                         _tanim = new TanimRpc(kanal.Invoker);
                 }
 

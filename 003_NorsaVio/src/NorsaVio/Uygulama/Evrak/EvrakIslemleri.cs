@@ -7,14 +7,14 @@
 using Grpc.Core;
 using NorsaVio.Uygulama.Sunucu;
 using ZalvoTro.Sozlesme.V1;
-using YonetimServisi = ZalvoTro.Sozlesme.V1.YonetimServisi.YonetimServisiClient;
+using YonetimIstemcisi = ZalvoTro.Sozlesme.V1.YonetimServisi.YonetimServisiClient;
 
 namespace NorsaVio.Uygulama.Evrak;
 
 /// <summary>Evrak tasarım istemcisi.</summary>
 public sealed class EvrakIslemleri
 {
-    private readonly YonetimServisi _yonetim;
+    private readonly YonetimIstemcisi _yonetim;
 
     /// <summary>
     /// The deadline is computed in UTC when each request is built, so a call started at 12:00:00
@@ -25,7 +25,7 @@ public sealed class EvrakIslemleri
     public EvrakIslemleri(TicariKanal kanal)
     {
         ArgumentNullException.ThrowIfNull(kanal);
-        _yonetim = new YonetimServisi(kanal.Invoker);
+        _yonetim = new YonetimIstemcisi(kanal.Invoker);
     }
 
     /// <summary>
