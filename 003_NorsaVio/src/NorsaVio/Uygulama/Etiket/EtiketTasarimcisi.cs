@@ -20,7 +20,7 @@ public sealed class EtiketTasarimcisi
 {
     public const int GecmisSiniri = 50;
     /// <summary>
-    /// Arrow-key nudge steps in mm; Tus applies the same 0.5 and 2 (with Shift) as literals.
+    /// Arrow-key nudge steps in mm used by Tus; BuyukAdim is the step with Shift.
     /// </summary>
     public const double KucukAdim = 0.5;
     public const double BuyukAdim = 2d;
@@ -326,7 +326,7 @@ public sealed class EtiketTasarimcisi
         if (ctrl && tus == EtiketTusu.Cogalt) { ElemanKopyala(id); return true; }
         // Any other Ctrl combination is left to the caller.
         if (ctrl) return false;
-        var adim = shift ? 2.0 : 0.5;
+        var adim = shift ? BuyukAdim : KucukAdim;
         switch (tus)
         {
             // Delete and Esc report handled whatever ElemanSil returns; arrows return It's result,
