@@ -16,7 +16,7 @@ namespace BilesenSeti.Controls.Primitives;
 public sealed record ReportFont
 {
     /// <summary>The font the host normally starts a report in.</summary>
-    public static ReportFont Default { get; } = new("Arial", 9.75);
+    public static ReportFont Default { get; } = new(DefaultFamily, DefaultSize);
 
     public const string DefaultFamily = "Arial";
     public const double DefaultSize = 9.75;
