@@ -35,10 +35,9 @@ public static class EtiketSabitleri
     /// <summary>Sayfa tipinin ölçüsü (mm); A5 dışındaki her şey A4 sayılır.</summary>
     public static (double Genislik, double Yukseklik) SayfaBoyutu(string sayfaTipi)
     {
-        // The integer pairs widen to double on return; every code except A5, including ozel,
-        // yields 210×297, so a custom size has to come from the template's own page fields.
-        var (gen, yuk) = sayfaTipi == SayfaA5 ? (148, 210) : (210, 297);
-        return (gen, yuk);
+        // Every code except A5, including ozel, yields 210×297, so a custom size has to come
+        // from the template's own page fields.
+        return sayfaTipi == SayfaA5 ? (148, 210) : (SayfaGenislik, SayfaYukseklik);
     }
 
     /// <summary>
