@@ -7,11 +7,11 @@ using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
 namespace ZalvoTro.Sozlesme.V1 {
 
-  /// <summary>Holder for reflection information generated from ticari_yonetim.proto</summary>
+  /// <summary>Holder for reflection information generated from ticari/v1/yonetim.proto</summary>
   public static partial class YonetimReflection {
 
     #region Descriptor
-    /// <summary>File descriptor for ticari_yonetim.proto</summary>
+    /// <summary>File descriptor for ticari/v1/yonetim.proto</summary>
     public static pbr::FileDescriptor Descriptor {
       // Returns the shared static field directly, with no lazy creation or copying.
       get { return descriptor; }
