@@ -4,8 +4,8 @@
  * model types. Every remote call runs inside Cagir with a deadline from Sure, which takes a larger
  * argument for heavier calls. Most responses are mapped through a static Coz on the target model.
  * Bulk updates either run as a synchronous preview or are queued as a job, whose UID is then
- * polled through IsDurumAsync and IsBekleAsync. Stock voucher and product calls go through
- * property aliases over the shared _stok and _urun clients.
+ * polled through IsDurumAsync and IsBekleAsync. Stock voucher and product calls use the shared
+ * _stok and _urun clients.
  */
 using System.Globalization;
 using Google.Protobuf;
@@ -124,7 +124,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 
 	public async Task<IsDurumu> IsDurumAsync(string isUid, CancellationToken ct = default) =>
 		IsDurumu.Coz(await Cagir(async () =>
-			await IsIstemcisi.DurumAsync(new JobStatusRequest { JobUid = isUid }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false))
+			await _is.DurumAsync(new JobStatusRequest { JobUid = isUid }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false))
 			.ConfigureAwait(false));
 
 	/// <summary>İş bitene kadar bekler (tavan 10 dk; koparsa işçi sürdürür). <see cref="IsDurumu.Bitti"/> + <see cref="IsDurumu.Basarili"/> ile değerlendir.</summary>
@@ -172,8 +172,6 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 	}
 
 	// --- Stok fişi (StokServisi + ürün listesi) ----------------------------
-	private StokServisi.StokServisiClient StokFisIstemcisi => _stok;
-	private UrunServisi.UrunServisiClient StokFisUrunIstemcisi => _urun;
 
 	/// <summary>
 	/// A null date is sent as an empty string. Dates are formatted with the invariant culture, so 5
@@ -182,7 +180,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 	/// </summary>
 	public Task<IReadOnlyList<StockVoucher>> StokFisListeleAsync(DateOnly? baslangic = null, DateOnly? bitis = null, int limit = 200, CancellationToken ct = default) =>
 		Cagir<IReadOnlyList<StockVoucher>>(async () =>
-			(await StokFisIstemcisi.FisListeleAsync(new StockVoucherListRequest
+			(await _stok.FisListeleAsync(new StockVoucherListRequest
 			{
 				FromDate = baslangic?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) ?? "",
 				ToDate = bitis?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) ?? "",
@@ -197,7 +195,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 		try
 		{
 			return await Cagir(async () =>
-				(await StokFisIstemcisi.FisGetirAsync(new StockVoucherGetRequest { Uid = uid }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false)).Voucher)
+				(await _stok.FisGetirAsync(new StockVoucherGetRequest { Uid = uid }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false)).Voucher)
 				.ConfigureAwait(false);
 		}
 		catch (TicariHatasi ex) when (ex.Kod == StatusCode.NotFound) { return null; }
@@ -209,16 +207,16 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 	/// </summary>
 	public async Task<StockVoucher> StokFisOlusturAsync(bool giris, StockVoucherInput girdi, CancellationToken ct = default) =>
 		(await Cagir(async () =>
-			await StokFisIstemcisi.FisOlusturAsync(new StockVoucherCreateRequest { Inbound = giris, Input = girdi }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false))
+			await _stok.FisOlusturAsync(new StockVoucherCreateRequest { Inbound = giris, Input = girdi }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false))
 			.ConfigureAwait(false)).Voucher ?? throw new InvalidOperationException("Fiş oluşturulamadı.");
 
 	public async Task<StockVoucher> StokFisGuncelleAsync(string uid, StockVoucherInput girdi, CancellationToken ct = default) =>
 		(await Cagir(async () =>
-			await StokFisIstemcisi.FisGuncelleAsync(new StockVoucherUpdateRequest { Uid = uid, Input = girdi }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false))
+			await _stok.FisGuncelleAsync(new StockVoucherUpdateRequest { Uid = uid, Input = girdi }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false))
 			.ConfigureAwait(false)).Voucher ?? throw new InvalidOperationException("Fiş güncellenemedi.");
 
 	public Task StokFisSilAsync(string uid, CancellationToken ct = default) =>
-		Cagir(async () => await StokFisIstemcisi.FisSilAsync(new StockVoucherDeleteRequest { Uid = uid }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false));
+		Cagir(async () => await _stok.FisSilAsync(new StockVoucherDeleteRequest { Uid = uid }, cancellationToken: ct, deadline: Sure()).ConfigureAwait(false));
 
 	/// <summary>Sunucu ürünleri (<see cref="StokFisiUrunu"/>) — sayfalı tümü; seçici ön belleği.</summary>
 	public async Task<IReadOnlyList<StokFisiUrunu>> StokFisUrunleriAsync(CancellationToken ct = default)
@@ -233,7 +231,7 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
 			// later sayfa++ cannot change the page being requested.
 			int s = sayfa;
 			ProductListResponse r = await Cagir(async () =>
-				await StokFisUrunIstemcisi.ListeleAsync(new ProductListRequest { Page = s, PageSize = 1000, Status = 1 }, cancellationToken: ct, deadline: Sure(60)).ConfigureAwait(false))
+				await _urun.ListeleAsync(new ProductListRequest { Page = s, PageSize = 1000, Status = 1 }, cancellationToken: ct, deadline: Sure(60)).ConfigureAwait(false))
 				.ConfigureAwait(false);
 			hepsi.AddRange(r.Products.Where(p => p.Status).Select(StokFisiUrunu.Coz));
 			// A short page ends the loop. For example, 2500 products give pages 1 and 2 full and

@@ -352,9 +352,6 @@ public sealed partial class SunucuIslemleri : IFaturaliSatis
     /// <summary>Fiyat kosulu istemcisi.</summary>
     private YonetimServisi.YonetimServisiClient FiyatKosulIstemcisi => _yonetim;
 
-    /// <summary>Is servisi istemcisi.</summary>
-    private IsServisi.IsServisiClient IsIstemcisi => _is;
-
     // ---------- Fiyat liste tanimlari ----------
 
     public Task<IReadOnlyList<FiyatListesiTanimi>> FiyatListeleriAsync(CancellationToken ct = default)
