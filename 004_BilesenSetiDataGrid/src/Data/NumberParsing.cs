@@ -47,7 +47,7 @@ public static class NumberParsing
 		uint ui => ui,
 		ulong ul => ul,
 		ushort us => us,
-		double db => double.IsFinite(db) && db < (double) decimal.MaxValue && db > (double) decimal.MinValue ? (decimal?) (decimal) db : null,
+		double db => double.IsFinite(db) && db < (double) decimal.MaxValue && db > (double) decimal.MinValue ? (decimal) db : null,
 		float fl => float.IsFinite(fl) && fl < (float) decimal.MaxValue && fl > (float) decimal.MinValue ? (decimal?) fl : null,
 		bool bo => bo ? 1m : 0m,
 		string str => Parse(str),

@@ -199,6 +199,6 @@ public sealed class UrunTanimCozucu
         try { oran = KartAktarimi.ParaCoz(ham); }
         catch (ArgumentException) { return null; }
         // Rates are compared exactly as decimals, and the first matching definition is returned.
-        return liste.FirstOrDefault(d => (decimal)d.Oran == oran);
+        return liste.FirstOrDefault(d => d.Oran == oran);
     }
 }

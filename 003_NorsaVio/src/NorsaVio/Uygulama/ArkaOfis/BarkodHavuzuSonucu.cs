@@ -33,5 +33,5 @@ public sealed record BarkodHavuzuSonucu(bool Bulundu, string UrunAdi, string Mar
 
     /// <summary>Havuzdaki KDV oranına uyan departman; ürün bulunamadıysa ya da eşleşme yoksa null.</summary>
     public KdvDepartmani? Departman(IEnumerable<KdvDepartmani> departmanlar) =>
-        Bulundu ? departmanlar.FirstOrDefault(d => (decimal)d.Oran == KdvOrani) : null;
+        Bulundu ? departmanlar.FirstOrDefault(d => d.Oran == KdvOrani) : null;
 }

@@ -62,7 +62,7 @@ public static class OkcKdv
         // Takes the first department whose rate, as a decimal, exactly equals the line rate. A
         // line at 20 with a department of rate 20 and Id 3 gets 3, and no match gives 0.
         int OranaGore(IReadOnlyList<KdvDepartmani> degerler) =>
-            (int)(degerler.FirstOrDefault(d => (decimal)d.Oran == satir.KdvOrani)?.Id ?? 0);
+            (int)(degerler.FirstOrDefault(d => d.Oran == satir.KdvOrani)?.Id ?? 0);
     }
 
     /// <summary>Sepetin tüm satırlarına uygular; tüm satırlarda departman varsa sepet aynen döner.</summary>
