@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Token X30 register's managed SDK (IntegrationHub.dll), which cannot be had here.
- * It holds only the members 002_NorsaVio/src/Cihaz/TokenX30Device.cs calls and keeps the state of
+ * It holds only the members NorsaVio/src/Cihaz/TokenX30Device.cs calls and keeps the state of
  * one register in memory: the USB link and the receipt and Z numbers. getInstance
  * opens the link, and the device-state callback reports it from a pool thread as soon as it is
  * set; deleteCommunication drops it and reConnect opens it again. sendBasket takes the sale basket

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Inpos fiscal register's native library inposext (the vendor's library cannot be
- * had here). It exports the cdecl functions that 002_NorsaVio/src/Cihaz/InposNative.cs declares,
+ * had here). It exports the cdecl functions that NorsaVio/src/Cihaz/InposNative.cs declares,
  * with the same signatures and record layouts, and keeps the state of one register in memory:
  * connection, cashier login, key lock, paper, the open sale with its items, totals and payments,
  * the sale type, and the receipt and Z counters. Each call is answered from that state with the
