@@ -67,7 +67,7 @@ internal sealed class SecimSeridi : StackPanel
     public IReadOnlyList<string> Metinler
     {
         // Buttons whose content is not a string yield an empty string.
-        get => _dugmeler.Select(b => ((ContentControl)b).Content as string ?? "").ToList();
+        get => _dugmeler.Select(b => b.Content as string ?? "").ToList();
         set
         {
             // Surplus or missing entries are ignored; with three buttons and two texts, only the
@@ -126,7 +126,7 @@ internal sealed class SekmeSeridi : DockPanel
         }
     }
 
-    public IReadOnlyList<string> Basliklar => _sekmeler.Select(s => ((ContentControl)s.Buton).Content as string ?? "").ToList();
+    public IReadOnlyList<string> Basliklar => _sekmeler.Select(s => s.Buton.Content as string ?? "").ToList();
 
     private void Boya()
     {

@@ -228,7 +228,7 @@ public sealed class EBelgeAyarlariDialog : ArkaOfis.ArkaOfisDialog
         };
         // Children[0] is the "Yeni hesap" button, docked under the accounts grid so the grid takes
         // the rest of the column.
-        DockPanel.SetDock(((Avalonia.Controls.DockPanel)hesapSatir).Children[0], Avalonia.Controls.Dock.Bottom);
+        DockPanel.SetDock(hesapSatir.Children[0], Avalonia.Controls.Dock.Bottom);
 
         // Column 0 is a fixed 300-pixel account list, column 1 an 8-pixel gap, and column 2 takes
         // the rest for the tabs.

@@ -303,7 +303,7 @@ public sealed class ManuelUrunDialog : TbDialogWindow
             Fiyat = fiyat,
             Miktar = miktar,
             Birim = birim,
-            KdvOrani = (decimal)dept.Oran,
+            KdvOrani = dept.Oran,
             KdvDepartmani = (int)dept.Id,
         };
     }

@@ -168,11 +168,11 @@ public partial class TahsilatDialog : TbDialogWindow
         sil.Click += (_, _) =>
         {
             _satirlar.Remove(satir);
-            ((Panel)SatirPaneli).Children.Remove(kart);
+            SatirPaneli.Children.Remove(kart);
             ToplamlariGoster();
         };
         _satirlar.Add(satir);
-        ((Panel)SatirPaneli).Children.Add(kart);
+        SatirPaneli.Children.Add(kart);
         ToplamlariGoster();
         tutarKutu.Focus(); tutarKutu.SelectAll();
     }
