@@ -97,12 +97,13 @@ public class TbFilterBuilder : TemplatedControl {
 
     /// <summary>
     /// Rows are never patched in place: the panel is emptied and the whole tree is drawn again from
-    /// Root.
+    /// Root. A missing Root is created before the panel is emptied, since setting it draws once
+    /// through OnPropertyChanged.
     /// </summary>
     private void Draw() {
         if (_body is null) return;
-        _body.Children.Clear();
         Root ??= new FilterGroup();
+        _body.Children.Clear();
         DrawGroup(Root, parent: null, depth: 0);
     }
 

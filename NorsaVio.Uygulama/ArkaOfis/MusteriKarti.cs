@@ -96,8 +96,9 @@ public sealed record MusteriKarti
     }
 
     /// <summary>
-    /// Writes into the same entry TelefonuOku would have read, so a value read from the "Cep Tel"
-    /// fallback goes back into that entry; a blank value removes the entry.
+    /// Writes into the same entry TelefonuOku would have read, so an unchanged value read from the
+    /// "Cep Tel" fallback stays in that entry and a changed one becomes a new "Telefon" entry; a
+    /// blank value removes the entry.
     /// </summary>
     private static void TelefonuYaz(CustomerCardInput g, string telefon)
     {
@@ -109,6 +110,10 @@ public sealed record MusteriKarti
         if (varOlan is not null)
         {
             if (deger.Length == 0) g.Phones.Remove(varOlan);
+            // A new number where the mobile was read is a landline of its own: it goes in front as
+            // a "Telefon" entry, and the "Cep Tel" entry stays for CepTelefonuYaz.
+            else if (varOlan.Note == CepTelNotu && varOlan.Phone != deger)
+                g.Phones.Insert(0, new PartnerPhoneInput { Phone = deger, Note = TelefonNotu });
             else varOlan.Phone = deger;
             return;
         }
@@ -136,8 +141,7 @@ public sealed record MusteriKarti
         g.Code = Kod.Trim();
         g.Name = Unvan.Trim();
         g.Status = Aktif;
-        // Runs before CepTelefonuYaz; when the phone went into the "Cep Tel" entry, the mobile
-        // value then overwrites that same entry.
+        // Runs before CepTelefonuYaz, which then writes the mobile value into the "Cep Tel" entry.
         TelefonuYaz(g, Telefon);
         if (!string.IsNullOrWhiteSpace(Email)) g.Email = Email.Trim();
         else g.ClearEmail();

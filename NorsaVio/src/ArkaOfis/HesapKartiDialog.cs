@@ -1,7 +1,8 @@
 /*
  * Edits one account card. Kart builds an updated copy of the loaded card from the inputs, turning
  * null texts into empty strings, and KaydetAsync sends that copy. Kapaniyor intercepts every
- * close, cancels it and starts a save, so the window only closes once a save has succeeded.
+ * accept (Kaydet), cancels it and starts a save, so the window only closes accepted once a save
+ * has succeeded; İptal closes it without saving.
  */
 using System.ComponentModel;
 using Avalonia.Controls;
@@ -66,10 +67,11 @@ public sealed class HesapKartiDialog : ArkaOfisDialog
 
     private async Task KaydetAsync()
     {
-        // A second call after a successful save, or one made while offline, does nothing.
+        // A second call after a successful save, or one made while offline, does nothing; one made
+        // while a save is still running is refused by TekYazimAsync.
         if (_kaydedildi || !CevrimiciMi()) return;
         HesapKarti simdiki = Kart();
-        if (!await CalistirAsync(() => Islemler!.HesapKaydetAsync(_tip, simdiki.Uid, simdiki.Girdi()))) return;
+        if (!await TekYazimAsync(() => Islemler!.HesapKaydetAsync(_tip, simdiki.Uid, simdiki.Girdi()))) return;
         // Set before Accept so that if the window closes, Kapaniyor lets the close go through
         // instead of cancelling it and saving again.
         _kaydedildi = true;
@@ -79,7 +81,7 @@ public sealed class HesapKartiDialog : ArkaOfisDialog
     private void Kapaniyor(object? sender, CancelEventArgs e)
     {
         if (_kaydedildi) return;
-        // The close is always held back until a save succeeds.
+        // The accept is always held back until a save succeeds.
         e.Cancel = true;
         _ = KaydetAsync();
     }

@@ -1,11 +1,12 @@
 /*
  * Lets staff edit a customer card and its address list in a two-tab dialog, then sends the card to
- * the server when the dialog is closed. The constructor fills the controls from a given card, or
+ * the server when Kaydet is pressed. The constructor fills the controls from a given card, or
  * from an empty one, and keeps that card so Kart() can build the result with a record copy.
  * Addresses are edited on a local list through the nested address dialog, which never changes
- * existing address records in place. Every close is first cancelled and turned into a save, and
- * the dialog closes for real only after the save succeeds. For a new card, a code can be taken
- * from an active customer counter that is loaded when the dialog opens.
+ * existing address records in place. Every Kaydet is first cancelled and turned into a save, and
+ * the dialog closes accepted only after the save succeeds; İptal closes it without saving. For a
+ * new card, a code can be taken from an active customer counter that is loaded when the dialog
+ * opens.
  */
 using System;
 using System.Collections.Generic;
@@ -68,7 +69,7 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
 
     private readonly MusteriKarti _kart;
     /// <summary>
-    /// Set only after a successful save; the Closing handler checks it to let the final close
+    /// Set only after a successful save; the Accepting handler checks it to let the final accept
     /// through.
     /// </summary>
     private bool _kaydedildi;
@@ -163,10 +164,12 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         sekmeler.Items.Add(new TabItem { Header = Loc.Get("MusteriKarti.GelismisBolumu"), Content = gelismisIcerik });
         Govde.Content = sekmeler;
 
-        // Any close attempt becomes a save. Before a successful save the close is cancelled and
-        // KaydetAsync runs. If the save fails or the app is offline, the dialog stays open and the
-        // next close tries again.
-        Closing += (_, e) =>
+        // Kaydet becomes a save. Before a successful save the accept is cancelled and KaydetAsync
+        // runs. If the save fails or the app is offline, the dialog stays open and the next Kaydet
+        // tries again; İptal closes it without saving.
+        Buttons = DialogButtons.OKCancel;
+        OKText = Loc.Get("Common.Save");
+        Accepting += (_, e) =>
         {
             if (_kaydedildi) return;
             e.Cancel = true;
@@ -371,7 +374,7 @@ public sealed class MusteriKartiDialog : ArkaOfisDialog
         // _kaydedildi still false.
         if (!await TekYazimAsync(async () => Sonuc = await Islemler.MusteriKaydetAsync(Kart()))) return;
         _kaydedildi = true;
-        // Called only after _kaydedildi is set, so the Closing handler lets this close through.
+        // Called only after _kaydedildi is set, so the Accepting handler lets this accept through.
         base.Accept();
     }
 
@@ -423,9 +426,9 @@ public sealed class MusteriAdresiDialog : ArkaOfisDialog
         Govde.Content = Sutun([_tur, _unvanAlani, _baslik, _varsayilan, _adres, _ilce, _sehir, _ulke, _postaKodu, _not]);
         Buttons = DialogButtons.OKCancel;
         UnvaniGoster();
-        // Any close that raises Closing is blocked while the address text is empty or only
-        // whitespace, and a warning is shown instead.
-        Closing += (_, e) => { if ((_adres.Text ?? "").Trim().Length == 0) { e.Cancel = true; Band.Show(Loc.Get("MusteriKarti.AdresBos"), BilesenSeti.Controls.MessageSeverity.Warning); } };
+        // Tamam is blocked while the address text is empty or only whitespace, and a warning is
+        // shown instead; İptal still closes.
+        Accepting += (_, e) => { if ((_adres.Text ?? "").Trim().Length == 0) { e.Cancel = true; Band.Show(Loc.Get("MusteriKarti.AdresBos"), BilesenSeti.Controls.MessageSeverity.Warning); } };
         Opened += delegate { _baslik.Focus(); };
     }
 

@@ -11,6 +11,7 @@ using Avalonia.Headless.XUnit;
 using Avalonia.Input;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
+using BilesenSeti.Controls.Localization;
 using BilesenSeti.DataGrid;
 using BilesenSeti.DataGrid.Columns;
 using BilesenSeti.DataGrid.Data;
@@ -142,6 +143,18 @@ public class TbDataGridTests
         Settle(window);
         Assert.Equal(["Çilek"], Names(grid));
         Assert.Equal(["Tutar Büyüktür “15” ve Ürün Eşittir “Çilek”"], grid.Describe().Filters);
+    }
+
+    [AvaloniaFact]
+    public void A_filter_builder_given_no_tree_starts_one_with_a_single_group_row()
+    {
+        var builder = new TbFilterBuilder { Columns = Columns() };
+        var window = new Window { Content = builder };
+        window.Show();
+        Settle(window);
+
+        Assert.NotNull(builder.Root);
+        Assert.Single(builder.GetVisualDescendants().OfType<Button>(), b => Equals(b.Content, Loc.Get("DataGrid.FilterBuilder.AddCondition")));
     }
 
     [AvaloniaFact]

@@ -2,9 +2,10 @@
  * The back office's shared list parts as a manager meets them: the status pill of the product and
  * category lists keeps only its choice highlighted when the list is shown again after a detail
  * view, the grid panel under every list shows the list's own selection buttons and names its
- * two exports, a customer card opened empty from the list is titled as a new customer, the
- * import wizard names every kind it offers, and a user card whose lists did not load keeps the
- * user's personnel and till.
+ * two exports, a customer card opened empty from the list is titled as a new customer, a customer
+ * card and its address dialog close unsaved with İptal, a landline entered beside a stored mobile
+ * is saved beside it, the import wizard names every kind it offers, and a user card whose lists
+ * did not load keeps the user's personnel and till.
  */
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -71,6 +72,35 @@ public class ArkaOfisTests
 
         Assert.Equal(Loc.Get("MusteriKarti.YeniBaslik"), yeni.Title);
         Assert.Equal(Loc.Get("MusteriKarti.DuzenleBaslik"), mevcut.Title);
+    }
+
+    [AvaloniaFact]
+    public void A_customer_card_and_its_address_dialog_close_unsaved_with_Iptal()
+    {
+        // Offline, with no title and no address: İptal still closes both, unaccepted.
+        var kart = new MusteriKartiDialog(null!, new MusteriKarti { Unvan = "" });
+        var adres = new MusteriAdresiDialog(null!);
+        foreach (var dialog in new ArkaOfisDialog[] { kart, adres })
+        {
+            dialog.Show();
+            dialog.Dismiss();
+            Dispatcher.UIThread.RunJobs();
+            Assert.False(dialog.IsVisible);
+            Assert.False(dialog.Accepted);
+        }
+    }
+
+    [Fact]
+    public void A_landline_entered_on_a_card_holding_only_a_mobile_is_saved_beside_it()
+    {
+        var musteri = new Partner { Uid = "c1", Code = "M0001", Name = "Ali Veli" };
+        musteri.Phones.Add(new PartnerPhone { Id = 7, Phone = "5551112233", Note = MusteriKarti.CepTelNotu });
+        var kart = MusteriKarti.Coz(musteri);
+        Assert.Equal("5551112233", kart.Telefon);
+
+        var girdi = (kart with { Telefon = "2124445566" }).Girdi();
+
+        Assert.Equal([("2124445566", "Telefon"), ("5551112233", "Cep Tel")], girdi.Phones.Select(t => (t.Phone, t.Note)));
     }
 
     [AvaloniaFact]
